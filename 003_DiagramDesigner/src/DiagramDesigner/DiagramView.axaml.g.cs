@@ -1,0 +1,64 @@
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Shapes;
+using Avalonia.Data;
+using Avalonia.Media;
+using Avalonia.Media.Immutable;
+using DiagramDesigner.Functionality;
+
+namespace DiagramDesigner
+{
+    public partial class DiagramView : UserControl
+    {
+        private Canvas BuildConnectionCanvas()
+        {
+            var canvas = new Canvas();
+            var nameScope = new NameScope();
+            NameScope.SetNameScope(canvas, nameScope);
+
+            canvas.Bind(StyledElement.DataContextProperty,
+                new Binding("TemplatedParent") { RelativeSource = new RelativeSource(RelativeSourceMode.Self) });
+            canvas.ContextMenu = (ContextMenu)this.FindResource("ConnectionContextMenu");
+
+            var connectionPath = new Path();
+            canvas.Children.Add(connectionPath);
+            connectionPath.Name = "PART_ConnectionPath";
+            nameScope.Register("PART_ConnectionPath", connectionPath);
+            connectionPath.StrokeThickness = 2;
+            connectionPath.Bind(Shape.StrokeProperty, new Binding("Stroke"));
+            connectionPath.Bind(Shape.StrokeDashArrayProperty, new Binding("StrokeDashArray"));
+            connectionPath.StrokeLineCap = PenLineCap.Round;
+            connectionPath.StrokeJoin = PenLineJoin.Round;
+            connectionPath.Bind(Path.DataProperty, new Binding("Data"));
+
+            var hitTestPath = new Path();
+            canvas.Children.Add(hitTestPath);
+            hitTestPath.Name = "PART_ConnectionPath1";
+            nameScope.Register("PART_ConnectionPath1", hitTestPath);
+            hitTestPath.StrokeThickness = 20;
+            hitTestPath.Stroke = new ImmutableSolidColorBrush(0x00FFFFFFu);
+            hitTestPath.StrokeLineCap = PenLineCap.Round;
+            hitTestPath.StrokeJoin = PenLineJoin.Round;
+            hitTestPath.Bind(Shape.StrokeDashArrayProperty, new Binding("StrokeDashArray"));
+            hitTestPath.Bind(Path.DataProperty, new Binding("Data"));
+
+            var arrowControl = new LayoutTransformControl();
+            canvas.Children.Add(arrowControl);
+            arrowControl.Classes.Add("ArrowGridStyle");
+            arrowControl.Bind(Canvas.LeftProperty, new Binding("ArrowGridStyle.Width"));
+            arrowControl.Bind(Canvas.TopProperty, new Binding("ArrowGridStyle.Height"));
+
+            var rotation = new RotateTransform();
+            rotation.Bind(RotateTransform.AngleProperty, new Binding("DataContext.Angle") { Source = arrowControl });
+            arrowControl.LayoutTransform = rotation;
+
+            var sinkAnchorPath = new Path();
+            arrowControl.Child = sinkAnchorPath;
+            sinkAnchorPath.Name = "PART_SinkAnchorPath";
+            nameScope.Register("PART_SinkAnchorPath", sinkAnchorPath);
+            sinkAnchorPath.Bind(ConnectionArrowClasses.ClassesProperty, new Binding("SinkClasses"));
+
+            return canvas;
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+
+namespace DiagramDesigner;
+
+public partial class MainWindow : Window
+{
+}

@@ -1,0 +1,138 @@
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Templates;
+using Avalonia.Data;
+using Avalonia.Interactivity;
+using Avalonia.Layout;
+using Avalonia.Markup.Xaml.Templates;
+using Avalonia.Styling;
+using Material.Icons;
+using Material.Icons.Avalonia;
+using System;
+
+namespace DiagramDesigner.Views
+{
+    public partial class SolutionView : UserControl
+    {
+        private const string TreeSolutionStructureName = "TreeSolutionStructure";
+        private const string ToolBarButtonClass = "ToolBarIconMini";
+
+        public SolutionView()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// The tree is registered in a new name scope so it can be found by
+        /// TreeSolutionStructureName.
+        /// </summary>
+        void InitializeComponent()
+        {
+            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.SolutionRootItem), ItemsSource = new Binding("Children") });
+            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.SolutionProjectItem), ItemsSource = new Binding("Children") });
+            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.ProjectFolderItem), ItemsSource = new Binding("Children") });
+            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ProjectFileItem) });
+            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ProjectLinkItem) });
+            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.ReferencesFolder), ItemsSource = new Binding("Children") });
+            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ReferencesItem) });
+
+            var tree = new TreeView
+            {
+                Name = TreeSolutionStructureName,
+                SelectionMode = SelectionMode.Multiple
+            };
+            Grid.SetRow(tree, 1);
+            tree.Bind(ItemsControl.ItemsSourceProperty, new Binding("RootItems"));
+            tree.DoubleTapped += TreeView_DoubleTapped;
+            tree.SelectionChanged += TreeView_SelectionChanged;
+
+            var itemStyle = new Style(x => x.OfType<TreeViewItem>());
+            itemStyle.Setters.Add(new Setter(TreeViewItem.IsExpandedProperty, new Binding("IsExpanded") { Mode = BindingMode.TwoWay }));
+            itemStyle.Setters.Add(new Setter(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch));
+            itemStyle.Setters.Add(new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch));
+            tree.Styles.Add(itemStyle);
+
+            var toolBar = new StackPanel { Orientation = Orientation.Horizontal };
+            Grid.SetRow(toolBar, 0);
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectContextFileAsMain, "FileSetMainCommand", MaterialIconKind.Home));
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectContextFileAddProject, "FileAddProjectCommand", MaterialIconKind.PlusBox));
+            toolBar.Children.Add(CreateVerticalSeparator());
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectMenuFolderAddNew, "FolderAddNewCommand", MaterialIconKind.NotePlus));
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectMenuFolderNewFolder, "FolderNewFolderCommand", MaterialIconKind.FolderPlus));
+            toolBar.Children.Add(CreateVerticalSeparator());
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectContextFolderCut, "ItemCutCommand", MaterialIconKind.ContentCut));
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectContextFolderCopy, "ItemCopyCommand", MaterialIconKind.ContentCopy));
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectContextFolderPaste, "ItemPasteCommand", MaterialIconKind.ContentPaste));
+
+            var deleteButton = new Button { Content = CreateIcon(MaterialIconKind.Delete) };
+            deleteButton.Classes.Add(ToolBarButtonClass);
+            ToolTip.SetTip(deleteButton, Languages.Properties.Resources.ProjectContextFolderDelete);
+            deleteButton.Click += DeleteSelectedItemsButton_Click;
+            toolBar.Children.Add(deleteButton);
+
+            toolBar.Children.Add(CreateToolBarButton(tree, Languages.Properties.Resources.ProjectContextFolderRename, "ItemRenameCommand", MaterialIconKind.TextBoxEdit));
+
+            var grid = new Grid();
+            grid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
+            grid.RowDefinitions.Add(new RowDefinition(1, GridUnitType.Star));
+            grid.Children.Add(toolBar);
+            grid.Children.Add(tree);
+            Content = grid;
+
+            var nameScope = new NameScope();
+            nameScope.Register(TreeSolutionStructureName, tree);
+            NameScope.SetNameScope(this, nameScope);
+        }
+        private static Button CreateToolBarButton(TreeView tree, string toolTip, string commandName, MaterialIconKind iconKind)
+        {
+            var button = new Button { Content = CreateIcon(iconKind) };
+            button.Classes.Add(ToolBarButtonClass);
+            ToolTip.SetTip(button, toolTip);
+            button.Bind(Button.CommandProperty, new Binding(commandName));
+            // Every toolbar button receives the tree's single SelectedItem as its parameter, even
+            // though the tree allows multiple selection; the bound view-model command decides how
+            // to use it.
+            button.Bind(Button.CommandParameterProperty, new Binding("SelectedItem") { Source = tree });
+            return button;
+        }
+        private static Separator CreateVerticalSeparator()
+        {
+            var separator = new Separator();
+            separator.Classes.Add("Vertical");
+            return separator;
+        }
+        private static MaterialIcon CreateIcon(MaterialIconKind iconKind)
+        {
+            return new MaterialIcon { Kind = iconKind, Width = 16, Height = 16 };
+        }
+        private void TreeView_SelectionChanged(object? sender, SelectionChangedEventArgs e)
+        {
+            // Exceptions from the view model are swallowed so that a failing selection handler
+            // cannot break the tree's own selection update.
+            try
+            {
+                if (this.DataContext is ViewModels.SolutionViewModel viewModel)
+                {
+                    viewModel.ExecuteSelectionChanged();
+                }
+            }
+            catch { }
+        }
+        private void DeleteSelectedItemsButton_Click(object? sender, RoutedEventArgs e)
+        {
+            try
+            {
+                if (this.DataContext is ViewModels.SolutionViewModel viewModel)
+                {
+                    // Delete is wired through Click rather than a Command binding because
+                    // DeleteSelectedItemsCommand yields a command and parameter pair, which must
+                    // be unpacked before execution.
+                    var (command, param) = viewModel.DeleteSelectedItemsCommand;
+                    command?.Execute(param);
+                }
+            }
+            catch (Exception ex) 
+            {
+            }
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections.Concurrent;
+using GarroNo;
+using GarroNo.Interop;
+using GarroNo.Interop.Types;
+using GarroNo.Interop.Delegates;
+
+// ReSharper disable InconsistentNaming
+// ReSharper disable JoinDeclarationAndInitializer
+// ReSharper disable RedundantExtendsListEntry
+#pragma warning disable CS0169, CS0282, CS1591, CA1707, CA1401, IDE1006
+
+namespace GarroNo
+{
+    internal unsafe partial class IDictionaryDescriptionsInternal : IDictionaryDescriptions, IIterable<IDictionaryDescription>, IDisposable
+    {
+        private bool _isDisposed = false;
+
+        /// <summary>
+        /// Throws after dispose instead of enumerating released native data.
+        /// </summary>
+        public override IEnumerator GetEnumerator()
+        {
+            if (this._isDisposed) throw new System.ObjectDisposedException("IDictionaryDescriptions");
+            return new EnumeratorImpl<IDictionaryDescription>(this);
+        }
+
+        /// <summary>
+        /// Releases all counted native references, then the base. A second call does nothing.
+        /// </summary>
+        public override void Dispose(bool disposing)
+        {
+            if (this._isDisposed) return;
+            // One Release per count. Three counts means three calls.
+            while (__AddrefCallsCount != 0)
+            {
+                Release();
+                __AddrefCallsCount--;
+            }
+            base.Dispose(disposing);
+            _isDisposed = true;
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections.Concurrent;
+using GarroNo;
+using GarroNo.Interop;
+using GarroNo.Interop.Types;
+using GarroNo.Interop.Delegates;
+
+// ReSharper disable InconsistentNaming
+// ReSharper disable JoinDeclarationAndInitializer
+// ReSharper disable RedundantExtendsListEntry
+#pragma warning disable CS0169, CS0282, CS1591, CA1707, CA1401, IDE1006
+
+namespace GarroNo
+{
+    internal unsafe partial class IEnumeratorInternal : IEnumerator, IDisposable
+    {
+        private bool _isDisposed = false;
+
+        /// <summary>
+        /// Releases each counted native reference, then disposes the base. Calling it again has no
+        /// effect.
+        /// </summary>
+        public override void Dispose(bool disposing)
+        {
+            if (this._isDisposed) return;
+            // The loop runs once per count. Zero skips it entirely.
+            while (__AddrefCallsCount != 0)
+            {
+                Release();
+                __AddrefCallsCount--;
+            }
+            base.Dispose(disposing);
+            _isDisposed = true;
+        }
+
+        /// <summary>
+        /// Defaults to 8 when nothing sets it.
+        /// </summary>
+        internal int UnknownOffset { get; set; } = 8;
+        /// <summary>
+        /// Stays null until the element type is assigned.
+        /// </summary>
+        internal Type CollectionElementType { get; set; } = null;
+    }
+}

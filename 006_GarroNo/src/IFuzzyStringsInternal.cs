@@ -1,0 +1,46 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections.Concurrent;
+using GarroNo;
+using GarroNo.Interop;
+using GarroNo.Interop.Types;
+using GarroNo.Interop.Delegates;
+
+// ReSharper disable InconsistentNaming
+// ReSharper disable JoinDeclarationAndInitializer
+// ReSharper disable RedundantExtendsListEntry
+#pragma warning disable CS0169, CS0282, CS1591, CA1707, CA1401, IDE1006
+
+namespace GarroNo
+{
+    internal unsafe partial class IFuzzyStringsInternal : IFuzzyStrings, IIterable<IFuzzyString>, IDisposable
+    {
+        private bool _isDisposed = false;
+
+        /// <summary>
+        /// Refuses to enumerate after dispose, because enumeration would touch released native
+        /// objects.
+        /// </summary>
+        public override IEnumerator GetEnumerator()
+        {
+            if (this._isDisposed) throw new System.ObjectDisposedException("IFuzzyStrings");
+            return new EnumeratorImpl<IFuzzyString>(this);
+        }
+
+        /// <summary>
+        /// Releases all counted native references, then the base. Calling it twice has no effect.
+        /// </summary>
+        public override void Dispose(bool disposing)
+        {
+            if (this._isDisposed) return;
+            // One Release per counted reference until none remain.
+            while (__AddrefCallsCount != 0)
+            {
+                Release();
+                __AddrefCallsCount--;
+            }
+            base.Dispose(disposing);
+            _isDisposed = true;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using Avalonia.Controls;
+
+
+namespace PatternGenerator;
+
+public partial class ControlEditDrawingTables : UserControl, System.ComponentModel.INotifyPropertyChanged
+{
+}

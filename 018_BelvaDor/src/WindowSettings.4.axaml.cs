@@ -1,0 +1,8 @@
+using Avalonia.Controls;
+
+namespace BelvaDor;
+
+public partial class WindowSettings : Window
+{
+
+}

@@ -1,0 +1,97 @@
+using MainHelpers;
+
+using ProcessAgent.Automation;
+
+using System;
+using System.ServiceModel;
+using System.Timers;
+
+using xClass;
+
+using Timer = System.Timers.Timer;
+
+namespace ProcessAgent.ClassTools
+{
+    public class ClassProcessClipboard : ClassBase
+    {
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+
+        public override void Capture()
+        {
+            base.Capture();
+            CurrentSelectedElement = App.cWork.UIAutomation.GetDesktop();
+            App.ShowTextOverlay.Show(Properties.Resources.HighlightCtrl);
+            cHighlightElement.Start(OnProcessClipboard, OnToolsCancel, Helpers.ControlHighlightElement.HighlightType.Basic);
+        }
+
+        private void OnProcessClipboard(AutomationElement element)
+        {
+            CurrentSelectedElement = element;
+            if (CommandString != null &&
+                CommandString.Length > 0)
+            {
+                BaseUIBlock blockdata = new BaseUIBlock();
+                blockdata.ClipboardType = CommandString;
+                GenerateToolsSuccess(blockdata);
+            }
+            else OnToolsCancel();
+        }
+
+        private void GenerateToolsSuccess(BaseUIBlock blockdata)
+        {
+            if (CurrentSelectedElement == null) CurrentSelectedElement = App.cWork.UIAutomation.FromPoint(App.helpers.GetCursor(), AutomationHelpers.FindElementEnum.None);
+            if (CurrentSelectedElement == null)
+            {
+                OnToolsError("CurrentSelectedElement = null");
+                return;
+            }
+            BaseUIBlock newdata = new BaseUIBlock();
+            newdata.ID = BlockID;
+            newdata.InternalName = CurrentInternalName;
+            newdata.InternalType = CurrentInternalType;
+            newdata.Selector = CurrentSelectedElement.Selector;
+            newdata.ClipboardType = blockdata.ClipboardType;
+            IsPanelGenerateNameType(ref newdata);
+            OnToolsSuccess(newdata);
+        }
+
+        internal override void Processed(BaseUIBlock block)
+        {
+            try
+            {
+                if (block.Selector.IsEmpty()) return;
+                // получить сдвиг окна в случае активации процесса
+                if (block.ProcessID.IsFilled)
+                    GetProcessWindowRect(ref block);
+                // поиск элемента интерфейса
+                var element = App.helpers.FindElement(block, AutomationHelpers.FindElementEnum.None);
+                if (element != null)
+                {
+                    if (block.ClipboardType.ToLower() == "copy") ClipboardCopy(element, block.UITextType);
+                    else if (block.ClipboardType.ToLower() == "paste") ClipboardPaste(element, block.UITextType);
+                    block.Result = PSResult.Success();
+                }
+                else block.Result = PSResult.Error("ERRORCONST_ELEMENTNOTFOUND: " + block.Selector.GetStringBadBlock());
+            }
+            catch (Exception ex) { block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message); }
+        }
+
+        private void ClipboardCopy(AutomationElement element, string type)
+        {
+            element.GetText(type);
+        }
+
+        private void ClipboardPaste(AutomationElement element, string type)
+        {
+            try
+            {
+                var value = "not implemented";
+                element.SetText(value, type);
+            }
+            catch { }
+        }
+    }
+}

@@ -1,0 +1,48 @@
+using System;
+using ProcessAgent.Automation;
+using ProcessAgent.Helpers;
+using MainHelpers;
+using static ProcessAgent.AutomationHelpers;
+using static ProcessAgent.ClassSystem;
+using static MainHelpers.Serializer;
+
+namespace ProcessAgent.ClassTools
+{
+    public class ClassScrollPage: ClassBase
+    {
+        internal override void Processed(BaseUIBlock block)
+        {
+            try
+            {
+                GetProcessWindowRect(ref block);
+
+                var OffsetX = 0;
+                if (block.OffsetX != null)
+                    OffsetX = block.OffsetX.Value;
+
+                var OffsetY = 0;
+                if (block.OffsetY != null)
+                    OffsetY = block.OffsetY.Value;
+
+                var InternetProcess = App.helpers.IdentInternet(block);
+                if (!IsInternet(InternetProcess))
+                    return;
+
+                var result = PSResult.Error("ERRORCONST_NOTFOUNDBROWSERTABS");
+
+                var element = App.cWork.UIAutomation.GetInternetElement(block.ProcessID.TabInfo);
+                if (element != null)
+                {
+                    element.ScrollPage(OffsetX, OffsetY);
+                    result = PSResult.Success();
+                }
+
+                block.Result = result;
+            }
+            catch (Exception ex)
+            {
+                block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message);
+            }
+        }
+    }
+}
