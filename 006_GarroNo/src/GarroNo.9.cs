@@ -3,7 +3,7 @@ namespace GarroNo {
     using System.Runtime.InteropServices;
     using System.Security;
     
-    public unsafe class GarroNo {
+    public unsafe class GarroNoEngine {
         /// <summary>Return Type: void</summary>
         ///path: char*
         public static void SetGarroNoPath(string path) {
@@ -46,7 +46,7 @@ namespace GarroNo {
         ///Engine: IEngine**
         public static IEngine InitializeEngine([MarshalAsAttribute(UnmanagedType.CustomMarshaler, MarshalType="GarroNo.StringMarshaler")] string CustomerProjectId, [MarshalAsAttribute(UnmanagedType.CustomMarshaler, MarshalType="GarroNo.StringMarshaler")] string LicensePath, [MarshalAsAttribute(UnmanagedType.CustomMarshaler, MarshalType="GarroNo.StringMarshaler")] string LicensePassword, [MarshalAsAttribute(UnmanagedType.CustomMarshaler, MarshalType="GarroNo.StringMarshaler")] string GarroNoDataFolder, [MarshalAsAttribute(UnmanagedType.CustomMarshaler, MarshalType="GarroNo.StringMarshaler")] string GarroNoTempFolder, bool IsSharedCPUCoresMode) {
             // The native library is loaded before the first P/Invoke into it.
-            GarroNo.loadEngine();
+            GarroNoEngine.loadEngine();
             IEngine Engine_dotnetValue = null;
             // Engine always starts as IntPtr.Zero here, and the native call writes the created
             // engine pointer through its address.
@@ -60,7 +60,6 @@ namespace GarroNo {
             HResultChecker.ThrowExceptionForHR(__ret);
             return Engine_dotnetValue;
         }
-        [SuppressUnmanagedCodeSecurity()]
         internal unsafe struct __Internal {
             /// <summary>Return Type: HRESULT</summary>
             [SuppressUnmanagedCodeSecurity()]

@@ -306,7 +306,7 @@ namespace GarroNo
 
         #region Delegate fields and hooks
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
         /// <summary>
         /// All default hooks return the HRESULT for "not implemented". Native code calling an
         /// unoverridden slot gets an error code back.
@@ -316,25 +316,25 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetImageDocumentDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetImageDocumentDelegateInstance;
         static int _GetImageDocumentDelegateHook(global::System.IntPtr __instance, global::System.IntPtr ImageDocument)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetLayoutDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetLayoutDelegateInstance;
         static int _GetLayoutDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Layout)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _PutLayoutDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _PutLayoutDelegateInstance;
         static int _PutLayoutDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Layout)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_shortPtr _GetPageStructureOutOfDateDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetPageStructureOutOfDateDelegateInstance;
         /// <summary>
         /// Native booleans in this interface are 16-bit values, which the abstract members expose
         /// as bool.
@@ -344,19 +344,19 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetDocumentDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetDocumentDelegateInstance;
         static int _GetDocumentDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Document)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetPlainTextDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetPlainTextDelegateInstance;
         static int _GetPlainTextDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_charPtrPtr _GetSourceImagePathDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_charPtrPtr _GetSourceImagePathDelegateInstance;
         /// <summary>
         /// String results are passed back by reference through a char pointer-pointer slot.
         /// </summary>
@@ -365,31 +365,31 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _PreprocessAnalyzeRecognizeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _PreprocessAnalyzeRecognizeDelegateInstance;
         static int _PreprocessAnalyzeRecognizeDelegateHook(global::System.IntPtr __instance, global::System.IntPtr PageProcessingParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _PreprocessDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _PreprocessDelegateInstance;
         static int _PreprocessDelegateHook(global::System.IntPtr __instance, global::System.IntPtr PreprocessingParams, global::System.IntPtr ExtractionParams, global::System.IntPtr RecognizerParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _CorrectGeometricalDistortionsDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _CorrectGeometricalDistortionsDelegateInstance;
         static int _CorrectGeometricalDistortionsDelegateHook(global::System.IntPtr __instance, global::System.IntPtr ExtractionParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr_IntPtr _DetectOrientationDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr_IntPtr _DetectOrientationDelegateInstance;
         static int _DetectOrientationDelegateHook(global::System.IntPtr __instance, global::System.IntPtr OrientationParams, global::System.IntPtr ExtractionParams, global::System.IntPtr RecognizerParams, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_int_int_intPtr _DetectResolutionDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_int_int_intPtr _DetectResolutionDelegateInstance;
         /// <summary>
         /// The detected resolution comes back through the out pointer, bounded by the minimum and
         /// maximum passed in; the abstract DetectResolution returns it directly.
@@ -399,7 +399,7 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_GarroNo_PageSplitDirectionEnumPtr_intPtr_intPtr _FindPageSplitPositionDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_GarroNo_PageSplitDirectionEnumPtr_intPtr_intPtr _FindPageSplitPositionDelegateInstance;
         /// <summary>
         /// Direction and both split positions are in/out pointers, which is why
         /// FindPageSplitPosition takes them by ref.
@@ -409,49 +409,49 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _AnalyzeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _AnalyzeDelegateInstance;
         static int _AnalyzeDelegateHook(global::System.IntPtr __instance, global::System.IntPtr AnalysisParams, global::System.IntPtr ExtractionParams, global::System.IntPtr RecognizerParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr _ExtractBarcodesDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr _ExtractBarcodesDelegateInstance;
         static int _ExtractBarcodesDelegateHook(global::System.IntPtr __instance, global::System.IntPtr BarcodeParams, global::System.IntPtr ExtractionParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr_IntPtr _AnalyzeRegionDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr_IntPtr _AnalyzeRegionDelegateInstance;
         static int _AnalyzeRegionDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Region, global::System.IntPtr AnalysisParams, global::System.IntPtr ExtractionParams, global::System.IntPtr RecognizerParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_int_IntPtr_IntPtr_IntPtr _AnalyzeTableDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_int_IntPtr_IntPtr_IntPtr _AnalyzeTableDelegateInstance;
         static int _AnalyzeTableDelegateHook(global::System.IntPtr __instance, int BlockIndex, global::System.IntPtr AnalysisParams, global::System.IntPtr ExtractionParams, global::System.IntPtr RecognizerParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr _RecognizeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr _RecognizeDelegateInstance;
         static int _RecognizeDelegateHook(global::System.IntPtr __instance, global::System.IntPtr SynthesisParamsForPage, global::System.IntPtr ExtractionParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _RecognizeBlocksDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _RecognizeBlocksDelegateInstance;
         static int _RecognizeBlocksDelegateHook(global::System.IntPtr __instance, global::System.IntPtr BlockIndices, global::System.IntPtr SynthesisParamsForPage, global::System.IntPtr ExtractionParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _SynthesizeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _SynthesizeDelegateInstance;
         static int _SynthesizeDelegateHook(global::System.IntPtr __instance, global::System.IntPtr SynthesisParamsForDocument)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_short_shortPtr _FlushDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_short_shortPtr _FlushDelegateInstance;
         /// <summary>
         /// Takes and returns 16-bit booleans, surfaced as the bool parameter and result of Flush.
         /// </summary>
@@ -460,85 +460,85 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_shortPtr _GetUndoSupportDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetUndoSupportDelegateInstance;
         static int _GetUndoSupportDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_short _PutUndoSupportDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_short _PutUndoSupportDelegateInstance;
         static int _PutUndoSupportDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr _UndoDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr _UndoDelegateInstance;
         static int _UndoDelegateHook(global::System.IntPtr __instance)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr _RedoDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr _RedoDelegateInstance;
         static int _RedoDelegateHook(global::System.IntPtr __instance)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_shortPtr _GetCanUndoDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetCanUndoDelegateInstance;
         static int _GetCanUndoDelegateHook(global::System.IntPtr __instance, short* Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_shortPtr _GetCanRedoDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetCanRedoDelegateInstance;
         static int _GetCanRedoDelegateHook(global::System.IntPtr __instance, short* Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr _UpdateDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr _UpdateDelegateInstance;
         static int _UpdateDelegateHook(global::System.IntPtr __instance)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr _SynthesizeBusinessCardDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr _SynthesizeBusinessCardDelegateInstance;
         static int _SynthesizeBusinessCardDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Region, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetBusinessCardsDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetBusinessCardsDelegateInstance;
         static int _GetBusinessCardsDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_charPtrPtr _GetBasicLanguageDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_charPtrPtr _GetBasicLanguageDelegateInstance;
         static int _GetBasicLanguageDelegateHook(global::System.IntPtr __instance, ref string Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetDetectedLanguagesDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetDetectedLanguagesDelegateInstance;
         static int _GetDetectedLanguagesDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _LearnCheckmarksDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _LearnCheckmarksDelegateInstance;
         static int _LearnCheckmarksDelegateHook(global::System.IntPtr __instance, global::System.IntPtr ExtractionParams)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr_shortPtr _IsEmptyDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr_shortPtr _IsEmptyDelegateInstance;
         static int _IsEmptyDelegateHook(global::System.IntPtr __instance, global::System.IntPtr ExtractionParams, global::System.IntPtr RecognizerParams, global::System.IntPtr EmptyPageDetectionParams, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_charPtr_int _AddWordToCacheDictionaryDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_charPtr_int _AddWordToCacheDictionaryDelegateInstance;
         /// <summary>
         /// Adds one word with an integer weight. The abstract overload defaults the weight to 100.
         /// </summary>
@@ -547,7 +547,7 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _AddWordsToCacheDictionaryDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _AddWordsToCacheDictionaryDelegateInstance;
         /// <summary>
         /// Words and weights are passed as two collections. The weights may be left at their
         /// default in the managed overload.
@@ -557,31 +557,31 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _CleanCacheDictionaryDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _CleanCacheDictionaryDelegateInstance;
         static int _CleanCacheDictionaryDelegateHook(global::System.IntPtr __instance, global::System.IntPtr @params)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr _ExtractMrzDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr _ExtractMrzDelegateInstance;
         static int _ExtractMrzDelegateHook(global::System.IntPtr __instance, global::System.IntPtr MrzProcessingParams, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _SynthesizeBusinessCardExDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_IntPtr_IntPtr _SynthesizeBusinessCardExDelegateInstance;
         static int _SynthesizeBusinessCardExDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Region, global::System.IntPtr Params, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_intPtr _GetSourceFilePageIndexDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_intPtr _GetSourceFilePageIndexDelegateInstance;
         static int _GetSourceFilePageIndexDelegateHook(global::System.IntPtr __instance, int* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_shortPtr _GetSourceHasDigitalSignatureDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetSourceHasDigitalSignatureDelegateInstance;
         static int _GetSourceHasDigitalSignatureDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);

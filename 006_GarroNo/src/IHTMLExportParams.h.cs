@@ -415,7 +415,7 @@ namespace GarroNo
         /// Delegate instance for this vtable slot, kept in a static field so the garbage collector
         /// does not collect the delegate while native code still holds its function pointer.
         /// </summary>
-        private static global::Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
 
         /// <summary>
         /// Default hook for this slot. It returns the COM HRESULT E_NOTIMPL, so a native caller
@@ -426,112 +426,112 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetKeepLinesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetKeepLinesDelegateInstance;
 
         private static unsafe int _GetKeepLinesDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutKeepLinesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutKeepLinesDelegateInstance;
 
         private static int _PutKeepLinesDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetWritePicturesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetWritePicturesDelegateInstance;
 
         private static unsafe int _GetWritePicturesDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutWritePicturesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutWritePicturesDelegateInstance;
 
         private static int _PutWritePicturesDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetKeepTextAndBackgroundColorDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetKeepTextAndBackgroundColorDelegateInstance;
 
         private static unsafe int _GetKeepTextAndBackgroundColorDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutKeepTextAndBackgroundColorDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutKeepTextAndBackgroundColorDelegateInstance;
 
         private static int _PutKeepTextAndBackgroundColorDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_HTMLSynthesisModeEnumPtr _GetHTMLSynthesisModeDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_HTMLSynthesisModeEnumPtr _GetHTMLSynthesisModeDelegateInstance;
 
         private static unsafe int _GetHTMLSynthesisModeDelegateHook(global::System.IntPtr __instance, GarroNo.HTMLSynthesisModeEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_HTMLSynthesisModeEnum _PutHTMLSynthesisModeDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_HTMLSynthesisModeEnum _PutHTMLSynthesisModeDelegateInstance;
 
         private static int _PutHTMLSynthesisModeDelegateHook(global::System.IntPtr __instance, GarroNo.HTMLSynthesisModeEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_HTMLFormatModeEnumPtr _GetHTMLFormatModeDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_HTMLFormatModeEnumPtr _GetHTMLFormatModeDelegateInstance;
 
         private static unsafe int _GetHTMLFormatModeDelegateHook(global::System.IntPtr __instance, GarroNo.HTMLFormatModeEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_HTMLFormatModeEnum _PutHTMLFormatModeDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_HTMLFormatModeEnum _PutHTMLFormatModeDelegateInstance;
 
         private static int _PutHTMLFormatModeDelegateHook(global::System.IntPtr __instance, GarroNo.HTMLFormatModeEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_TextEncodingTypeEnumPtr _GetEncodingTypeDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_TextEncodingTypeEnumPtr _GetEncodingTypeDelegateInstance;
 
         private static unsafe int _GetEncodingTypeDelegateHook(global::System.IntPtr __instance, GarroNo.TextEncodingTypeEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_TextEncodingTypeEnum _PutEncodingTypeDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_TextEncodingTypeEnum _PutEncodingTypeDelegateInstance;
 
         private static int _PutEncodingTypeDelegateHook(global::System.IntPtr __instance, GarroNo.TextEncodingTypeEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_CodePageEnumPtr _GetCodePageDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_CodePageEnumPtr _GetCodePageDelegateInstance;
 
         private static unsafe int _GetCodePageDelegateHook(global::System.IntPtr __instance, GarroNo.CodePageEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_CodePageEnum _PutCodePageDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_CodePageEnum _PutCodePageDelegateInstance;
 
         private static int _PutCodePageDelegateHook(global::System.IntPtr __instance, GarroNo.CodePageEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_IntPtr _CopyFromDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _CopyFromDelegateInstance;
 
         private static int _CopyFromDelegateHook(global::System.IntPtr __instance, global::System.IntPtr From)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_charPtr _SaveToFileDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_charPtr _SaveToFileDelegateInstance;
 
         /// <summary>
         /// The string Path parameter relies on the delegate's marshalling of a native char pointer;
@@ -542,21 +542,21 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_charPtr _LoadFromFileDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_charPtr _LoadFromFileDelegateInstance;
 
         private static int _LoadFromFileDelegateHook(global::System.IntPtr __instance, string Path)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_IntPtr _SaveToMemoryDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _SaveToMemoryDelegateInstance;
 
         private static int _SaveToMemoryDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_long _LoadFromMemoryDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_long _LoadFromMemoryDelegateInstance;
 
         /// <summary>
         /// The memory block is passed as a 64-bit integer rather than a pointer, matching the
@@ -567,98 +567,98 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_charPtr _SaveToXMLDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_charPtr _SaveToXMLDelegateInstance;
 
         private static int _SaveToXMLDelegateHook(global::System.IntPtr __instance, string Path)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_charPtr _LoadFromXMLDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_charPtr _LoadFromXMLDelegateInstance;
 
         private static int _LoadFromXMLDelegateHook(global::System.IntPtr __instance, string Path)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetWriteRunningTitlesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetWriteRunningTitlesDelegateInstance;
 
         private static unsafe int _GetWriteRunningTitlesDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutWriteRunningTitlesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutWriteRunningTitlesDelegateInstance;
 
         private static int _PutWriteRunningTitlesDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_HTMLDocumentSplittingModeEnumPtr _GetSplitDocumentToFilesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_HTMLDocumentSplittingModeEnumPtr _GetSplitDocumentToFilesDelegateInstance;
 
         private static unsafe int _GetSplitDocumentToFilesDelegateHook(global::System.IntPtr __instance, GarroNo.HTMLDocumentSplittingModeEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_HTMLDocumentSplittingModeEnum _PutSplitDocumentToFilesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_HTMLDocumentSplittingModeEnum _PutSplitDocumentToFilesDelegateInstance;
 
         private static int _PutSplitDocumentToFilesDelegateHook(global::System.IntPtr __instance, GarroNo.HTMLDocumentSplittingModeEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetSeparatePagesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetSeparatePagesDelegateInstance;
 
         private static unsafe int _GetSeparatePagesDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutSeparatePagesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutSeparatePagesDelegateInstance;
 
         private static int _PutSeparatePagesDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetUseDocumentStructureDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetUseDocumentStructureDelegateInstance;
 
         private static unsafe int _GetUseDocumentStructureDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutUseDocumentStructureDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutUseDocumentStructureDelegateInstance;
 
         private static int _PutUseDocumentStructureDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_IntPtr _GetPictureExportParamsDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetPictureExportParamsDelegateInstance;
 
         private static int _GetPictureExportParamsDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_IntPtr _GetMetaDataWritingParamsDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetMetaDataWritingParamsDelegateInstance;
 
         private static int _GetMetaDataWritingParamsDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetUseCssDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetUseCssDelegateInstance;
 
         private static unsafe int _GetUseCssDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutUseCssDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutUseCssDelegateInstance;
 
         private static int _PutUseCssDelegateHook(global::System.IntPtr __instance, short Value)
         {

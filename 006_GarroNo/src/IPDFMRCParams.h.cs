@@ -339,7 +339,7 @@ namespace GarroNo
         /// Static delegate fields keep the callbacks reachable for as long as native code may call
         /// through them.
         /// </summary>
-        private static global::Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
 
         /// <summary>
         /// Default hook for this slot. It returns the COM HRESULT E_NOTIMPL, and every hook below
@@ -350,14 +350,14 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetKeepBackgroundDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetKeepBackgroundDelegateInstance;
 
         private static unsafe int _GetKeepBackgroundDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutKeepBackgroundDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutKeepBackgroundDelegateInstance;
 
         private static int _PutKeepBackgroundDelegateHook(global::System.IntPtr __instance, short Value)
         {
@@ -368,126 +368,126 @@ namespace GarroNo
         /// Colours and downsampling values cross the boundary as plain 32-bit integers, and the
         /// wrapper does no range checking on them.
         /// </summary>
-        private static global::Delegates.Func_int_IntPtr_intPtr _GetBackgroundColorDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_intPtr _GetBackgroundColorDelegateInstance;
 
         private static unsafe int _GetBackgroundColorDelegateHook(global::System.IntPtr __instance, int* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_int _PutBackgroundColorDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_int _PutBackgroundColorDelegateInstance;
 
         private static int _PutBackgroundColorDelegateHook(global::System.IntPtr __instance, int Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_intPtr _GetBackgroundDownSamplingDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_intPtr _GetBackgroundDownSamplingDelegateInstance;
 
         private static unsafe int _GetBackgroundDownSamplingDelegateHook(global::System.IntPtr __instance, int* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_int _PutBackgroundDownSamplingDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_int _PutBackgroundDownSamplingDelegateInstance;
 
         private static int _PutBackgroundDownSamplingDelegateHook(global::System.IntPtr __instance, int Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetMonochromeTextDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetMonochromeTextDelegateInstance;
 
         private static unsafe int _GetMonochromeTextDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutMonochromeTextDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutMonochromeTextDelegateInstance;
 
         private static int _PutMonochromeTextDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_intPtr _GetTextColorDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_intPtr _GetTextColorDelegateInstance;
 
         private static unsafe int _GetTextColorDelegateHook(global::System.IntPtr __instance, int* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_int _PutTextColorDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_int _PutTextColorDelegateInstance;
 
         private static int _PutTextColorDelegateHook(global::System.IntPtr __instance, int Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_intPtr _GetColorMaskDownSamplingDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_intPtr _GetColorMaskDownSamplingDelegateInstance;
 
         private static unsafe int _GetColorMaskDownSamplingDelegateHook(global::System.IntPtr __instance, int* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_int _PutColorMaskDownSamplingDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_int _PutColorMaskDownSamplingDelegateInstance;
 
         private static int _PutColorMaskDownSamplingDelegateHook(global::System.IntPtr __instance, int Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_ThreeStatePropertyValueEnumPtr _GetProcessPicturesAsBackgroundDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_ThreeStatePropertyValueEnumPtr _GetProcessPicturesAsBackgroundDelegateInstance;
 
         private static unsafe int _GetProcessPicturesAsBackgroundDelegateHook(global::System.IntPtr __instance, GarroNo.ThreeStatePropertyValueEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_GarroNo_ThreeStatePropertyValueEnum _PutProcessPicturesAsBackgroundDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_ThreeStatePropertyValueEnum _PutProcessPicturesAsBackgroundDelegateInstance;
 
         private static int _PutProcessPicturesAsBackgroundDelegateHook(global::System.IntPtr __instance, GarroNo.ThreeStatePropertyValueEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetUseBwImageAsTextMaskDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetUseBwImageAsTextMaskDelegateInstance;
 
         private static unsafe int _GetUseBwImageAsTextMaskDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutUseBwImageAsTextMaskDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutUseBwImageAsTextMaskDelegateInstance;
 
         private static int _PutUseBwImageAsTextMaskDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetAssignPdfLayersToMrcPlanesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetAssignPdfLayersToMrcPlanesDelegateInstance;
 
         private static unsafe int _GetAssignPdfLayersToMrcPlanesDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutAssignPdfLayersToMrcPlanesDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutAssignPdfLayersToMrcPlanesDelegateInstance;
 
         private static int _PutAssignPdfLayersToMrcPlanesDelegateHook(global::System.IntPtr __instance, short Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_shortPtr _GetUseMultipleMasksDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_shortPtr _GetUseMultipleMasksDelegateInstance;
 
         private static unsafe int _GetUseMultipleMasksDelegateHook(global::System.IntPtr __instance, short* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        private static global::Delegates.Func_int_IntPtr_short _PutUseMultipleMasksDelegateInstance;
+        private static global::GarroNo.Delegates.Func_int_IntPtr_short _PutUseMultipleMasksDelegateInstance;
 
         private static int _PutUseMultipleMasksDelegateHook(global::System.IntPtr __instance, short Value)
         {

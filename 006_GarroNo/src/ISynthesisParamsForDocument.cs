@@ -20,7 +20,7 @@ namespace GarroNo
             /// Binds to the native default constructor by its decorated export name; renaming the
             /// native type or changing its signature breaks this lookup at first call.
             /// </summary>
-            [global::System.Runtime.InteropServices.SuppressUnmanagedCodeSecurity]
+            [global::System.Security.SuppressUnmanagedCodeSecurity]
             [global::System.Runtime.InteropServices.DllImport("GarroNo", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl,
                 EntryPoint="??0ISynthesisParamsForDocument@@QEAA@XZ")]
             internal static extern global::System.IntPtr ctor(global::System.IntPtr __instance);
@@ -29,7 +29,7 @@ namespace GarroNo
             /// Binds to the native copy constructor, which takes the source instance as its second
             /// argument.
             /// </summary>
-            [global::System.Runtime.InteropServices.SuppressUnmanagedCodeSecurity]
+            [global::System.Security.SuppressUnmanagedCodeSecurity]
             [global::System.Runtime.InteropServices.DllImport("GarroNo", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl,
                 EntryPoint="??0ISynthesisParamsForDocument@@QEAA@AEBU0@@Z")]
             internal static extern global::System.IntPtr cctor(global::System.IntPtr __instance, global::System.IntPtr _0);

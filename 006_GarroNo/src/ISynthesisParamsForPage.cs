@@ -19,12 +19,12 @@ namespace GarroNo
             /// <summary>
             /// Decorated export names tie these imports to the exact native constructor signatures.
             /// </summary>
-            [global::System.Runtime.InteropServices.SuppressUnmanagedCodeSecurity]
+            [global::System.Security.SuppressUnmanagedCodeSecurity]
             [global::System.Runtime.InteropServices.DllImport("GarroNo", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl,
                 EntryPoint="??0ISynthesisParamsForPage@@QEAA@XZ")]
             internal static extern global::System.IntPtr ctor(global::System.IntPtr __instance);
 
-            [global::System.Runtime.InteropServices.SuppressUnmanagedCodeSecurity]
+            [global::System.Security.SuppressUnmanagedCodeSecurity]
             [global::System.Runtime.InteropServices.DllImport("GarroNo", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl,
                 EntryPoint="??0ISynthesisParamsForPage@@QEAA@AEBU0@@Z")]
             internal static extern global::System.IntPtr cctor(global::System.IntPtr __instance, global::System.IntPtr _0);

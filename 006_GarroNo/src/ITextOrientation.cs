@@ -177,7 +177,7 @@ namespace GarroNo
 
         #region Delegate fields and hooks
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
         /// <summary>
         /// Every default hook returns the HRESULT for "not implemented", so an unoverridden native
         /// call fails with an error code rather than silently doing nothing.
@@ -187,19 +187,19 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_GarroNo_RotationTypeEnumPtr _GetRotationTypeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_RotationTypeEnumPtr _GetRotationTypeDelegateInstance;
         static int _GetRotationTypeDelegateHook(global::System.IntPtr __instance, global::GarroNo.RotationTypeEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_GarroNo_RotationTypeEnum _PutRotationTypeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_RotationTypeEnum _PutRotationTypeDelegateInstance;
         static int _PutRotationTypeDelegateHook(global::System.IntPtr __instance, global::GarroNo.RotationTypeEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr_shortPtr _IsEqualToDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr_shortPtr _IsEqualToDelegateInstance;
         /// <summary>
         /// The result is a 16-bit value, which the abstract IsEqualTo exposes as bool.
         /// </summary>
@@ -208,19 +208,19 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_GarroNo_ReadingTypeEnumPtr _GetReadingTypeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_ReadingTypeEnumPtr _GetReadingTypeDelegateInstance;
         static int _GetReadingTypeDelegateHook(global::System.IntPtr __instance, global::GarroNo.ReadingTypeEnum* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_GarroNo_ReadingTypeEnum _PutReadingTypeDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_GarroNo_ReadingTypeEnum _PutReadingTypeDelegateInstance;
         static int _PutReadingTypeDelegateHook(global::System.IntPtr __instance, global::GarroNo.ReadingTypeEnum Value)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _CopyFromDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _CopyFromDelegateInstance;
         static int _CopyFromDelegateHook(global::System.IntPtr __instance, global::System.IntPtr From)
         {
             return unchecked((int) 0x80004001);

@@ -122,7 +122,7 @@ namespace GarroNo
 
         #region Delegate fields and hooks
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetEnumeratorDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetEnumeratorDelegateInstance;
         /// <summary>
         /// Every default hook returns the HRESULT for "not implemented". A native call routed here
         /// reports failure instead of reaching managed code.
@@ -132,25 +132,25 @@ namespace GarroNo
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_int_IntPtr _GetElementDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_int_IntPtr _GetElementDelegateInstance;
         static int _GetElementDelegateHook(global::System.IntPtr __instance, int Index, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_IntPtr _GetApplicationDelegateInstance;
         static int _GetApplicationDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_intPtr _GetCountDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_intPtr _GetCountDelegateInstance;
         static int _GetCountDelegateHook(global::System.IntPtr __instance, int* Result)
         {
             return unchecked((int) 0x80004001);
         }
 
-        static global::Delegates.Func_int_IntPtr_int_IntPtr _ItemDelegateInstance;
+        static global::GarroNo.Delegates.Func_int_IntPtr_int_IntPtr _ItemDelegateInstance;
         static int _ItemDelegateHook(global::System.IntPtr __instance, int Index, global::System.IntPtr Result)
         {
             return unchecked((int) 0x80004001);

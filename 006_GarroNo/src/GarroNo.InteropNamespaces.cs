@@ -1,0 +1,3 @@
+namespace GarroNo.Interop { }
+namespace GarroNo.Interop.Types { }
+namespace GarroNo.Interop.Delegates { }
