@@ -10,7 +10,7 @@ namespace GarroNo
 	/// pattern: an idempotent Dispose hands back each reference this wrapper added, then lets the
 	/// base class finish teardown.
 	/// </summary>
-	internal class IWriteStreamInternal : IWriteStream, IDisposable
+	internal partial class IWriteStreamInternal : IWriteStream, IDisposable
 	{
 		private bool _isDisposed;
 		/// <summary>
@@ -40,7 +40,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ILayoutInternal : ILayout, IDisposable
+	internal partial class ILayoutInternal : ILayout, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -58,7 +58,7 @@ namespace GarroNo
 	/// Page collection wrapper. It adds enumeration and forwards page added, removed and renumbered
 	/// events to an event provider that this wrapper owns.
 	/// </summary>
-	internal class ICRPagesInternal : CRPages, IIterable<CRPage>, IDisposable
+	internal partial class ICRPagesInternal : CRPages, IIterable<CRPage>, IDisposable
 	{
 		private ICRPagesEvents_EventProvider _eventProvider;
 		private ConnectionPointContainerWrapper _connectionPointContainer;
@@ -136,7 +136,7 @@ namespace GarroNo
 			}
 		}
 	}
-	internal class IDocumentInformationDictionaryItemInternal : IDocumentInformationDictionaryItem, IDisposable
+	internal partial class IDocumentInformationDictionaryItemInternal : IDocumentInformationDictionaryItem, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -154,7 +154,7 @@ namespace GarroNo
 	/// Dictionary wrapper whose items are enumerated as IDocumentInformationDictionaryItem. Like
 	/// the other collection wrappers, it refuses enumeration after Dispose.
 	/// </summary>
-	internal class IDocumentInformationDictionaryInternal : IDocumentInformationDictionary, IIterable<IDocumentInformationDictionaryItem>, IDisposable
+	internal partial class IDocumentInformationDictionaryInternal : IDocumentInformationDictionary, IIterable<IDocumentInformationDictionaryItem>, IDisposable
 	{
 		private bool _isDisposed;
 		/// <summary>
@@ -177,7 +177,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IAuthorInfoInternal : IAuthorInfo, IDisposable
+	internal partial class IAuthorInfoInternal : IAuthorInfo, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -191,7 +191,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IAuthorsListInternal : IAuthorsList, IIterable<IAuthorInfo>, IDisposable
+	internal partial class IAuthorsListInternal : IAuthorsList, IIterable<IAuthorInfo>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -210,7 +210,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IDocumentContentInfoInternal : IDocumentContentInfo, IDisposable
+	internal partial class IDocumentContentInfoInternal : IDocumentContentInfo, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -224,7 +224,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IPlainTextInternal : IPlainText, IDisposable
+	internal partial class IPlainTextInternal : IPlainText, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -238,7 +238,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IBusinessCardFieldComponentInternal : IBusinessCardFieldComponent, IDisposable
+	internal partial class IBusinessCardFieldComponentInternal : IBusinessCardFieldComponent, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -252,7 +252,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IBusinessCardFieldInternal : IBusinessCardField, IDisposable
+	internal partial class IBusinessCardFieldInternal : IBusinessCardField, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -266,7 +266,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IBusinessCardInternal : IBusinessCard, IDisposable
+	internal partial class IBusinessCardInternal : IBusinessCard, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -280,7 +280,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IBusinessCardsInternal : IBusinessCards, IIterable<IBusinessCard>, IDisposable
+	internal partial class IBusinessCardsInternal : IBusinessCards, IIterable<IBusinessCard>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -299,7 +299,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IDetectedLanguageInternal : IDetectedLanguage, IDisposable
+	internal partial class IDetectedLanguageInternal : IDetectedLanguage, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -313,7 +313,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IDetectedLanguagesInternal : IDetectedLanguages, IIterable<IDetectedLanguage>, IDisposable
+	internal partial class IDetectedLanguagesInternal : IDetectedLanguages, IIterable<IDetectedLanguage>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -332,7 +332,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ISplitRegionInternal : ISplitRegion, IDisposable
+	internal partial class ISplitRegionInternal : ISplitRegion, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -346,7 +346,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ISplitRegionsInternal : ISplitRegions, IIterable<ISplitRegion>, IDisposable
+	internal partial class ISplitRegionsInternal : ISplitRegions, IIterable<ISplitRegion>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -365,7 +365,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IPDFAttachmentInternal : IPDFAttachment, IDisposable
+	internal partial class IPDFAttachmentInternal : IPDFAttachment, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -379,7 +379,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IPDFAttachmentsInternal : IPDFAttachments, IIterable<IPDFAttachment>, IDisposable
+	internal partial class IPDFAttachmentsInternal : IPDFAttachments, IIterable<IPDFAttachment>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -398,7 +398,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IReadStreamInternal : IReadStream, IDisposable
+	internal partial class IReadStreamInternal : IReadStream, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -412,7 +412,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IFileWriterInternal : IFileWriter, IDisposable
+	internal partial class IFileWriterInternal : IFileWriter, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -431,7 +431,7 @@ namespace GarroNo
 	/// informed of the native memory the document reports. The rule it keeps is that allocatedSize
 	/// always equals the net memory pressure currently added for this document.
 	/// </summary>
-	internal class ICRDocumentInternal : CRDocument, IDisposable
+	internal partial class ICRDocumentInternal : CRDocument, IDisposable
 	{
 		private ICRDocumentEvents_EventProvider _eventProvider;
 		private ConnectionPointContainerWrapper _connectionPointContainer;
@@ -540,7 +540,7 @@ namespace GarroNo
 			}
 		}
 	}
-	internal class IEmptyPageDetectionParamsInternal : EmptyPageDetectionParams, IDisposable
+	internal partial class IEmptyPageDetectionParamsInternal : EmptyPageDetectionParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -554,7 +554,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMrzProcessingParamsInternal : MrzProcessingParams, IDisposable
+	internal partial class IMrzProcessingParamsInternal : MrzProcessingParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -568,7 +568,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMrzFieldInternal : IMrzField, IDisposable
+	internal partial class IMrzFieldInternal : IMrzField, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -582,7 +582,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMrzLineInternal : IMrzLine, IDisposable
+	internal partial class IMrzLineInternal : IMrzLine, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -596,7 +596,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMrzDataInternal : IMrzData, IDisposable
+	internal partial class IMrzDataInternal : IMrzData, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -614,7 +614,7 @@ namespace GarroNo
 	/// Page wrapper with progress, warning, region-processed and page-processed events, all
 	/// forwarded to an event provider that this page owns.
 	/// </summary>
-	internal class ICRPageInternal : CRPage, IDisposable
+	internal partial class ICRPageInternal : CRPage, IDisposable
 	{
 		private ICRPageEvents_EventProvider _eventProvider;
 		private ConnectionPointContainerWrapper _connectionPointContainer;
@@ -694,7 +694,7 @@ namespace GarroNo
 			}
 		}
 	}
-	internal class IFileAdapterInternal : IFileAdapter, IDisposable
+	internal partial class IFileAdapterInternal : IFileAdapter, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -708,7 +708,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IImageSourceInternal : IImageSource, IDisposable
+	internal partial class IImageSourceInternal : IImageSource, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -722,7 +722,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IAsyncProcessingCallbackInternal : IAsyncProcessingCallback, IDisposable
+	internal partial class IAsyncProcessingCallbackInternal : IAsyncProcessingCallback, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -736,7 +736,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IBatchProcessorInternal : IBatchProcessor, IDisposable
+	internal partial class IBatchProcessorInternal : IBatchProcessor, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -750,7 +750,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITrainingImageInternal : ITrainingImage, IDisposable
+	internal partial class ITrainingImageInternal : ITrainingImage, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -768,7 +768,7 @@ namespace GarroNo
 	/// Training image collection. Enumeration is refused after Dispose, like the other collection
 	/// wrappers.
 	/// </summary>
-	internal class ITrainingImagesCollectionInternal : ITrainingImagesCollection, IIterable<ITrainingImage>, IDisposable
+	internal partial class ITrainingImagesCollectionInternal : ITrainingImagesCollection, IIterable<ITrainingImage>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -787,7 +787,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMultipageImageWriterInternal : IMultipageImageWriter, IDisposable
+	internal partial class IMultipageImageWriterInternal : IMultipageImageWriter, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -801,7 +801,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IPngExtendedParamsInternal : PngExtendedParams, IDisposable
+	internal partial class IPngExtendedParamsInternal : PngExtendedParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -815,7 +815,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IParallelProcessingCallbackInternal : IParallelProcessingCallback, IDisposable
+	internal partial class IParallelProcessingCallbackInternal : IParallelProcessingCallback, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -829,7 +829,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IExportFileWriterInternal : IExportFileWriter, IDisposable
+	internal partial class IExportFileWriterInternal : IExportFileWriter, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -843,7 +843,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IClassificationObjectInternal : IClassificationObject, IDisposable
+	internal partial class IClassificationObjectInternal : IClassificationObject, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -857,7 +857,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IClassificationObjectsInternal : IClassificationObjects, IIterable<IClassificationObject>, IDisposable
+	internal partial class IClassificationObjectsInternal : IClassificationObjects, IIterable<IClassificationObject>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -876,7 +876,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ICategoryInternal : ICategory, IDisposable
+	internal partial class ICategoryInternal : ICategory, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -890,7 +890,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ICategoriesInternal : ICategories, IIterable<ICategory>, IDisposable
+	internal partial class ICategoriesInternal : ICategories, IIterable<ICategory>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -909,7 +909,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITrainingDataInternal : ITrainingData, IDisposable
+	internal partial class ITrainingDataInternal : ITrainingData, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -923,7 +923,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IClassificationResultInternal : IClassificationResult, IDisposable
+	internal partial class IClassificationResultInternal : IClassificationResult, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -937,7 +937,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IClassificationResultsInternal : IClassificationResults, IIterable<IClassificationResult>, IDisposable
+	internal partial class IClassificationResultsInternal : IClassificationResults, IIterable<IClassificationResult>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -956,7 +956,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IModelInternal : IModel, IDisposable
+	internal partial class IModelInternal : IModel, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -970,7 +970,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IConfusionMatrixInternal : IConfusionMatrix, IDisposable
+	internal partial class IConfusionMatrixInternal : IConfusionMatrix, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -984,7 +984,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IValidationResultInternal : IValidationResult, IDisposable
+	internal partial class IValidationResultInternal : IValidationResult, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -998,7 +998,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITrainingResultInternal : ITrainingResult, IDisposable
+	internal partial class ITrainingResultInternal : ITrainingResult, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1012,7 +1012,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITrainingResultsInternal : ITrainingResults, IIterable<ITrainingResult>, IDisposable
+	internal partial class ITrainingResultsInternal : ITrainingResults, IIterable<ITrainingResult>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -1031,7 +1031,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITrainingParamsInternal : TrainingParams, IDisposable
+	internal partial class ITrainingParamsInternal : TrainingParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1045,7 +1045,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IValidationParamsInternal : ValidationParams, IDisposable
+	internal partial class IValidationParamsInternal : ValidationParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1059,7 +1059,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITrainerInternal : ITrainer, IDisposable
+	internal partial class ITrainerInternal : ITrainer, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1073,7 +1073,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IClassificationEngineInternal : IClassificationEngine, IDisposable
+	internal partial class IClassificationEngineInternal : IClassificationEngine, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1087,7 +1087,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IComparisonParamsInternal : ComparisonParams, IDisposable
+	internal partial class IComparisonParamsInternal : ComparisonParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1101,7 +1101,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IChangePositionInternal : IChangePosition, IDisposable
+	internal partial class IChangePositionInternal : IChangePosition, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1115,7 +1115,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IChangeLocationInternal : IChangeLocation, IDisposable
+	internal partial class IChangeLocationInternal : IChangeLocation, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1129,7 +1129,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class ITextChangeInternal : ITextChange, IDisposable
+	internal partial class ITextChangeInternal : ITextChange, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1143,7 +1143,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IPictureChangeInternal : IPictureChange, IDisposable
+	internal partial class IPictureChangeInternal : IPictureChange, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1157,7 +1157,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IChangeInternal : IChange, IDisposable
+	internal partial class IChangeInternal : IChange, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1175,7 +1175,7 @@ namespace GarroNo
 	/// Change collection from a comparison. It enumerates IChange items and refuses enumeration
 	/// once disposed.
 	/// </summary>
-	internal class IChangesInternal : IChanges, IIterable<IChange>, IDisposable
+	internal partial class IChangesInternal : IChanges, IIterable<IChange>, IDisposable
 	{
 		private bool _isDisposed;
 		public override IEnumerator GetEnumerator()
@@ -1194,7 +1194,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IComparisonResultInternal : IComparisonResult, IDisposable
+	internal partial class IComparisonResultInternal : IComparisonResult, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1208,7 +1208,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IComparatorInternal : IComparator, IDisposable
+	internal partial class IComparatorInternal : IComparator, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1222,7 +1222,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMrzXmlExportParamsInternal : MrzXmlExportParams, IDisposable
+	internal partial class IMrzXmlExportParamsInternal : MrzXmlExportParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1236,7 +1236,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IMrzJsonExportParamsInternal : MrzJsonExportParams, IDisposable
+	internal partial class IMrzJsonExportParamsInternal : MrzJsonExportParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1250,7 +1250,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IPnmExtendedParamsInternal : PnmExtendedParams, IDisposable
+	internal partial class IPnmExtendedParamsInternal : PnmExtendedParams, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1268,7 +1268,7 @@ namespace GarroNo
 	/// Engine wrapper. It gives back the references it added and then defers to the base class.
 	/// Repeated calls are no-ops.
 	/// </summary>
-	internal class IEngineInternal : IEngine, IDisposable
+	internal partial class IEngineInternal : IEngine, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1282,7 +1282,7 @@ namespace GarroNo
 			_isDisposed = true;
 		}
 	}
-	internal class IImageDocumentEventsInternal : IImageDocumentEvents, IDisposable
+	internal partial class IImageDocumentEventsInternal : IImageDocumentEvents, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)
@@ -1300,7 +1300,7 @@ namespace GarroNo
 	/// Wrapper for the page collection event interface itself. It only releases its own references
 	/// and holds no provider.
 	/// </summary>
-	internal class ICRPagesEventsInternal : ICRPagesEvents, IDisposable
+	internal partial class ICRPagesEventsInternal : ICRPagesEvents, IDisposable
 	{
 		private bool _isDisposed;
 		public override void Dispose(bool disposing)

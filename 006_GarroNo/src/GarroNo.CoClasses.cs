@@ -221,6 +221,8 @@ namespace GarroNo
 
     public abstract unsafe class ImageDocument : GarroNo.IImageDocument
     {
+        public abstract event IImageDocumentEvents_TransformationMadeEventHandler TransformationMade;
+
         internal ImageDocument(void* native) : base(native, false)
         {
         }

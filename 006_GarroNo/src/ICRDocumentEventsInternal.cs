@@ -3,7 +3,7 @@ namespace GarroNo
     using System;
     using System.Security;
     
-    internal class ICRDocumentEventsInternal: ICRDocumentEvents, global::System.IDisposable
+    internal partial class ICRDocumentEventsInternal: ICRDocumentEvents, global::System.IDisposable
     {
         private bool _isDisposed;
         

@@ -3,7 +3,7 @@ namespace GarroNo
     using System;
     using System.Security;
     
-    internal class ICRPageEventsInternal: ICRPageEvents, global::System.IDisposable
+    internal partial class ICRPageEventsInternal: ICRPageEvents, global::System.IDisposable
     {
         private bool _isDisposed;
         

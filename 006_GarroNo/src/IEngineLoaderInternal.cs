@@ -3,7 +3,7 @@ namespace GarroNo
     using System;
     using System.Security;
     
-    internal class IEngineLoaderInternal: IEngineLoader, global::System.IDisposable
+    internal partial class IEngineLoaderInternal: IEngineLoader, global::System.IDisposable
     {
         private bool _isDisposed;
         

@@ -3,7 +3,7 @@ namespace GarroNo
     using System;
     using System.Security;
     
-    internal class IHostProcessControlInternal: IHostProcessControl, global::System.IDisposable
+    internal partial class IHostProcessControlInternal: IHostProcessControl, global::System.IDisposable
     {
         private bool _isDisposed;
         

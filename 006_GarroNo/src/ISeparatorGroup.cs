@@ -42,7 +42,7 @@ namespace GarroNo
 
         public abstract GarroNo.ISeparatorBlock GetElement(int Index);
 
-        public abstract global::System.Collections.IEnumerator GetEnumerator();
+        public abstract global::GarroNo.IEnumerator GetEnumerator();
 
         public abstract int GetCount();
 

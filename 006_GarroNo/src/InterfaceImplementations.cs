@@ -9,7 +9,7 @@ namespace GarroNo
 	/// Wrapper that, on Dispose, releases every native reference counted in __AddrefCallsCount and
 	/// then disposes the base. Every wrapper below repeats this sequence unchanged.
 	/// </summary>
-	internal class IPictureResolutionParamsInternal: PictureResolutionParams, IDisposable
+	internal partial class IPictureResolutionParamsInternal: PictureResolutionParams, IDisposable
 	{
 		/// <summary>
 		/// This flag is set only after base.Dispose returns. If Release or base.Dispose throws, it
@@ -40,7 +40,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPDFPictureCompressionParamsInternal: PDFPictureCompressionParams, IDisposable
+	internal partial class IPDFPictureCompressionParamsInternal: PDFPictureCompressionParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -59,7 +59,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ICRRectangleInternal: ICRRectangle, IDisposable
+	internal partial class ICRRectangleInternal: ICRRectangle, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -78,7 +78,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IRegionInternal: IRegion, IDisposable
+	internal partial class IRegionInternal: IRegion, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -97,7 +97,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IImageModificationInternal: IImageModification, IDisposable
+	internal partial class IImageModificationInternal: IImageModification, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -116,7 +116,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IImageInternal: IImage, IDisposable
+	internal partial class IImageInternal: IImage, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -135,7 +135,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ICoordinatesConverterInternal: ICoordinatesConverter, IDisposable
+	internal partial class ICoordinatesConverterInternal: ICoordinatesConverter, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -158,7 +158,7 @@ namespace GarroNo
 	/// Collection of IRegion items. Enumeration cannot start once the wrapper is disposed, and
 	/// Dispose follows the same release sequence.
 	/// </summary>
-	internal class IRegionsCollectionInternal: IRegionsCollection, IIterable<IRegion>, IDisposable
+	internal partial class IRegionsCollectionInternal: IRegionsCollection, IIterable<IRegion>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -191,7 +191,7 @@ namespace GarroNo
 	/// Image document wrapper. Besides the counted references, it holds an event provider and a
 	/// connection point container, and both are disposed with it.
 	/// </summary>
-	internal class IImageDocumentInternal: ImageDocument, IDisposable
+	internal partial class IImageDocumentInternal: ImageDocument, IDisposable
 	{
 		private IImageDocumentEvents_EventProvider _eventProvider;
 		private ConnectionPointContainerWrapper _connectionPointContainer;
@@ -240,7 +240,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPointInternal: IPoint, IDisposable
+	internal partial class IPointInternal: IPoint, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -259,7 +259,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPDFPictureInternal: IPDFPicture, IDisposable
+	internal partial class IPDFPictureInternal: IPDFPicture, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -282,7 +282,7 @@ namespace GarroNo
 	/// Collection of IPDFPicture items. Asking for an enumerator after Dispose throws
 	/// ObjectDisposedException.
 	/// </summary>
-	internal class IPDFPicturesInternal: IPDFPictures, IIterable<IPDFPicture>, IDisposable
+	internal partial class IPDFPicturesInternal: IPDFPictures, IIterable<IPDFPicture>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -311,7 +311,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPDFExportParamsInternal: PDFExportParams, IDisposable
+	internal partial class IPDFExportParamsInternal: PDFExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -330,7 +330,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPictureExportParamsInternal: PictureExportParams, IDisposable
+	internal partial class IPictureExportParamsInternal: PictureExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -349,7 +349,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPageMarginsInternal: IPageMargins, IDisposable
+	internal partial class IPageMarginsInternal: IPageMargins, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -368,7 +368,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IRTFExportParamsInternal: RTFExportParams, IDisposable
+	internal partial class IRTFExportParamsInternal: RTFExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -387,7 +387,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITextExportParamsInternal: TextExportParams, IDisposable
+	internal partial class ITextExportParamsInternal: TextExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -406,7 +406,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IXLExportParamsInternal: XLExportParams, IDisposable
+	internal partial class IXLExportParamsInternal: XLExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -425,7 +425,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IHTMLExportParamsInternal: HTMLExportParams, IDisposable
+	internal partial class IHTMLExportParamsInternal: HTMLExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -444,7 +444,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IXMLExportParamsInternal: XMLExportParams, IDisposable
+	internal partial class IXMLExportParamsInternal: XMLExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -463,7 +463,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IPPTExportParamsInternal: PPTExportParams, IDisposable
+	internal partial class IPPTExportParamsInternal: PPTExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -482,7 +482,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IAltoExportParamsInternal: AltoExportParams, IDisposable
+	internal partial class IAltoExportParamsInternal: AltoExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -501,7 +501,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IEBookExportParamsInternal: EBookExportParams, IDisposable
+	internal partial class IEBookExportParamsInternal: EBookExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -520,7 +520,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IXPSExportParamsInternal: XPSExportParams, IDisposable
+	internal partial class IXPSExportParamsInternal: XPSExportParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -539,7 +539,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ICharacterRecognitionVariantInternal: ICharacterRecognitionVariant, IDisposable
+	internal partial class ICharacterRecognitionVariantInternal: ICharacterRecognitionVariant, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -562,7 +562,7 @@ namespace GarroNo
 	/// Collection of ICharacterRecognitionVariant items. After Dispose, GetEnumerator throws
 	/// instead of building an enumerator.
 	/// </summary>
-	internal class ICharacterRecognitionVariantsInternal: ICharacterRecognitionVariants, IIterable<ICharacterRecognitionVariant>, IDisposable
+	internal partial class ICharacterRecognitionVariantsInternal: ICharacterRecognitionVariants, IIterable<ICharacterRecognitionVariant>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -589,7 +589,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IWordRecognitionVariantInternal: IWordRecognitionVariant, IDisposable
+	internal partial class IWordRecognitionVariantInternal: IWordRecognitionVariant, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -612,7 +612,7 @@ namespace GarroNo
 	/// Collection of IWordRecognitionVariant items. After Dispose, GetEnumerator throws instead of
 	/// building an enumerator.
 	/// </summary>
-	internal class IWordRecognitionVariantsInternal: IWordRecognitionVariants, IIterable<IWordRecognitionVariant>, IDisposable
+	internal partial class IWordRecognitionVariantsInternal: IWordRecognitionVariants, IIterable<IWordRecognitionVariant>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -639,7 +639,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IFontStyleInternal: IFontStyle, IDisposable
+	internal partial class IFontStyleInternal: IFontStyle, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -658,7 +658,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ICharParamsInternal: ICharParams, IDisposable
+	internal partial class ICharParamsInternal: ICharParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -677,7 +677,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IParagraphParamsInternal: ParagraphParams, IDisposable
+	internal partial class IParagraphParamsInternal: ParagraphParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -701,7 +701,7 @@ namespace GarroNo
 	/// EnumeratorImpl&lt;string&gt; name the same type, since string is the C# alias of
 	/// System.String.
 	/// </summary>
-	internal class IStringsCollectionInternal: IStringsCollection, IIterable<String>, IDisposable
+	internal partial class IStringsCollectionInternal: IStringsCollection, IIterable<String>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -728,7 +728,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IScanSourceCapabilitiesInternal: IScanSourceCapabilities, IDisposable
+	internal partial class IScanSourceCapabilitiesInternal: IScanSourceCapabilities, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -747,7 +747,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IScanSourceSettingsInternal: ScanSourceSettings, IDisposable
+	internal partial class IScanSourceSettingsInternal: ScanSourceSettings, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -766,7 +766,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IScanCallbackInternal: IScanCallback, IDisposable
+	internal partial class IScanCallbackInternal: IScanCallback, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -785,7 +785,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IScanSourceInternal: IScanSource, IDisposable
+	internal partial class IScanSourceInternal: IScanSource, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -808,7 +808,7 @@ namespace GarroNo
 	/// Collection of IScanSource items. After Dispose, GetEnumerator throws instead of building an
 	/// enumerator.
 	/// </summary>
-	internal class IScanSourcesInternal: IScanSources, IIterable<IScanSource>, IDisposable
+	internal partial class IScanSourcesInternal: IScanSources, IIterable<IScanSource>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -835,7 +835,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IScanManagerInternal: IScanManager, IDisposable
+	internal partial class IScanManagerInternal: IScanManager, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -858,7 +858,7 @@ namespace GarroNo
 	/// This type has no IIterable interface and no GetEnumerator override, so only the
 	/// release-on-dispose sequence applies.
 	/// </summary>
-	internal class IEnumDictionaryWordsInternal: IEnumDictionaryWords, IDisposable
+	internal partial class IEnumDictionaryWordsInternal: IEnumDictionaryWords, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -877,7 +877,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IDictionaryInternal: IDictionary, IDisposable
+	internal partial class IDictionaryInternal: IDictionary, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -896,7 +896,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ILanguageDatabaseInternal: ILanguageDatabase, IDisposable
+	internal partial class ILanguageDatabaseInternal: ILanguageDatabase, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -915,7 +915,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IParagraphLineInternal: IParagraphLine, IDisposable
+	internal partial class IParagraphLineInternal: IParagraphLine, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -938,7 +938,7 @@ namespace GarroNo
 	/// Collection of IParagraphLine items. After Dispose, GetEnumerator throws instead of building
 	/// an enumerator.
 	/// </summary>
-	internal class IParagraphLinesInternal: IParagraphLines, IIterable<IParagraphLine>, IDisposable
+	internal partial class IParagraphLinesInternal: IParagraphLines, IIterable<IParagraphLine>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -965,7 +965,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IWordInternal: IWord, IDisposable
+	internal partial class IWordInternal: IWord, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -988,7 +988,7 @@ namespace GarroNo
 	/// Collection of IWord items. After Dispose, GetEnumerator throws instead of building an
 	/// enumerator.
 	/// </summary>
-	internal class IWordsInternal: IWords, IIterable<IWord>, IDisposable
+	internal partial class IWordsInternal: IWords, IIterable<IWord>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1015,7 +1015,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITabPositionInternal: ITabPosition, IDisposable
+	internal partial class ITabPositionInternal: ITabPosition, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1038,7 +1038,7 @@ namespace GarroNo
 	/// Collection of ITabPosition items. After Dispose, GetEnumerator throws instead of building an
 	/// enumerator.
 	/// </summary>
-	internal class ITabPositionsInternal: ITabPositions, IIterable<ITabPosition>, IDisposable
+	internal partial class ITabPositionsInternal: ITabPositions, IIterable<ITabPosition>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1065,7 +1065,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IHyperlinkInternal: IHyperlink, IDisposable
+	internal partial class IHyperlinkInternal: IHyperlink, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1084,7 +1084,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IParagraphStyleInternal: IParagraphStyle, IDisposable
+	internal partial class IParagraphStyleInternal: IParagraphStyle, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1103,7 +1103,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IListLevelInternal: IListLevel, IDisposable
+	internal partial class IListLevelInternal: IListLevel, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1126,7 +1126,7 @@ namespace GarroNo
 	/// The items enumerated here are IListLevel values. After Dispose, GetEnumerator throws instead
 	/// of building an enumerator.
 	/// </summary>
-	internal class IListInternal: IList, IIterable<IListLevel>, IDisposable
+	internal partial class IListInternal: IList, IIterable<IListLevel>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1155,7 +1155,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IListParamsInternal: ListParams, IDisposable
+	internal partial class IListParamsInternal: ListParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1174,7 +1174,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IParagraphInternal: IParagraph, IDisposable
+	internal partial class IParagraphInternal: IParagraph, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1197,7 +1197,7 @@ namespace GarroNo
 	/// Collection of IParagraph items. After Dispose, GetEnumerator throws instead of building an
 	/// enumerator.
 	/// </summary>
-	internal class IParagraphsInternal: IParagraphs, IIterable<IParagraph>, IDisposable
+	internal partial class IParagraphsInternal: IParagraphs, IIterable<IParagraph>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1224,7 +1224,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITextOrientationInternal: ITextOrientation, IDisposable
+	internal partial class ITextOrientationInternal: ITextOrientation, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1243,7 +1243,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITextInternal: IText, IDisposable
+	internal partial class ITextInternal: IText, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1262,7 +1262,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITextBlockAnalysisParamsInternal: TextBlockAnalysisParams, IDisposable
+	internal partial class ITextBlockAnalysisParamsInternal: TextBlockAnalysisParams, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1281,7 +1281,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITextBlockInternal: ITextBlock, IDisposable
+	internal partial class ITextBlockInternal: ITextBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1300,7 +1300,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IBarcodeSymbolInternal: IBarcodeSymbol, IDisposable
+	internal partial class IBarcodeSymbolInternal: IBarcodeSymbol, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1323,7 +1323,7 @@ namespace GarroNo
 	/// The items enumerated here are IBarcodeSymbol values. After Dispose, GetEnumerator throws
 	/// instead of building an enumerator.
 	/// </summary>
-	internal class IBarcodeTextInternal: IBarcodeText, IIterable<IBarcodeSymbol>, IDisposable
+	internal partial class IBarcodeTextInternal: IBarcodeText, IIterable<IBarcodeSymbol>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1350,7 +1350,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IBarcodeBlockInternal: IBarcodeBlock, IDisposable
+	internal partial class IBarcodeBlockInternal: IBarcodeBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1369,7 +1369,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IRasterPictureBlockInternal: IRasterPictureBlock, IDisposable
+	internal partial class IRasterPictureBlockInternal: IRasterPictureBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1388,7 +1388,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITableCellInternal: ITableCell, IDisposable
+	internal partial class ITableCellInternal: ITableCell, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1411,7 +1411,7 @@ namespace GarroNo
 	/// Collection of ITableCell items. After Dispose, GetEnumerator throws instead of building an
 	/// enumerator.
 	/// </summary>
-	internal class ITableCellsInternal: ITableCells, IIterable<ITableCell>, IDisposable
+	internal partial class ITableCellsInternal: ITableCells, IIterable<ITableCell>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1438,7 +1438,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITableSeparatorInternal: ITableSeparator, IDisposable
+	internal partial class ITableSeparatorInternal: ITableSeparator, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1461,7 +1461,7 @@ namespace GarroNo
 	/// Collection of ITableSeparator items. After Dispose, GetEnumerator throws instead of building
 	/// an enumerator.
 	/// </summary>
-	internal class ITableSeparatorsInternal: ITableSeparators, IIterable<ITableSeparator>, IDisposable
+	internal partial class ITableSeparatorsInternal: ITableSeparators, IIterable<ITableSeparator>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1488,7 +1488,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ITableBlockInternal: ITableBlock, IDisposable
+	internal partial class ITableBlockInternal: ITableBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1507,7 +1507,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ICheckmarkTrainingDataInternal: ICheckmarkTrainingData, IDisposable
+	internal partial class ICheckmarkTrainingDataInternal: ICheckmarkTrainingData, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1526,7 +1526,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ICheckmarkBlockInternal: ICheckmarkBlock, IDisposable
+	internal partial class ICheckmarkBlockInternal: ICheckmarkBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1549,7 +1549,7 @@ namespace GarroNo
 	/// The items enumerated here are ICheckmarkBlock values. After Dispose, GetEnumerator throws
 	/// instead of building an enumerator.
 	/// </summary>
-	internal class ICheckmarkGroupInternal: ICheckmarkGroup, IIterable<ICheckmarkBlock>, IDisposable
+	internal partial class ICheckmarkGroupInternal: ICheckmarkGroup, IIterable<ICheckmarkBlock>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1576,7 +1576,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class ISeparatorBlockInternal: ISeparatorBlock, IDisposable
+	internal partial class ISeparatorBlockInternal: ISeparatorBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1599,7 +1599,7 @@ namespace GarroNo
 	/// The items enumerated here are ISeparatorBlock values. After Dispose, GetEnumerator throws
 	/// instead of building an enumerator.
 	/// </summary>
-	internal class ISeparatorGroupInternal: ISeparatorGroup, IIterable<ISeparatorBlock>, IDisposable
+	internal partial class ISeparatorGroupInternal: ISeparatorGroup, IIterable<ISeparatorBlock>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1626,7 +1626,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IVectorPictureBlockInternal: IVectorPictureBlock, IDisposable
+	internal partial class IVectorPictureBlockInternal: IVectorPictureBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1645,7 +1645,7 @@ namespace GarroNo
 		}
 	}
 
-	internal class IAutoAnalysisBlockInternal: IAutoAnalysisBlock, IDisposable
+	internal partial class IAutoAnalysisBlockInternal: IAutoAnalysisBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1668,7 +1668,7 @@ namespace GarroNo
 	/// This wrapper covers the general IBlock type, which is the item type that ILayoutBlocks
 	/// enumerates.
 	/// </summary>
-	internal class IBlockInternal: IBlock, IDisposable
+	internal partial class IBlockInternal: IBlock, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1691,7 +1691,7 @@ namespace GarroNo
 	/// Collection of IBlock items. Items of any block kind arrive typed as IBlock, and
 	/// GetEnumerator throws after Dispose.
 	/// </summary>
-	internal class ILayoutBlocksInternal: ILayoutBlocks, IIterable<IBlock>, IDisposable
+	internal partial class ILayoutBlocksInternal: ILayoutBlocks, IIterable<IBlock>, IDisposable
 	{
 		private bool _isDisposed;
 
@@ -1722,7 +1722,7 @@ namespace GarroNo
 	/// This is the last wrapper in the file, and its Dispose follows the same release sequence as
 	/// all the others.
 	/// </summary>
-	internal class ISortingBlocksParamsInternal: SortingBlocksParams, IDisposable
+	internal partial class ISortingBlocksParamsInternal: SortingBlocksParams, IDisposable
 	{
 		private bool _isDisposed;
 
