@@ -489,7 +489,7 @@ namespace GarroNo
         /// </summary>
         internal static global::GarroNo.IParagraph __CreateInstanceNoHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IParagraph.IParagraphInternal(native.ToPointer(), skipVTables, false);
+            return new global::GarroNo.IParagraphInternal(native.ToPointer(), skipVTables, false);
         }
         
         /// <summary>
@@ -498,7 +498,7 @@ namespace GarroNo
         /// </summary>
         internal static global::GarroNo.IParagraph __CreateInstanceFromHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IParagraph.IParagraphInternal(native.ToPointer(), skipVTables, true);
+            return new global::GarroNo.IParagraphInternal(native.ToPointer(), skipVTables, true);
         }
         
         /// <summary>
@@ -838,12 +838,12 @@ namespace GarroNo
 
         internal static global::GarroNo.IParagraphs __CreateInstanceNoHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IParagraphs.IParagraphsInternal(native.ToPointer(), skipVTables, false);
+            return new global::GarroNo.IParagraphsInternal(native.ToPointer(), skipVTables, false);
         }
         
         internal static global::GarroNo.IParagraphs __CreateInstanceFromHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IParagraphs.IParagraphsInternal(native.ToPointer(), skipVTables, true);
+            return new global::GarroNo.IParagraphsInternal(native.ToPointer(), skipVTables, true);
         }
         
         /// <summary>
@@ -1088,14 +1088,14 @@ namespace GarroNo
         internal static unsafe global::GarroNo.IWordRecognitionVariant __CreateInstanceNoHook(
             global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IWordRecognitionVariant.IWordRecognitionVariantInternal(
+            return new global::GarroNo.IWordRecognitionVariantInternal(
                 native.ToPointer(), skipVTables, false);
         }
 
         internal static unsafe global::GarroNo.IWordRecognitionVariant __CreateInstanceFromHook(
             global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IWordRecognitionVariant.IWordRecognitionVariantInternal(
+            return new global::GarroNo.IWordRecognitionVariantInternal(
                 native.ToPointer(), skipVTables, true);
         }
 
@@ -1306,12 +1306,12 @@ namespace GarroNo
 
         internal static global::GarroNo.IList __CreateInstanceNoHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IList.IListInternal(native.ToPointer(), skipVTables, false);
+            return new global::GarroNo.IListInternal(native.ToPointer(), skipVTables, false);
         }
         
         internal static global::GarroNo.IList __CreateInstanceFromHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IList.IListInternal(native.ToPointer(), skipVTables, true);
+            return new global::GarroNo.IListInternal(native.ToPointer(), skipVTables, true);
         }
         
         /// <summary>

@@ -8,7 +8,7 @@ namespace GarroNo
     /// <summary>
     /// Derives from IDictionaryDescription and describes an internal user dictionary.
     /// </summary>
-    public unsafe abstract class IUserDictionaryDescription : GarroNo.IDictionaryDescription, IDisposable
+    public unsafe abstract partial class IUserDictionaryDescription : GarroNo.IDictionaryDescription, IDisposable
     {
         /// <summary>
         /// Mirrors the native object layout: eight bytes holding only the vtable pointer at offset
@@ -253,7 +253,7 @@ namespace GarroNo
     /// Derives from IDictionaryDescription and describes an internal dictionary
     /// containing regular expressions.
     /// </summary>
-    public unsafe abstract class IRegExpDictionaryDescription : GarroNo.IDictionaryDescription, IDisposable
+    public unsafe abstract partial class IRegExpDictionaryDescription : GarroNo.IDictionaryDescription, IDisposable
     {
         /// <summary>
         /// Same eight byte layout as the native object, a single vtable pointer at offset zero.
@@ -448,7 +448,7 @@ namespace GarroNo
     /// <summary>
     /// Derives from IDictionaryDescription and describes an external dictionary.
     /// </summary>
-    public unsafe abstract class IExternalDictionaryDescription : GarroNo.IDictionaryDescription, IDisposable
+    public unsafe abstract partial class IExternalDictionaryDescription : GarroNo.IDictionaryDescription, IDisposable
     {
         /// <summary>
         /// Same eight byte layout as the native object, a single vtable pointer at offset zero.

@@ -360,7 +360,7 @@ namespace GarroNo
         /// </summary>
         internal static unsafe IBarcodeBlock __CreateInstanceNoHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IBarcodeBlock.IBarcodeBlockInternal((void*)native, skipVTables, false);
+            return new global::GarroNo.IBarcodeBlockInternal((void*)native, skipVTables, false);
         }
 
         /// <summary>
@@ -369,7 +369,7 @@ namespace GarroNo
         /// </summary>
         internal static unsafe IBarcodeBlock __CreateInstanceFromHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IBarcodeBlock.IBarcodeBlockInternal((void*)native, skipVTables, true);
+            return new global::GarroNo.IBarcodeBlockInternal((void*)native, skipVTables, true);
         }
 
         /// <summary>
@@ -726,12 +726,12 @@ namespace GarroNo
 
         internal static unsafe IPlainText __CreateInstanceNoHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IPlainText.IPlainTextInternal((void*)native, skipVTables, false);
+            return new global::GarroNo.IPlainTextInternal((void*)native, skipVTables, false);
         }
 
         internal static unsafe IPlainText __CreateInstanceFromHook(global::System.IntPtr native, bool skipVTables = false)
         {
-            return new global::GarroNo.IPlainText.IPlainTextInternal((void*)native, skipVTables, true);
+            return new global::GarroNo.IPlainTextInternal((void*)native, skipVTables, true);
         }
 
         /// <summary>
@@ -987,13 +987,13 @@ namespace GarroNo
         internal static unsafe IBusinessCardFieldComponent __CreateInstanceNoHook(global::System.IntPtr native,
             bool skipVTables = false)
         {
-            return new global::GarroNo.IBusinessCardFieldComponent.IBusinessCardFieldComponentInternal((void*)native, skipVTables, false);
+            return new global::GarroNo.IBusinessCardFieldComponentInternal((void*)native, skipVTables, false);
         }
 
         internal static unsafe IBusinessCardFieldComponent __CreateInstanceFromHook(global::System.IntPtr native,
             bool skipVTables = false)
         {
-            return new global::GarroNo.IBusinessCardFieldComponent.IBusinessCardFieldComponentInternal((void*)native, skipVTables, true);
+            return new global::GarroNo.IBusinessCardFieldComponentInternal((void*)native, skipVTables, true);
         }
 
         /// <summary>

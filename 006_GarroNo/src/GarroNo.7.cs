@@ -709,7 +709,7 @@ namespace GarroNo
         public abstract int GetCurrentPageIndex();
     }
 
-    public unsafe abstract class ISplitRegions : global::GarroNo.IEnumerable, System.IDisposable
+    public unsafe abstract partial class ISplitRegions : global::GarroNo.IEnumerable, System.IDisposable
     {
         private static Delegates.Func_int_IntPtr_IntPtr _GetEnumeratorDelegateInstance;
 

@@ -219,7 +219,7 @@ namespace GarroNo
         }
     }
 
-    public abstract unsafe class ImageDocument : GarroNo.IImageDocument
+    public abstract unsafe partial class ImageDocument : GarroNo.IImageDocument
     {
         public abstract event IImageDocumentEvents_TransformationMadeEventHandler TransformationMade;
 
@@ -252,7 +252,7 @@ namespace GarroNo
         }
     }
 
-    public abstract unsafe class ImageProcessingParams : GarroNo.IImageProcessingParams
+    public abstract unsafe partial class ImageProcessingParams : GarroNo.IImageProcessingParams
     {
         internal ImageProcessingParams(void* native) : base(native, false)
         {

@@ -383,7 +383,7 @@ namespace GarroNo
     /// This abstract wrapper over a native author collection gives indexed access, a count and
     /// add/delete operations. The concrete IAuthorsListInternal supplies the implementations.
     /// </summary>
-    public unsafe abstract class IAuthorsList : IEnumerable, IDisposable
+    public unsafe abstract partial class IAuthorsList : IEnumerable, IDisposable
     {
         #region IUnknown
 
@@ -835,7 +835,7 @@ namespace GarroNo
     /// This abstract wrapper over the native name/value metadata dictionary offers lookup by name,
     /// indexed items, and add/delete.
     /// </summary>
-    public unsafe abstract class IDocumentInformationDictionary : IEnumerable, IDisposable
+    public unsafe abstract partial class IDocumentInformationDictionary : IEnumerable, IDisposable
     {
         #region IUnknown
 

@@ -64,7 +64,7 @@ namespace GarroNo
 
     internal unsafe partial class IAuthorsListInternal
     {
-        internal IAuthorsListInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IAuthorsListInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -81,7 +81,7 @@ namespace GarroNo
 
     internal unsafe partial class IAutoAnalysisBlockInternal
     {
-        internal IAutoAnalysisBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IAutoAnalysisBlockInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -112,7 +112,7 @@ namespace GarroNo
 
     internal unsafe partial class IBarcodeBlockInternal
     {
-        internal IBarcodeBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IBarcodeBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -214,7 +214,7 @@ namespace GarroNo
 
     internal unsafe partial class IBarcodeTextInternal
     {
-        internal IBarcodeTextInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IBarcodeTextInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -228,7 +228,7 @@ namespace GarroNo
 
     internal unsafe partial class IBaseLanguageInternal
     {
-        internal IBaseLanguageInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IBaseLanguageInternal(void* native, bool skipVTables = false, bool callFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -255,7 +255,7 @@ namespace GarroNo
 
     internal unsafe partial class IBaseLanguagesInternal
     {
-        internal IBaseLanguagesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IBaseLanguagesInternal(void* native, bool skipVTables = false, bool callFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -334,7 +334,7 @@ namespace GarroNo
 
     internal unsafe partial class IBusinessCardFieldInternal
     {
-        internal IBusinessCardFieldInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IBusinessCardFieldInternal(void* native, bool skipVTables = false, bool onWrapperCreationHook = false) : base(native, skipVTables)
         {
         }
 
@@ -370,7 +370,7 @@ namespace GarroNo
 
     internal unsafe partial class IBusinessCardsInternal
     {
-        internal IBusinessCardsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IBusinessCardsInternal(void* native, bool skipVTables = false, bool onWrapperCreationHook = false) : base(native, skipVTables)
         {
         }
 
@@ -397,7 +397,7 @@ namespace GarroNo
 
     internal unsafe partial class ICategoriesInternal
     {
-        internal ICategoriesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICategoriesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -473,7 +473,7 @@ namespace GarroNo
 
     internal unsafe partial class IChangesInternal
     {
-        internal IChangesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IChangesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -486,7 +486,7 @@ namespace GarroNo
 
     internal unsafe partial class ICharacterRecognitionVariantInternal
     {
-        internal ICharacterRecognitionVariantInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ICharacterRecognitionVariantInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -503,7 +503,7 @@ namespace GarroNo
 
     internal unsafe partial class ICharacterRecognitionVariantsInternal
     {
-        internal ICharacterRecognitionVariantsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICharacterRecognitionVariantsInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -517,7 +517,7 @@ namespace GarroNo
 
     internal unsafe partial class ICharParamsInternal
     {
-        internal ICharParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ICharParamsInternal(void* native, bool skipVTables = false, bool isHooked = false) : base(native, skipVTables)
         {
         }
 
@@ -582,7 +582,7 @@ namespace GarroNo
 
     internal unsafe partial class ICheckmarkBlockInternal
     {
-        internal ICheckmarkBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICheckmarkBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -631,7 +631,7 @@ namespace GarroNo
 
     internal unsafe partial class ICheckmarkGroupInternal
     {
-        internal ICheckmarkGroupInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICheckmarkGroupInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -672,7 +672,7 @@ namespace GarroNo
 
     internal unsafe partial class ICheckmarkTrainingDataInternal
     {
-        internal ICheckmarkTrainingDataInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ICheckmarkTrainingDataInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -717,7 +717,7 @@ namespace GarroNo
 
     internal unsafe partial class IClassificationObjectsInternal
     {
-        internal IClassificationObjectsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IClassificationObjectsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -746,7 +746,7 @@ namespace GarroNo
 
     internal unsafe partial class IClassificationResultsInternal
     {
-        internal IClassificationResultsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IClassificationResultsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -776,7 +776,7 @@ namespace GarroNo
 
     internal unsafe partial class IComparatorInternal
     {
-        internal IComparatorInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IComparatorInternal(void* native, bool skipVTables = false, bool hook = false) : base(native, skipVTables)
         {
         }
 
@@ -790,7 +790,7 @@ namespace GarroNo
 
     internal unsafe partial class IComparisonParamsInternal
     {
-        internal IComparisonParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IComparisonParamsInternal(void* native, bool skipVTables = false, bool hook = false) : base(native)
         {
         }
 
@@ -872,7 +872,7 @@ namespace GarroNo
 
     internal unsafe partial class ICRDocumentInternal
     {
-        internal ICRDocumentInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICRDocumentInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -941,7 +941,7 @@ namespace GarroNo
 
     internal unsafe partial class ICRPageInternal
     {
-        internal ICRPageInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICRPageInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -1025,7 +1025,7 @@ namespace GarroNo
 
     internal unsafe partial class ICRRectangleInternal
     {
-        internal ICRRectangleInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ICRRectangleInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1049,7 +1049,7 @@ namespace GarroNo
 
     internal unsafe partial class ICustomFontSetInternal
     {
-        internal ICustomFontSetInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ICustomFontSetInternal(void* native, bool skipVTables = false, bool hook = false) : base(native)
         {
         }
 
@@ -1066,7 +1066,7 @@ namespace GarroNo
 
     internal unsafe partial class IDetectedLanguageInternal
     {
-        internal IDetectedLanguageInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IDetectedLanguageInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1079,7 +1079,7 @@ namespace GarroNo
 
     internal unsafe partial class IDetectedLanguagesInternal
     {
-        internal IDetectedLanguagesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IDetectedLanguagesInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1093,7 +1093,7 @@ namespace GarroNo
 
     internal unsafe partial class IDictionaryDescriptionInternal
     {
-        internal IDictionaryDescriptionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IDictionaryDescriptionInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1111,7 +1111,7 @@ namespace GarroNo
 
     internal unsafe partial class IDictionaryDescriptionsInternal
     {
-        internal IDictionaryDescriptionsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IDictionaryDescriptionsInternal(void* native, bool skipVTables = false, bool callFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1128,7 +1128,7 @@ namespace GarroNo
 
     internal unsafe partial class IDictionaryInternal
     {
-        internal IDictionaryInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IDictionaryInternal(void* native, bool skipVTables = false, bool callFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1149,7 +1149,7 @@ namespace GarroNo
 
     internal unsafe partial class IDocumentContentInfoInternal
     {
-        internal IDocumentContentInfoInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IDocumentContentInfoInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1179,7 +1179,7 @@ namespace GarroNo
 
     internal unsafe partial class IDocumentContentInfoWritingParamsInternal
     {
-        internal IDocumentContentInfoWritingParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IDocumentContentInfoWritingParamsInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -1206,7 +1206,7 @@ namespace GarroNo
 
     internal unsafe partial class IDocumentInformationDictionaryInternal
     {
-        internal IDocumentInformationDictionaryInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IDocumentInformationDictionaryInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1494,7 +1494,7 @@ namespace GarroNo
 
     internal unsafe partial class IEnumDictionaryWordsInternal
     {
-        internal IEnumDictionaryWordsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IEnumDictionaryWordsInternal(void* native, bool skipVTables = false, bool callFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1507,7 +1507,7 @@ namespace GarroNo
 
     internal unsafe partial class IEnumerableInternal
     {
-        internal IEnumerableInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IEnumerableInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1556,7 +1556,7 @@ namespace GarroNo
 
     internal unsafe partial class IExternalDictionaryDescriptionInternal
     {
-        internal IExternalDictionaryDescriptionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IExternalDictionaryDescriptionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1617,7 +1617,7 @@ namespace GarroNo
 
     internal unsafe partial class IFontFormattingDetectionParamsInternal
     {
-        internal IFontFormattingDetectionParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IFontFormattingDetectionParamsInternal(void* native, bool skipVTables = false, bool hook = false) : base(native)
         {
         }
 
@@ -1657,7 +1657,7 @@ namespace GarroNo
 
     internal unsafe partial class IFontSetInternal
     {
-        internal IFontSetInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IFontSetInternal(void* native, bool skipVTables = false, bool hook = false) : base(native)
         {
         }
 
@@ -1720,7 +1720,7 @@ namespace GarroNo
 
     internal unsafe partial class IFuzzyStringsInternal
     {
-        internal IFuzzyStringsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IFuzzyStringsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1806,7 +1806,7 @@ namespace GarroNo
 
     internal unsafe partial class IHyperlinkInternal
     {
-        internal IHyperlinkInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IHyperlinkInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -1838,6 +1838,8 @@ namespace GarroNo
         }
 
         internal uint Release() => ReleaseNative(__Instance);
+
+        internal uint AddRef() => AddRefNative(__Instance);
 
         public override global::GarroNo.IEngine GetApplication() => throw NotInstalled();
         public override bool GetIsInMemory() => throw NotInstalled();
@@ -1984,11 +1986,13 @@ namespace GarroNo
 
     internal unsafe partial class IIntsCollectionInternal
     {
-        internal IIntsCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IIntsCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
         internal uint Release() => ReleaseNative(__Instance);
+
+        internal uint AddRef() => AddRefNative(__Instance);
 
         public override int GetElement(int Index) => throw NotInstalled();
         public override void PutElement(int Index, int Value) => throw NotInstalled();
@@ -2022,7 +2026,7 @@ namespace GarroNo
 
     internal unsafe partial class ILanguageDatabaseInternal
     {
-        internal ILanguageDatabaseInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ILanguageDatabaseInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2041,7 +2045,7 @@ namespace GarroNo
 
     internal unsafe partial class ILayoutBlocksInternal
     {
-        internal ILayoutBlocksInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ILayoutBlocksInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2059,7 +2063,7 @@ namespace GarroNo
 
     internal unsafe partial class ILayoutInternal
     {
-        internal ILayoutInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ILayoutInternal(void* native, bool skipVTables = false, bool isFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2114,7 +2118,7 @@ namespace GarroNo
 
     internal unsafe partial class ILicensesInternal
     {
-        internal ILicensesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ILicensesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2140,7 +2144,7 @@ namespace GarroNo
 
     internal unsafe partial class IListInternal
     {
-        internal IListInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IListInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2156,7 +2160,7 @@ namespace GarroNo
 
     internal unsafe partial class IListLevelInternal
     {
-        internal IListLevelInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IListLevelInternal(void* native, bool skipVTables = false, bool isHooked = false) : base(native, skipVTables)
         {
         }
 
@@ -2210,7 +2214,7 @@ namespace GarroNo
 
     internal unsafe partial class IMrzDataInternal
     {
-        internal IMrzDataInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IMrzDataInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2233,7 +2237,7 @@ namespace GarroNo
 
     internal unsafe partial class IMrzFieldInternal
     {
-        internal IMrzFieldInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IMrzFieldInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2267,7 +2271,7 @@ namespace GarroNo
 
     internal unsafe partial class IMrzLineInternal
     {
-        internal IMrzLineInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IMrzLineInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2320,7 +2324,7 @@ namespace GarroNo
 
     internal unsafe partial class IMultiProcessingParamsInternal
     {
-        internal IMultiProcessingParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IMultiProcessingParamsInternal(void* native, bool skipVTables = false, bool hook = false) : base(native, skipVTables)
         {
         }
 
@@ -2399,7 +2403,7 @@ namespace GarroNo
 
     internal unsafe partial class IOfficeConvertersInternal
     {
-        internal IOfficeConvertersInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IOfficeConvertersInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2602,7 +2606,7 @@ namespace GarroNo
 
     internal unsafe partial class IPaperSizeParamsInternal
     {
-        internal IPaperSizeParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IPaperSizeParamsInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -2686,7 +2690,7 @@ namespace GarroNo
 
     internal unsafe partial class IParagraphLinesInternal
     {
-        internal IParagraphLinesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IParagraphLinesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2734,7 +2738,7 @@ namespace GarroNo
 
     internal unsafe partial class IParagraphsInternal
     {
-        internal IParagraphsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IParagraphsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2792,7 +2796,7 @@ namespace GarroNo
 
     internal unsafe partial class IPDFAttachmentsInternal
     {
-        internal IPDFAttachmentsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IPDFAttachmentsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -2810,7 +2814,7 @@ namespace GarroNo
 
     internal unsafe partial class IPDFEncryptionInfoInternal
     {
-        internal IPDFEncryptionInfoInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IPDFEncryptionInfoInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -3003,7 +3007,7 @@ namespace GarroNo
 
     internal unsafe partial class IPDFPicturesInternal
     {
-        internal IPDFPicturesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IPDFPicturesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3180,7 +3184,7 @@ namespace GarroNo
 
     internal unsafe partial class IPredefinedLanguageInternal
     {
-        internal IPredefinedLanguageInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IPredefinedLanguageInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3195,7 +3199,7 @@ namespace GarroNo
 
     internal unsafe partial class IPredefinedLanguagesInternal
     {
-        internal IPredefinedLanguagesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IPredefinedLanguagesInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3271,7 +3275,7 @@ namespace GarroNo
 
     internal unsafe partial class IProcessingEventsInternal
     {
-        internal IProcessingEventsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IProcessingEventsInternal(void* native, bool skipVTables = false, bool hook = false) : base(native, skipVTables)
         {
         }
 
@@ -3284,7 +3288,7 @@ namespace GarroNo
 
     internal unsafe partial class IRasterPictureBlockInternal
     {
-        internal IRasterPictureBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IRasterPictureBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3456,7 +3460,7 @@ namespace GarroNo
 
     internal unsafe partial class IRegionsCollectionInternal
     {
-        internal IRegionsCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IRegionsCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3545,7 +3549,7 @@ namespace GarroNo
 
     internal unsafe partial class IScanManagerInternal
     {
-        internal IScanManagerInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IScanManagerInternal(void* native, bool skipVTables = false, bool isFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3604,7 +3608,7 @@ namespace GarroNo
 
     internal unsafe partial class IScanSourceSettingsInternal
     {
-        internal IScanSourceSettingsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IScanSourceSettingsInternal(void* native, bool skipVTables = false, bool isFromHook = false) : base(native)
         {
         }
 
@@ -3651,7 +3655,7 @@ namespace GarroNo
 
     internal unsafe partial class IScanSourcesInternal
     {
-        internal IScanSourcesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IScanSourcesInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3665,7 +3669,7 @@ namespace GarroNo
 
     internal unsafe partial class ISeparatorBlockInternal
     {
-        internal ISeparatorBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ISeparatorBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3709,7 +3713,7 @@ namespace GarroNo
 
     internal unsafe partial class ISeparatorGroupInternal
     {
-        internal ISeparatorGroupInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ISeparatorGroupInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3746,7 +3750,7 @@ namespace GarroNo
 
     internal unsafe partial class ISortingBlocksParamsInternal
     {
-        internal ISortingBlocksParamsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ISortingBlocksParamsInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -3779,7 +3783,7 @@ namespace GarroNo
 
     internal unsafe partial class ISplitRegionsInternal
     {
-        internal ISplitRegionsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ISplitRegionsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3794,7 +3798,7 @@ namespace GarroNo
 
     internal unsafe partial class IStandardDictionaryDescriptionInternal
     {
-        internal IStandardDictionaryDescriptionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IStandardDictionaryDescriptionInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native)
         {
         }
 
@@ -3816,7 +3820,7 @@ namespace GarroNo
 
     internal unsafe partial class IStringsCollectionInternal
     {
-        internal IStringsCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IStringsCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3907,7 +3911,7 @@ namespace GarroNo
 
     internal unsafe partial class ISystemFontSetInternal
     {
-        internal ISystemFontSetInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ISystemFontSetInternal(void* native, bool skipVTables = false, bool hook = false) : base(native)
         {
         }
 
@@ -3946,7 +3950,7 @@ namespace GarroNo
 
     internal unsafe partial class ITableBlockInternal
     {
-        internal ITableBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITableBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -3999,7 +4003,7 @@ namespace GarroNo
 
     internal unsafe partial class ITableCellsInternal
     {
-        internal ITableCellsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITableCellsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4016,7 +4020,7 @@ namespace GarroNo
 
     internal unsafe partial class ITableSeparatorInternal
     {
-        internal ITableSeparatorInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ITableSeparatorInternal(void* native, bool skipVTables = false, bool onWrapperCreationHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4032,7 +4036,7 @@ namespace GarroNo
 
     internal unsafe partial class ITableSeparatorsInternal
     {
-        internal ITableSeparatorsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITableSeparatorsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4064,7 +4068,7 @@ namespace GarroNo
 
     internal unsafe partial class ITabPositionsInternal
     {
-        internal ITabPositionsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITabPositionsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4096,7 +4100,7 @@ namespace GarroNo
 
     internal unsafe partial class ITextBlockInternal
     {
-        internal ITextBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITextBlockInternal(void* native, bool skipVTables = false, bool onWrapperCreationHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4265,7 +4269,7 @@ namespace GarroNo
 
     internal unsafe partial class ITextOrientationInternal
     {
-        internal ITextOrientationInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal ITextOrientationInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4345,7 +4349,7 @@ namespace GarroNo
 
     internal unsafe partial class ITrainingImagesCollectionInternal
     {
-        internal ITrainingImagesCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITrainingImagesCollectionInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4390,7 +4394,7 @@ namespace GarroNo
 
     internal unsafe partial class ITrainingResultsInternal
     {
-        internal ITrainingResultsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal ITrainingResultsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4457,7 +4461,7 @@ namespace GarroNo
 
     internal unsafe partial class IVectorPictureBlockInternal
     {
-        internal IVectorPictureBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IVectorPictureBlockInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4489,7 +4493,7 @@ namespace GarroNo
 
     internal unsafe partial class IWordInternal
     {
-        internal IWordInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native, skipVTables)
+        internal IWordInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4523,7 +4527,7 @@ namespace GarroNo
 
     internal unsafe partial class IWordRecognitionVariantsInternal
     {
-        internal IWordRecognitionVariantsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IWordRecognitionVariantsInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4537,7 +4541,7 @@ namespace GarroNo
 
     internal unsafe partial class IWordsInternal
     {
-        internal IWordsInternal(void* native, bool skipVTables = false, bool fromHook = false) : base(native)
+        internal IWordsInternal(void* native, bool skipVTables = false, bool calledFromHook = false) : base(native, skipVTables)
         {
         }
 
@@ -4661,6 +4665,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IAltoExportParams
     {
+        protected IAltoExportParams()
+        {
+        }
+
         private protected IAltoExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4695,10 +4703,45 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[5];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnErrorDelegateInstance = _OnErrorDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnProgressDelegateInstance = _OnProgressDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * sizeof(void*));
+                for (int i = 0; i < 5; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IAuthorInfo
     {
+        protected IAuthorInfo()
+        {
+        }
+
         private protected IAuthorInfo(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4716,8 +4759,48 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IAuthorsList
+    {
+        protected IAuthorsList()
+        {
+        }
+
+        private protected IAuthorsList(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IAutoAnalysisBlock
+    {
+        protected IAutoAnalysisBlock()
+        {
+        }
+
+        private protected IAutoAnalysisBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IBarcodeBlock
+    {
+        protected IBarcodeBlock()
+        {
+        }
+
+        private protected IBarcodeBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IBarcodeParams
     {
+        protected IBarcodeParams()
+        {
+        }
+
         private protected IBarcodeParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4737,6 +4820,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IBarcodeSymbol
     {
+        protected IBarcodeSymbol()
+        {
+        }
+
         private protected IBarcodeSymbol(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4754,8 +4841,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IBarcodeText
+    {
+        protected IBarcodeText()
+        {
+        }
+
+        private protected IBarcodeText(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IBaseLanguage
     {
+        protected IBaseLanguage()
+        {
+        }
+
         private protected IBaseLanguage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4773,8 +4876,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IBaseLanguages
+    {
+        protected IBaseLanguages()
+        {
+        }
+
+        private protected IBaseLanguages(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IBatchProcessor
     {
+        protected IBatchProcessor()
+        {
+        }
+
         private protected IBatchProcessor(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4794,6 +4913,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IBlock
     {
+        protected IBlock()
+        {
+        }
+
         private protected IBlock(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4813,6 +4936,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IBusinessCard
     {
+        protected IBusinessCard()
+        {
+        }
+
         private protected IBusinessCard(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4832,6 +4959,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IBusinessCardField
     {
+        protected IBusinessCardField()
+        {
+        }
+
         private protected IBusinessCardField(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4851,6 +4982,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IBusinessCardFieldComponent
     {
+        protected IBusinessCardFieldComponent()
+        {
+        }
+
         private protected IBusinessCardFieldComponent(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4868,8 +5003,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IBusinessCards
+    {
+        protected IBusinessCards()
+        {
+        }
+
+        private protected IBusinessCards(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IBusinessCardSynthesisParams
     {
+        protected IBusinessCardSynthesisParams()
+        {
+        }
+
         private protected IBusinessCardSynthesisParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4887,8 +5038,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ICategories
+    {
+        protected ICategories()
+        {
+        }
+
+        private protected ICategories(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ICategory
     {
+        protected ICategory()
+        {
+        }
+
         private protected ICategory(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4908,6 +5075,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IChange
     {
+        protected IChange()
+        {
+        }
+
         private protected IChange(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4927,6 +5098,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IChangeLocation
     {
+        protected IChangeLocation()
+        {
+        }
+
         private protected IChangeLocation(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4946,6 +5121,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IChangePosition
     {
+        protected IChangePosition()
+        {
+        }
+
         private protected IChangePosition(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4963,8 +5142,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IChanges
+    {
+        protected IChanges()
+        {
+        }
+
+        private protected IChanges(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ICharacterRecognitionVariant
     {
+        protected ICharacterRecognitionVariant()
+        {
+        }
+
         private protected ICharacterRecognitionVariant(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -4978,6 +5173,18 @@ namespace GarroNo
                 return;
             NativeToManagedMap.TryRemove(__Instance, out _);
             __Instance = global::System.IntPtr.Zero;
+        }
+
+    }
+
+    public abstract unsafe partial class ICharacterRecognitionVariants
+    {
+        protected ICharacterRecognitionVariants()
+        {
+        }
+
+        private protected ICharacterRecognitionVariants(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
         }
 
     }
@@ -5001,8 +5208,36 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ICheckmarkBlock
+    {
+        protected ICheckmarkBlock()
+        {
+        }
+
+        private protected ICheckmarkBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class ICheckmarkGroup
+    {
+        protected ICheckmarkGroup()
+        {
+        }
+
+        private protected ICheckmarkGroup(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ICheckmarkTrainingData
     {
+        protected ICheckmarkTrainingData()
+        {
+        }
+
         private protected ICheckmarkTrainingData(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5022,6 +5257,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IClassificationEngine
     {
+        protected IClassificationEngine()
+        {
+        }
+
         private protected IClassificationEngine(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5041,6 +5280,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IClassificationObject
     {
+        protected IClassificationObject()
+        {
+        }
+
         private protected IClassificationObject(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5058,8 +5301,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IClassificationObjects
+    {
+        protected IClassificationObjects()
+        {
+        }
+
+        private protected IClassificationObjects(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IClassificationResult
     {
+        protected IClassificationResult()
+        {
+        }
+
         private protected IClassificationResult(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5077,8 +5336,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IClassificationResults
+    {
+        protected IClassificationResults()
+        {
+        }
+
+        private protected IClassificationResults(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IColorObjectsProhibitingParams
     {
+        protected IColorObjectsProhibitingParams()
+        {
+        }
+
         private protected IColorObjectsProhibitingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5098,6 +5373,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IComparator
     {
+        protected IComparator()
+        {
+        }
+
         private protected IComparator(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5117,6 +5396,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IComparisonParams
     {
+        protected IComparisonParams()
+        {
+        }
+
         private protected IComparisonParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5136,6 +5419,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IComparisonResult
     {
+        protected IComparisonResult()
+        {
+        }
+
         private protected IComparisonResult(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5155,6 +5442,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IConfusionMatrix
     {
+        protected IConfusionMatrix()
+        {
+        }
+
         private protected IConfusionMatrix(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5174,6 +5465,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ICoordinatesConverter
     {
+        protected ICoordinatesConverter()
+        {
+        }
+
         private protected ICoordinatesConverter(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5193,6 +5488,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ICRDocument
     {
+        protected ICRDocument()
+        {
+        }
+
         private protected ICRDocument(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5227,10 +5526,46 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[6];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnProgressDelegateInstance = _OnProgressDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnWarningDelegateInstance = _OnWarningDelegateHook);
+                _Thunks[5] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnPageProcessedDelegateInstance = _OnPageProcessedDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(6 * sizeof(void*));
+                for (int i = 0; i < 6; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class ICRPage
     {
+        protected ICRPage()
+        {
+        }
+
         private protected ICRPage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5265,6 +5600,51 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[7];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnPageProcessedDelegateInstance = _OnPageProcessedDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnRegionProcessedDelegateInstance = _OnRegionProcessedDelegateHook);
+                _Thunks[5] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnWarningDelegateInstance = _OnWarningDelegateHook);
+                _Thunks[6] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnProgressDelegateInstance = _OnProgressDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(7 * sizeof(void*));
+                for (int i = 0; i < 7; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
+    }
+
+    public abstract unsafe partial class ICRPages
+    {
+        protected ICRPages()
+        {
+        }
+
+        private protected ICRPages(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
     }
 
     public abstract unsafe partial class ICRPagesEvents
@@ -5284,10 +5664,46 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[6];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_PageRemovedDelegateInstance = _PageRemovedDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_PageAddedDelegateInstance = _PageAddedDelegateHook);
+                _Thunks[5] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_PagesRenumberedDelegateInstance = _PagesRenumberedDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(6 * sizeof(void*));
+                for (int i = 0; i < 6; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class ICRRectangle
     {
+        protected ICRRectangle()
+        {
+        }
+
         private protected ICRRectangle(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5307,6 +5723,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ICustomFontSet
     {
+        protected ICustomFontSet()
+        {
+        }
+
         private protected ICustomFontSet(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5326,6 +5746,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IDetectedLanguage
     {
+        protected IDetectedLanguage()
+        {
+        }
+
         private protected IDetectedLanguage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5343,8 +5767,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IDetectedLanguages
+    {
+        protected IDetectedLanguages()
+        {
+        }
+
+        private protected IDetectedLanguages(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IDictionary
     {
+        protected IDictionary()
+        {
+        }
+
         private protected IDictionary(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5364,6 +5804,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IDictionaryDescription
     {
+        protected IDictionaryDescription()
+        {
+        }
+
         private protected IDictionaryDescription(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5381,8 +5825,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IDictionaryDescriptions
+    {
+        protected IDictionaryDescriptions()
+        {
+        }
+
+        private protected IDictionaryDescriptions(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IDocumentContentInfo
     {
+        protected IDocumentContentInfo()
+        {
+        }
+
         private protected IDocumentContentInfo(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5402,6 +5862,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IDocumentContentInfoWritingParams
     {
+        protected IDocumentContentInfoWritingParams()
+        {
+        }
+
         private protected IDocumentContentInfoWritingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5419,8 +5883,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IDocumentInformationDictionary
+    {
+        protected IDocumentInformationDictionary()
+        {
+        }
+
+        private protected IDocumentInformationDictionary(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IDocumentInformationDictionaryItem
     {
+        protected IDocumentInformationDictionaryItem()
+        {
+        }
+
         private protected IDocumentInformationDictionaryItem(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5440,6 +5920,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IDocumentProcessingParams
     {
+        protected IDocumentProcessingParams()
+        {
+        }
+
         private protected IDocumentProcessingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5459,6 +5943,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IDocumentStructureDetectionParams
     {
+        protected IDocumentStructureDetectionParams()
+        {
+        }
+
         private protected IDocumentStructureDetectionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5478,6 +5966,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEBookExportParams
     {
+        protected IEBookExportParams()
+        {
+        }
+
         private protected IEBookExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5497,6 +5989,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEmptyPageDetectionParams
     {
+        protected IEmptyPageDetectionParams()
+        {
+        }
+
         private protected IEmptyPageDetectionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5516,6 +6012,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEngine
     {
+        protected IEngine()
+        {
+        }
+
         private protected IEngine(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5535,6 +6035,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEngineLoader
     {
+        protected IEngineLoader()
+        {
+        }
+
         private protected IEngineLoader(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5554,6 +6058,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEnumDictionaryWords
     {
+        protected IEnumDictionaryWords()
+        {
+        }
+
         private protected IEnumDictionaryWords(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5573,6 +6081,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEnumerable
     {
+        protected IEnumerable()
+        {
+        }
+
         private protected IEnumerable(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5592,6 +6104,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IEnumerator
     {
+        protected IEnumerator()
+        {
+        }
+
         private protected IEnumerator(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5611,6 +6127,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IExportFileWriter
     {
+        protected IExportFileWriter()
+        {
+        }
+
         private protected IExportFileWriter(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5645,6 +6165,37 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[5];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_CheckWordsDelegateInstance = _CheckWordsDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_CheckPrefixDelegateInstance = _CheckPrefixDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * sizeof(void*));
+                for (int i = 0; i < 5; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IExternalDictionaryCallback
@@ -5662,6 +6213,48 @@ namespace GarroNo
                 return;
             NativeToManagedMap.TryRemove(__Instance, out _);
             __Instance = global::System.IntPtr.Zero;
+        }
+
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[4];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ExternalDictionaryResultDelegateInstance = _ExternalDictionaryResultDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(4 * sizeof(void*));
+                for (int i = 0; i < 4; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
+    }
+
+    public abstract unsafe partial class IExternalDictionaryDescription
+    {
+        protected IExternalDictionaryDescription()
+        {
+        }
+
+        private protected IExternalDictionaryDescription(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
         }
 
     }
@@ -5683,6 +6276,38 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[6];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_GetFileNameDelegateInstance = _GetFileNameDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_GetPasswordDelegateInstance = _GetPasswordDelegateHook);
+                _Thunks[5] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_GetPagesToProcessDelegateInstance = _GetPagesToProcessDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(6 * sizeof(void*));
+                for (int i = 0; i < 6; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IFileWriter
@@ -5702,10 +6327,45 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[5];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_WriteDelegateInstance = _WriteDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_CloseDelegateInstance = _CloseDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * sizeof(void*));
+                for (int i = 0; i < 5; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IFontFormattingDetectionParams
     {
+        protected IFontFormattingDetectionParams()
+        {
+        }
+
         private protected IFontFormattingDetectionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5725,6 +6385,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IFontSet
     {
+        protected IFontSet()
+        {
+        }
+
         private protected IFontSet(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5744,6 +6408,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IFontStyle
     {
+        protected IFontStyle()
+        {
+        }
+
         private protected IFontStyle(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5763,6 +6431,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IFuzzyString
     {
+        protected IFuzzyString()
+        {
+        }
+
         private protected IFuzzyString(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5780,8 +6452,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IFuzzyStrings
+    {
+        protected IFuzzyStrings()
+        {
+        }
+
+        private protected IFuzzyStrings(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IHandle
     {
+        protected IHandle()
+        {
+        }
+
         private protected IHandle(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5801,6 +6489,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IHostProcessControl
     {
+        protected IHostProcessControl()
+        {
+        }
+
         private protected IHostProcessControl(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5820,6 +6512,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IHTMLExportParams
     {
+        protected IHTMLExportParams()
+        {
+        }
+
         private protected IHTMLExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5839,6 +6535,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IHyperlink
     {
+        protected IHyperlink()
+        {
+        }
+
         private protected IHyperlink(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5858,6 +6558,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IImage
     {
+        protected IImage()
+        {
+        }
+
         private protected IImage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5877,6 +6581,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IImageDocument
     {
+        protected IImageDocument()
+        {
+        }
+
         private protected IImageDocument(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5911,10 +6619,44 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[4];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_TransformationMadeDelegateInstance = _TransformationMadeDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(4 * sizeof(void*));
+                for (int i = 0; i < 4; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IImageModification
     {
+        protected IImageModification()
+        {
+        }
+
         private protected IImageModification(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5949,10 +6691,44 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[4];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_GetPasswordDelegateInstance = _GetPasswordDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(4 * sizeof(void*));
+                for (int i = 0; i < 4; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IImageProcessingParams
     {
+        protected IImageProcessingParams()
+        {
+        }
+
         private protected IImageProcessingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -5987,10 +6763,58 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[6];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_GetNextImageFileDelegateInstance = _GetNextImageFileDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_IsEmptyDelegateInstance = _IsEmptyDelegateHook);
+                _Thunks[5] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_GetNextImageDocumentDelegateInstance = _GetNextImageDocumentDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(6 * sizeof(void*));
+                for (int i = 0; i < 6; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
+    }
+
+    public abstract unsafe partial class IIntsCollection
+    {
+        protected IIntsCollection()
+        {
+        }
+
+        private protected IIntsCollection(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
     }
 
     public abstract unsafe partial class IJpegExtendedParams
     {
+        protected IJpegExtendedParams()
+        {
+        }
+
         private protected IJpegExtendedParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6010,6 +6834,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ILanguageDatabase
     {
+        protected ILanguageDatabase()
+        {
+        }
+
         private protected ILanguageDatabase(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6029,6 +6857,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ILayout
     {
+        protected ILayout()
+        {
+        }
+
         private protected ILayout(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6046,8 +6878,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ILayoutBlocks
+    {
+        protected ILayoutBlocks()
+        {
+        }
+
+        private protected ILayoutBlocks(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ILicense
     {
+        protected ILicense()
+        {
+        }
+
         private protected ILicense(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6061,6 +6909,18 @@ namespace GarroNo
                 return;
             NativeToManagedMap.TryRemove(__Instance, out _);
             __Instance = global::System.IntPtr.Zero;
+        }
+
+    }
+
+    public abstract unsafe partial class ILicenses
+    {
+        protected ILicenses()
+        {
+        }
+
+        private protected ILicenses(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
         }
 
     }
@@ -6080,6 +6940,48 @@ namespace GarroNo
                 return;
             NativeToManagedMap.TryRemove(__Instance, out _);
             __Instance = global::System.IntPtr.Zero;
+        }
+
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[4];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnDisconnectDelegateInstance = _OnDisconnectDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(4 * sizeof(void*));
+                for (int i = 0; i < 4; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
+    }
+
+    public abstract unsafe partial class IList
+    {
+        protected IList()
+        {
+        }
+
+        private protected IList(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
         }
 
     }
@@ -6105,6 +7007,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IListParams
     {
+        protected IListParams()
+        {
+        }
+
         private protected IListParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6122,8 +7028,28 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ImageDocument
+    {
+        private protected ImageDocument(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class ImageProcessingParams
+    {
+        private protected ImageProcessingParams(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IModel
     {
+        protected IModel()
+        {
+        }
+
         private protected IModel(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6143,6 +7069,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMrzData
     {
+        protected IMrzData()
+        {
+        }
+
         private protected IMrzData(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6162,6 +7092,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMrzField
     {
+        protected IMrzField()
+        {
+        }
+
         private protected IMrzField(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6181,6 +7115,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMrzJsonExportParams
     {
+        protected IMrzJsonExportParams()
+        {
+        }
+
         private protected IMrzJsonExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6200,6 +7138,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMrzLine
     {
+        protected IMrzLine()
+        {
+        }
+
         private protected IMrzLine(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6219,6 +7161,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMrzProcessingParams
     {
+        protected IMrzProcessingParams()
+        {
+        }
+
         private protected IMrzProcessingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6238,6 +7184,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMrzXmlExportParams
     {
+        protected IMrzXmlExportParams()
+        {
+        }
+
         private protected IMrzXmlExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6257,6 +7207,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMultipageImageWriter
     {
+        protected IMultipageImageWriter()
+        {
+        }
+
         private protected IMultipageImageWriter(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6276,6 +7230,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IMultiProcessingParams
     {
+        protected IMultiProcessingParams()
+        {
+        }
+
         private protected IMultiProcessingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6295,6 +7253,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IObjectsExtractionParams
     {
+        protected IObjectsExtractionParams()
+        {
+        }
+
         private protected IObjectsExtractionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6314,6 +7276,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IOfficeConversionSettings
     {
+        protected IOfficeConversionSettings()
+        {
+        }
+
         private protected IOfficeConversionSettings(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6331,8 +7297,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IOfficeConverters
+    {
+        protected IOfficeConverters()
+        {
+        }
+
+        private protected IOfficeConverters(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IOrientationDetectionParams
     {
+        protected IOrientationDetectionParams()
+        {
+        }
+
         private protected IOrientationDetectionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6352,6 +7334,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPageAnalysisParams
     {
+        protected IPageAnalysisParams()
+        {
+        }
+
         private protected IPageAnalysisParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6371,6 +7357,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPageMargins
     {
+        protected IPageMargins()
+        {
+        }
+
         private protected IPageMargins(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6390,6 +7380,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPagePreprocessingParams
     {
+        protected IPagePreprocessingParams()
+        {
+        }
+
         private protected IPagePreprocessingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6409,6 +7403,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPageProcessingParams
     {
+        protected IPageProcessingParams()
+        {
+        }
+
         private protected IPageProcessingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6428,6 +7426,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPageSplittingParams
     {
+        protected IPageSplittingParams()
+        {
+        }
+
         private protected IPageSplittingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6447,6 +7449,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPaperSizeParams
     {
+        protected IPaperSizeParams()
+        {
+        }
+
         private protected IPaperSizeParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6466,6 +7472,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IParagraph
     {
+        protected IParagraph()
+        {
+        }
+
         private protected IParagraph(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6485,6 +7495,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IParagraphLine
     {
+        protected IParagraphLine()
+        {
+        }
+
         private protected IParagraphLine(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6502,8 +7516,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IParagraphLines
+    {
+        protected IParagraphLines()
+        {
+        }
+
+        private protected IParagraphLines(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IParagraphParams
     {
+        protected IParagraphParams()
+        {
+        }
+
         private protected IParagraphParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6521,8 +7551,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IParagraphs
+    {
+        protected IParagraphs()
+        {
+        }
+
+        private protected IParagraphs(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IParagraphStyle
     {
+        protected IParagraphStyle()
+        {
+        }
+
         private protected IParagraphStyle(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6557,10 +7603,43 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[3];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(3 * sizeof(void*));
+                for (int i = 0; i < 3; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IPDFAttachment
     {
+        protected IPDFAttachment()
+        {
+        }
+
         private protected IPDFAttachment(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6578,8 +7657,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IPDFAttachments
+    {
+        protected IPDFAttachments()
+        {
+        }
+
+        private protected IPDFAttachments(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IPDFEncryptionInfo
     {
+        protected IPDFEncryptionInfo()
+        {
+        }
+
         private protected IPDFEncryptionInfo(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6599,6 +7694,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPDFExportFeatures
     {
+        protected IPDFExportFeatures()
+        {
+        }
+
         private protected IPDFExportFeatures(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6618,6 +7717,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPDFExportParams
     {
+        protected IPDFExportParams()
+        {
+        }
+
         private protected IPDFExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6637,6 +7740,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPDFMRCParams
     {
+        protected IPDFMRCParams()
+        {
+        }
+
         private protected IPDFMRCParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6656,6 +7763,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPDFPicture
     {
+        protected IPDFPicture()
+        {
+        }
+
         private protected IPDFPicture(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6675,6 +7786,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPDFPictureCompressionParams
     {
+        protected IPDFPictureCompressionParams()
+        {
+        }
+
         private protected IPDFPictureCompressionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6692,8 +7807,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IPDFPictures
+    {
+        protected IPDFPictures()
+        {
+        }
+
+        private protected IPDFPictures(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IPictureChange
     {
+        protected IPictureChange()
+        {
+        }
+
         private protected IPictureChange(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6713,6 +7844,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPictureExportParams
     {
+        protected IPictureExportParams()
+        {
+        }
+
         private protected IPictureExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6732,6 +7867,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPictureResolutionParams
     {
+        protected IPictureResolutionParams()
+        {
+        }
+
         private protected IPictureResolutionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6751,6 +7890,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPlainText
     {
+        protected IPlainText()
+        {
+        }
+
         private protected IPlainText(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6770,6 +7913,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPngExtendedParams
     {
+        protected IPngExtendedParams()
+        {
+        }
+
         private protected IPngExtendedParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6789,6 +7936,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPnmExtendedParams
     {
+        protected IPnmExtendedParams()
+        {
+        }
+
         private protected IPnmExtendedParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6808,6 +7959,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPoint
     {
+        protected IPoint()
+        {
+        }
+
         private protected IPoint(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6827,6 +7982,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPPTExportParams
     {
+        protected IPPTExportParams()
+        {
+        }
+
         private protected IPPTExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6846,6 +8005,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IPredefinedLanguage
     {
+        protected IPredefinedLanguage()
+        {
+        }
+
         private protected IPredefinedLanguage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6863,8 +8026,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IPredefinedLanguages
+    {
+        protected IPredefinedLanguages()
+        {
+        }
+
+        private protected IPredefinedLanguages(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IPrepareImageMode
     {
+        protected IPrepareImageMode()
+        {
+        }
+
         private protected IPrepareImageMode(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6884,6 +8063,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IProcessingEvents
     {
+        protected IProcessingEvents()
+        {
+        }
+
         private protected IProcessingEvents(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6897,6 +8080,18 @@ namespace GarroNo
                 return;
             NativeToManagedMap.TryRemove(__Instance, out _);
             __Instance = global::System.IntPtr.Zero;
+        }
+
+    }
+
+    public abstract unsafe partial class IRasterPictureBlock
+    {
+        protected IRasterPictureBlock()
+        {
+        }
+
+        private protected IRasterPictureBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
         }
 
     }
@@ -6918,10 +8113,45 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[5];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReadDelegateInstance = _ReadDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_CloseDelegateInstance = _CloseDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * sizeof(void*));
+                for (int i = 0; i < 5; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IRecognizerParams
     {
+        protected IRecognizerParams()
+        {
+        }
+
         private protected IRecognizerParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6939,8 +8169,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IRegExpDictionaryDescription
+    {
+        protected IRegExpDictionaryDescription()
+        {
+        }
+
+        private protected IRegExpDictionaryDescription(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IRegion
     {
+        protected IRegion()
+        {
+        }
+
         private protected IRegion(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6958,8 +8204,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IRegionsCollection
+    {
+        protected IRegionsCollection()
+        {
+        }
+
+        private protected IRegionsCollection(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IRTFExportParams
     {
+        protected IRTFExportParams()
+        {
+        }
+
         private protected IRTFExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -6994,10 +8256,46 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[6];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnImageScannedDelegateInstance = _OnImageScannedDelegateHook);
+                _Thunks[4] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnErrorDelegateInstance = _OnErrorDelegateHook);
+                _Thunks[5] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_OnScanCompleteDelegateInstance = _OnScanCompleteDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(6 * sizeof(void*));
+                for (int i = 0; i < 6; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
     }
 
     public abstract unsafe partial class IScanManager
     {
+        protected IScanManager()
+        {
+        }
+
         private protected IScanManager(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7017,6 +8315,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IScanSource
     {
+        protected IScanSource()
+        {
+        }
+
         private protected IScanSource(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7036,6 +8338,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IScanSourceCapabilities
     {
+        protected IScanSourceCapabilities()
+        {
+        }
+
         private protected IScanSourceCapabilities(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7053,8 +8359,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IScanSources
+    {
+        protected IScanSources()
+        {
+        }
+
+        private protected IScanSources(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IScanSourceSettings
     {
+        protected IScanSourceSettings()
+        {
+        }
+
         private protected IScanSourceSettings(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7072,8 +8394,36 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ISeparatorBlock
+    {
+        protected ISeparatorBlock()
+        {
+        }
+
+        private protected ISeparatorBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class ISeparatorGroup
+    {
+        protected ISeparatorGroup()
+        {
+        }
+
+        private protected ISeparatorGroup(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ISortingBlocksParams
     {
+        protected ISortingBlocksParams()
+        {
+        }
+
         private protected ISortingBlocksParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7093,6 +8443,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ISplitRegion
     {
+        protected ISplitRegion()
+        {
+        }
+
         private protected ISplitRegion(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7110,8 +8464,48 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ISplitRegions
+    {
+        protected ISplitRegions()
+        {
+        }
+
+        private protected ISplitRegions(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IStandardDictionaryDescription
+    {
+        protected IStandardDictionaryDescription()
+        {
+        }
+
+        private protected IStandardDictionaryDescription(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IStringsCollection
+    {
+        protected IStringsCollection()
+        {
+        }
+
+        private protected IStringsCollection(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ISynthesisParamsForDocument
     {
+        protected ISynthesisParamsForDocument()
+        {
+        }
+
         private protected ISynthesisParamsForDocument(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7131,6 +8525,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ISynthesisParamsForPage
     {
+        protected ISynthesisParamsForPage()
+        {
+        }
+
         private protected ISynthesisParamsForPage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7150,6 +8548,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ISystemFontSet
     {
+        protected ISystemFontSet()
+        {
+        }
+
         private protected ISystemFontSet(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7169,6 +8571,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITableAnalysisParams
     {
+        protected ITableAnalysisParams()
+        {
+        }
+
         private protected ITableAnalysisParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7186,8 +8592,26 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ITableBlock
+    {
+        protected ITableBlock()
+        {
+        }
+
+        private protected ITableBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+        private static readonly global::System.Threading.SemaphoreSlim __MarshalSemaphore = new global::System.Threading.SemaphoreSlim(1, 1);
+
+    }
+
     public abstract unsafe partial class ITableCell
     {
+        protected ITableCell()
+        {
+        }
+
         private protected ITableCell(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7203,10 +8627,30 @@ namespace GarroNo
             __Instance = global::System.IntPtr.Zero;
         }
 
+        private static readonly global::System.Threading.SemaphoreSlim __MarshalSemaphore = new global::System.Threading.SemaphoreSlim(1, 1);
+
+    }
+
+    public abstract unsafe partial class ITableCells
+    {
+        protected ITableCells()
+        {
+        }
+
+        private protected ITableCells(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+        private static readonly global::System.Threading.SemaphoreSlim __MarshalSemaphore = new global::System.Threading.SemaphoreSlim(1, 1);
+
     }
 
     public abstract unsafe partial class ITableSeparator
     {
+        protected ITableSeparator()
+        {
+        }
+
         private protected ITableSeparator(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7224,8 +8668,26 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ITableSeparators
+    {
+        protected ITableSeparators()
+        {
+        }
+
+        private protected ITableSeparators(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+        private static readonly global::System.Threading.SemaphoreSlim __MarshalSemaphore = new global::System.Threading.SemaphoreSlim(1, 1);
+
+    }
+
     public abstract unsafe partial class ITabPosition
     {
+        protected ITabPosition()
+        {
+        }
+
         private protected ITabPosition(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7243,8 +8705,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ITabPositions
+    {
+        protected ITabPositions()
+        {
+        }
+
+        private protected ITabPositions(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IText
     {
+        protected IText()
+        {
+        }
+
         private protected IText(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7262,8 +8740,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ITextBlock
+    {
+        protected ITextBlock()
+        {
+        }
+
+        private protected ITextBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ITextBlockAnalysisParams
     {
+        protected ITextBlockAnalysisParams()
+        {
+        }
+
         private protected ITextBlockAnalysisParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7283,6 +8777,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITextChange
     {
+        protected ITextChange()
+        {
+        }
+
         private protected ITextChange(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7302,6 +8800,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITextExportParams
     {
+        protected ITextExportParams()
+        {
+        }
+
         private protected ITextExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7321,6 +8823,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITextLanguage
     {
+        protected ITextLanguage()
+        {
+        }
+
         private protected ITextLanguage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7340,6 +8846,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITextLayerInjectionParams
     {
+        protected ITextLayerInjectionParams()
+        {
+        }
+
         private protected ITextLayerInjectionParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7359,6 +8869,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITextOrientation
     {
+        protected ITextOrientation()
+        {
+        }
+
         private protected ITextOrientation(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7378,6 +8892,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITiffExtendedParams
     {
+        protected ITiffExtendedParams()
+        {
+        }
+
         private protected ITiffExtendedParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7397,6 +8915,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITrainer
     {
+        protected ITrainer()
+        {
+        }
+
         private protected ITrainer(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7416,6 +8938,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITrainingData
     {
+        protected ITrainingData()
+        {
+        }
+
         private protected ITrainingData(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7435,6 +8961,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITrainingImage
     {
+        protected ITrainingImage()
+        {
+        }
+
         private protected ITrainingImage(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7452,8 +8982,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ITrainingImagesCollection
+    {
+        protected ITrainingImagesCollection()
+        {
+        }
+
+        private protected ITrainingImagesCollection(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class ITrainingParams
     {
+        protected ITrainingParams()
+        {
+        }
+
         private protected ITrainingParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7473,6 +9019,10 @@ namespace GarroNo
 
     public abstract unsafe partial class ITrainingResult
     {
+        protected ITrainingResult()
+        {
+        }
+
         private protected ITrainingResult(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7490,8 +9040,36 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class ITrainingResults
+    {
+        protected ITrainingResults()
+        {
+        }
+
+        private protected ITrainingResults(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IUserDictionaryDescription
+    {
+        protected IUserDictionaryDescription()
+        {
+        }
+
+        private protected IUserDictionaryDescription(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IValidationParams
     {
+        protected IValidationParams()
+        {
+        }
+
         private protected IValidationParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7511,6 +9089,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IValidationResult
     {
+        protected IValidationResult()
+        {
+        }
+
         private protected IValidationResult(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7528,8 +9110,24 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IVectorPictureBlock
+    {
+        protected IVectorPictureBlock()
+        {
+        }
+
+        private protected IVectorPictureBlock(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
     public abstract unsafe partial class IWord
     {
+        protected IWord()
+        {
+        }
+
         private protected IWord(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7549,6 +9147,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IWordRecognitionVariant
     {
+        protected IWordRecognitionVariant()
+        {
+        }
+
         private protected IWordRecognitionVariant(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7566,8 +9168,70 @@ namespace GarroNo
 
     }
 
+    public abstract unsafe partial class IWordRecognitionVariants
+    {
+        protected IWordRecognitionVariants()
+        {
+        }
+
+        private protected IWordRecognitionVariants(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IWords
+    {
+        protected IWords()
+        {
+        }
+
+        private protected IWords(void* native, bool skipVTables = false) : base(native, skipVTables)
+        {
+        }
+
+    }
+
+    public abstract unsafe partial class IWriteStream
+    {
+
+        /// <summary>
+        /// Points the native object at a vtable of this class's hooks (IUnknown's slots first, then the
+        /// interface's methods in declaration order), so the engine can call the managed implementation.
+        /// </summary>
+        internal void SetupVTables(bool destructorOnly = false)
+        {
+            if (__OriginalVTables != null)
+                return;
+            __OriginalVTables = new void*[] { *(void**)__Instance };
+            if (destructorOnly)
+                return;
+            if (_Thunks == null)
+            {
+                _Thunks = new void*[4];
+                _Thunks[0] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_QueryInterfaceDelegateInstance = _QueryInterfaceDelegateHook);
+                _Thunks[1] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_AddRefDelegateInstance = _AddRefDelegateHook);
+                _Thunks[2] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_ReleaseDelegateInstance = _ReleaseDelegateHook);
+                _Thunks[3] = (void*)global::System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(_WriteDelegateInstance = _WriteDelegateHook);
+            }
+            if (__ManagedVTables == null)
+            {
+                var vtable = (void**)global::System.Runtime.InteropServices.Marshal.AllocHGlobal(4 * sizeof(void*));
+                for (int i = 0; i < 4; i++)
+                    vtable[i] = _Thunks[i];
+                __ManagedVTables = new void*[] { vtable };
+            }
+            *(void**)__Instance = __ManagedVTables[0];
+        }
+
+    }
+
     public abstract unsafe partial class IXLExportParams
     {
+        protected IXLExportParams()
+        {
+        }
+
         private protected IXLExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7587,6 +9251,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IXMLExportParams
     {
+        protected IXMLExportParams()
+        {
+        }
+
         private protected IXMLExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)
@@ -7606,6 +9274,10 @@ namespace GarroNo
 
     public abstract unsafe partial class IXPSExportParams
     {
+        protected IXPSExportParams()
+        {
+        }
+
         private protected IXPSExportParams(void* native, bool skipVTables = false)
         {
             if (native == null)

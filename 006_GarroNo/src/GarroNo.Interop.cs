@@ -284,7 +284,7 @@ namespace GarroNo
     /// <para>Interface allowing to access and manipulate attached files.</para>
     /// <para>Represents a collection of attached files.</para>
     /// </summary>
-    public abstract unsafe class IPDFAttachments : IEnumerable, IDisposable
+    public abstract unsafe partial class IPDFAttachments : IEnumerable, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

@@ -19,6 +19,15 @@ namespace GarroNo
         }
 
         /// <summary>
+        /// IUnknown::AddRef: the second slot of the native object's first vtable.
+        /// </summary>
+        internal static uint AddRefNative(IntPtr instance)
+        {
+            var vtable = *(void***)instance;
+            return ((delegate* unmanaged[Stdcall]<IntPtr, uint>)vtable[1])(instance);
+        }
+
+        /// <summary>
         /// IUnknown::Release: the third slot of the native object's first vtable.
         /// </summary>
         internal static uint ReleaseNative(IntPtr instance)

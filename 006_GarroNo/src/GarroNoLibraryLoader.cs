@@ -44,6 +44,20 @@ namespace GarroNo
             GarroNoPath = Path.Combine(path, GetCreLibraryFileName());
         }
 
+        /// <summary>
+        /// Loads the engine library from the folder SetGarroNoPath gave, or by its platform name
+        /// from the library search path.
+        /// </summary>
+        internal static void LoadEngine()
+        {
+            string file = GarroNoPath.Length > 0 ? GarroNoPath : GetCreLibraryFileName();
+            dllHandle = IsRunningOnWindows()
+                ? LoadLibraryEx(file, IntPtr.Zero, LOAD_WITH_ALTERED_SEARCH_PATH)
+                : dlopen(file, RTLD_LAZY);
+            if (dllHandle == IntPtr.Zero)
+                throw new DllNotFoundException($"Can't load {file}");
+        }
+
         internal static void UnloadEngine()
         {
             // Unloading twice throws instead of handing a stale handle to FreeLibrary or dlclose.

@@ -2,7 +2,7 @@ using System.Runtime.InteropServices;
 
 namespace GarroNo
 {
-    public static class HResultChecker
+    public static partial class HResultChecker
     {
         private static bool IsRunningOnWindows()
         {

@@ -10,7 +10,7 @@ namespace GarroNo
     /// Abstract managed face of a native auto-analysis block. It adds no members beyond IBlock,
     /// only its own hooks and identity rules.
     /// </summary>
-    public abstract unsafe class IAutoAnalysisBlock : GarroNo.IBlock, System.IDisposable
+    public abstract unsafe partial class IAutoAnalysisBlock : GarroNo.IBlock, System.IDisposable
     {
         /// <summary>
         /// Holds only the vtable pointer, 8 bytes, matching a 64-bit native interface object.

@@ -23,7 +23,7 @@ namespace GarroNo
     /// engineGetBarcodeTextEnumerator()
     /// engineGetBarcodeTextItem()</para>
     /// </summary>
-    public abstract unsafe class IBarcodeText : IEnumerable, IDisposable
+    public abstract unsafe partial class IBarcodeText : IEnumerable, IDisposable
     {
         /// <summary>
         /// Native layout is only the vtable pointer. Size 8 is one pointer in a 64-bit process.

@@ -8,7 +8,7 @@ namespace GarroNo
     /// A collection of recognition languages that uses the IEnumerable base's shared wrapper map
     /// instead of its own.
     /// </summary>
-    public unsafe abstract class IBaseLanguages : IEnumerable, IDisposable
+    public unsafe abstract partial class IBaseLanguages : IEnumerable, IDisposable
     {
         #region Virtual table registration
 

@@ -8,7 +8,7 @@ namespace GarroNo
     /// <para>Represents pages collection.</para>
     /// <para>This interface provides access to page collection and it's properties.</para>
     /// </summary>
-    public unsafe abstract class ICRPages : global::GarroNo.IEnumerable, IDisposable
+    public unsafe abstract partial class ICRPages : global::GarroNo.IEnumerable, IDisposable
     {
         /// <summary>
         /// Native object is just a vtable pointer, 8 bytes on 64-bit.

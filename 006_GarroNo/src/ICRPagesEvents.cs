@@ -190,25 +190,25 @@ namespace GarroNo
         private static int _PageRemovedDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Sender, global::System.IntPtr Page, int Index)
         {
             var ____target = __GetInstance(__instance);
-            var @Sender = (CRPages) global::GarroNo.ICRPages.__GetOrCreateInstance(Sender, true);
-            var @Page = (CRPage) global::GarroNo.ICRPage.__GetOrCreateInstance(Page, true);
-            ____target.PageRemoved(@Sender, @Page, Index);
+            var __Sender = (CRPages) global::GarroNo.ICRPages.__GetOrCreateInstance(Sender, true);
+            var __Page = (CRPage) global::GarroNo.ICRPage.__GetOrCreateInstance(Page, true);
+            ____target.PageRemoved(__Sender, __Page, Index);
             return 0;
         }
 
         private static int _PageAddedDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Sender, int Index)
         {
             var ____target = __GetInstance(__instance);
-            var @Sender = (CRPages) global::GarroNo.ICRPages.__GetOrCreateInstance(Sender, true);
-            ____target.PageAdded(@Sender, Index);
+            var __Sender = (CRPages) global::GarroNo.ICRPages.__GetOrCreateInstance(Sender, true);
+            ____target.PageAdded(__Sender, Index);
             return 0;
         }
 
         private static int _PagesRenumberedDelegateHook(global::System.IntPtr __instance, global::System.IntPtr Sender)
         {
             var ____target = __GetInstance(__instance);
-            var @Sender = (CRPages) global::GarroNo.ICRPages.__GetOrCreateInstance(Sender, true);
-            ____target.PagesRenumbered(@Sender);
+            var __Sender = (CRPages) global::GarroNo.ICRPages.__GetOrCreateInstance(Sender, true);
+            ____target.PagesRenumbered(__Sender);
             return 0;
         }
 

@@ -9,6 +9,7 @@ namespace GarroNo
     /// </summary>
     public abstract unsafe partial class ICRRectangle : IDisposable
     {
+        private const int E_NOTIMPL = unchecked((int)0x80004001);
 
         /// <summary>
         /// Single 8-byte vtable-pointer field at offset 0; Size must match the native object for

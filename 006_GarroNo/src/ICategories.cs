@@ -12,7 +12,7 @@ namespace GarroNo
     /// Indexed, enumerable collection of categories; wrappers of it are tracked in the shared
     /// IEnumerable map.
     /// </summary>
-    public unsafe abstract class ICategories : IEnumerable, global::System.IDisposable
+    public unsafe abstract partial class ICategories : IEnumerable, global::System.IDisposable
     {
         /// <summary>
         /// new hides an __Internal of the same name inherited from the IEnumerable base.

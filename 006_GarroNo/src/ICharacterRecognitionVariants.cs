@@ -8,7 +8,7 @@ namespace GarroNo
     /// Collection wrapper whose identity map is inherited from IEnumerable and shared with every
     /// other enumerable type.
     /// </summary>
-    public abstract unsafe class ICharacterRecognitionVariants : global::GarroNo.IEnumerable, IDisposable
+    public abstract unsafe partial class ICharacterRecognitionVariants : global::GarroNo.IEnumerable, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

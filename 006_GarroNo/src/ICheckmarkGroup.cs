@@ -223,7 +223,7 @@ namespace GarroNo
             ((global::GarroNo.ICheckmarkGroup) result1).__AddrefCallsCount++;
             // Registering after the count is set means a later lookup for the same pointer finds a
             // wrapper that is already counted.
-            global::GarroNo.ICheckmarkGroup.__RegisterManagedInstance(native, result1);
+            global::GarroNo.ICheckmarkGroup.__RegisterManagedInstance(native, (global::GarroNo.ICheckmarkGroup) result1);
             return (global::GarroNo.ICheckmarkGroup) result1;
         }
 

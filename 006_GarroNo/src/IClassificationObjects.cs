@@ -12,7 +12,7 @@ namespace GarroNo
     /// Indexed, enumerable collection of classification objects; wrappers of it are tracked in the
     /// shared IEnumerable map rather than a map of their own.
     /// </summary>
-    public unsafe abstract class IClassificationObjects : IEnumerable, global::System.IDisposable
+    public unsafe abstract partial class IClassificationObjects : IEnumerable, global::System.IDisposable
     {
         /// <summary>
         /// new hides an __Internal of the same name inherited from the IEnumerable base.

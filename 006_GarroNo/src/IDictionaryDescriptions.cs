@@ -8,7 +8,7 @@ namespace GarroNo
     /// A collection of dictionary descriptions that uses the IEnumerable base's wrapper map and
     /// registration instead of keeping its own.
     /// </summary>
-    public unsafe abstract class IDictionaryDescriptions : IEnumerable, IDisposable
+    public unsafe abstract partial class IDictionaryDescriptions : IEnumerable, IDisposable
     {
         #region Virtual table registration
 

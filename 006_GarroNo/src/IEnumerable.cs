@@ -10,6 +10,7 @@ namespace GarroNo
     /// </summary>
     public abstract unsafe partial class IEnumerable : IDisposable
     {
+        private const int E_NOTIMPL = unchecked((int)0x80004001);
 
         /// <summary>
         /// Layout mirror of the native object: only the vtable pointer at offset 0, 8 bytes in

@@ -7,7 +7,7 @@ namespace GarroNo
     /// <summary>
     /// Collection to group the fuzzy strings.
     /// </summary>
-    public unsafe abstract class IFuzzyStrings : IEnumerable, IDisposable
+    public unsafe abstract partial class IFuzzyStrings : IEnumerable, IDisposable
     {
         /// <summary>
         /// Single vtable pointer at offset 0, 8 bytes in total, assuming 64-bit pointers.

@@ -7,7 +7,7 @@ namespace GarroNo
 	/// <summary>
 	/// <para>Do not instantiate directly.</para>
 	/// </summary>
-	public abstract unsafe class IIntsCollection : IEnumerable, IDisposable
+	public abstract unsafe partial class IIntsCollection : IEnumerable, IDisposable
 	{
 		/// <summary>
 		/// Mirrors the native object's layout: a single pointer-sized vtable slot at offset 0. Size

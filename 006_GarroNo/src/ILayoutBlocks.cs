@@ -149,7 +149,7 @@ namespace GarroNo
             else
                 result1 = global::GarroNo.ILayoutBlocks.__CreateInstanceNoHook(native);
             ((global::GarroNo.ILayoutBlocks) result1).__AddrefCallsCount++;
-            global::GarroNo.ILayoutBlocks.__RegisterManagedInstance(native, result1);
+            global::GarroNo.ILayoutBlocks.__RegisterManagedInstance(native, (global::GarroNo.ILayoutBlocks) result1);
             return (global::GarroNo.ILayoutBlocks) result1;
         }
 

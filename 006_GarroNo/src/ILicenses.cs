@@ -5,7 +5,7 @@ using System.Security;
 namespace GarroNo
 {
     /// <summary>A collection of all available licenses</summary>
-    public unsafe abstract class ILicenses : IEnumerable, IDisposable
+    public unsafe abstract partial class ILicenses : IEnumerable, IDisposable
     {
         /// <summary>
         /// Native object is one vtable pointer, 8 bytes.

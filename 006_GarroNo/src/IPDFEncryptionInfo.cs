@@ -21,6 +21,7 @@ namespace GarroNo
     /// </remarks>
     public abstract unsafe partial class IPDFEncryptionInfo : IDisposable
     {
+        private const int E_NOTIMPL = unchecked((int)0x80004001);
 
         /// <summary>
         /// Managed image of the native object's layout: the single 8-byte field at offset 0 holds

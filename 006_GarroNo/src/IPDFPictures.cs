@@ -8,7 +8,7 @@ namespace GarroNo
     /// Unlike the other wrappers, this class has no map of its own. It shares IEnumerable's map and
     /// address, so one native address holds one entry across both types.
     /// </summary>
-    public abstract unsafe class IPDFPictures : global::GarroNo.IEnumerable, IDisposable
+    public abstract unsafe partial class IPDFPictures : global::GarroNo.IEnumerable, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal partial struct __Internal

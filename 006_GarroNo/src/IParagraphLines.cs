@@ -5,7 +5,7 @@ namespace GarroNo
     using System.Security;
 
     /// <unmanaged>IParagraphLines</unmanaged>
-    public unsafe abstract class IParagraphLines : global::GarroNo.IEnumerable, IDisposable
+    public unsafe abstract partial class IParagraphLines : global::GarroNo.IEnumerable, IDisposable
     {
         /// <summary>
         /// Mirrors the native layout: a single 8-byte vtable pointer.

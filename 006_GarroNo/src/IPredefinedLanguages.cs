@@ -8,7 +8,7 @@ namespace GarroNo
     /// Indexed list of predefined languages; its wrappers share the IEnumerable cache rather than
     /// having their own.
     /// </summary>
-    public unsafe abstract class IPredefinedLanguages : IEnumerable, IDisposable
+    public unsafe abstract partial class IPredefinedLanguages : IEnumerable, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

@@ -10,7 +10,7 @@ using System.Security;
 
 namespace GarroNo
 {
-    public abstract unsafe class IRasterPictureBlock : GarroNo.IBlock, System.IDisposable
+    public abstract unsafe partial class IRasterPictureBlock : GarroNo.IBlock, System.IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

@@ -7,7 +7,7 @@ namespace GarroNo
 	/// <summary>
 	/// <para>Do not instantiate directly.</para>
 	/// </summary>
-	public abstract unsafe class IRegionsCollection : IEnumerable, IDisposable
+	public abstract unsafe partial class IRegionsCollection : IEnumerable, IDisposable
 	{
 		/// <summary>
 		/// A single vtable pointer at offset 0. Size 8 assumes a 64-bit process.

@@ -228,7 +228,7 @@ namespace GarroNo
             else
                 result1 = global::GarroNo.ISeparatorBlock.__CreateInstanceNoHook(native);
             ((global::GarroNo.ISeparatorBlock) result1).__AddrefCallsCount++;
-            global::GarroNo.ISeparatorBlock.__RegisterManagedInstance(native, result1);
+            global::GarroNo.ISeparatorBlock.__RegisterManagedInstance(native, (global::GarroNo.ISeparatorBlock) result1);
             return (global::GarroNo.ISeparatorBlock) result1;
         }
 

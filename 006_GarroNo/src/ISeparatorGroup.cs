@@ -10,7 +10,7 @@ namespace GarroNo
     /// Abstract managed face of a native separator group. Concrete instances come from
     /// ISeparatorGroupInternal, and identity follows the native pointer, not the managed object.
     /// </summary>
-    public abstract unsafe class ISeparatorGroup : GarroNo.IBlock, System.IDisposable
+    public abstract unsafe partial class ISeparatorGroup : GarroNo.IBlock, System.IDisposable
     {
         /// <summary>
         /// Mirrors the native object's layout: only the interface vtable pointer, 8 bytes on a

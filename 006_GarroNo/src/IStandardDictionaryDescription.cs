@@ -8,7 +8,7 @@ namespace GarroNo
     /// Adds language and trigram settings to a description; its wrappers live in the
     /// IDictionaryDescription cache.
     /// </summary>
-    public unsafe abstract class IStandardDictionaryDescription : IDictionaryDescription, IDisposable
+    public unsafe abstract partial class IStandardDictionaryDescription : IDictionaryDescription, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

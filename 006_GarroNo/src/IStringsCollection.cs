@@ -7,7 +7,7 @@ namespace GarroNo
     /// <summary>
     /// Collection to group the strings.
     /// </summary>
-    public unsafe abstract class IStringsCollection : IEnumerable, IDisposable
+    public unsafe abstract partial class IStringsCollection : IEnumerable, IDisposable
     {
         /// <summary>
         /// One vtable pointer at offset 0, 8 bytes in total, matching the native object header on a

@@ -5,7 +5,7 @@ namespace GarroNo
     using System.Security;
 
     /// <unmanaged>ITabPositions</unmanaged>
-    public unsafe abstract class ITabPositions : global::GarroNo.IEnumerable, IDisposable
+    public unsafe abstract partial class ITabPositions : global::GarroNo.IEnumerable, IDisposable
     {
         /// <summary>
         /// Mirrors the native object layout: a single 8-byte vtable pointer at offset 0. The

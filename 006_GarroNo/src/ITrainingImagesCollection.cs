@@ -7,7 +7,7 @@ namespace GarroNo
     /// <summary>
     /// Collection of provided <see cref="ITrainingImage"/> objects.
     /// </summary>
-    public unsafe abstract class ITrainingImagesCollection : IEnumerable, IDisposable
+    public unsafe abstract partial class ITrainingImagesCollection : IEnumerable, IDisposable
     {
         /// <summary>
         /// Native layout: only the vtable pointer at offset 0, sized for 64-bit.

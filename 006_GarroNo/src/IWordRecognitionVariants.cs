@@ -8,7 +8,7 @@ namespace GarroNo
     /// Collection of word readings; it shares the IEnumerable identity map with other enumerable
     /// wrappers.
     /// </summary>
-    public abstract unsafe class IWordRecognitionVariants : global::GarroNo.IEnumerable, IDisposable
+    public abstract unsafe partial class IWordRecognitionVariants : global::GarroNo.IEnumerable, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

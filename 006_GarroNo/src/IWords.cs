@@ -10,7 +10,7 @@ namespace GarroNo
     /// instances are created only through the factory methods below, which wrap the pointer in
     /// IWordsInternal.
     /// </summary>
-    public unsafe abstract class IWords : IEnumerable, IDisposable
+    public unsafe abstract partial class IWords : IEnumerable, IDisposable
     {
         #region Virtual table interop
 

@@ -336,7 +336,7 @@ namespace GarroNo {
     /// Wrapper over the native cell collection of a table: reads cells and changes the grid through
     /// Merge and Split.
     /// </summary>
-    public abstract unsafe class ITableCells : GarroNo.IEnumerable, IDisposable {
+    public abstract unsafe partial class ITableCells : GarroNo.IEnumerable, IDisposable {
         /// <summary>
         /// A single vtable pointer, 8 bytes.
         /// </summary>

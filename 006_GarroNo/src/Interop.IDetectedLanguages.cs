@@ -10,7 +10,7 @@ namespace GarroNo
     /// Wraps a native language collection. Its wrapper map belongs to the IEnumerable base, which
     /// other collection types may share.
     /// </summary>
-    public unsafe abstract class IDetectedLanguages : IEnumerable, IDisposable
+    public unsafe abstract partial class IDetectedLanguages : IEnumerable, IDisposable
     {
         [StructLayout(LayoutKind.Explicit, Size = 8)]
         internal struct __Internal

@@ -8,7 +8,7 @@ namespace GarroNo {
     /// Wrapper over a native table block: the block members shared by all block kinds plus the
     /// table grid, cells, separators and point lookup.
     /// </summary>
-    public abstract unsafe class ITableBlock : GarroNo.IBlock, IDisposable {
+    public abstract unsafe partial class ITableBlock : GarroNo.IBlock, IDisposable {
         /// <summary>
         /// Seen natively as one 8-byte vtable pointer.
         /// </summary>

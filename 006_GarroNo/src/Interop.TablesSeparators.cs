@@ -11,7 +11,7 @@ namespace GarroNo {
     /// __Instance, and equality and hashing go by that address, so two wrappers over one native
     /// object compare equal.
     /// </summary>
-    public abstract unsafe class ITableSeparators : GarroNo.IEnumerable, IDisposable {
+    public abstract unsafe partial class ITableSeparators : GarroNo.IEnumerable, IDisposable {
         /// <summary>
         /// Size 8 matches a single pointer on a 64-bit target: the native object is seen here as
         /// nothing but its vtable pointer.
