@@ -41,6 +41,10 @@ internal sealed record Box(
     public double Width => Right - Left;
     public double Height => Bottom - Top;
     public double CenterY => (Top + Bottom) / 2.0;
+    /// <summary>
+    /// The whole-pixel rectangle that covers the box: edges are rounded outwards.
+    /// </summary>
+    public Rectangle Rect => Rectangle.FromLTRB((int)Math.Floor(Left), (int)Math.Floor(Top), (int)Math.Ceiling(Right), (int)Math.Ceiling(Bottom));
 }
 
 internal readonly record struct Anchor(string Side, int ClusterIndex);

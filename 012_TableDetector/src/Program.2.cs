@@ -275,16 +275,16 @@ internal static partial class TableDetector
             .ToList();
     }
 
-    private static List<int> MergeCloseEdges(IEnumerable<int> edges, int minGap)
+    private static List<int> MergeCloseEdges(IEnumerable<int> edges, int tolerance)
     {
         var ordered = edges.Distinct().OrderBy(edge => edge).ToList();
         var result = new List<int>();
 
         foreach (var edge in ordered)
         {
-            // Each edge closer than minGap to the last kept edge is averaged into it, e.g. with
-            // minGap 18, edges 100 and 110 become 105, and a following 120 is compared to 105.
-            if (result.Count == 0 || edge - result[^1] >= minGap)
+            // Each edge closer than tolerance to the last kept edge is averaged into it, e.g. with
+            // tolerance 18, edges 100 and 110 become 105, and a following 120 is compared to 105.
+            if (result.Count == 0 || edge - result[^1] >= tolerance)
             {
                 result.Add(edge);
             }

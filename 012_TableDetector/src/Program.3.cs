@@ -225,3 +225,9 @@ internal static class ResultReader
         return cells.Select(cell => new Rectangle(cell.X, cell.Y, cell.Width, cell.Height)).ToList();
     }
 }
+
+internal static class RectangleExtensions
+{
+    public static SkiaSharp.SKRect ToSkRect(this Rectangle rect) =>
+        SkiaSharp.SKRect.Create(rect.X, rect.Y, rect.Width, rect.Height);
+}

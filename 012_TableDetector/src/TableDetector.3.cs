@@ -272,7 +272,7 @@ internal static partial class TableDetector
 
     private static List<int> BuildRowEdges(List<Row> rows, Rectangle bounds, Bitmap? bitmap)
     {
-        var gridEdges = bitmap == null ? new List<int>() : DetectGridLines(bitmap, bounds, isVertical: false);
+        var gridEdges = bitmap == null ? new List<int>() : DetectGridLines(bitmap, bounds, vertical: false);
         // Ruled lines are only trusted when they give at least as many edges as there are text
         // rows; otherwise midpoints between consecutive rows are used.
         if (gridEdges.Count >= rows.Count)
@@ -296,7 +296,7 @@ internal static partial class TableDetector
 
     private static List<int> BuildColumnEdges(List<Row> rows, Rectangle bounds, Bitmap? bitmap)
     {
-        var gridEdges = bitmap == null ? new List<int>() : DetectGridLines(bitmap, bounds, isVertical: true);
+        var gridEdges = bitmap == null ? new List<int>() : DetectGridLines(bitmap, bounds, vertical: true);
         if (gridEdges.Count >= 3)
         {
             return gridEdges;
@@ -594,7 +594,7 @@ internal static partial class TableDetector
 
                 // If no text box fits the projected slot, a synthetic box of median height
                 // spanning the band is added, so the row count grows even through empty rows.
-                expanded.Add(bestCandidate?.Box ?? new Box(left, projectedTop, right, projectedTop + medianHeight, "projected"));
+                expanded.Add(bestCandidate?.Box ?? new Box(left, projectedTop, right, projectedTop + medianHeight, null));
             }
         }
 

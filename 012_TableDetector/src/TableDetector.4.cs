@@ -591,6 +591,24 @@ internal static partial class TableDetector
         return counts.Count(count => count >= 8) >= 3;
     }
 
+    /// <summary>
+    /// With spanCell the cell itself stands for its grid lines; otherwise its four 1-pixel border
+    /// lines are returned.
+    /// </summary>
+    private static IEnumerable<Rectangle> ToGridLineRects(Rectangle cell, bool spanCell)
+    {
+        if (spanCell)
+            return [cell];
+
+        return
+        [
+            new Rectangle(cell.Left, cell.Top, cell.Width, 1),
+            new Rectangle(cell.Left, cell.Bottom - 1, cell.Width, 1),
+            new Rectangle(cell.Left, cell.Top, 1, cell.Height),
+            new Rectangle(cell.Right - 1, cell.Top, 1, cell.Height)
+        ];
+    }
+
     private static bool IsTextPixel(Color pixel)
     {
         var max = Math.Max(pixel.R, Math.Max(pixel.G, pixel.B));

@@ -234,7 +234,7 @@ internal static partial class TableDetector
         // Replaces many narrow detected columns with 5 equal columns for mid-width, tall tables.
         if (ShouldUseEqualColumnsForLineLessTable(table, columnEdges))
         {
-            columnEdges = BuildFallbackEqualColumnEdges(table.Bounds, columns: 5);
+            columnEdges = BuildFallbackEqualColumnEdges(table.Bounds, columnCount: 5);
         }
 
         List<Rectangle> rows = BuildRectanglesFromEdges(rowEdgesForRed, table.Bounds.Left, table.Bounds.Right, horizontal: true);
@@ -347,7 +347,7 @@ internal static partial class TableDetector
         return widths.Count(width => width < 45) >= 4;
     }
 
-    private static TableDetection ExpandDetectionWithNearbyBands(TableDetection table, List<Box> boxes)
+    private static TableDetection ExpandDetectionWithNearbyBands(TableDetection table, List<Box> boxes, Bitmap image)
     {
         if (boxes.Count == 0 || table.Rows.Count < 3)
         {
@@ -384,7 +384,7 @@ internal static partial class TableDetector
                 Rectangle candidate = Rectangle.FromLTRB(table.Bounds.Left, candidateTop, table.Bounds.Right, candidateBottom);
 
                 // Stops 20 pixels before either image edge.
-                if (candidateTop < 20 || candidateBottom >= table.Image.Height - 20)
+                if (candidateTop < 20 || candidateBottom >= image.Height - 20)
                 {
                     break;
                 }
@@ -458,7 +458,7 @@ internal static partial class TableDetector
         return rectangles;
     }
 
-    private static double Median(IEnumerable<double> values, double defaultValue)
+    private static double Median(IEnumerable<double> values, double defaultValue = 0)
     {
         List<double> list = values.OrderBy(v => v).ToList();
         if (list.Count == 0)

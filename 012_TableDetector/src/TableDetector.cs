@@ -456,4 +456,27 @@ internal static partial class TableDetector
             return new TableDetection(bounds, rows, table.Columns, cells);
         }).ToList();
     }
+
+    private static bool IsDarkFinalRowPixel(Color pixel)
+    {
+        // Dark text or a dark line, of any hue.
+        return Math.Max(pixel.R, Math.Max(pixel.G, pixel.B)) <= 110;
+    }
+
+    private static bool IsStrongNeutralPixel(Color pixel)
+    {
+        var max = Math.Max(pixel.R, Math.Max(pixel.G, pixel.B));
+        var min = Math.Min(pixel.R, Math.Min(pixel.G, pixel.B));
+        // A gray grid line: channels within 10 of each other and clearly darker than white.
+        return max - min <= 10 && max <= 200;
+    }
+
+    private static double ColorDistance(Color first, Color second)
+    {
+        // Euclidean distance in RGB; alpha is ignored.
+        var dr = first.R - second.R;
+        var dg = first.G - second.G;
+        var db = first.B - second.B;
+        return Math.Sqrt(dr * dr + dg * dg + db * db);
+    }
 }
