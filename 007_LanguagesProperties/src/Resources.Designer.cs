@@ -1593,6 +1593,12 @@ namespace Languages.Properties {
             }
         }
         
+        public static string DeleteFolder {
+            get {
+                return ResourceManager.GetString("DeleteFolder", resourceCulture);
+            }
+        }
+        
         public static string DeleteMenu {
             get {
                 return ResourceManager.GetString("DeleteMenu", resourceCulture);
@@ -1914,6 +1920,12 @@ namespace Languages.Properties {
         public static string Error {
             get {
                 return ResourceManager.GetString("Error", resourceCulture);
+            }
+        }
+        
+        public static string ErrorFileOrDirectoryNotFound {
+            get {
+                return ResourceManager.GetString("ErrorFileOrDirectoryNotFound", resourceCulture);
             }
         }
         
@@ -2754,6 +2766,12 @@ namespace Languages.Properties {
         public static string InDiagramErrors {
             get {
                 return ResourceManager.GetString("InDiagramErrors", resourceCulture);
+            }
+        }
+        
+        public static string Information {
+            get {
+                return ResourceManager.GetString("Information", resourceCulture);
             }
         }
         
