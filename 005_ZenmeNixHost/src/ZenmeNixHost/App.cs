@@ -1,5 +1,6 @@
 using NamedPipeWrapper;
 using Newtonsoft.Json;
+using ZenmeNix;
 using System;
 using System.Diagnostics;
 using System.IO;

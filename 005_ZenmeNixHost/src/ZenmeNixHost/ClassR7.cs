@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Threading;
+using ZenmeNix;
 
 namespace ZenmeNixHost
 {
@@ -247,7 +248,9 @@ namespace ZenmeNixHost
 
             if (RuntimeInformation.IsOSPlatform(OSPlatform.Linux))
             {
-                PathOffice = "/opt/r7-office/desktopeditors"; 
+                // The R7_OFFICE_PATH setting (environment) names another folder to find the
+                // editor in, e.g. the stand-in's where the editor is not installed.
+                PathOffice = Environment.GetEnvironmentVariable("R7_OFFICE_PATH") ?? "/opt/r7-office/desktopeditors"; 
                 MainFile = Directory.Exists(PathOffice) ? Directory.GetFiles(PathOffice, "DesktopEditors", SearchOption.AllDirectories).FirstOrDefault() : "";
             }
 
