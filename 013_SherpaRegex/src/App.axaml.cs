@@ -19,9 +19,8 @@ public partial class App : Application
   {
     if (ApplicationLifetime is IClassicDesktopStyleApplicationLifetime desktop)
     {
-      // Line below is needed to remove Avalonia data validation.
-      // Without this line you will get duplicate validations from both Avalonia and CT
-      BindingPlugins.DataValidators.RemoveAt(0);
+      // Avalonia 12 no longer registers its data annotations validator, so there is none to
+      // remove here (it would duplicate CT's validations).
       // The whole app starts in the dark theme, though MainWindow later sets its own variant from
       // the command line.
       RequestedThemeVariant = Avalonia.Styling.ThemeVariant.Dark;

@@ -200,9 +200,8 @@ public partial class MainWindow : Window
 					foreach (Group g in m.Groups)
 					{
 						if (!g.Success) continue;
-						// Each successful group is listed with the whole match value, so group 0
-						// and named groups show the same text.
-						groups.Add($"{g.Name} : {m.Value}");
+						// Each successful group is listed with its own captured text.
+						groups.Add($"{g.Name} : {g.Value}");
 					}
 				}
 			}
