@@ -3,7 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using Helpers;
 
-namespace LorbeBex
+namespace Helpers
 {
     public class ClassLog
     {
@@ -14,7 +14,7 @@ namespace LorbeBex
         #endregion
         #region internal properties
 
-        internal void WriteLog(string text)
+        public void WriteLog(string text)
         {
             WriteProcessLog(text);
         }
@@ -128,7 +128,10 @@ namespace LorbeBex
         {
             try
             {
-                int iDays = App.cSetting.GetInt32("AutoDeleteLogsDays", 7);
+                // The robot settings, as the program loaded them at its start.
+                var cSetting = new ClassSetting();
+                cSetting.LoadRobotSetting();
+                int iDays = cSetting.GetInt32("AutoDeleteLogsDays", 7);
                 if (iDays == 0)
                     return;
 

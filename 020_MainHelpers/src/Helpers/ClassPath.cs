@@ -2,7 +2,7 @@ using Helpers;
 using System;
 using System.IO;
 
-namespace ProcessAgent
+namespace Helpers
 {
     public class ClassPath
     {

@@ -1,9 +1,9 @@
-using Helpers;
+using MainHelpers;
 using IniParser;
 using System;
 using System.Text;
 
-namespace ProcessAgent
+namespace Helpers
 {
     /// <summary>
     /// Wraps the INI data of the robot settings. Every getter that takes a default writes that
@@ -12,6 +12,12 @@ namespace ProcessAgent
     public class ClassSetting
     {
         #region Variables
+        /// <summary>
+        /// Set by a program that runs in the background (the agent's ClassStartMode.IsModeBackground):
+        /// then SaveRobotSetting writes nothing.
+        /// </summary>
+        public static bool IsModeBackground;
+
         public ClassPath Paths;
         public IniParser.Model.IniData Setting;
         #endregion Variables
@@ -53,7 +59,7 @@ namespace ProcessAgent
             {
                 // Background instances never write the file. Their in-memory changes, including
                 // written-back defaults, are lost on exit.
-                if (ClassStartMode.IsModeBackground) return;
+                if (IsModeBackground) return;
                 var xparser = new FileIniDataParser();
                 xparser.SaveFile(MainHelpers.Paths.FileRobotSetting, Setting, Encoding.UTF8);
             }
@@ -63,14 +69,14 @@ namespace ProcessAgent
         }
 
 
-        internal string GetString(string section, string key)
+        public string GetString(string section, string key)
         {
             // A missing key and an empty value both come back as "", so the default overloads
             // cannot tell them apart.
             if (!Setting.ContainsKey(section, key)) return "";
             return Setting[section][key];
         }
-        internal string GetString(string key, object defvalue)
+        public string GetString(string key, object defvalue)
         {
             // An empty stored value counts as absent and is replaced by the default, so a key can
             // never be kept deliberately empty.
@@ -80,7 +86,7 @@ namespace ProcessAgent
             }
             return GetString(key);
         }
-        internal string GetString(string section, string key, object defvalue)
+        public string GetString(string section, string key, object defvalue)
         {
             if (GetString(section, key).Length == 0)
             {
@@ -88,17 +94,17 @@ namespace ProcessAgent
             }
             return GetString(section, key);
         }
-        internal string GetString(string key)
+        public string GetString(string key)
         {
             return GetString("Main", key);
         }
-        internal void SetString(string section, string key, string value)
+        public void SetString(string section, string key, string value)
         {
             // The indexer creates the section and key if they do not exist. Setting must already
             // be loaded or this throws on null.
             Setting[section][key] = value;
         }
-        internal void SetString(string key, string value)
+        public void SetString(string key, string value)
         {
             SetString("Main", key, value);
         }
@@ -108,12 +114,12 @@ namespace ProcessAgent
         /// The value is stored Base64-encoded and returned decoded. A missing key gives "" without
         /// decoding.
         /// </summary>
-        internal string GetString64(string section, string key)
+        public string GetString64(string section, string key)
         {
             if (!Setting.ContainsKey(section, key)) return "";
             return ClassSystem.FromBase64(Setting[section][key]);
         }
-        internal string GetString64(string key, object defvalue)
+        public string GetString64(string key, object defvalue)
         {
             if (GetString64(key).Length == 0)
             {
@@ -121,7 +127,7 @@ namespace ProcessAgent
             }
             return GetString64(key);
         }
-        internal string GetString64(string section, string key, object defvalue)
+        public string GetString64(string section, string key, object defvalue)
         {
             if (GetString64(section, key).Length == 0)
             {
@@ -129,21 +135,21 @@ namespace ProcessAgent
             }
             return GetString64(section, key);
         }
-        internal string GetString64(string key)
+        public string GetString64(string key)
         {
             return GetString64("Main", key);
         }
-        internal void SetString64(string section, string key, string value)
+        public void SetString64(string section, string key, string value)
         {
             Setting[section][key] = ClassSystem.ToBase64(value);
         }
-        internal void SetString64(string key, string value)
+        public void SetString64(string key, string value)
         {
             SetString64("Main", key, value);
         }
 
 
-        internal bool GetBoolean(string section, string key, bool defvalue)
+        public bool GetBoolean(string section, string key, bool defvalue)
         {
             if (GetString(section, key).Length == 0)
             {
@@ -151,7 +157,7 @@ namespace ProcessAgent
             }
             return GetBoolean(section, key);
         }
-        internal bool GetBoolean(string section, string key)
+        public bool GetBoolean(string section, string key)
         {
             // Unparseable text reads as false. Only what bool.TryParse accepts, such as "True" or
             // "false", yields a real value.
@@ -159,7 +165,7 @@ namespace ProcessAgent
                 return false;
             return xvalue;
         }
-        internal bool GetBoolean(string key, bool defvalue)
+        public bool GetBoolean(string key, bool defvalue)
         {
             if (GetString(key).Length == 0)
             {
@@ -167,15 +173,15 @@ namespace ProcessAgent
             }
             return GetBoolean(key);
         }
-        internal bool GetBoolean(string key)
+        public bool GetBoolean(string key)
         {
             return GetBoolean("Main", key);
         }
-        internal void SetBoolean(string section, string key, bool value)
+        public void SetBoolean(string section, string key, bool value)
         {    
             Setting[section][key] = value.ToString();
         }
-        internal void SetBoolean(string key, bool value)
+        public void SetBoolean(string key, bool value)
         {
             SetBoolean("Main", key, value);
         }
@@ -184,7 +190,7 @@ namespace ProcessAgent
         /// Without isForcibly, an existing key is left alone even if its value is empty. This
         /// differs from the default getters, which also overwrite empty values.
         /// </summary>
-        internal void SetBoolean(string section, string key, bool value, bool isForcibly)
+        public void SetBoolean(string section, string key, bool value, bool isForcibly)
         {
             if (isForcibly)
             {
@@ -198,13 +204,13 @@ namespace ProcessAgent
                 }
             }
         }
-        internal void SetBoolean(string key, bool value, bool isForcibly)
+        public void SetBoolean(string key, bool value, bool isForcibly)
         {
             SetBoolean("Main", key, value, isForcibly);
         }
 
 
-        internal int GetInt32(string section, string key, int defvalue)
+        public int GetInt32(string section, string key, int defvalue)
         {
             if (GetString(section, key).Length == 0)
             {
@@ -212,7 +218,7 @@ namespace ProcessAgent
             }
             return GetInt32(section, key);
         }
-        internal int GetInt32(string section, string key)
+        public int GetInt32(string section, string key)
         {
             // Unparseable or missing values return -1, so -1 cannot be told apart from a stored
             // -1.
@@ -220,7 +226,7 @@ namespace ProcessAgent
                 return -1;
             return xvalue;
         }
-        internal int GetInt32(string key, int defvalue)
+        public int GetInt32(string key, int defvalue)
         {
             if (GetString(key).Length == 0)
             {
@@ -228,15 +234,15 @@ namespace ProcessAgent
             }
             return GetInt32(key);
         }
-        internal int GetInt32(string key)
+        public int GetInt32(string key)
         {
             return GetInt32("Main", key);
         }
-        internal void SetInt32(string section, string key, int value)
+        public void SetInt32(string section, string key, int value)
         {
             Setting[section][key] = value.ToString();
         }
-        internal void SetInt32(string key, int value)
+        public void SetInt32(string key, int value)
         {
             SetInt32("Main", key, value);
         }
@@ -246,7 +252,7 @@ namespace ProcessAgent
         /// Items that do not parse are dropped silently. For example, "1,x,3" gives {1,3}, and an
         /// empty value gives an empty array.
         /// </summary>
-        internal int[] GetInt32Array(string section, string key)
+        public int[] GetInt32Array(string section, string key)
         {
             var xresult = 0;
             var xlistvalue = new System.Collections.Generic.List<int>();
@@ -260,7 +266,7 @@ namespace ProcessAgent
             }
             return xlistvalue.ToArray();
         }
-        internal int[] GetInt32Array(string key)
+        public int[] GetInt32Array(string key)
         {
             return GetInt32Array("Main", key);
         }
@@ -268,7 +274,7 @@ namespace ProcessAgent
         /// Written comma-joined with no spaces, so {1,2,3} becomes "1,2,3", which GetInt32Array
         /// reads back.
         /// </summary>
-        internal void SetInt32Array(string section, string key, int[] value)
+        public void SetInt32Array(string section, string key, int[] value)
         {
             var xstr = new StringBuilder();
             foreach (var xitem in value)
@@ -278,24 +284,24 @@ namespace ProcessAgent
             }
             Setting[section][key] = xstr.ToString();
         }
-        internal void SetInt32Array(string key, int[] value)
+        public void SetInt32Array(string key, int[] value)
         {
             SetInt32Array("Main", key, value);
         }
 
 
-        internal string[] GetStringArray(string section, string key)
+        public string[] GetStringArray(string section, string key)
         {
             // Empty entries are removed, so "a||b" gives {"a","b"}. Items containing '|' do not
             // survive a round trip through SetStringArray.
             var xarr = GetString(section, key).Split(new[] { '|' }, System.StringSplitOptions.RemoveEmptyEntries);
             return xarr;
         }
-        internal string[] GetStringArray(string key)
+        public string[] GetStringArray(string key)
         {
             return GetStringArray("Main", key);
         }
-        internal void SetStringArray(string section, string key, string[] value)
+        public void SetStringArray(string section, string key, string[] value)
         {
             var xstr = new StringBuilder();
             foreach (var xitem in value)
@@ -305,7 +311,7 @@ namespace ProcessAgent
             }
             Setting[section][key] = xstr.ToString();
         }
-        internal void SetStringArray(string section, string key, object[] value)
+        public void SetStringArray(string section, string key, object[] value)
         {
             var xstr = new StringBuilder();
             foreach (var xitem in value)
@@ -315,11 +321,11 @@ namespace ProcessAgent
             }
             Setting[section][key] = xstr.ToString();
         }
-        internal void SetStringArray(string key, object[] value)
+        public void SetStringArray(string key, object[] value)
         {
             SetStringArray("Main", key, value);
         }
-        internal void SetStringArray(string key, string[] value)
+        public void SetStringArray(string key, string[] value)
         {
             SetStringArray("Main", key, value);
         }
@@ -328,7 +334,7 @@ namespace ProcessAgent
 
         #region Crypt
 
-        internal void Crypt(string key, string value)
+        public void Crypt(string key, string value)
         {
             SetString("Main", key, ClassSystem.Crypt(value));
         }
@@ -337,7 +343,7 @@ namespace ProcessAgent
         /// A missing value is seeded with the encrypted default, so the returned text always comes
         /// through ClassSystem.Decrypt.
         /// </summary>
-        internal string Decrypt(string key, object defvalue)
+        public string Decrypt(string key, object defvalue)
         {
             if (GetString(key).Length == 0)
             {

@@ -32,16 +32,13 @@ using MyShapes;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-using ProcessAgent.AutomationHelpers;
-using ProcessAgent.ClassTools;
 
 using SkiaSharp;
 
-using SherpaAXUI;
 
-namespace ProcessAgent;
+namespace Helpers;
 
-public static class ClassSystem
+public static partial class ClassSystem
 {
     [DllImport("user32.dll", SetLastError = true)]
     public static extern IntPtr SetActiveWindow(IntPtr hWnd);
@@ -52,16 +49,6 @@ public static class ClassSystem
     [DllImport("Gdi32.dll")]
     private static extern IntPtr CreateRoundRectRgn(int nLeftRect, int nTopRect, int nRightRect,
         int nBottomRect, int nWidthEllipse, int nHeightEllipse);
-
-    public static Rectangle ToRectangle(this AutomationRect rect)
-    {
-        return new Rectangle((int)rect.X, (int)rect.Y, (int)rect.Width, (int)rect.Height);
-    }
-
-    public static Point ToPoint(this AutomationPoint point)
-    {
-        return new Point((int)point.X, (int)point.Y);
-    }
 
     public static uint ToArgb(this SKColor color)
     {
@@ -117,7 +104,7 @@ public static class ClassSystem
 
     private static string CurrentAutopilotPythonPath = null;
 
-    internal static string GetAutopilotPythonPath(string defValue)
+    public static string GetAutopilotPythonPath(string defValue)
     {
         try
         {
@@ -238,7 +225,7 @@ public static class ClassSystem
         }
     }
 
-    internal static string[] SplitCssSelector(string value)
+    public static string[] SplitCssSelector(string value)
     {
         try
         {
@@ -365,7 +352,7 @@ public static class ClassSystem
     private static string ThisMAC = null;
     private static string ThisIP = null;
 
-    internal static string GetMAC()
+    public static string GetMAC()
     {
         if (ThisMAC != null)
             return ThisMAC ?? "";
@@ -383,7 +370,7 @@ public static class ClassSystem
         return ThisMAC;
     }
 
-    internal static string GetIP()
+    public static string GetIP()
     {
         if (ThisIP != null)
             return ThisIP ?? "";
@@ -398,7 +385,7 @@ public static class ClassSystem
         return ThisIP ?? "";
     }
 
-    internal static string GetLocalIP()
+    public static string GetLocalIP()
     {
         try
         {
@@ -421,7 +408,7 @@ public static class ClassSystem
         return "";
     }
 
-    internal static bool ValidateIPv4(string ipString)
+    public static bool ValidateIPv4(string ipString)
     {
         try
         {
@@ -509,7 +496,7 @@ public static class ClassSystem
         }
     }
 
-    internal static string ExpandConstFilePath(string? thispath)
+    public static string ExpandConstFilePath(string? thispath)
     {
         try
         {
@@ -563,7 +550,7 @@ public static class ClassSystem
         }
     }
 
-    internal static string ToBase64File(string fileName)
+    public static string ToBase64File(string fileName)
     {
         try
         {
@@ -1071,559 +1058,6 @@ public static class ClassSystem
     }
 
 
-    public static void CorrectionXY(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        //Корректируем все координаты на числа больше 0
-        var minx = int.MaxValue;
-        var miny = int.MaxValue;
-        foreach (var item in items)
-        {
-            if (minx > item.X) minx = item.X;
-            if (miny > item.Y) miny = item.Y;
-        }
-
-        if (minx < 0)
-        {
-            minx = Math.Abs(minx);
-            foreach (var item in items) item.X += minx;
-        }
-
-        if (miny < 0)
-        {
-            miny = Math.Abs(miny);
-            foreach (var item in items) item.Y += miny;
-        }
-    }
-
-    /// <summary>
-    ///     Убираем строки которые не удалось распознать
-    /// </summary>
-    /// <param name="items"></param>
-    public static void CorrectionHeight(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        var maxx = items.MaxX();
-        var maxy = items.MaxY();
-        var dicY = new Dictionary<int, int>();
-        for (var y = 0; y < maxy; y++)
-        {
-            dicY.Clear();
-            for (var x = 0; x < maxx; x++)
-            {
-                var item = items.GetXY(x, y);
-                if (item == null) continue;
-                var w = (int)item.Item.Rect.Y;
-                var count = 0;
-                for (var x2 = 0; x2 < maxx; x2++)
-                {
-                    var item2 = items.GetXY(x2, y);
-                    if (item2 == null) continue;
-                    if (Math.Abs(w - item2.Item.Rect.Y) < 5)
-                        count++;
-                }
-
-                if (dicY.ContainsKey(w))
-                    dicY[w] += count;
-                else
-                    dicY[w] = count;
-            }
-
-            if (dicY.Count == 1)
-            {
-                var setH = dicY.ElementAt(0);
-
-                for (var i = 0; i < items.Count; i++)
-                    if (items[i].Y == y && items[i].Item.Rect.Y == setH.Key)
-                    {
-                        items.RemoveAt(i);
-                        i--;
-                    }
-            }
-        }
-    }
-
-    public static void RemoveXY(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items, int x, int y)
-    {
-        for (var i = 0; i < items.Count; i++)
-            if (items[i].X == x && items[i].Y == y)
-            {
-                items.RemoveAt(i);
-                return;
-            }
-    }
-
-    /// <summary>
-    ///     Находим 2 одинаковые ячейки в обрабатываемом списке
-    /// </summary>
-    /// <param name="items"></param>
-    public static void CorrectionDouble(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        for (var i = 0; i < items.Count; i++)
-        {
-            var item = items[i];
-            var removeIndex = false;
-            var count = 0;
-            for (var j = i + 1; j < items.Count; j++)
-            {
-                var item2 = items[j];
-                if (item.X == item2.X && item.Y == item2.Y)
-                {
-                    if (item.Item.Rect.Width * item.Item.Rect.Height >= item2.Item.Rect.Width * item2.Item.Rect.Height)
-                    {
-                        //Нашли второй такойже объект
-                        count++;
-                        items.RemoveAt(j);
-                        j--;
-                        continue;
-                    }
-
-                    removeIndex = true;
-                }
-            }
-
-            if (removeIndex)
-            {
-                items.RemoveAt(i);
-                i--;
-            }
-
-            i -= count;
-        }
-    }
-
-
-    /// <summary>
-    ///     Выравнивание ячеек по столбцам
-    /// </summary>
-    /// <param name="items"></param>
-    public static void CorrectionWidth(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        var maxx = items.MaxX();
-        var maxy = items.MaxY();
-
-        for (var x = 0; x < maxx; x++)
-        {
-            var width = 0;
-            var count = 0;
-            for (var y = 0; y < maxy; y++)
-            {
-                var it = items.GetXY(x, y);
-                if (it != null)
-                {
-                    if (it.Item.Rect.Width > width)
-                        width = (int)it.Item.Rect.Width;
-                    count++;
-                }
-            }
-
-            var count1 = 0;
-            var left = 0;
-            var count2 = 0;
-            var right = 0;
-            for (var y = 0; y < maxy; y++)
-            {
-                var it = items.GetXY(x, y);
-                if (it != null)
-                {
-                    var item1 = items.GetXY(x, y + 1);
-                    if (item1 != null)
-                    {
-                        if (Math.Abs(it.Item.Rect.Left - item1.Item.Rect.Left) < 5)
-                        {
-                            count1++;
-                            left += (int)it.Item.Rect.Left;
-                        }
-
-                        if (Math.Abs(it.Item.Rect.Right - item1.Item.Rect.Right) < 5)
-                        {
-                            count2++;
-                            right += (int)it.Item.Rect.Right;
-                        }
-                    }
-                }
-            }
-
-            left = left / count1;
-            right = right / count2;
-            for (var y = 0; y < maxy; y++)
-            {
-                var it = items.GetXY(x, y);
-                if (it != null)
-                {
-                    if (count1 >= count2)
-                    {
-                        it.Item.Rect.X = left;
-                        it.Item.Rect.Width = width;
-                    }
-                    else
-                    {
-                        it.Item.Rect.X = right - width;
-                        it.Item.Rect.Width = width;
-                    }
-                }
-            }
-        }
-    }
-
-    /// <summary>
-    ///     Заполняем пустые прямоугольники
-    /// </summary>
-    /// <param name="items"></param>
-    public static void CorrectionEmpty(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        var maxx = items.MaxX();
-        var maxy = items.MaxY();
-
-        for (var y = 0; y < maxy; y++)
-        for (var x = 0; x < maxx; x++)
-        {
-            var item = items.GetXY(x, y);
-            if (item != null) continue;
-            var itemx = items.GetSimilarX(x, y);
-            var itemy = items.GetSimilarY(x, y);
-
-            if (itemx != null && itemy != null)
-                items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(x, y)
-                {
-                    Item = new CaptureCVRect
-                    {
-                        Rect = new Rectangle(
-                            (int)itemy.Item.Rect.X,
-                            (int)itemx.Item.Rect.Y,
-                            (int)itemy.Item.Rect.Width,
-                            (int)itemx.Item.Rect.Height)
-                    }
-                });
-        }
-    }
-
-
-    public static void CorrectionCells(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        var maxx = items.MaxX();
-        var maxy = items.MaxY();
-
-        var dic = new Dictionary<int, int>();
-        // Выравниваем каждую строку по высоте Top Bottom
-        for (var y = 0; y < maxy; y++)
-        {
-            dic.Clear();
-            for (var x = 0; x < maxx; x++)
-            {
-                var item = items.GetXY(x, y);
-                if (item == null) continue;
-
-                var count = 0;
-                for (var x2 = 0; x2 < maxx; x2++)
-                {
-                    var item2 = items.GetXY(x2, y);
-                    if (item2 == null) continue;
-                    if (Math.Abs(item.Item.Rect.Top - item2.Item.Rect.Top) < 5 ||
-                        Math.Abs(item.Item.Rect.Bottom - item2.Item.Rect.Bottom) < 5)
-                        count++;
-                }
-
-                dic[x] = count;
-            }
-
-            //Теперь выбираем тот который встречается чаще всех
-            var max = int.MinValue;
-            var ret = 0;
-            foreach (var d in dic)
-                if (d.Value > max)
-                {
-                    max = d.Value;
-                    ret = d.Key;
-                }
-
-            var by = items.GetXY(ret, y);
-            if (by != null)
-            {
-                var r = by.Item.Rect;
-                for (var x = 0; x < maxx; x++)
-                {
-                    var item = items.GetXY(x, y);
-                    if (item == null)
-                    {
-                        var bx = items.GetSimilarY(x, y);
-                        if (bx != null)
-                            items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(x, y)
-                            {
-                                Item = new CaptureCVRect
-                                {
-                                    Rect = new Rectangle((int)bx.Item.Rect.X,
-                                        (int)r.Y,
-                                        (int)bx.Item.Rect.Width,
-                                        (int)r.Height)
-                                }
-                            });
-                    }
-                    else
-                    {
-                        item.Item.Rect = new Rectangle((int)item.Item.Rect.X,
-                            (int)r.Y,
-                            (int)item.Item.Rect.Width,
-                            (int)r.Height);
-                    }
-                }
-            }
-        }
-
-        maxx = items.MaxX();
-        maxy = items.MaxY();
-        for (var x = 0; x < maxx; x++)
-        for (var y = 0; y < maxy; y++)
-        {
-            var item = items.GetXY(x, y);
-            if (item == null) continue;
-            for (var y2 = y + 1; y2 < maxy; y2++)
-            {
-                var item2 = items.GetXY(x, y2);
-                if (item2 == null) continue;
-                if (Math.Abs(item.Item.Rect.Top - item2.Item.Rect.Top) < 5 ||
-                    Math.Abs(item.Item.Rect.Bottom - item2.Item.Rect.Bottom) < 5)
-                {
-                    items.RemoveXY(x, y);
-                    items.RemoveXY(x, y2);
-                    continue;
-                }
-            }
-        }
-
-        for (var x = 0; x < maxx; x++)
-        for (var y = 0; y < maxy; y++)
-            if (items.GetXY(x, y) == null)
-            {
-                var itemx = items.GetSimilarX(x, y);
-                var itemy1 = items.GetSimilarY(x, y, -1);
-                var itemy2 = items.GetSimilarY(x, y, 1);
-                if (itemy1 != null && itemy2 == null)
-                {
-                    var rect = new Rectangle((int)itemy1.Item.Rect.X,
-                        (int)itemy1.Item.Rect.Bottom + 10,
-                        (int)itemy1.Item.Rect.Width,
-                        (int)itemy1.Item.Rect.Height);
-                    if (itemx != null)
-                    {
-                        rect.Y = (int)itemx.Item.Rect.Y;
-                        rect.Height = (int)itemx.Item.Rect.Height;
-                    }
-
-                    items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(x, y)
-                    {
-                        Item = new CaptureCVRect
-                        {
-                            Rect = rect
-                        }
-                    });
-                }
-                else if (itemy1 == null && itemy2 != null)
-                {
-                    var rect = new Rectangle((int)itemy2.Item.Rect.X,
-                        (int)itemy2.Item.Rect.Top - 10 - (int)itemy2.Item.Rect.Height,
-                        (int)itemy2.Item.Rect.Width,
-                        (int)itemy2.Item.Rect.Height);
-                    if (itemx != null)
-                    {
-                        rect.Y = (int)itemx.Item.Rect.Y;
-                        rect.Height = (int)itemx.Item.Rect.Height;
-                    }
-
-                    items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(x, y)
-                    {
-                        Item = new CaptureCVRect
-                        {
-                            Rect = rect
-                        }
-                    });
-                }
-                else if (itemy1 != null && itemy2 != null)
-                {
-                    var height = ((int)itemy1.Item.Rect.Height + (int)itemy2.Item.Rect.Height) / 2;
-                    var rect = new Rectangle(
-                        (int)itemy2.Item.Rect.X,
-                        (int)itemy2.Item.Rect.Top - ((int)itemy2.Item.Rect.Top - (int)itemy1.Item.Rect.Bottom) / 2 -
-                        height / 2,
-                        (int)itemy1.Item.Rect.Width,
-                        height);
-                    if (itemx != null)
-                    {
-                        rect.Y = (int)itemx.Item.Rect.Y;
-                        rect.Height = (int)itemx.Item.Rect.Height;
-                    }
-
-                    items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(x, y)
-                    {
-                        Item = new CaptureCVRect
-                        {
-                            Rect = rect
-                        }
-                    });
-                }
-            }
-    }
-
-    public static ClassCollectDataCV.Coordinate<CaptureCVRect> GetXY(
-        this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items, int x, int y)
-    {
-        foreach (var cell in items)
-            if (cell.X == x && cell.Y == y)
-                return cell;
-        return null;
-    }
-
-    public static bool Contains(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items, CaptureCVRect rect)
-    {
-        foreach (var cell in items)
-            if (cell.Item.Equals(rect))
-                return true;
-        return false;
-    }
-
-    public static bool Contains(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items, Rectangle rect)
-    {
-        foreach (var cell in items)
-            if (cell.Item.Equals((MyRect)rect))
-                return true;
-        return false;
-    }
-
-    public static ClassCollectDataCV.Coordinate<CaptureCVRect> GetSimilarX(
-        this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items, int x, int y)
-    {
-        var left = x - 1;
-        while (left >= 0)
-        {
-            foreach (var cell in items)
-                if (cell.X == left && cell.Y == y)
-                    return cell;
-            left--;
-        }
-
-        left = x + 1;
-        var maxx = items.MaxX();
-        while (left <= maxx)
-        {
-            foreach (var cell in items)
-                if (cell.X == left && cell.Y == y)
-                    return cell;
-            left++;
-        }
-
-        return null;
-    }
-
-    public static ClassCollectDataCV.Coordinate<CaptureCVRect> GetSimilarY(
-        this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items, int x, int y, int direction = 0)
-    {
-        var top = y - 1;
-        if (direction == 0 || direction == -1)
-            while (top >= 0)
-            {
-                foreach (var cell in items)
-                    if (cell.X == x && cell.Y == top)
-                        return cell;
-                top--;
-            }
-
-        if (direction == 0 || direction == 1)
-        {
-            top = y + 1;
-            var maxy = items.MaxY();
-            while (top <= maxy)
-            {
-                foreach (var cell in items)
-                    if (cell.X == x && cell.Y == top)
-                        return cell;
-                top++;
-            }
-        }
-
-        return null;
-    }
-
-    public static int MaxX(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        var maxx = int.MinValue;
-        foreach (var item1 in items)
-            if (item1.X > maxx)
-                maxx = item1.X;
-        return maxx + 1;
-    }
-
-    public static int MaxY(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items)
-    {
-        var maxi = int.MinValue;
-        foreach (var item1 in items)
-            if (item1.Y > maxi)
-                maxi = item1.Y;
-        return maxi + 1;
-    }
-
-    /// <summary>
-    ///     Вставляем новый прямоугольник в ряд
-    /// </summary>
-    /// <param name="items"></param>
-    /// <param name="itemY"></param>
-    /// <param name="newrect"></param>
-    public static void InsertItem(this List<ClassCollectDataCV.Coordinate<CaptureCVRect>> items,
-        ClassCollectDataCV.Coordinate<CaptureCVRect> itemY, Rectangle newrect)
-    {
-        var ix = -1;
-        foreach (var subitem in items)
-            if (Math.Abs(subitem.Item.Rect.Left - newrect.Left) < 5 ||
-                Math.Abs(subitem.Item.Rect.Right - newrect.Right) < 5)
-            {
-                ix = subitem.X;
-                break;
-            }
-
-        if (ix >= 0)
-        {
-            if (items.GetXY(ix, itemY.Y) is not null)
-            {
-                items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(ix, itemY.Y)
-                {
-                    Item = new CaptureCVRect { Rect = newrect }
-                });
-            }
-
-            return;
-        }
-
-        var y = itemY.Y;
-        var maxx = items.MaxX();
-        var maxy = items.MaxY();
-        ClassCollectDataCV.Coordinate<CaptureCVRect> itemreturn = null;
-        double itemw = int.MaxValue;
-        for (var x = 0; x < maxx; x++)
-        {
-            var item = items.GetXY(x, y);
-            if (item == null) continue;
-            if (newrect.Left > item.Item.Rect.Right)
-                if (itemw > newrect.Left - item.Item.Rect.Right)
-                {
-                    itemw = newrect.Left - item.Item.Rect.Right;
-                    itemreturn = item;
-                }
-        }
-
-        var x0 = 0;
-        if (itemreturn != null) x0 = itemreturn.X + 1;
-        for (var x = maxx; x >= x0; x--)
-        for (var y2 = 0; y2 < maxy; y2++)
-        {
-            var item2 = items.GetXY(x, y2);
-            if (item2 != null)
-            {
-                item2.X++;
-            }
-        }
-
-        items.Add(new ClassCollectDataCV.Coordinate<CaptureCVRect>(x0, y)
-        {
-            Item = new CaptureCVRect { Rect = newrect }
-        });
-    }
 
     /// <summary>
     ///     преобразуем грид во что-то одно для сравнения
@@ -1680,7 +1114,7 @@ public static class ClassSystem
         return "";
     }
 
-    internal static void RemoveColumnName(ref DataTable table, int icol, string columnName)
+    public static void RemoveColumnName(ref DataTable table, int icol, string columnName)
     {
         try
         {
@@ -1713,19 +1147,19 @@ public static class ClassSystem
             SubStr.AddRange(Value.Split(' '));
         }
 
-        internal string GetValue()
+        public string GetValue()
         {
             return string.Join(" ", SubStr).Trim();
         }
 
-        internal string Last()
+        public string Last()
         {
             if (SubStr.Count == 0)
                 return "";
             return SubStr.Last();
         }
 
-        internal void LastRemove()
+        public void LastRemove()
         {
             if (SubStr.Count == 0)
                 return;
@@ -1775,7 +1209,7 @@ public static class ClassSystem
         return "";
     }
 
-    internal static T Parse<T>(string value)
+    public static T Parse<T>(string value)
     {
         try
         {
@@ -2073,7 +1507,7 @@ public static class ClassSystem
 
     public static void MessageErrorSQL(Error error)
     {
-        App.cLog.WriteLog("Ошибка базы данных." + Environment.NewLine + error.Value);
+        Error.WriteLog?.Invoke("Ошибка базы данных." + Environment.NewLine + error.Value);
         GC.Collect();
     }
 
@@ -2095,12 +1529,15 @@ public static class ClassSystem
     {
         try
         {
-            var mailFrom = App.cSetting.GetString("SendEmail", "");
-            var smtpServer = App.cSetting.GetString("SMTPServer", "");
-            var smtpPort = App.cSetting.GetString("SMTPPort", "465");
-            var smtpLogin = App.cSetting.GetString("SMTPLogin", "");
-            var smtpPassword = App.cSetting.GetString("SMTPPassword", "");
-            var smtpIsSsl = App.cSetting.GetBoolean("SMTPEnableSsl", false);
+            // The robot settings, as the program loaded them at its start.
+            var cSetting = new ClassSetting();
+            cSetting.LoadRobotSetting();
+            var mailFrom = cSetting.GetString("SendEmail", "");
+            var smtpServer = cSetting.GetString("SMTPServer", "");
+            var smtpPort = cSetting.GetString("SMTPPort", "465");
+            var smtpLogin = cSetting.GetString("SMTPLogin", "");
+            var smtpPassword = cSetting.GetString("SMTPPassword", "");
+            var smtpIsSsl = cSetting.GetBoolean("SMTPEnableSsl", false);
 
             if (mailFrom.Length == 0 || smtpServer.Length == 0 || smtpPort.Length == 0) return false;
 
@@ -2146,7 +1583,7 @@ public static class ClassSystem
         }
     }
 
-    internal static string[] SplitXpathSelector(string selector)
+    public static string[] SplitXpathSelector(string selector)
     {
         try
         {
@@ -2307,7 +1744,7 @@ public static class ClassSystem
                     foreach (var pr in pp)
                         try
                         {
-                            if (global::Helpers.SystemInformation.GetProcSID(pr.Id) == App.ThisSIDKillProcess)
+                            if (global::Helpers.SystemInformation.GetProcSID(pr.Id) == global::Helpers.SystemInformation.GetProcSID(Process.GetCurrentProcess().Id))
                             {
                                 foundSID = true;
                                 pr.Kill();
@@ -2328,7 +1765,7 @@ public static class ClassSystem
         }
         catch (Exception ex)
         {
-            if (Paths.IsLorrotixTest) App.cLog.WriteProcessLog(ClassSystemHelpers.toString(ex));
+            if (Paths.IsLorrotixTest) Error.Log(ex);
         }
     }
 
@@ -2381,12 +1818,12 @@ public static class ClassSystem
         }
         catch (Exception e)
         {
-            App.cLog.WriteProcessLog(e.ToString());
+            Error.Log(e);
             return "";
         }
     }
 
-    internal static string HashtableDictionary2Json(object parameters)
+    public static string HashtableDictionary2Json(object parameters)
     {
         try
         {
@@ -2410,7 +1847,7 @@ public static class ClassSystem
         return string.Empty;
     }
 
-    internal static string GetNameWithoutExtension(string diagramName, string ext)
+    public static string GetNameWithoutExtension(string diagramName, string ext)
     {
         ext = ext.ToLower();
         diagramName = Path.GetFileName(diagramName);
@@ -2471,7 +1908,7 @@ public static class ClassSystem
         }
     }
 
-    internal static void CombineTables(ref DataTable maintable, DataTable subtable)
+    public static void CombineTables(ref DataTable maintable, DataTable subtable)
     {
         try
         {
@@ -2504,7 +1941,7 @@ public static class ClassSystem
         }
     }
 
-    internal static DataTable LoadCSV(string path, bool hasHeader = true)
+    public static DataTable LoadCSV(string path, bool hasHeader = true)
     {
         var table = new DataTable();
 
@@ -2527,7 +1964,7 @@ public static class ClassSystem
         return table;
     }
 
-    internal static void SaveData<T>(T value, string fileName)
+    public static void SaveData<T>(T value, string fileName)
     {
         try
         {
@@ -2539,7 +1976,7 @@ public static class ClassSystem
         }
     }
 
-    internal static T LoadData<T>(string fileName)
+    public static T LoadData<T>(string fileName)
     {
         try
         {
@@ -2551,7 +1988,7 @@ public static class ClassSystem
         }
     }
 
-    internal static bool CheckEmail(string email)
+    public static bool CheckEmail(string email)
     {
         var tmp = email.Trim();
 
@@ -2568,31 +2005,12 @@ public static class ClassSystem
         }
     }
 
-    public static bool IsInternet(this InternalTypeEnum en)
-    {
-        if (en == InternalTypeEnum.Chrome) return true;
-        if (en == InternalTypeEnum.Opera) return true;
-        if (en == InternalTypeEnum.Yandex) return true;
-        if (en == InternalTypeEnum.Firefox) return true;
-        return false;
-    }
-
-    public static bool IsChromeBase(this InternalTypeEnum en)
-    {
-        if (en == 0) return true;
-        if (en == InternalTypeEnum.Chrome) return true;
-        if (en == InternalTypeEnum.Opera) return true;
-        if (en == InternalTypeEnum.Yandex) return true;
-        if (en == InternalTypeEnum.Firefox) return true;
-        return false;
-    }
-
-    internal static string ToMessage(string command, string param)
+    public static string ToMessage(string command, string param)
     {
         return command + "\x1B" + param;
     }
 
-    internal static string CheckFileName(string fileName)
+    public static string CheckFileName(string fileName)
     {
         try
         {
@@ -2618,7 +2036,7 @@ public static class ClassSystem
 
     private static string ThisTimezone = null;
 
-    internal static string GetTimezone()
+    public static string GetTimezone()
     {
         if (ThisTimezone != null)
             return ThisTimezone ?? "";

@@ -8,7 +8,7 @@ using Rest;
 using System.Net;
 using System.IO;
 
-namespace DiagramDesigner
+namespace MainHelpers
 {
     /// <summary>
     /// Orchestrator class

@@ -1,14 +1,19 @@
 using System;
 using System.Data;
 
-namespace ProcessAgent
+namespace MainHelpers
 {
     /// <summary>
     /// A result value. The string and Exception constructors log immediately as a side effect.
     /// </summary>
     public struct Error
     {
-        
+        /// <summary>
+        /// Where errors are logged: the program sets it to its log (the agent: App.cLog.WriteLog);
+        /// while it is null nothing is logged.
+        /// </summary>
+        public static Action<string> WriteLog;
+
         private bool _YesError;
         public Boolean YesError
         {
@@ -39,9 +44,9 @@ namespace ProcessAgent
             Caption = "ProcessAgent";
             // Only a nonempty message counts as an error. A null message throws here.
             _YesError = _Value.Length > 0 ? true : false;
-            if (YesError && App.cLog != null)
+            if (YesError && WriteLog != null)
             {
-                App.cLog.WriteLog(Caption+", "+Value);
+                WriteLog(Caption+", "+Value);
             }
         }
 
@@ -51,33 +56,33 @@ namespace ProcessAgent
             Value = "Ошибка: "+Environment.NewLine+ex.ToString();
             Caption = "ProcessAgent";
             _YesError = true;
-            if (App.cLog != null)
+            if (WriteLog != null)
             {
-                App.cLog.WriteLog(Caption+", "+Value);
+                WriteLog(Caption+", "+Value);
             }
         }
 
         public static void Log(String caption, String value)
         {
-            if (App.cLog != null)
+            if (WriteLog != null)
             {
-                App.cLog.WriteLog(caption+", "+value);
+                WriteLog(caption+", "+value);
             }
         }
 
         public static void Log(Exception ex)
         {
-            if (App.cLog != null)
+            if (WriteLog != null)
             {
-                App.cLog.WriteLog(ex.ToString());
+                WriteLog(ex.ToString());
             }
         }
 
         internal void Log()
         {
-            if (App.cLog != null)
+            if (WriteLog != null)
             {
-                App.cLog.WriteLog(Caption + ", " + Value);
+                WriteLog(Caption + ", " + Value);
             }
         }
     }

@@ -3,7 +3,7 @@ using System.Text.Json.Serialization;
 using System.Xml;
 using System.Xml.Serialization;
 
-namespace DiagramDesigner
+namespace MainHelpers
 {
     /// <summary>
     /// Only the attribute-mapped strings survive XML serialization; the Raw values and
@@ -108,6 +108,10 @@ namespace DiagramDesigner
             // Lowercased to "true" or "false", unlike the "True" that bool.ToString gives.
             return new PSResult() { Result = r.ToString().ToLower() };
         }
+		public static PSResult Success(ProcessID value)
+		{
+			return new PSResult() { Result = value?.Serialize(), RawResult = value };
+		}
 		public static PSResult Success(System.Drawing.Rectangle rect)
 		{
 			return new PSResult() { Result = Serializer.Binary.Serialize((object)rect) };

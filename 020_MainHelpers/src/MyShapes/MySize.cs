@@ -2,7 +2,7 @@ using System;
 using System.Text.Json.Serialization;
 using System.Xml.Serialization;
 
-namespace DiagramDesigner
+namespace MyShapes
 {
     public struct MySize
     {

@@ -2,7 +2,6 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System;
 using System.Xml.Serialization;
-using DiagramDesigner.Models;
 
 namespace Serializer;
 
@@ -67,18 +66,22 @@ public class Binary
         return binaryString;
     }
 
-    internal static bool Check(string s)
+    public static bool Check(string s)
     {
         if(Deserialize(s) == null) return false;
         return true;
     }
 
-    internal static object? Deserialize(Var var)
+    /// <summary>
+    /// For the Designer's DiagramDesigner.Models.Var (its Value); dynamic, as this library can't see
+    /// that type.
+    /// </summary>
+    public static object? Deserialize(dynamic var)
     {
         try
         {
             if (var == null) return null;
-            var d = Deserialize(var.Value);
+            var d = Deserialize((string)var.Value);
             if (d == null) return var.Value;
             return d;
         }
