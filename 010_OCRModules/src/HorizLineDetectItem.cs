@@ -1,7 +1,7 @@
 using SkiaSharp;
 using System.Drawing;
 using System.Numerics;
-using static Extensions;
+using static OCRModules.Extensions;
 using static MainHelpers.ImageExtensions;
 using static OCRModules.JsonTableDetect;
 

@@ -1,7 +1,7 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Drawing;
-using static Extensions;
+using static OCRModules.Extensions;
 
 namespace OCRModules
 {

@@ -11,6 +11,7 @@ using System.Data;
 using System.Linq;
 using System.IO;
 using System.Drawing;
+using static OCRModules.JsonPattern;
 
 namespace OCRModules
 {

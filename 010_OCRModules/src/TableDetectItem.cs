@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using static Extensions;
+using static OCRModules.Extensions;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 
