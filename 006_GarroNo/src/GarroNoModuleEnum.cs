@@ -15,6 +15,9 @@ namespace GarroNo
 		CREM_ChineseSimplifiedPatterns,
 		CREM_JapanesePatterns,
 		CREM_KoreanPatterns,
-		CREM_EuropeanPatterns
+		CREM_EuropeanPatterns,
+		CREM_LayoutAnalyzer,
+		CREM_Image = CREM_ImageSupport,
+		CREM_OCR = CREM_Recognizer
 	}
 }

@@ -367,7 +367,7 @@ public class ClassFileSource
                     }
                     try
                     {
-                        var bbox = w.GetBoundingBox(dy);
+                        var bbox = w.GetBoundingBox(pheight);
                         var rectf = new OCRResult.ResultItem()
                         {
                             Rect = new MyShapes.MyRect((float)(int)(bbox.Left * dx), (float)(int)(bbox.Top * dy), (float)(int)(bbox.Width * dx), (float)(int)(bbox.Height * dy)),

@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace OCRModules;
 
-public static class Extensions
+public static partial class Extensions
 {
     public static List<int> Copy(this List<int> list)
     {

@@ -966,7 +966,7 @@ namespace OCRModules
         {
             SortItems(ImageSize, gluingBlocks, splitBlocks, diff);
         }
-        public void SortItems(Size imageSize , bool gluingBlocks , bool splitBlocks , int diff = 1)
+        public void SortItems(Size imageSize , bool gluingBlocks = false, bool splitBlocks = false, int diff = 1)
         {
             try
             {

@@ -34,6 +34,10 @@ namespace OCRModules
         public Point P1 { get; set; }
         public Point P2 { get; set; }
 
+        public Line()
+        {
+        }
+
         public Line(Point p1, Point p2)
         {
             P1 = p1;
