@@ -1,0 +1,34 @@
+using System.Collections;
+using System.Data;
+using MainHelpers;
+using Xunit;
+
+namespace Program.Tests.MainHelpersTests;
+
+public class PSResultTests
+{
+    [Fact]
+    public void AResultCrossesAsXmlAndATablePacksIntoItsResult()
+    {
+        var error = PSResult.Deserialize(PSResult.Error("Element not found").Serialize());
+        Assert.True(error.IsError);
+        Assert.Equal("ERROR: Element not found", error.ToString());
+        Assert.Null(PSResult.Deserialize("<not xml"));
+
+        var table = new DataTable("T");
+        table.Columns.Add("Name");
+        table.Rows.Add("Иван");
+        var packed = PSResult.Deserialize(PSResult.Success(table).Serialize());
+        var back = (DataTable)Serializer.Binary.Deserialize(packed.Result);
+        Assert.Equal("Иван", back.Rows[0]["Name"]);
+
+        var hashtable = (Hashtable)Serializer.Binary.Deserialize(PSResult.Success(new Hashtable { ["a"] = 1 }).Result);
+        Assert.Equal(1, hashtable["a"]);
+        Assert.Equal("true", PSResult.Success(true).Result);
+
+        var pid = ProcessID.Deserialize(PSResult.Success(ProcessID.CreatePID(42)).Result);
+        Assert.True(pid.IsPID);
+        Assert.Equal(42, pid.PID);
+        Assert.False(ProcessID.Deserialize("").IsFilled);
+    }
+}
