@@ -33,5 +33,15 @@ namespace IniParser
         {
             return data != null && data.Sections.ContainsSection(section) && data[section].ContainsKey(key);
         }
+    
+        /// <summary>
+        /// The number <paramref name="key"/> holds in the global section (before any [section]);
+        /// 0 when it is missing or not a number.
+        /// </summary>
+        public static int GetInt32(this IniData data, string key)
+        {
+            if (data?.Global == null || !data.Global.ContainsKey(key)) return 0;
+            return int.TryParse(data.Global[key]?.Trim(), out int value) ? value : 0;
+        }
     }
 }

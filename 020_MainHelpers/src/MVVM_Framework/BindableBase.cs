@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 
-namespace ValvaRio.Models
+namespace MVVM_Framework
 {
     public abstract class BindableBase : INotifyPropertyChanged
     {

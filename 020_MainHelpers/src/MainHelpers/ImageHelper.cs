@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-namespace ValvaRio
+namespace MainHelpers
 {
     public class ImageHelper
     {

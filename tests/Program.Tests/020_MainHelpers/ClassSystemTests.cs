@@ -25,6 +25,21 @@ public class ClassSystemTests
         Assert.Equal(-1, ClassSystem.ToInt32("12abc"));
         Assert.Equal(1.5, ClassSystem.ToDouble("1,5"));
         Assert.Equal(0, ClassSystem.ToDouble("x"));
+        Assert.Equal(1234.56m, ClassSystem.ToDecimal("1 234,56"));
+        Assert.Equal(0m, ClassSystem.ToDecimal("n/a"));
+        Assert.Equal(2.5m, ClassSystem.ToDecimal(2.5));
+    }
+
+    [Fact]
+    public void TextIsCleanedForComparingAndParsing()
+    {
+        Assert.Equal("ИНН7701", ClassSystem.GetString("ИНН: 7701."));
+        Assert.Equal("a b c", ClassSystem.Normalize(" a\u00A0 b\n\tc "));
+        Assert.Equal("Order_1copy", ClassSystem.TrimAll("Order_1 (copy)!"));
+        Assert.Equal("6f9619ff-8b86-d011-b42d-00cf4fc964ff", ClassSystem.ToGUID("{6F9619FF-8B86-D011-B42D-00CF4FC964FF}"));
+        var hsv = ClassSystem.ToTwoColorHSV("10,20,30;40.5,50,60");
+        Assert.Equal(40.5f, hsv[1].HSV_H);
+        Assert.Equal(30f, hsv[0].HSV_V);
     }
 
     [Fact]
