@@ -133,8 +133,9 @@ public sealed class OdtAutomation
             foreach (var pair in dictionary)
             {
                 // Replacements run in dictionary order, so a later key can match text produced by
-                // an earlier value. Paragraphs are not updated here.
+                // an earlier value. Paragraphs are kept in step, as the writer saves them.
                 document.Text = document.Text.Replace(pair.Key, pair.Value);
+                document.Paragraphs.ForEach(paragraph => paragraph.Text = paragraph.Text.Replace(pair.Key, pair.Value));
             }
 
             return OdtAutomationResult.Ok();
@@ -144,10 +145,11 @@ public sealed class OdtAutomation
         => Execute(() =>
         {
             var document = OdtReader.Read(inputFile);
-            // Only Text is changed and written; the count comes from the same string before
-            // replacement.
+            // Text and the paragraphs the writer saves are changed; the count comes from Text
+            // before replacement.
             var count = CountOccurrences(document.Text, searchText);
             document.Text = document.Text.Replace(searchText, newText);
+            document.Paragraphs.ForEach(paragraph => paragraph.Text = paragraph.Text.Replace(searchText, newText));
             OdtWriter.Write(outputFile, document);
 
             return new OdtReplaceInFileResult
@@ -169,6 +171,7 @@ public sealed class OdtAutomation
                 // too.
                 count += CountOccurrences(document.Text, pair.Key);
                 document.Text = document.Text.Replace(pair.Key, pair.Value);
+                document.Paragraphs.ForEach(paragraph => paragraph.Text = paragraph.Text.Replace(pair.Key, pair.Value));
             }
 
             OdtWriter.Write(outputFile, document);
