@@ -1,6 +1,4 @@
 using Avalonia.Media;
-using Helpers;
-using Helpers.Files;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using MsBox.Avalonia.Enums;
 using MsBox.Avalonia;
 using System;
 using System.ComponentModel;
-using Helpers;
 using Avalonia.Controls;
 
 namespace PatternGenerator;

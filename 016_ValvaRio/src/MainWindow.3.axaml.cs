@@ -1,4 +1,3 @@
-using Helpers;
 using SherpaAXUI;
 using ReactiveUI;
 using Newtonsoft.Json;

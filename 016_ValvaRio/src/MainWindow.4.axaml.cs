@@ -17,7 +17,6 @@ using ReactiveUI;
 using System.ComponentModel;
 using Avalonia.Markup.Xaml;
 using ProcessAgent.AutomationHelpers;
-using MainHelpers;
 using System.Net.Http;
 
 

@@ -9,7 +9,6 @@ using Newtonsoft.Json.Linq;
 using Helpers;
 using MainHelpers;
 using ProcessAgent;
-using RobotExplorer;
 using ProcessAgent.AutomationHelpers;
 
 namespace ValvaRio

@@ -1,7 +1,6 @@
 using System.Text;
 using System.Threading;
 using System.IO;
-using MainHelpers;
 using Newtonsoft.Json;
 
 namespace BelvaDor

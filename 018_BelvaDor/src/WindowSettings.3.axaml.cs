@@ -7,7 +7,6 @@ using Avalonia.Platform;
 using Email.Lib;
 using Final.OCR;
 using Helpers;
-using Helpers.AI;
 using Productivity;
 using RPA;
 using Schedule;

@@ -8,7 +8,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NetCoreServer;
 using Org.BouncyCastle.Asn1.Ocsp;
-using ZenratoActivation;
 using SkiaSharp;
 using System;
 using System.IO.Pipes;
