@@ -69,7 +69,9 @@ namespace Helpers
         }
 
 
-        public string GetString(string section, string key)
+        // Private, so that a call GetString("Key", "default") from outside takes the default
+        // overload below rather than reading section "Key".
+        private string GetString(string section, string key)
         {
             // A missing key and an empty value both come back as "", so the default overloads
             // cannot tell them apart.
@@ -114,7 +116,8 @@ namespace Helpers
         /// The value is stored Base64-encoded and returned decoded. A missing key gives "" without
         /// decoding.
         /// </summary>
-        public string GetString64(string section, string key)
+        // Private for the same reason as GetString(section, key).
+        private string GetString64(string section, string key)
         {
             if (!Setting.ContainsKey(section, key)) return "";
             return ClassSystem.FromBase64(Setting[section][key]);

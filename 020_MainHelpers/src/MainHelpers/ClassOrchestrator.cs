@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -15,6 +16,43 @@ namespace MainHelpers
     /// </summary>
     public class ClassOrchestrator
     {
+        /// <summary>
+        /// The task of the job the robot runs (orchestrator's "Task": guid, name and its parameters
+        /// as JSON); Initialize reads the parameters (a JSON object; empty or invalid gives none)
+        /// into the list the robot's script reads.
+        /// </summary>
+        [Serializable]
+        public class TaskItem
+        {
+            public string guid = "";
+            public string name = "";
+            public string jsonparameters = "";
+            public List<ParamItem> parameters = new List<ParamItem>();
+
+            public void Initialize()
+            {
+                parameters = new List<ParamItem>();
+                try
+                {
+                    if (string.IsNullOrWhiteSpace(jsonparameters))
+                        return;
+                    foreach (var p in Newtonsoft.Json.Linq.JObject.Parse(jsonparameters).Properties())
+                        parameters.Add(new ParamItem { name = p.Name, value = p.Value.Type == Newtonsoft.Json.Linq.JTokenType.String ? p.Value.ToString() : p.Value.ToString(Formatting.None) });
+                }
+                catch
+                {
+                    parameters = new List<ParamItem>();
+                }
+            }
+        }
+
+        [Serializable]
+        public class ParamItem
+        {
+            public string name = "";
+            public string value = "";
+        }
+
 
         /// <summary>
         /// Orchestrator Error

@@ -108,6 +108,10 @@ namespace MainHelpers
             // Lowercased to "true" or "false", unlike the "True" that bool.ToString gives.
             return new PSResult() { Result = r.ToString().ToLower() };
         }
+		public static PSResult Success(ClassOrchestrator.TaskItem value)
+		{
+			return new PSResult() { Result = Serializer.Xml.Serialize(value), RawResult = value };
+		}
 		public static PSResult Success(ProcessID value)
 		{
 			return new PSResult() { Result = value?.Serialize(), RawResult = value };

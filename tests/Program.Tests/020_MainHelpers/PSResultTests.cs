@@ -30,5 +30,11 @@ public class PSResultTests
         Assert.True(pid.IsPID);
         Assert.Equal(42, pid.PID);
         Assert.False(ProcessID.Deserialize("").IsFilled);
+
+        var task = new ClassOrchestrator.TaskItem { guid = "g1", name = "Stop", jsonparameters = "{\"Limit\": 5, \"Mode\": \"fast\"}" };
+        task.Initialize();
+        var taskBack = Serializer.Xml.Deserialize<ClassOrchestrator.TaskItem>(PSResult.Success(task).Result);
+        Assert.Equal("g1", taskBack.guid);
+        Assert.Equal(new[] { "Limit=5", "Mode=fast" }, taskBack.parameters.ConvertAll(p => p.name + "=" + p.value));
     }
 }
