@@ -162,8 +162,7 @@ namespace ProcessAgentHostMac
         Stream StdIn;
         Stream StdOut;
         /// <summary>
-        /// Each frame is a 4-byte little-endian length followed by that many bytes of UTF-8 JSON. A
-        /// single Read call may return fewer bytes than requested, which would desync the stream.
+        /// Each frame is a 4-byte little-endian length followed by that many bytes of UTF-8 JSON.
         /// </summary>
         string Read()
         {
@@ -174,13 +173,13 @@ namespace ProcessAgentHostMac
                 var length = 0;
 
                 var lengthBytes = new byte[4];
-                if (stdin.Read(lengthBytes, 0, 4) == 4)
+                if (stdin.ReadAtLeast(lengthBytes, 4, false) == 4)
                 {
                     length = BitConverter.ToInt32(lengthBytes, 0);
 
 
                     byte[] dataByte = new byte[length];
-                    stdin.Read(dataByte, 0, dataByte.Length);
+                    stdin.ReadExactly(dataByte, 0, dataByte.Length);
                     line = System.Text.Encoding.UTF8.GetString(dataByte);
                     return line;
                 }
