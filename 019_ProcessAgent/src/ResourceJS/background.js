@@ -61,7 +61,7 @@
       state.attached.add(tabId);
     }
     const r = await chrome.debugger.sendCommand({ tabId }, 'Runtime.evaluate',
-      { expression, awaitPromise: true, returnByValue: true });
+      { expression, awaitPromise: true, returnByValue: true, userGesture: true });
     if (r.exceptionDetails)
       throw new Error(r.exceptionDetails.exception ? r.exceptionDetails.exception.description : r.exceptionDetails.text);
     return r.result.value;
