@@ -24,7 +24,10 @@ public static partial class Extensions
             canvas.Translate(-bitmap.Width / 2f, -bitmap.Height / 2f);
             canvas.DrawBitmap(bitmap, 0, 0);
         }
-        bitmap.Swap(rotated);
+        // The bitmap takes the turned size and pixels, so the caller's reference shows the result.
+        bitmap.TryAllocPixels(rotated.Info);
+        using (var pixels = rotated.PeekPixels())
+            pixels.ReadPixels(bitmap.Info, bitmap.GetPixels(), bitmap.RowBytes, 0, 0);
         rotated.Dispose();
     }
 
