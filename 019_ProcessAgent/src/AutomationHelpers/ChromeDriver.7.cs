@@ -30,7 +30,7 @@ namespace ProcessAgent.AutomationHelpers
                 dynamic arguments = new JObject();
                 // The tab index is sent as a string, not as a number.
                 arguments.tabindex = tabindex.ToString();
-                Helpers.ClassNativeElement.FillJson(arguments);
+                ClassNativeElement.FillJson(arguments);
 
                 packet.Data = arguments.ToString();
 
@@ -56,7 +56,7 @@ namespace ProcessAgent.AutomationHelpers
                 var packet = MessagePacket.NewMessage("GET_tabStatus");
                 dynamic arguments = new JObject();
                 arguments.tabindex = tabindex.ToString();
-                Helpers.ClassNativeElement.FillJson(arguments);
+                ClassNativeElement.FillJson(arguments);
 
                 packet.Data = arguments.ToString();
 
@@ -79,7 +79,7 @@ namespace ProcessAgent.AutomationHelpers
             {
                 var packet = MessagePacket.NewMessage("GET_currentTabStatus");
                 dynamic arguments = new JObject();
-                Helpers.ClassNativeElement.FillJson(arguments);
+                ClassNativeElement.FillJson(arguments);
 
                 packet.Data = arguments.ToString();
 
@@ -141,7 +141,7 @@ namespace ProcessAgent.AutomationHelpers
                 var packet = MessagePacket.NewMessage("SET_Tab");
                 dynamic arguments = new JObject();
                 arguments.tabindex = tabindex.ToString();
-                Helpers.ClassNativeElement.FillJson(arguments);
+                ClassNativeElement.FillJson(arguments);
 
                 packet.Data = arguments.ToString();
 
@@ -169,7 +169,7 @@ namespace ProcessAgent.AutomationHelpers
                 dynamic arguments = new JObject();
                 // The script is sent as given, still base64-encoded.
                 arguments.code = code64;
-                Helpers.ClassNativeElement.FillJson(arguments);
+                ClassNativeElement.FillJson(arguments);
 
                 packet.Data = arguments.ToString();
 
@@ -205,7 +205,7 @@ namespace ProcessAgent.AutomationHelpers
                 // Offsets go as JSON numbers, unlike the tab index.
                 arguments.offsetX = offsetX;
                 arguments.offsetY = offsetY;
-                Helpers.ClassNativeElement.FillJson(arguments);
+                ClassNativeElement.FillJson(arguments);
 
                 packet.Data = arguments.ToString();
 

@@ -51,6 +51,69 @@ namespace ProcessAgent.AutomationHelpers
             }
             catch { }
         }
+        internal static void SET_currentTabGoBack()
+        {
+            Initialize();
+            try
+            {
+                MessagePacket msg = MessagePacket.NewMessage("SET_currentTabGoBack");
+                dynamic p = new JObject();
+                p.url = "";
+                ClassNativeElement.FillJson(p);
+                msg.Data = p.ToString();
+                SendCommand(msg, 0);
+            }
+            catch { }
+        }
+        /// <summary>
+        /// Closes the tab with this id; like the other tab commands, a failure is not reported.
+        /// </summary>
+        public static void SET_removeTab(long tabindex)
+        {
+            Initialize();
+            try
+            {
+                MessagePacket msg = MessagePacket.NewMessage("SET_removeTab");
+                dynamic p = new JObject();
+                p.tabindex = tabindex.ToString();
+                ClassNativeElement.FillJson(p);
+                msg.Data = p.ToString();
+                SendCommand(msg, 0);
+            }
+            catch { }
+        }
+        public static void SET_removeAllTab()
+        {
+            Initialize();
+            try
+            {
+                MessagePacket msg = MessagePacket.NewMessage("SET_removeAllTab");
+                dynamic p = new JObject();
+                ClassNativeElement.FillJson(p);
+                msg.Data = p.ToString();
+                SendCommand(msg, 0);
+            }
+            catch { }
+        }
+        /// <summary>
+        /// The current tab's document.readyState ("loading", "interactive", "complete"), or null
+        /// when the command fails.
+        /// </summary>
+        public static string GET_readyState()
+        {
+            Initialize();
+            try
+            {
+                MessagePacket msg = MessagePacket.NewMessage("GET_readyState");
+                dynamic p = new JObject();
+                ClassNativeElement.FillJson(p);
+                msg.Data = p.ToString();
+                if (!SendCommand(msg, 0)) return null;
+                return msg.Result;
+            }
+            catch { }
+            return null;
+        }
         public static string GET_AssistantCrawl()
         {
             Initialize(); //检查并加载数据

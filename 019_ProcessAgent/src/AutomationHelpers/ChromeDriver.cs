@@ -23,8 +23,8 @@ namespace ProcessAgent.AutomationHelpers
 
 		public static async void FirstInitialize(string uniqueId, int uniqueSID)
 		{
-			DalroNo_background = Helpers.ResourceJS.DalroNo_background;
-			DalroNo_content = Helpers.ResourceJS.DalroNo_content;
+			SherpaRPA_background = ResourceJS.SherpaRPA_background;
+			SherpaRPA_content = ResourceJS.SherpaRPA_content;
 
 			UniqueId = uniqueId;
 			UniqueSID = uniqueSID;
@@ -218,8 +218,8 @@ namespace ProcessAgent.AutomationHelpers
 					MessagePacket msg = MessagePacket.NewMessage("OnProductVersionChanged");
 					msg.FunctionCall = "";
 					msg.ReturnId = messagePacket.RequestId;
-					msg.Background = DalroNo_background;
-					msg.Content = DalroNo_content;
+					msg.Background = SherpaRPA_background;
+					msg.Content = SherpaRPA_content;
 					ChromeDriver.SendCommandNoAnswer(msg);
 				}
 			}
@@ -326,7 +326,7 @@ namespace ProcessAgent.AutomationHelpers
 				jRet.sourceindex = sourceIndex ?? "";
 
 				// FillJson adds fields taken from ClassNativeElement to the request.
-				ClassNativeElement.FillJson(typeof(ClassNativeElement), jRet);
+				ClassNativeElement.FillJson(jRet);
 				message.Data = jRet.ToString();
 				if (!SendCommand(message)) return null;
 				ret = JsonConvert.DeserializeObject<ChromeHTMLElement[]>(message.Result);
@@ -345,7 +345,7 @@ namespace ProcessAgent.AutomationHelpers
 				dynamic jRet = new JObject();
 				jRet.sourceindex = sourceIndex ?? "";
 				jRet.cssselector = cssselector;
-				ClassNativeElement.FillJson(typeof(ClassNativeElement), jRet);
+				ClassNativeElement.FillJson(jRet);
 				message.Data = jRet.ToString();
 				if (!SendCommand(message)) return null;
 				if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"Get_fromcssselector: {message.Result}");
@@ -365,7 +365,7 @@ namespace ProcessAgent.AutomationHelpers
 				jRet.sourceindex = sourceIndex ?? "";
 				jRet.tablerow = tableRow;
 				jRet.tablecol = tableCol;
-				ClassNativeElement.FillJson(typeof(ClassNativeElement), jRet);
+				ClassNativeElement.FillJson(jRet);
 				message.Data = jRet.ToString();
 				if (!SendCommand(message)) return null;
 				ret = JsonConvert.DeserializeObject<ChromeHTMLElement>(message.Result);

@@ -34,6 +34,31 @@ namespace ProcessAgent.ClassTools
 
 
 
+        /// <summary>
+        /// Chromium (here in place of Google Chrome) finds the agent's native-messaging host
+        /// through the host manifest in its profile folder, written here with the absolute path of
+        /// the host beside the agent; the extension is loaded from the agent's folder. With no
+        /// display the browser runs headless.
+        /// </summary>
+        private static string ChromiumArgs()
+        {
+            var config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            if (string.IsNullOrEmpty(config))
+                config = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config");
+            var hosts = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(config, "chromium", "NativeMessagingHosts")).FullName;
+            var extension = System.IO.Path.Combine(Paths.PathRobot, "extension");
+            var manifest = System.IO.File.ReadAllText(System.IO.Path.Combine(extension, "processagent.host.json"))
+                .Replace("\"ProcessAgentHostMac\"", Newtonsoft.Json.JsonConvert.ToString(System.IO.Path.Combine(Paths.PathRobot, "ProcessAgentHostMac")));
+            System.IO.File.WriteAllText(System.IO.Path.Combine(hosts, "processagent.host.json"), manifest);
+
+            var args = $"--load-extension=\"{extension}\" --silent-debugger-extension-api --no-first-run ";
+            if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")) && string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WAYLAND_DISPLAY")))
+                args += "--headless --disable-gpu --disable-background-networking --disable-component-update --disable-sync ";
+            if (Environment.UserName == "root")
+                args += "--no-sandbox ";
+            return args;
+        }
+
         private void LaunchBrowserChrome(ref BaseUIBlock block)
         {
             try
@@ -58,10 +83,15 @@ namespace ProcessAgent.ClassTools
                 {
                     string fileName = "open";
                     string args = "-a \"Google Chrome\" --args ";
+                    if (!OperatingSystem.IsMacOS())
+                    {
+                        fileName = "chromium";
+                        args = ChromiumArgs();
+                    }
                     if (ClassSystem.IsNotEmpty(block.AppPath))
                     {
                         fileName = block.AppPath;
-                        args = " ";
+                        if (OperatingSystem.IsMacOS()) args = " ";
                     }
                     
                     // получаем список доступных вкладок
@@ -77,7 +107,7 @@ namespace ProcessAgent.ClassTools
                     if (block.IsIncognito != null && block.IsIncognito.Value) args += " --incognito";
                     args += " --silent-debugger-extension-api ";
                     if (Paths.IsLorrotixTest) App.cLog.WriteProcessLog("LaunchBrowser: " + fileName + " " + args);
-                    Process.Start(new ProcessStartInfo() { FileName = fileName, Arguments = args, UseShellExecute = true });
+                    Process.Start(new ProcessStartInfo() { FileName = fileName, Arguments = args, UseShellExecute = OperatingSystem.IsMacOS() });
                     // ждем пока появится новая вкладка
                     currentTab = null;
                     var stopWatch = Stopwatch.StartNew();                    
