@@ -33,14 +33,8 @@ public partial class App : Application
 
     private void DisableAvaloniaDataAnnotationValidation()
     {
-        // Get an array of plugins to remove
-        var dataValidationPluginsToRemove =
-            BindingPlugins.DataValidators.OfType<DataAnnotationsValidationPlugin>().ToArray();
-
-        // remove each entry found
-        foreach (var plugin in dataValidationPluginsToRemove)
-        {
-            BindingPlugins.DataValidators.Remove(plugin);
-        }
+        // Avalonia 12 keeps its plugin registry internal and adds the DataAnnotations validator
+        // only when the builder asks for it (WithDataAnnotationsValidation, which Program does
+        // not call), so there is nothing to remove here.
     }
 }

@@ -5,7 +5,7 @@ using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.VisualTree;
 using Newtonsoft.Json.Linq;
-using Storage;
+using Request_Constructor.Services;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -10,16 +10,4 @@ public partial class MainWindow : Window
     /// table.
     /// </summary>
     public static ObservableCollection<MyData>[] DataItemsParam = new ObservableCollection<MyData>[3];
-
-    public class MyData
-    {
-        public int Ix_dbGrid { get; set; }
-        public int Id_Row { get; set; }
-        /// <summary>
-        /// Starts unticked, so a new row is off until the user enables it.
-        /// </summary>
-        public bool IsEnabledCB { get; set; } = false;
-        public string TxtParamKey { get; set; }
-        public string TxtParamValue { get; set; }
-    }
 }

@@ -92,15 +92,6 @@ public partial class MainWindow : Window
     internal TextBox txtResponse;
 
     /// <summary>
-    /// The whole visual tree is built in code, so every named field is assigned before the
-    /// constructor returns.
-    /// </summary>
-    public MainWindow()
-    {
-        InitializeComponent();
-    }
-
-    /// <summary>
     /// Order matters here. Every element is registered while the tree is built, and the scope is
     /// attached and completed only afterwards. Once the scope is completed it accepts no more
     /// registrations, so nothing can be named after this method runs.

@@ -37,7 +37,7 @@ namespace Request_Constructor.Views
             var ok_btn = new Button() { Content = "OK", HorizontalAlignment = HorizontalAlignment.Right, Width = 75 };
             var dialog = new Avalonia.Controls.Window()
             {
-                Title = Resources.ConstrRect,
+                Title = Properties.Resources.ConstrRect,
                 Width = 400,
                 Height = 160,
                 CanResize = false,
@@ -110,12 +110,12 @@ namespace Request_Constructor.Views
             {
                 if (!vrg.IsVisible)
                 {
-                    btnVisRej.Content = Resources.btnVisRej2;
+                    btnVisRej.Content = Properties.Resources.btnVisRej2;
                     VisRej = 1;
                 }
                 else
                 {
-                    btnVisRej.Content = Resources.btnVisRej;
+                    btnVisRej.Content = Properties.Resources.btnVisRej;
                     VisRej = 0;
                 }
             }
@@ -131,7 +131,7 @@ namespace Request_Constructor.Views
             var storageProvider = topLevel.StorageProvider;
             var files = await storageProvider.OpenFilePickerAsync(new FilePickerOpenOptions
             {
-                Title = Resources.LoadConf,
+                Title = Properties.Resources.LoadConf,
                 AllowMultiple = false,
                 FileTypeFilter = new[]
                 {
@@ -172,7 +172,7 @@ namespace Request_Constructor.Views
             var storageProvider = topLevel.StorageProvider;
             var file = await storageProvider.SaveFilePickerAsync(new FilePickerSaveOptions
             {
-                Title = Resources.SaveConf,
+                Title = Properties.Resources.SaveConf,
                 DefaultExtension = "jsn",
                 SuggestedFileName = "SavedConfiguration.jsn",
                 FileTypeChoices = new[]
