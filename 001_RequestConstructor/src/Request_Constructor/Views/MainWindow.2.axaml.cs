@@ -415,7 +415,9 @@ public partial class MainWindow : Window
             if (!ReadProgramSetting(pSetting)) //Reading from the interface is successful
             {
                 //This method shows the dialog box for saving to a new file
-                BlockWriter.WiteBlock(pSetting);
+                // WiteBlock throws, with a message for the user, when the Designer's pipe is not there.
+                try { BlockWriter.WiteBlock(pSetting); }
+                catch (Exception ex) { ShowError(ex.Message); }
             }
         }
     }
