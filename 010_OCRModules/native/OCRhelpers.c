@@ -41,9 +41,22 @@ static void out_rect(Out *o, int first, int x, int y, int w, int h)
 
 /* ---- image reading ---- */
 
-static PIX *read_gray(const char *file)
+/* The image, with any transparent part laid over white (as a page's background). */
+static PIX *read_image(const char *file)
 {
     PIX *pix = pixRead(file);
+    if (pix && pixGetSpp(pix) == 4)
+    {
+        PIX *blended = pixAlphaBlendUniform(pix, 0xffffff00);
+        pixDestroy(&pix);
+        pix = blended;
+    }
+    return pix;
+}
+
+static PIX *read_gray(const char *file)
+{
+    PIX *pix = read_image(file);
     if (!pix) return NULL;
     PIX *gray = pixConvertTo8(pix, 0);
     pixDestroy(&pix);
@@ -274,7 +287,7 @@ EXPORT int StampDetect(const char *fileImage, const char *colorStamp, const char
 {
     Out o = { buffer, size, 0 };
     if (size > 0) buffer[0] = 0;
-    PIX *pix0 = pixRead(fileImage);
+    PIX *pix0 = read_image(fileImage);
     if (!pix0) return -1;
     PIX *pix = pixConvertTo32(pix0);
     pixDestroy(&pix0);
@@ -487,7 +500,7 @@ EXPORT int MatchImages(const char *fileBigImage, const char *fileSmallImage, int
  * result in grey. The format follows fileImageResult's extension. 0 on success, -1 otherwise. */
 EXPORT int ModifyImage(const char *fileImage, const char *fileImageResult, double contrast, double brightness, int GRAY)
 {
-    PIX *pix0 = pixRead(fileImage);
+    PIX *pix0 = read_image(fileImage);
     if (!pix0) return -1;
     PIX *pix = pixConvertTo32(pix0);
     pixDestroy(&pix0);

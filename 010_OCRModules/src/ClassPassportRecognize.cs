@@ -89,11 +89,13 @@ namespace OCRModules
                     }
                     else if (attribute.Name == "Фамилия")
                     {
-                        lastName = ToTitleCase(attribute.Value);
+                        // The surname has two zones; the full name takes what both hold.
+                        string part = ToTitleCase(attribute.Value);
+                        lastName = (lastName + " " + part).Trim();
                         if (lang == "en")
-                            rz.Append("LastName", lastName);
+                            rz.Append("LastName", part);
                         else
-                            rz.Append("Фамилия", lastName);
+                            rz.Append("Фамилия", part);
                     }
                     else if (attribute.Name == "Имя")
                     {
