@@ -1,4 +1,5 @@
 using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.AcroForms.Fields;
 using System.Drawing;
 using Patagames.Pdf.Net;
 using Patagames.Pdf.Enums;
@@ -540,13 +541,102 @@ public class ClassFileSource
             }
         }
     }
+    /// <summary>
+    /// Fills a FormField attribute from the PDF form field its Description names ("name|||page"),
+    /// when that field lies on the current page: its value, and its box in pixels of an image of
+    /// the given size.
+    /// </summary>
     internal void GetFormField(JsonPattern.Attribute attribute, MyShapes.MySize size)
     {
+        try
+        {
+            if (!IsPdf)
+                return;
+            var parts = attribute.Description.Split("|||");
+            using (var doc = UglyToad.PdfPig.PdfDocument.Open(File.ReadAllBytes(_pdfFileName)))
+            {
+                if (!doc.TryGetForm(out var form))
+                    return;
+                foreach (var field in form.Fields)
+                {
+                    if (field.Information.PartialName != parts[0] || field.PageNumber != CurrentPageIndex)
+                        continue;
+                    attribute._Value = GetFormFieldValue(field);
+                    if (field.Bounds.HasValue)
+                    {
+                        var page = doc.GetPage(CurrentPageIndex);
+                        var b = field.Bounds.Value;
+                        double dx = size.Width / page.Width, dy = size.Height / page.Height;
+                        attribute._CurrentPolygon = new Polygon(new Rectangle((int)(b.Left * dx), (int)((page.Height - b.Top) * dy), (int)(b.Width * dx), (int)(b.Height * dy)));
+                    }
+                    attribute._Confidence = 100;
+                    attribute._Success = true;
+                    return;
+                }
+            }
+        }
+        catch
+        {
+        }
     }
 
+    /// <summary>
+    /// Every field of the PDF's form with its name, alternate name, page and value; none for
+    /// images or a PDF without a form.
+    /// </summary>
     internal FormField[] GetFormFields()
     {
         var fields = new List<FormField>();
+        try
+        {
+            if (IsPdf)
+            {
+                using (var doc = UglyToad.PdfPig.PdfDocument.Open(File.ReadAllBytes(_pdfFileName)))
+                {
+                    if (doc.TryGetForm(out var form))
+                    {
+                        foreach (var field in form.Fields)
+                        {
+                            fields.Add(new FormField
+                            {
+                                Name = field.Information.PartialName,
+                                AlternateName = field.Information.AlternateName,
+                                PageIndex = $"{field.PageNumber}",
+                                Value = GetFormFieldValue(field),
+                            });
+                        }
+                    }
+                }
+            }
+        }
+        catch
+        {
+        }
         return fields.ToArray();
+    }
+
+    /// <summary>
+    /// The text of a text field, the chosen options of a list, the state of a check box, or the
+    /// chosen button of a group.
+    /// </summary>
+    private static string GetFormFieldValue(AcroFieldBase field)
+    {
+        switch (field)
+        {
+            case AcroTextField text:
+                return text.Value ?? "";
+            case AcroCheckboxField checkbox:
+                return checkbox.CurrentValue?.Data ?? "";
+            case AcroRadioButtonField radio:
+                return radio.CurrentValue?.Data ?? "";
+            case AcroComboBoxField combo:
+                return string.Join(", ", combo.SelectedOptions ?? []);
+            case AcroListBoxField list:
+                return string.Join(", ", list.SelectedOptions ?? []);
+            case AcroNonTerminalField group:
+                return group.Children.Select(GetFormFieldValue).FirstOrDefault(v => v.Length > 0 && v != "Off") ?? "";
+            default:
+                return "";
+        }
     }
 }
