@@ -121,7 +121,7 @@ public class ClassOCRSpace : ClassOCRBase
                 request.AddRawFile("file", "image.jpg", bytes);
                 request.CharacterSet = System.Text.Encoding.UTF8;
 
-                var response = request.Post("https://api.ocr.space/parse/image");
+                var response = request.Post(spaceKey.Url("https://api.ocr.space/parse/image"));
                 string result = response.ToString();
                 // The key's usage is saved only after a response comes back. Failed requests are
                 // rethrown without saving.

@@ -147,7 +147,7 @@ namespace OCRModules
 
                         AddLog("SendPost1", "https://iam.api.cloud.yandex.net/iam/v1/tokens", request, "Application/json");
 
-                        var r = http.Post("https://iam.api.cloud.yandex.net/iam/v1/tokens", request, "Application/json").ToString();
+                        var r = http.Post(yaToken.Url("https://iam.api.cloud.yandex.net/iam/v1/tokens"), request, "Application/json").ToString();
 
                         AddLog("ResultPost1", r);
 
@@ -185,7 +185,7 @@ namespace OCRModules
 
                     AddLog("SendPost1", "https://ocr.api.cloud.yandex.net/ocr/v1/recognizeText", bodyPost, "Application/json");
 
-                    var rese = http.Post("https://ocr.api.cloud.yandex.net/ocr/v1/recognizeText", bodyPost, "Application/json").ToString();
+                    var rese = http.Post(yaToken.Url("https://ocr.api.cloud.yandex.net/ocr/v1/recognizeText"), bodyPost, "Application/json").ToString();
 
                     AddLog("ResultPost1", rese);
 

@@ -133,7 +133,7 @@ namespace OCRModules
                         // the request unmasked.
                         AddLog("SendPost1", "https://iam.api.cloud.yandex.net/iam/v1/tokens", "{\"jwt\":\"***\"}", "Application/json");
 
-                        var r = http.Post("https://iam.api.cloud.yandex.net/iam/v1/tokens", request, "Application/json").ToString();
+                        var r = http.Post(yaToken.Url("https://iam.api.cloud.yandex.net/iam/v1/tokens"), request, "Application/json").ToString();
 
                         AddLog("ResultPost1", "***");
 
@@ -167,7 +167,7 @@ namespace OCRModules
 
                     AddLog("SendPost1", "https://vision.api.cloud.yandex.net/vision/v1/batchAnalyze", bodyPost, "Application/json");
 
-                    var rese = http.Post("https://vision.api.cloud.yandex.net/vision/v1/batchAnalyze", bodyPost, "Application/json").ToString();
+                    var rese = http.Post(yaToken.Url("https://vision.api.cloud.yandex.net/vision/v1/batchAnalyze"), bodyPost, "Application/json").ToString();
 
                     AddLog("ResultPost1", rese);
 
@@ -262,7 +262,7 @@ namespace OCRModules
 
                         AddLog("SendPost2", "https://iam.api.cloud.yandex.net/iam/v1/tokens", "{\"jwt\":\"***\"}", "Application/json");
 
-                        var r = http.Post("https://iam.api.cloud.yandex.net/iam/v1/tokens", request, "Application/json").ToString();
+                        var r = http.Post(yaToken.Url("https://iam.api.cloud.yandex.net/iam/v1/tokens"), request, "Application/json").ToString();
 
                         AddLog("ResultPost2", "***");
 
@@ -292,7 +292,7 @@ namespace OCRModules
 
                     AddLog("SendPost2", "https://vision.api.cloud.yandex.net/vision/v1/batchAnalyze", bodyPost, "Application/json");
 
-                    var rese = http.Post("https://vision.api.cloud.yandex.net/vision/v1/batchAnalyze", bodyPost, "Application/json").ToString();
+                    var rese = http.Post(yaToken.Url("https://vision.api.cloud.yandex.net/vision/v1/batchAnalyze"), bodyPost, "Application/json").ToString();
 
                     AddLog("ResultPost2", rese);
 

@@ -90,7 +90,7 @@ namespace OCRModules
                                 {
                                     yaToken.LoadData();
                                     string sn = "{\"jwt\":\"" + yaToken.jwt + "\"}";
-                                    var answer1 = post.Post("https://iam.api.cloud.yandex.net/iam/v1/tokens", sn, "Application/json");
+                                    var answer1 = post.Post(yaToken.Url("https://iam.api.cloud.yandex.net/iam/v1/tokens"), sn, "Application/json");
                                     dynamic oo = JObject.Parse(answer1.ToString());
                                     iamToken = oo.iamToken;
                                     iamTokenTime = DateTime.Now;
@@ -114,7 +114,7 @@ namespace OCRModules
                             }
                             post.AddHeader("x-folder-id", yaToken.folderId);
                             post.CharacterSet = System.Text.Encoding.UTF8;
-                            var answer = post.Post("https://ocr.api.cloud.yandex.net/ocr/v1/recognizeText", json, "Application/json");
+                            var answer = post.Post(yaToken.Url("https://ocr.api.cloud.yandex.net/ocr/v1/recognizeText"), json, "Application/json");
                             string s = answer.ToString();
                             // Runs only after a successful post, since a failed post throws past
                             // it.
