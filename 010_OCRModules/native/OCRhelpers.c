@@ -281,8 +281,8 @@ static int cmp_area_desc(const void *a, const void *b)
     return rb->w * rb->h - ra->w * ra->h;
 }
 
-/* Coloured marks of at least 1/20 of the page's shorter side; a "circle" must be about as wide
- * as high. Largest first. */
+/* Coloured marks of at least 1/20 of the page's shorter side, those inside a larger one left out; a
+ * "circle" must be about as wide as high. Largest first. */
 EXPORT int StampDetect(const char *fileImage, const char *colorStamp, const char *typeStamp, char *buffer, int size)
 {
     Out o = { buffer, size, 0 };
@@ -321,6 +321,17 @@ EXPORT int StampDetect(const char *fileImage, const char *colorStamp, const char
         rects[m++] = r;
     }
     qsort(rects, m, sizeof(Rect), cmp_area_desc);
+    /* a ring or text inside a larger mark is part of that stamp */
+    int kept = 0;
+    for (int i = 0; i < m; i++)
+    {
+        int inside = 0;
+        for (int j = 0; j < kept && !inside; j++)
+            inside = rects[i].x >= rects[j].x && rects[i].y >= rects[j].y &&
+                     rects[i].x + rects[i].w <= rects[j].x + rects[j].w && rects[i].y + rects[i].h <= rects[j].y + rects[j].h;
+        if (!inside) rects[kept++] = rects[i];
+    }
+    m = kept;
     out_printf(&o, "{\"CountMatches\":%d,\"CountStamps\":%d,\"Rects\":[", m, m);
     for (int i = 0; i < m; i++) out_rect(&o, i == 0, rects[i].x, rects[i].y, rects[i].w, rects[i].h);
     out_printf(&o, "]}");
