@@ -16,7 +16,7 @@ using MyShapes;
 
 namespace ToolDialogs
 {
-    public class ControlCaptureCV : UserControl
+    public partial class ControlCaptureCV : UserControl
     {
         // Dependency properties
         public static readonly StyledProperty<bool> RefreshTriggerProperty =
@@ -82,11 +82,6 @@ namespace ToolDialogs
             this.PointerReleased += Control_MouseUp;
             this.PointerPressed += Control_MouseDown;
             this.Loaded += Control_Loaded;
-        }
-        public void InitializeComponent(bool loadXaml = true)
-        {
-            if (loadXaml)
-                AvaloniaXamlLoader.Load(this);
         }
         // Methods
         public override void Render(DrawingContext drawingContext)

@@ -4,7 +4,6 @@ using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Platform;
 using Avalonia.Threading;
 using Helpers;
-using ProcessAgent;
 using SkiaSharp;
 using Rectangle = System.Drawing.Rectangle;
 using Point = System.Drawing.Point;

@@ -14,7 +14,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
-using ToolOCR;
 using static OCRModules.ClassOCRLanguages;
 
 namespace ToolDialogs

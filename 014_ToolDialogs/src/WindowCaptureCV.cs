@@ -5,7 +5,6 @@ using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using Avalonia.Platform;
 using Avalonia.Threading;
-using ProcessAgent;
 using System;
 using SkiaSharp;
 namespace ToolDialogs

@@ -9,7 +9,6 @@ using ProcessAgent.AutomationHelpers;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
 using System.Net;
-using IniAPI;
 using static OCRModules.Program;
 using SherpaAXUI.Input;
 using SherpaAXUI;

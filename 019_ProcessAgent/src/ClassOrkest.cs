@@ -8,8 +8,6 @@ using System.Threading;
 using Helpers;
 using MainHelpers;
 using Newtonsoft.Json;
-using SherpaOCR;
-using SherpaToolDialogs;
 
 namespace ProcessAgent
 {

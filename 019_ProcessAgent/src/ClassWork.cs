@@ -1,12 +1,12 @@
 using NamedPipeWrapper;
 using Newtonsoft.Json;
-using SherpaAXUI.Enums;
 using System.ComponentModel;
 using System.Runtime.InteropServices.JavaScript;
 using ProcessAgent.Automation;
 using ProcessAgent.AutomationHelpers;
 using ProcessAgent.ClassTools;
 using SherpaAXUI;
+using AutomationElement = ProcessAgent.Automation.AutomationElement;
 
 #if NETCOREAPP
 using System.Web;
@@ -256,21 +256,21 @@ namespace ProcessAgent
 				App.cLog.WriteProcessLog($"From UniquePipe '{App.UniquePipeServerName}' received message. Command: '{Command}'. Parameters: '{ParamJson}'");
 				if (Command == "StartRobot")
 				{
-					if (App.cScript.RunMode == RunModeEnum.CR_idle) return;
+					if (App.cScript.RunMode == RunModeEnum.CR_IDLE) return;
 					if (App.cScript.RunMode == RunModeEnum.CR_STOP) return;
 					AddCommand("<Command CurrentRunMode=\"1\"/>"); // RunModeEnum.CR_RUN
                     return;
 				}
 				else if (Command == "StopRobot")
 				{
-					if (App.cScript.RunMode == RunModeEnum.CR_idle) return;
+					if (App.cScript.RunMode == RunModeEnum.CR_IDLE) return;
 					if (App.cScript.RunMode == RunModeEnum.CR_STOP) return;
 					AddCommand("<Command CurrentRunMode=\"3\"/>");
 					return;
                 }
 				else if (Command == "PauseRobot")
 				{
-					if (App.cScript.RunMode == RunModeEnum.CR_idle) return;
+					if (App.cScript.RunMode == RunModeEnum.CR_IDLE) return;
 					if (App.cScript.RunMode == RunModeEnum.CR_STOP) return;
 					AddCommand("<Command CurrentRunMode=\"2\"/>");
 					return;
@@ -387,7 +387,7 @@ namespace ProcessAgent
 			{
 				App.SpyAgentLocator.Close();
 				App.ShowTextOverlay.Close();
-				if (App.cScript.RunMode == RunModeEnum.CR_idle)
+				if (App.cScript.RunMode == RunModeEnum.CR_IDLE)
 				{
 					Environment.Exit(0);
 				}
@@ -416,7 +416,7 @@ namespace ProcessAgent
 			}
 			try
 			{
-				if (App.cScript.RunMode == RunModeEnum.CR_idle)
+				if (App.cScript.RunMode == RunModeEnum.CR_IDLE)
 				{
 					Environment.Exit(0);
 				}

@@ -23,6 +23,7 @@ using OCRModules.Helpers;
 using Desktop.Robot;
 using ProcessAgent.AutomationHelpers;
 using ProcessAgent.Helpers;
+using AutomationElement = ProcessAgent.Automation.AutomationElement;
 
 namespace ProcessAgent
 {

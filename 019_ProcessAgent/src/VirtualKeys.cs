@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 
-using Desktop;
 using Desktop.Robot;
 using Microsoft.VisualBasic;
-using static Interop;
 using System.Diagnostics;
 using SherpaAXUI;
 using MainHelpers;
-using static Desktop.Robot.ApphookHelper;
 
 namespace ProcessAgent
 {

@@ -1,7 +1,5 @@
 using MyShapes;
-using MyShapesWpf;
 using ProcessAgent.AutomationHelpers;
-using SherpaAX;
 using SherpaAXUI;
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
 using ProcessAgent.AutomationHelpers;
-using ProcessAgent.Config;
 using System;
 using System.Collections.Generic;
 using System.Collections.Immutable;

@@ -7,9 +7,6 @@ using System.Runtime.CompilerServices;
 using Newtonsoft.Json;
 using Microsoft.CSharp.RuntimeBinder;
 using PowerShellHost;
-using ExcelProgram;
-using WinOCRModules;
-using CheckboxFormat;
 
 
 #pragma warning disable CS8618, CS0168, CS8602, CS8604, CS1998, CS0219, CS0649, CS0169

@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.IO.Pipes;
 using Newtonsoft.Json;
 using NLog;
-using WindowsAccessBridgeInterop;
 using System.Runtime.CompilerServices;
 using static System.Runtime.InteropServices.JavaScript.JSType;
 using System.Web;

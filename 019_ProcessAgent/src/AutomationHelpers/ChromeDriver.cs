@@ -1,4 +1,3 @@
-using Helpers.Native.Web;
 using Newtonsoft.Json;
 using NLog;
 using System;
@@ -9,9 +8,7 @@ using Newtonsoft.Json.Linq;
 using System.Security.Principal;
 using Helpers;
 using System.Web;
-using static Helpers.ClassMouse;
 using System.Data;
-using Helpers.Main;
 
 namespace ProcessAgent.AutomationHelpers
 {

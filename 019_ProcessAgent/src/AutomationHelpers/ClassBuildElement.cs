@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Automation = ProcessAgent.Automation;
-using MainHelpers = ProcessAgent.AutomationHelpers.MainHelpers;
 
 namespace ProcessAgent.AutomationHelpers
 {

@@ -1,5 +1,4 @@
 using ProcessAgent.AutomationHelpers;
-using ProcessAgent.AutomationHelpers.NativeElement;
 
 namespace ProcessAgent.AutomationHelpers
 {

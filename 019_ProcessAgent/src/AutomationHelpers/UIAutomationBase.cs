@@ -1,7 +1,5 @@
 using ProcessAgent.Automation;
 using ProcessAgent.ClassTools;
-using ProcessAgent.JavaTools;
-using ProcessAgent.PowerShellModule;
 using SherpaAXUI;
 using System.Collections.Generic;
 using System.Drawing;
@@ -10,8 +8,8 @@ using Helpers;
 using System;
 using MainHelpers;
 using System.Diagnostics;
-using static ProcessAgent.ClassSystem;
-using static ProcessAgent.Tools;
+using static Helpers.ClassSystem;
+using AutomationElement = ProcessAgent.Automation.AutomationElement;
 
 namespace ProcessAgent.AutomationHelpers
 {

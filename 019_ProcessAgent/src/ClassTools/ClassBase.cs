@@ -8,6 +8,7 @@ using System.Drawing;
 using SherpaAXUI;
 using SkiaSharp;
 using System.IO;
+using AutomationElement = ProcessAgent.Automation.AutomationElement;
 
 namespace ProcessAgent.ClassTools
 {

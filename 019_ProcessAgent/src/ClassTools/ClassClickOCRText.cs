@@ -6,7 +6,7 @@ using OCRModules;
 using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
 using ToolDialogs;
-using static ProcessAgent.AutomationHelpers;
+using ProcessAgent.AutomationHelpers;
 
 namespace ProcessAgent.ClassTools
 {

@@ -3,8 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Threading;
-using static Helpers.Constants;
-using static ProcessAgent.AutomationHelpers;
+using ProcessAgent.AutomationHelpers;
 
 namespace ProcessAgent.ClassTools
 {

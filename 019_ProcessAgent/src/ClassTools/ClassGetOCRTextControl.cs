@@ -1,10 +1,7 @@
-using B_CORE;
 using MainHelpers;
 using MyShapes;
 using ProcessAgent.Automation;
-using ProcessAgent.BlockExtensions;
 using ProcessAgent.Helpers;
-using ProcessAgent.UICapture;
 using SkiaSharp;
 using System;
 using System.Diagnostics;

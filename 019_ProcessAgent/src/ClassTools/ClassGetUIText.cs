@@ -1,11 +1,8 @@
-using B_CORE;
 using MainHelpers;
 using MyShapes;
 using OCRModules;
 using ProcessAgent.Automation;
-using ProcessAgent.BlockExtensions;
 using ProcessAgent.Helpers;
-using ProcessAgent.UICapture;
 using SkiaSharp;
 using System;
 using System.Drawing;

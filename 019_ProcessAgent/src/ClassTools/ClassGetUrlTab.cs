@@ -1,5 +1,4 @@
 using ProcessAgent.Automation;
-using ProcessAgent.UICapture;
 using System;
 
 namespace ProcessAgent.ClassTools

@@ -1,6 +1,5 @@
 using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
-using ProcessAgent.UICapture;
 using System;
 
 namespace ProcessAgent.ClassTools

@@ -6,9 +6,7 @@ using SkiaSharp;
 
 using System;
 using System.IO;
-using System.Windows.Forms;
 
-using xClass;
 
 namespace ProcessAgent.ClassTools
 {

@@ -6,7 +6,6 @@ using System;
 using System.ServiceModel;
 using System.Timers;
 
-using xClass;
 
 using Timer = System.Timers.Timer;
 

@@ -3,9 +3,9 @@ using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
 using Desktop.Robot;
 using MainHelpers;
-using static ProcessAgent.AutomationHelpers;
-using static ProcessAgent.ClassSystem;
-using static MainHelpers.Serializer;
+using ProcessAgent.AutomationHelpers;
+using static Helpers.ClassSystem;
+using Serializer;
 
 namespace ProcessAgent.ClassTools
 {

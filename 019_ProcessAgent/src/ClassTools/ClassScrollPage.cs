@@ -2,9 +2,9 @@ using System;
 using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
 using MainHelpers;
-using static ProcessAgent.AutomationHelpers;
-using static ProcessAgent.ClassSystem;
-using static MainHelpers.Serializer;
+using ProcessAgent.AutomationHelpers;
+using static Helpers.ClassSystem;
+using Serializer;
 
 namespace ProcessAgent.ClassTools
 {

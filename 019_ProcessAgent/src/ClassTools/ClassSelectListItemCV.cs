@@ -3,10 +3,10 @@ using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
 using MainHelpers;
 using OCRModules;
-using static ProcessAgent.AutomationHelpers;
-using static ProcessAgent.ClassSystem;
+using ProcessAgent.AutomationHelpers;
+using static Helpers.ClassSystem;
 using static MainHelpers.Paths;
-using static MainHelpers.Serializer;
+using Serializer;
 
 namespace ProcessAgent.ClassTools
 {

@@ -2,7 +2,7 @@ using System;
 using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
 using MainHelpers;
-using static ProcessAgent.AutomationHelpers;
+using ProcessAgent.AutomationHelpers;
 
 namespace ProcessAgent.ClassTools
 {

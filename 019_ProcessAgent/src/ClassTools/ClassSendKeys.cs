@@ -3,8 +3,8 @@ using System.Diagnostics;
 using ProcessAgent.Automation;
 using ProcessAgent.Helpers;
 using MainHelpers;
-using static ProcessAgent.AutomationHelpers;
-using static MainHelpers.Serializer;
+using ProcessAgent.AutomationHelpers;
+using Serializer;
 using Desktop.Robot;
 
 namespace ProcessAgent.ClassTools

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Net;
 using ProcessAgent.Automation;
 using MainHelpers;
-using static ProcessAgent.ClassSystem;
-using static MainHelpers.Serializer;
+using static Helpers.ClassSystem;
+using Serializer;
 
 namespace ProcessAgent.ClassTools
 {

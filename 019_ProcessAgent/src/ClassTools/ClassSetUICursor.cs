@@ -4,7 +4,7 @@ using ProcessAgent.Helpers;
 using SherpaAXUI;
 using System;
 using System.Linq;
-using static MainHelpers;
+using MainHelpers;
 
 namespace ProcessAgent.ClassTools
 {

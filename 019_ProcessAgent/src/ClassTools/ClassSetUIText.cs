@@ -3,7 +3,7 @@ using ProcessAgent.AutomationHelpers;
 using ProcessAgent.Helpers;
 using SherpaAXUI;
 using System;
-using static MainHelpers;
+using MainHelpers;
 using Automation =  ProcessAgent.Automation;
 
 namespace ProcessAgent.ClassTools

@@ -1,5 +1,4 @@
-using ProcessAgent.RobotClasses;
-using ProcessHelpers;
+using static ProcessAgent.FileRobot.RobotClasses;
 using System.Text;
 using System.Text.RegularExpressions;
 

@@ -1,8 +1,6 @@
 using Newtonsoft.Json;
-using PSHelpers;
 using ProcessAgent.FileRobot;
-using RobotClasses;
-using RobotDefines;
+using static ProcessAgent.FileRobot.RobotClasses;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -8,8 +8,7 @@ using System.Xml;
 using ICSharpCode.SharpZipLib.Zip;
 using MainHelpers;
 using Newtonsoft.Json;
-using PSHelpers;
-using RobotClasses;
+using static ProcessAgent.FileRobot.RobotClasses;
 
 namespace ProcessAgent.FileRobot
 {
