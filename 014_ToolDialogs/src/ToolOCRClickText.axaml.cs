@@ -225,14 +225,14 @@ namespace ToolDialogs
 			Languages = SaveLanguages();
 			Module = combo_module.SelectedItemAsString();
 			FindText = text_findtext.Text ?? "";
-			FindTextPercent = OCRModules.ClassSystem.ToInt32(numeric_findtextpercent.Text);
-			Occurence = OCRModules.ClassSystem.ToInt32(numeric_occurence.Text);
-			OCRScale = OCRModules.ClassSystem.ToFloat(text_scale.Text);
+			FindTextPercent = ClassSystem.ToInt32(numeric_findtextpercent.Text);
+			Occurence = ClassSystem.ToInt32(numeric_occurence.Text);
+			OCRScale = ClassSystem.ToFloat(text_scale.Text);
 			// A scale of zero is never passed to the engine; unparsable or empty text ends up as
 			// 1.
 			if (OCRScale == 0) OCRScale = 1;
-			OffsetX = OCRModules.ClassSystem.ToInt32(text_offsetX.Text);
-			OffsetY = OCRModules.ClassSystem.ToInt32(text_offsetY.Text);
+			OffsetX = ClassSystem.ToInt32(text_offsetX.Text);
+			OffsetY = ClassSystem.ToInt32(text_offsetY.Text);
 		}
 
 		private SkiaSharp.SKBitmap GetResultImage()

@@ -19,7 +19,6 @@ using NamedPipeWrapper;
 using SherpaAXUI.Input;
 using SkiaSharp;
 using OCRModules;
-using OCRModules.Helpers;
 using Desktop.Robot;
 using ProcessAgent.AutomationHelpers;
 using ProcessAgent.Helpers;
