@@ -23,7 +23,13 @@ namespace NetCoreServer
         public bool IsConnected { get; private set; }
 
         /// <summary>Connects and starts receiving; false (after OnError) when the server does not answer.</summary>
-        public virtual bool Connect()
+        public virtual bool Connect() => Connect(false);
+
+        /// <summary>
+        /// A connect made in the background that fails ends, after OnError, in OnDisconnected, where
+        /// a caller (002's ClassDebugRemoteClient) tries again.
+        /// </summary>
+        private bool Connect(bool background)
         {
             lock (_sync)
             {
@@ -42,6 +48,7 @@ namespace NetCoreServer
                 socket?.Dispose();
                 lock (_sync) _connecting = false;
                 OnError(e is SocketException se ? se.SocketErrorCode : SocketError.SocketError);
+                if (background) OnDisconnected();
                 return false;
             }
             lock (_sync)
@@ -63,7 +70,7 @@ namespace NetCoreServer
             {
                 if (IsConnected || _connecting) return false;
             }
-            Task.Run(() => Connect());
+            Task.Run(() => Connect(true));
             return true;
         }
 
