@@ -18,6 +18,13 @@ namespace Helpers
         /// </summary>
         public static bool IsModeBackground;
 
+        /// <summary>
+        /// The first ClassSetting that loaded the robot settings (the program's own); what another
+        /// part of the library keeps (ClassRegister: the key) goes through it, so the program's
+        /// next save keeps it.
+        /// </summary>
+        public static ClassSetting Current;
+
         public ClassPath Paths;
         public IniParser.Model.IniData Setting;
         #endregion Variables
@@ -50,6 +57,7 @@ namespace Helpers
             {
                 Setting = new IniParser.Model.IniData();
             }
+            Current ??= this;
             return new Error(false);
         }
 

@@ -131,6 +131,41 @@ public static partial class ClassSystem
         return Avalonia.Media.Color.FromUInt32(unchecked((uint)argb));
     }
 
+    /// <summary>The packed ARGB value of an Avalonia colour.</summary>
+    public static int ToArgb(Avalonia.Media.Color color)
+    {
+        return unchecked((int)color.ToUInt32());
+    }
+
+    /// <summary>The Avalonia colour of a System.Drawing one.</summary>
+    public static Avalonia.Media.Color ToColor(System.Drawing.Color color)
+    {
+        return Avalonia.Media.Color.FromArgb(color.A, color.R, color.G, color.B);
+    }
+
+    /// <summary>The file name without folder and extension.</summary>
+    public static string GetNameWithoutExtension(this string fileName)
+    {
+        return Path.GetFileNameWithoutExtension(fileName ?? "");
+    }
+
+    /// <summary>A hash of the text (MD5), to compare two texts.</summary>
+    public static string ToHash(this string value)
+    {
+        return ToMD5(value ?? "");
+    }
+
+    /// <summary>
+    /// With <paramref name="isFormat"/>, exactly the "yyyy-MM-dd HH:mm:ss" text ToString(DateTime)
+    /// writes, else as ToDateTime(value); DateTime(0) when it is no date.
+    /// </summary>
+    public static DateTime ToDateTime(string value, bool isFormat)
+    {
+        if (!isFormat)
+            return ToDateTime(value);
+        return DateTime.TryParseExact(value, "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out var result) ? result : new DateTime(0);
+    }
+
     /// <summary>The SHA-256 of the file, hex; "" when it can't be read.</summary>
     public static string CalculateHash(string fileName)
     {
@@ -146,13 +181,14 @@ public static partial class ClassSystem
     }
 
     /// <summary>
-    /// Copies <paramref name="source"/> over <paramref name="destination"/> when the source
-    /// exists and is another file; the folder is created.
+    /// Copies <paramref name="source"/> to <paramref name="destination"/> when the destination is
+    /// missing or differs from it; the folder is created.
     /// </summary>
     public static void CheckAndCopyFile(string source, string destination)
     {
         if (!File.Exists(source)) return;
         if (string.Equals(Path.GetFullPath(source), Path.GetFullPath(destination), StringComparison.Ordinal)) return;
+        if (File.Exists(destination) && CalculateHash(source) == CalculateHash(destination)) return;
         Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(destination)));
         File.Copy(source, destination, true);
     }
@@ -167,10 +203,10 @@ public static partial class ClassSystem
             File.Copy(file, file.Replace(source, destination), true);
     }
 
-    /// <summary>The letters, digits and underscores of <paramref name="value"/> (e.g. a name made from a label).</summary>
+    /// <summary>The text with all its whitespace removed (e.g. a name made from a label).</summary>
     public static string TrimAll(string value)
     {
-        return new string((value ?? "").Where(c => char.IsLetterOrDigit(c) || c == '_').ToArray());
+        return new string((value ?? "").Where(c => !char.IsWhiteSpace(c)).ToArray());
     }
 
     /// <summary>A GUID in one form (lower case with dashes); other text as it is.</summary>
@@ -244,11 +280,14 @@ public static partial class ClassSystem
     }
 
     /// <summary>A bitmap from the program's resources; null when there is none.</summary>
-    public static Bitmap ToBitmapImageFromResource(string path)
+    public static Bitmap ToBitmapImageFromResource(object path)
     {
         try
         {
-            return MainHelpers.ImageHelper.LoadFromResource(ToResourceUri(path));
+            string text = path?.ToString() ?? "";
+            if (!text.StartsWith("avares://") && File.Exists(text))
+                return new Bitmap(text);
+            return MainHelpers.ImageHelper.LoadFromResource(ToResourceUri(text));
         }
         catch
         {

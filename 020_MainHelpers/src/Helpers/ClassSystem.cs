@@ -74,9 +74,10 @@ public static partial class ClassSystem
 
     public static string ReadEmbeddedResource(string name)
     {
-        var assembly = Assembly.GetExecutingAssembly();
+        // The resources are the agent's (process-agent); this library is another assembly, so the
+        // loaded assemblies are searched.
         var resourceName = "ProcessAgent." + name;
-        using (var stream = assembly.GetManifestResourceStream(resourceName)!)
+        using (var stream = AppDomain.CurrentDomain.GetAssemblies().Where(a => !a.IsDynamic).Select(a => a.GetManifestResourceStream(resourceName)).FirstOrDefault(s => s != null)!)
         {
             using (var reader = new StreamReader(stream))
             {
@@ -550,7 +551,7 @@ public static partial class ClassSystem
         }
     }
 
-    public static string ToBase64File(string fileName)
+    public static string ToBase64File(this string fileName)
     {
         try
         {
@@ -827,7 +828,7 @@ public static partial class ClassSystem
         return value.Width.ToString() + "," + value.Height;
     }
 
-    public static string RemoveInvalidFilenameCharacters(string filename)
+    public static string RemoveInvalidFilenameCharacters(this string filename)
     {
         if (!string.IsNullOrEmpty(filename))
         {
@@ -1235,12 +1236,12 @@ public static partial class ClassSystem
         return str.ToString();
     }
 
-    public static string ToBase64(string value)
+    public static string ToBase64(this string value)
     {
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
     }
 
-    public static string FromBase64(string value)
+    public static string FromBase64(this string value)
     {
         try
         {
@@ -1402,7 +1403,7 @@ public static partial class ClassSystem
         return Encoding.UTF8.GetString(Encoding.Default.GetBytes(fileName));
     }
 
-    public static string GetUniqueId(int count)
+    public static string GetUniqueId(int count = 32)
     {
         var uid = Guid.NewGuid().ToString();
         return uid.ToLower().Replace("-", "").Substring(0, count);
@@ -1711,7 +1712,7 @@ public static partial class ClassSystem
     {
         try
         {
-            var pp = Process.GetProcessesByName(processName);
+            var pp = global::Helpers.SystemInformation.GetProcessesByName(processName);
             if (wait)
             {
                 var maxTimeWait = 5000;
@@ -1728,7 +1729,7 @@ public static partial class ClassSystem
                         break;
 
                     Thread.Sleep(100);
-                    pp = Process.GetProcessesByName(processName);
+                    pp = global::Helpers.SystemInformation.GetProcessesByName(processName);
                 }
 
                 st.Stop();
@@ -1759,7 +1760,7 @@ public static partial class ClassSystem
                         break;
 
                     Thread.Sleep(100);
-                    pp = Process.GetProcessesByName(processName);
+                    pp = global::Helpers.SystemInformation.GetProcessesByName(processName);
                 }
             }
         }

@@ -803,7 +803,7 @@ namespace MainHelpers
 
         }
 
-        internal PSResult CreateAssetGroup(string name, string description)
+        public PSResult CreateAssetGroup(string name, string description)
         {
             if (IsInitialized == false)
                 return Error("Orchestrator is not initialized!");

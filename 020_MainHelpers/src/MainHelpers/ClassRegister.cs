@@ -250,8 +250,12 @@ namespace MainHelpers
         {
             try
             {
-                var setting = new ClassSetting();
-                setting.LoadRobotSetting();
+                var setting = ClassSetting.Current;
+                if (setting == null)
+                {
+                    setting = new ClassSetting();
+                    setting.LoadRobotSetting();
+                }
                 setting.SetString64("SerialKey", key);
                 setting.SaveRobotSetting();
             }

@@ -27,6 +27,7 @@ public class ClassRegisterTests
         setting.LoadRobotSetting();
         setting.SetString("LicenseServer", server);
         setting.SaveRobotSetting();
+        ClassSetting.Current = null;
     }
 
     [Fact]
@@ -53,10 +54,17 @@ public class ClassRegisterTests
         using var server = new LicenseServer.LicenseServer(url);
         PointAt(url);
 
+        // The program's own settings, loaded at its start, keep the key typed in.
+        var program = new ClassSetting();
+        program.LoadRobotSetting();
         ClassRegister.Activate(Key);
         Assert.Equal(ClassRegister.RegisterStatusEnum.ERROR_NOT_FOUND, ClassRegister.RegisterStatus);
         Assert.False(ClassRegister.IsRegistered);
         Assert.Equal(Key, ClassGlobal.SerialKey);
+        program.SaveRobotSetting();
+        var next = new ClassSetting();
+        next.LoadRobotSetting();
+        Assert.Equal(Key, next.GetString64("SerialKey", ""));
 
         // An offline response code does not register either: the server is asked about it.
         ClassRegister.WriteResponseCode(Key, "RESPONSE");

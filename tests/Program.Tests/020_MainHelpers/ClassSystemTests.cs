@@ -35,7 +35,7 @@ public class ClassSystemTests
     {
         Assert.Equal("ИНН7701", ClassSystem.GetString("ИНН: 7701."));
         Assert.Equal("a b c", ClassSystem.Normalize(" a\u00A0 b\n\tc "));
-        Assert.Equal("Order_1copy", ClassSystem.TrimAll("Order_1 (copy)!"));
+        Assert.Equal("Order_1(copy)!", ClassSystem.TrimAll(" Order_1 (copy)!\t"));
         Assert.Equal("6f9619ff-8b86-d011-b42d-00cf4fc964ff", ClassSystem.ToGUID("{6F9619FF-8B86-D011-B42D-00CF4FC964FF}"));
         var hsv = ClassSystem.ToTwoColorHSV("10,20,30;40.5,50,60");
         Assert.Equal(40.5f, hsv[1].HSV_H);

@@ -27,10 +27,12 @@ public sealed class DataRoot : IDisposable
         Directory.CreateDirectory(Folder);
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
         Paths.ReInitialize("");
+        Helpers.ClassSetting.Current = null;
     }
 
     public void Dispose()
     {
+        Helpers.ClassSetting.Current = null;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         Paths.ReInitialize("");
         try { Directory.Delete(Folder, true); } catch { }
