@@ -37,6 +37,61 @@ public class LorbeBexTests
     }
 
     [Fact]
+    public void RegistrationIsRefusedByTheLicenceServer()
+    {
+        const string key = "ABCD-1234-EFGH-5678-IJKL";
+        string url = $"http://127.0.0.1:{LorbeBexConsole.FreePort()}/";
+        using var licence = new LicenseServer.LicenseServer(url);
+        string home = Directory.CreateTempSubdirectory("lorbebex").FullName;
+        try
+        {
+            using (var console = new LorbeBexConsole($"LicenseServer={url}", home: home))
+            {
+                console.WaitFor("Enter a menu item: ");
+                console.Type("1");
+                string page = console.WaitFor("Enter a menu item: ");
+                Assert.Contains("Current status: Registration error: ERROR_NONE", page);
+                Assert.DoesNotContain("1. Activation", page);
+
+                console.Type("2");
+                console.WaitFor("Enter the registration key: ");
+                console.Type(key);
+                page = console.WaitFor("Enter a menu item: ");
+                Assert.Contains("Current status: Registration error: ERROR_NOT_FOUND", page);
+                Assert.Contains($"Current registration key: {key}", page);
+                Assert.Contains("1. Activation", page);
+
+                // Offline: the request code names the key; the response code typed is refused too.
+                console.Type("3");
+                string request = console.WaitFor("Enter the response code: ");
+                string code = request.Split("Request code: ")[1].Split('\n')[0].Trim();
+                Assert.StartsWith(key + "\n", Encoding.UTF8.GetString(Convert.FromBase64String(code)));
+                console.Type("RESPONSE-CODE");
+                page = console.WaitFor("Enter a menu item: ");
+                Assert.Contains("Registration error: ERROR_NOT_FOUND", page);
+
+                // A malformed key is not sent.
+                console.Type("2");
+                console.WaitFor("Enter the registration key: ");
+                console.Type("short key");
+                Assert.Contains("Registration error: ERROR_FORMAT", console.WaitFor("Enter a menu item: "));
+            }
+
+            // The key typed last is kept, and the next start asks the server about it.
+            using var again = new LorbeBexConsole(home: home);
+            again.WaitFor("Enter a menu item: ");
+            again.Type("1");
+            string shown = again.WaitFor("Enter a menu item: ");
+            Assert.Contains("Current registration key: short key", shown);
+            Assert.Contains("Registration error: ERROR_FORMAT", shown);
+        }
+        finally
+        {
+            Directory.Delete(home, true);
+        }
+    }
+
+    [Fact]
     public async Task OrchestratorHeartbeatsShowTheConnection()
     {
         string robot = Guid.NewGuid().ToString();
@@ -79,5 +134,90 @@ public class LorbeBexTests
         page = console.WaitFor("\"HeartbeatErrorCode\":101", refresh: true);
         Assert.Contains("Current status: Not connected. Last heartbeat:", page);
         Directory.Delete(data, true);
+    }
+    /// <summary>
+    /// The debug server (played here) has the host start and stop the robot program, send a
+    /// picture of the screen and keep a robot file.
+    /// </summary>
+    [Fact]
+    public void RemoteDebugServerCommandsTheHost()
+    {
+        // An installed copy (linked to the build's files) whose robot program (process-agent)
+        // tells how it was started.
+        string bin = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "..", "lorbebex-" + Guid.NewGuid().ToString("N")));
+        string robotArgs = Path.Combine(bin, "robot.args");
+        Process xvfb = null;
+        try
+        {
+            Process.Start("cp", ["-al", AppContext.BaseDirectory, bin]).WaitForExit();
+            File.Delete(Path.Combine(bin, "process-agent"));
+            File.WriteAllText(Path.Combine(bin, "process-agent"), $"#!/bin/sh\necho \"$$ $@\" > '{robotArgs}'\nexec sleep 60\n");
+            File.SetUnixFileMode(Path.Combine(bin, "process-agent"), (UnixFileMode)0b111_101_101);
+
+            xvfb = Process.Start(new ProcessStartInfo("Xvfb", "-displayfd 1 -screen 0 320x240x24") { RedirectStandardOutput = true, RedirectStandardError = true });
+            string display = ":" + xvfb.StandardOutput.ReadLine();
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            int robotPort = LorbeBexConsole.FreePort();
+            // (a port nothing listens on until the one typed below)
+            using var console = new LorbeBexConsole($"DebugRemotePortAssistant={LorbeBexConsole.FreePort()}", binFolder: bin, display: display);
+
+            console.WaitFor("Enter a menu item: ");
+            console.Type("3");
+            console.WaitFor("Remote Debugging Settings");
+            console.WaitFor("Enter a menu item: ");
+            console.Type("3");
+            console.WaitFor("Port: ");
+            console.Type(robotPort.ToString());
+            console.Type("1");
+            console.WaitFor("Enter the Remote Debugging Server: ");
+            console.Type("127.0.0.1");
+            console.Type("2");
+            console.WaitFor("Enter the BelvaDor Remote Debugging Port: ");
+            console.Type(port.ToString());
+            using var client = listener.AcceptTcpClient();
+            listener.Stop();
+            string page = console.WaitFor("Current status: Connected", refresh: true);
+            page = console.WaitFor("Enter a menu item: ");
+            Assert.Contains("Remote Debugging Server: 127.0.0.1", page);
+            Assert.Contains($"BelvaDor Remote Debugging Port: {port}", page);
+            Assert.Contains($"Sherpa Robot Remote Debugging Port: {robotPort}", page);
+            var stream = client.GetStream();
+            void Send(string command) => stream.Write(Encoding.UTF8.GetBytes(command + "###"));
+
+            // A robot file goes into the robots folder; one named outside it is not written.
+            Send("SaveRobot~first.robot~" + Convert.ToBase64String(Encoding.UTF8.GetBytes("robot text")) + "|SaveRobot~../../outside.robot~" + Convert.ToBase64String(new byte[] { 1 }));
+            string saved = Path.Combine(console.DataRoot, "myrobots", "first", "first.robot");
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(saved) && File.ReadAllText(saved) == "robot text", 10000));
+            Assert.False(File.Exists(Path.Combine(console.DataRoot, "outside", "outside.robot")));
+
+            Send("ClientStart");
+            Assert.True(SpinWait.SpinUntil(() => File.Exists(robotArgs) && File.ReadAllText(robotArgs).EndsWith("\n"), 10000));
+            string[] started = File.ReadAllText(robotArgs).Trim().Split(' ', 2);
+            Assert.Equal($"-connect 127.0.0.1 -port {robotPort}", started[1]);
+            using var robot = Process.GetProcessById(int.Parse(started[0]));
+
+            Send("ClientGetScreen");
+            var picture = new MemoryStream();
+            var buffer = new byte[65536];
+            stream.ReadTimeout = 10000;
+            while (picture.Length < 3 || !picture.ToArray()[^3..].SequenceEqual("END"u8.ToArray()))
+                picture.Write(buffer, 0, stream.Read(buffer, 0, buffer.Length));
+            using (var bitmap = SKBitmap.Decode(picture.ToArray()[..^3]))
+            {
+                Assert.Equal(320, bitmap.Width);
+                Assert.Equal(240, bitmap.Height);
+            }
+
+            Send("ClientStop");
+            Assert.True(robot.WaitForExit(10000));
+        }
+        finally
+        {
+            try { xvfb?.Kill(); xvfb?.WaitForExit(5000); } catch { }
+            try { Directory.Delete(bin, true); } catch { }
+        }
     }
 }
