@@ -176,11 +176,11 @@ namespace Helpers
                 return false;
             return xvalue;
         }
-        public bool GetBoolean(string key, bool defvalue)
+        public bool GetBoolean(string key, bool defaultValue)
         {
             if (GetString(key).Length == 0)
             {
-                SetBoolean(key, defvalue);
+                SetBoolean(key, defaultValue);
             }
             return GetBoolean(key);
         }
@@ -237,11 +237,11 @@ namespace Helpers
                 return -1;
             return xvalue;
         }
-        public int GetInt32(string key, int defvalue)
+        public int GetInt32(string key, int defaultValue)
         {
             if (GetString(key).Length == 0)
             {
-                SetInt32(key, defvalue);
+                SetInt32(key, defaultValue);
             }
             return GetInt32(key);
         }

@@ -594,7 +594,7 @@ public static partial class ClassSystem
         return 0;
     }
 
-    public static double ToDouble(string? value)
+    public static double ToDouble(this string? value)
     {
         value = (value ?? "").Replace(',', '.');
         if (double.TryParse(
@@ -1210,7 +1210,7 @@ public static partial class ClassSystem
         return "";
     }
 
-    public static T Parse<T>(string value)
+    public static T Parse<T>(this string value)
     {
         try
         {
