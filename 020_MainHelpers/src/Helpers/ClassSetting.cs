@@ -18,6 +18,13 @@ namespace Helpers
         /// </summary>
         public static bool IsModeBackground;
 
+        /// <summary>
+        /// The first ClassSetting that loaded the robot settings (the program's own); what another
+        /// part of the library keeps (ClassRegister: the key) goes through it, so the program's
+        /// next save keeps it.
+        /// </summary>
+        public static ClassSetting Current;
+
         public ClassPath Paths;
         public IniParser.Model.IniData Setting;
         #endregion Variables
@@ -50,6 +57,7 @@ namespace Helpers
             {
                 Setting = new IniParser.Model.IniData();
             }
+            Current ??= this;
             return new Error(false);
         }
 
@@ -168,11 +176,11 @@ namespace Helpers
                 return false;
             return xvalue;
         }
-        public bool GetBoolean(string key, bool defvalue)
+        public bool GetBoolean(string key, bool defaultValue)
         {
             if (GetString(key).Length == 0)
             {
-                SetBoolean(key, defvalue);
+                SetBoolean(key, defaultValue);
             }
             return GetBoolean(key);
         }
@@ -229,11 +237,11 @@ namespace Helpers
                 return -1;
             return xvalue;
         }
-        public int GetInt32(string key, int defvalue)
+        public int GetInt32(string key, int defaultValue)
         {
             if (GetString(key).Length == 0)
             {
-                SetInt32(key, defvalue);
+                SetInt32(key, defaultValue);
             }
             return GetInt32(key);
         }
