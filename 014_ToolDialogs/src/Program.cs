@@ -83,7 +83,7 @@ namespace ToolDialogs
             }, Avalonia.Threading.DispatcherPriority.Background);
             return result;
         }
-        public static async Task<WindowResult> ShowWindowSelectRect(IClassEmpty based, SelectRectFunction select)
+        public static async Task<WindowResult> ShowWindowSelectRect(IClassEmpty based, SelectRectFunction select = SelectRectFunction.Select)
         {
             // The screen is captured before the dialog is shown, so the window itself is not in
             // the screenshot the user selects on.
@@ -93,6 +93,7 @@ namespace ToolDialogs
             {
                 var fMain = new WindowSelectRect();
                 fMain.BackImage = BackImage;
+                fMain.cSelectRect.Function = select;
                 var dr = fMain.ShowDialog(based);
                 result.dr = dr;
                 // The caller receives the clipped bitmap and is then responsible for disposing it.
