@@ -25,7 +25,7 @@ public class CaptureCVRect
     public CaptureCVRect Parent { get; set; }
 
     [JsonIgnore]
-    public MyRect Rect { get; set; }
+    public MyRect Rect;
 
     /// <summary>
     /// A new region with nothing in it (a fresh one each time, so no caller changes another's).

@@ -1364,7 +1364,7 @@ public static partial class ClassSystem
         return $"{obj.Left};{obj.Top};{obj.Width};{obj.Height}";
     }
 
-    public static Rectangle ToRectangle(string value)
+    public static Rectangle ToRectangle(this string value)
     {
         try
         {

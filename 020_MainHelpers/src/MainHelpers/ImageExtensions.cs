@@ -30,7 +30,7 @@ namespace MainHelpers
         /// Saves in the format the file's extension names: .jpg/.jpeg as JPEG, .webp as WebP,
         /// anything else as PNG. <paramref name="quality"/> is 0..100 (JPEG and WebP).
         /// </summary>
-        public static void Save(this SKBitmap bmp, string fileName, int quality)
+        public static void Save(this SKBitmap bmp, string fileName, int quality = 100)
         {
             string ext = Path.GetExtension(fileName).ToLowerInvariant();
             var format = ext == ".jpg" || ext == ".jpeg" ? SKEncodedImageFormat.Jpeg
