@@ -9,6 +9,7 @@ using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 
 namespace WebOcrServer;
@@ -37,6 +38,11 @@ public class OcrServer : IDisposable
     }
 
     public void Start() => _app.StartAsync().GetAwaiter().GetResult();
+
+    /// <summary>
+    /// Ends when the process is asked to stop (Ctrl+C, SIGTERM).
+    /// </summary>
+    public Task WaitForShutdownAsync() => _app.WaitForShutdownAsync();
 
     public void Dispose() => _app.StopAsync().GetAwaiter().GetResult();
 

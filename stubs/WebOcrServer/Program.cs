@@ -8,4 +8,4 @@ string tesseract = args.Length > 1 ? args[1] : "tesseract";
 using var server = new OcrServer(port, tesseract);
 server.Start();
 Console.WriteLine($"Web OCR stand-in on http://127.0.0.1:{port}/ (Yandex Vision, Yandex OCR, OCR.space)");
-await Task.Delay(Timeout.Infinite);
+await server.WaitForShutdownAsync();
