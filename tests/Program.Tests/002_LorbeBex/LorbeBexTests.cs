@@ -75,6 +75,16 @@ public class LorbeBexTests
                 console.WaitFor("Enter the registration key: ");
                 console.Type("short key");
                 Assert.Contains("Registration error: ERROR_FORMAT", console.WaitFor("Enter a menu item: "));
+
+                // Settings saved later (here the orchestrator's) keep the key.
+                console.Type("0");
+                console.WaitFor("Main Menu");
+                console.Type("2");
+                console.WaitFor("Orchestrator Settings");
+                console.Type("2");
+                console.WaitFor("Enter the orchestrator server: ");
+                console.Type($"http://127.0.0.1:{LorbeBexConsole.FreePort()}");
+                console.WaitFor("Current Orchestrator server: http://127.0.0.1");
             }
 
             // The key typed last is kept, and the next start asks the server about it.
