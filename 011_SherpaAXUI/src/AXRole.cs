@@ -72,5 +72,6 @@ public enum AXRole
     Popover,
     Ruler,
     RulerMarker,
-    WebArea
+    WebArea,
+    ListItem
 }

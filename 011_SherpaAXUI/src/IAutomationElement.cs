@@ -15,7 +15,7 @@ public interface IAutomationElement
     string Title { get; }
     string Description { get; }
     string Identifier { get; }
-    string Value { get; }
+    string Value { get; set; }
     bool SetValue(string value);
     string States { get; }
     string Name { get; }

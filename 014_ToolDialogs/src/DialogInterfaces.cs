@@ -13,11 +13,4 @@ namespace ToolDialogs
     {
         string GetText(string uiTextType, string defaultText);
     }
-
-    /// <summary>What the select-rectangle dialog hands back: the rectangle alone, or a point inside it too.</summary>
-    public enum SelectRectFunction
-    {
-        Select,
-        SelectRegionImage,
-    }
 }

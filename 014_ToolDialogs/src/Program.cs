@@ -83,7 +83,7 @@ namespace ToolDialogs
             }, Avalonia.Threading.DispatcherPriority.Background);
             return result;
         }
-        public static async Task<WindowResult> ShowWindowSelectRect(IClassEmpty based, SelectRectFunction select)
+        public static async Task<WindowResult> ShowWindowSelectRect(IClassEmpty based, SelectRectFunction select = SelectRectFunction.Select)
         {
             // The screen is captured before the dialog is shown, so the window itself is not in
             // the screenshot the user selects on.

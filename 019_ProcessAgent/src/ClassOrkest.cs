@@ -357,7 +357,7 @@ namespace ProcessAgent
                         dynamic jsonroot = JsonConvert.DeserializeObject(responseFromServer);
                         ConsumeJobErrorCodeEnum consumeJobErrorCode = (ConsumeJobErrorCodeEnum)Enum.Parse(typeof(ConsumeJobErrorCodeEnum), jsonroot.ConsumeJobErrorCode.ToString());
                         // ConsumeJobErrorCode Ошибка когда нет новой работы
-                        if (consumeJobErrorCode != ConsumeJobErrorCodeEnum.None)
+                        if (consumeJobErrorCode != ConsumeJobErrorCodeEnum.NotError)
                         {
                             // Only an idle unattended robot logs out when there is no job. Other
                             // modes just wait for the next heartbeat.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Drawing;
 
 using Helpers;
+using MyShapes;
 
 using ProcessAgent.AutomationHelpers;
 using ProcessAgent.ClassTools;

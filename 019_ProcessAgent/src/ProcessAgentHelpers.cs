@@ -93,7 +93,7 @@ namespace ProcessAgent
         /// Simulate mouse
         /// </summary>
         /// <param name="clientPoint">Global mouse position</param>
-        public void SimulateClick(Point clientPoint, string mode)
+        public void SimulateClick(Point clientPoint, string mode = "")
         {
             try
             {
@@ -586,7 +586,7 @@ namespace ProcessAgent
         /// </summary>
         /// <param name="block">UIElement + CSS</param>
         /// <returns>Native AutomationElement</returns>
-        public AutomationElement FindElement(BaseUIBlock block, FindElementEnum flags)
+        public AutomationElement FindElement(BaseUIBlock block, FindElementEnum flags = FindElementEnum.None)
         {
             // Selectors in "CV" mode locate the element by its normal selector first and then
             // refine its rectangle by image or OCR matching.
@@ -974,7 +974,7 @@ namespace ProcessAgent
                 string labelText = CV["labelText"];
                 string labelImage = CV["labelImage"];
                 string elementRect = CV["elementRect"];
-                if (elementRect.IsEmpty())
+                if (ClassSystem.IsEmpty(elementRect))
                 {
                     var rectangle = labelRect.ToRectangle();
                     var bmpScreen = App.helpers.CaptureScreen(new Rectangle(rect.X + rectangle.X, rect.Y + rectangle.Y, rectangle.Width, rectangle.Height));

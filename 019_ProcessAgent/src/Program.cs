@@ -1,6 +1,6 @@
 using ProcessAgent;
 
-class Program
+class EntryPoint
 {
     static void Main(string[] args)
     {

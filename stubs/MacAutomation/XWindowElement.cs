@@ -28,7 +28,7 @@ public sealed class XWindowElement : IAutomationElement
     public string Title => IsRoot ? "Desktop" : XWindows.Name(_display, Window);
     public string Description => string.Empty;
     public string Identifier => IsRoot ? "Desktop" : $"0x{(long)Window:x}";
-    public string Value => string.Empty;
+    public string Value { get => string.Empty; set => SetValue(value); }
     public bool SetValue(string value) => false;
     public string States => string.Empty;
     public string Name => Title;

@@ -174,7 +174,7 @@ namespace ProcessAgent.Automation
             get
             {
                 if (NativeElement is DesktopNativeElement NativeDesktopElement
-                    && NativeDesktopElement.CurrentControlType == (int)AutomationHelpers.ControlType.Application)
+                    && NativeDesktopElement.CurrentControlType == (int)SherpaAXUI.AXRole.Application)
                     return true;
 
 
@@ -402,7 +402,7 @@ namespace ProcessAgent.Automation
         /// Errors are swallowed and give "". A desktop element uses only type, and attributeName is
         /// ignored.
         /// </summary>
-        public string GetText(string type, string attributeName)
+        public string GetText(string type, string attributeName = "")
         {
             try
             {
@@ -526,7 +526,7 @@ namespace ProcessAgent.Automation
         /// useclick is passed on only for desktop elements, and attributeName only for browser
         /// nodes. Any other native type ignores the call.
         /// </summary>
-        public void SetText(string text, string type, string attributeName, bool useclick)
+        public void SetText(string text, string type, string attributeName = "", bool useclick = false)
         {
             if (NativeElement is ChromeNativeElement NativeChromeElement)
                 NativeChromeElement.SetText(text, type, attributeName);
@@ -747,7 +747,7 @@ namespace ProcessAgent.Automation
             }
             catch (Exception ex)
             {
-                App.cLog.WriteProcessLog(ex.ToString(), "BuildSelector");
+                App.cLog.WriteProcessLog("BuildSelector: " + ex.ToString());
             }
         }
 

@@ -145,7 +145,7 @@ namespace ProcessAgent.Automation
                 // unknown.
                 int? processid = Document?.Native.CurrentProcessId ?? 0;
                 if (processid == 0) { return InternalTypeEnum.Any; }
-                string processname = SystemInformation.GetProcessName(processid);
+                string processname = SystemInformation.GetProcessName(processid.Value);
                 if (processname == "Google Chrome") { return InternalTypeEnum.Chrome; }
                 if (processname == "Opera") { return InternalTypeEnum.Opera; }
                 if (processname == "Yandex") { return InternalTypeEnum.Yandex; }

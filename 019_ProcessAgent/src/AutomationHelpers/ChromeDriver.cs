@@ -105,11 +105,11 @@ namespace ProcessAgent.AutomationHelpers
 
 		private static void ThisClient_Error(Exception exception)
 		{
-			try { if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver Error: {exception.ToString()}"); } catch { }
+			try { if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver Error: {exception.ToString()}"); } catch { }
 		}
 		private static void ThisClient_Disconnected(NamedPipeConnection<string, string> connection)
 		{
-			try { if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver Disconnected"); } catch { }
+			try { if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver Disconnected"); } catch { }
 		}
 		public static void Reset()
 		{
@@ -202,7 +202,7 @@ namespace ProcessAgent.AutomationHelpers
 		{
 			try
 			{
-				if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver OnDataReceived: command: {command}; message: {message}");
+				if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver OnDataReceived: command: {command}; message: {message}");
 				MessagePacket messagePacket = JsonConvert.DeserializeObject<MessagePacket>(message);
 				// This must run after Initialize has created MessageOnProductVersionChanged.
 				// Otherwise the null dereference is swallowed and the push is ignored.
@@ -250,7 +250,7 @@ namespace ProcessAgent.AutomationHelpers
 					{
 						string sData = message.Serialize();
 						// returnMessage is messagetype + extra parameter
-						if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver SendCommand: RequestId: {message.RequestId}");
+						if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver SendCommand: RequestId: {message.RequestId}");
 
 						string[] returnMessage = SendBackCommand(message.RequestId, sData, timeWait);
 
@@ -282,7 +282,7 @@ namespace ProcessAgent.AutomationHelpers
 					try
 					{
 						string sData = message.Serialize();
-						if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver SendCommandNoAnswer: RequestId: {message.RequestId}");
+						if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"ChromeDriver SendCommandNoAnswer: RequestId: {message.RequestId}");
 
 						Send(new string[] { message.RequestId, sData });
                     }
@@ -302,7 +302,7 @@ namespace ProcessAgent.AutomationHelpers
 			{
 				MessagePacket message = MessagePacket.NewMessage("GetDocument");
 				if (!SendCommand(message)) return null;
-				if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"GetDocument: {message.Result}");
+				if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"GetDocument: {message.Result}");
 				ret = JsonConvert.DeserializeObject<ChromeHTMLDocument>(message.Result);
 				// The root document points to itself and is tagged HTML so that element lookups
 				// can start from it.
@@ -345,7 +345,7 @@ namespace ProcessAgent.AutomationHelpers
 				ClassNativeElement.FillJson(jRet);
 				message.Data = jRet.ToString();
 				if (!SendCommand(message)) return null;
-				if (Helpers.MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"Get_fromcssselector: {message.Result}");
+				if (MainHelpers.Paths.IsChromeTest) App.cLog.WriteProcessLog($"Get_fromcssselector: {message.Result}");
 				ret = JsonConvert.DeserializeObject<ChromeHTMLElement[]>(message.Result);
 			}
 			catch { }

@@ -203,7 +203,7 @@ namespace ProcessAgent.AutomationHelpers
         /// </summary>
         public ProcessID GetCurrentProcessID(ProcessID currentProcID, InternalTypeEnum internalType, string titleDocument = null)
         {
-            if (!IsInternet(internalType))
+            if (!ClassSystemAgent.IsInternet(internalType))
                 return currentProcID;
 
             double Timeout = 10;
@@ -779,7 +779,7 @@ namespace ProcessAgent.AutomationHelpers
                 if (process == null)
                     return new Automation.AutomationElement(new DesktopNativeElement(element));
 
-                if (IsEmpty(process.Name))
+                if (ClassSystem.IsEmpty(process.Name))
                     return null;
 
                 string processName;
@@ -797,7 +797,7 @@ namespace ProcessAgent.AutomationHelpers
                     if (processName.Equals(process.Name, StringComparison.InvariantCultureIgnoreCase))
                         return new Automation.AutomationElement(new DesktopNativeElement(item));
 
-                    processName = Helpers.SystemInformation.GetProcessName(item.ProcessId);
+                    processName = SystemInformation.GetProcessName(item.ProcessId);
                     if (Paths.IsSelectorTest)
                         App.cLog.WriteProcessLog($"Process: {processName} from ProcessId");
 
@@ -862,7 +862,7 @@ namespace ProcessAgent.AutomationHelpers
             }
         }
 
-        public AutomationElement FromPoint(Point point, FindElementEnum flags, ClassBase baseElement = null)
+        public AutomationElement FromPoint(Point point, FindElementEnum flags = FindElementEnum.None, ClassBase baseElement = null)
         {
             try
             {

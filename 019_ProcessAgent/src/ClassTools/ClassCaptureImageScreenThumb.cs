@@ -31,9 +31,9 @@ namespace ProcessAgent.ClassTools
         }
         private async void OnScreenCapture(AutomationElement element)
         {
-            var isCaptureCV = await ToolDialogs.Program.ShowWindowSelectRect(this, ToolDialogs.SelectRectFunction.SelectRegionImage);
+            var isCaptureCV = await ToolDialogs.Program.ShowWindowSelectRect(this, SelectRectFunction.SelectRegionImage);
 
-            if (isCaptureCV.dr == ToolDialogs.DialogResult.OK)
+            if (isCaptureCV.dr == DialogResult.OK)
             {
                 if (isCaptureCV.ClipImage != null)
                 {

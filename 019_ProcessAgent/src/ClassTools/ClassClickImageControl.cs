@@ -38,7 +38,7 @@ namespace ProcessAgent.ClassTools
             CurrentSelectedElement = element;
             App.SpyAgentLocator.Close();
             App.ShowTextOverlay.Close();
-            WindowResult resultdr = await Program.ShowWindowSelectRect(this);
+            WindowResult resultdr = await ToolDialogs.Program.ShowWindowSelectRect(this);
 
             if (resultdr.dr == DialogResult.OK && resultdr.ClipImage != null)
             {
@@ -70,7 +70,7 @@ namespace ProcessAgent.ClassTools
             // Falls back to the element under the cursor when no element was selected.
             if (CurrentSelectedElement == null)
             {
-                POINT pt = App.helpers.GetCursor();
+                System.Drawing.Point pt = (System.Drawing.Point)App.helpers.GetCursor();
                 CurrentSelectedElement = App.cWork.UIAutomation.FromPoint(pt, FindElementEnum.None, null);
             }
             if (CurrentSelectedElement == null)

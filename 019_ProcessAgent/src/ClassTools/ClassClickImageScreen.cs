@@ -33,7 +33,7 @@ namespace ProcessAgent.ClassTools
         /// </summary>
         private async void OnScreenCapture(AutomationElement element)
         {
-            WindowResult resultdr = await Program.ShowWindowSelectRect(this, SelectRectFunction.Select);
+            WindowResult resultdr = await ToolDialogs.Program.ShowWindowSelectRect(this, SelectRectFunction.Select);
             if (resultdr.dr == DialogResult.OK && resultdr.ClipImage != null)
             {
                 BaseUIBlock blockdata = new BaseUIBlock();

@@ -33,11 +33,11 @@ namespace ProcessAgent.ClassTools
         /// </summary>
         private async void OnScreenCapture(AutomationElement element)
         {
-            WindowResult resultdr = await Program.ShowWindowSelectRect(this, SelectRectFunction.Select);
+            WindowResult resultdr = await ToolDialogs.Program.ShowWindowSelectRect(this, SelectRectFunction.Select);
             if (resultdr.dr == DialogResult.OK && resultdr.ClipImage != null)
             {
                 cThumbImage.Capture(ClassSystem.Center(resultdr.ClipRect));
-                WindowResult resultocr = await Program.ShowWindowOCRClickText(this, resultdr.ClipImage, resultdr.ClipRect);
+                WindowResult resultocr = await ToolDialogs.Program.ShowWindowOCRClickText(this, resultdr.ClipImage, resultdr.ClipRect);
                 if (resultocr.dr == DialogResult.OK)
                 {
                     BaseUIBlock blockdata = new BaseUIBlock();

@@ -53,7 +53,7 @@ namespace ProcessAgent.ClassTools
                 WindowResult result = await ToolDialogs.Program.ShowWindowOCRClickText(
                     this, ClipImage, elementRect);
 
-                if (result.dr == ToolDialogs.DialogResult.Success)
+                if (result.dr == DialogResult.OK)
                 {
                     BaseUIBlock blockdata = new BaseUIBlock();
                     blockdata.OCRTextLanguages = result.Languages;

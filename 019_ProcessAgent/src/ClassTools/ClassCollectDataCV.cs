@@ -119,7 +119,7 @@ public class ClassCollectDataCV : ClassBase
             };
 
             // set generate to selector1
-            if (PropertyName == "Selector" || PropertyName.IsEmpty())
+            if (PropertyName == "Selector" || ClassSystem.IsEmpty(PropertyName))
                 ui.Selector = CurrentSelectedElement.Selector;
             else if (PropertyName == "Selector2") ui.Selector2 = CurrentSelectedElement.Selector;
 

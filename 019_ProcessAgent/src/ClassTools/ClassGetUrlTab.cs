@@ -17,7 +17,7 @@ namespace ProcessAgent.ClassTools
 
                 ProcessAgent.AutomationHelpers.InternalTypeEnum internalType =  App.helpers.IdentInternet(block);
                 // A process that is not a browser ends the block with no result set.
-                if (!MainHelpers.ClassSystem.IsInternet(internalType))
+                if (!ClassSystemAgent.IsInternet(internalType))
                 {
                     return;
                 }

@@ -23,7 +23,7 @@ namespace ProcessAgent.ClassTools
                 if (block.InternalType == "Opera") browserType = InternalTypeEnum.Opera;
                 if (block.InternalType == "Yandex") browserType = InternalTypeEnum.Yandex;
                 if (block.InternalType == "Firefox") browserType = InternalTypeEnum.Firefox;
-                if (!ClassSystem.IsInternet(browserType)) return;
+                if (!ClassSystemAgent.IsInternet(browserType)) return;
                 if (browserType == InternalTypeEnum.Chrome) LaunchBrowserChrome(ref block);
                 else if (browserType == InternalTypeEnum.Opera) LaunchBrowserOpera(ref block);
                 else if (browserType == InternalTypeEnum.Yandex) LaunchBrowserYandex(ref block);

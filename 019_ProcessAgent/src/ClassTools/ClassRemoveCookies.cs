@@ -20,7 +20,7 @@ namespace ProcessAgent.ClassTools
             {                
                 GetProcessWindowRect(ref block);
                 block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR");
-                if (!ClassSystem.IsInternet(App.helpers.IdentInternet(block))) 
+                if (!ClassSystemAgent.IsInternet(App.helpers.IdentInternet(block))) 
                 {
                     block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: ProcessID is not internet");
                     return; 

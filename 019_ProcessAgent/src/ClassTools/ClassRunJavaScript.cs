@@ -29,10 +29,10 @@ namespace ProcessAgent.ClassTools
                 }
 
                 var InternetProcess = App.helpers.IdentInternet(block);
-                if (InternetProcess == InternalTypeEnum.Unknown)
+                if (InternetProcess == InternalTypeEnum.Any)
                     block.ProcessID = App.cWork.UIAutomation.GetCurrentProcessID(block.ProcessID, App.cWork.UIAutomation.IdentInternetProcess());
 
-                if (!IsInternet(InternetProcess))
+                if (!ClassSystemAgent.IsInternet(InternetProcess))
                     return;
 
                 var result = PSResult.Error("ERRORCONST_ERROREXECUTESCRIPT");

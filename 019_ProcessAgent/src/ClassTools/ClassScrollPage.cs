@@ -25,7 +25,7 @@ namespace ProcessAgent.ClassTools
                     OffsetY = block.OffsetY.Value;
 
                 var InternetProcess = App.helpers.IdentInternet(block);
-                if (!IsInternet(InternetProcess))
+                if (!ClassSystemAgent.IsInternet(InternetProcess))
                     return;
 
                 var result = PSResult.Error("ERRORCONST_NOTFOUNDBROWSERTABS");

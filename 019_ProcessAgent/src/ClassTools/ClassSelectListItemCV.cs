@@ -42,7 +42,7 @@ namespace ProcessAgent.ClassTools
             blockdata.InternalName = CurrentInternalName;
             blockdata.InternalType = CurrentInternalType;
 
-            if (PropertyName == "Selector" || PropertyName.IsEmpty())
+            if (PropertyName == "Selector" || ClassSystem.IsEmpty(PropertyName))
                 blockdata.Selector = CurrentSelectedElement.Selector;
             else if (PropertyName == "Selector2")
                 blockdata.Selector2 = CurrentSelectedElement.Selector;

@@ -21,7 +21,7 @@ namespace ProcessAgent.ClassTools
                 
                 //Validate Application Processed Internet Browser
                 var InternetProcess = App.helpers.IdentInternet(block);
-                if (!IsInternet(InternetProcess))
+                if (!ClassSystemAgent.IsInternet(InternetProcess))
                 {
                     block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: ProcessID is not internet");
                     return;

@@ -110,7 +110,7 @@ public class ControlHighlightElement : IClassEmpty
 		{
 			CaptureCVMode = WorkType.Stop;
 		}
-		App.IsSimulate(Simulate: false);
+		App.IsSimulate(false);
 		App.SpyAgentLocator.Close();
 		App.HookMouseMove -= Basic_HookMouseMove;
 		App.HookKeyUp -= Basic_HookKeyUp;
@@ -118,7 +118,7 @@ public class ControlHighlightElement : IClassEmpty
 		App.HookKeyUp -= CV_HookKeyUp;
 	}
 
-	public void Start(Action<AutomationElement> actionSuccess, Action actionCancel, HighlightType type, AutomationHelpers.FindElementEnum findElement)
+	public void Start(Action<AutomationElement> actionSuccess, Action actionCancel, HighlightType type = HighlightType.Basic, AutomationHelpers.FindElementEnum findElement = AutomationHelpers.FindElementEnum.None)
 	{
 		App.cCache.Clear();
 		ThisType = type;
@@ -134,7 +134,7 @@ public class ControlHighlightElement : IClassEmpty
 	/// </summary>
 	private void Start()
 	{
-		App.IsSimulate(Simulate: false);
+		App.IsSimulate(false);
 		ThisWork = WorkType.InWork;
 		if (MainHelpers.Paths.IsCVTest)
 		{
@@ -524,7 +524,7 @@ public class ControlHighlightElement : IClassEmpty
 				}
 				finally
 				{
-					App.IsSimulate(Simulate: false);
+					App.IsSimulate(false);
 				}
 			}
 			if (ThisWork == WorkType.Capture)

@@ -469,6 +469,13 @@ namespace ProcessAgent.Properties {
             }
         }
         
+        public static string erInternalBlockError {
+            get {
+                return ResourceManager.GetString("erInternalBlockError", resourceCulture);
+            }
+        }
+
+
         public static string EnterTask {
             get {
                 return ResourceManager.GetString("EnterTask", resourceCulture);
