@@ -1,0 +1,81 @@
+using System.Reflection;
+using ProcessAgent;
+using ProcessAgent.FileRobot;
+using Xunit;
+
+namespace Program.Tests.Agent;
+
+[CollectionDefinition("process-agent", DisableParallelization = true)]
+public class AgentCollection : ICollectionFixture<AgentFixture>
+{
+}
+
+/// <summary>
+/// One agent in this process, started as process-agent -connect 127.0.0.1 -port N starts (App.Start
+/// in the connect-designer mode), joined to a TestDesigner, with its data under a temp folder.
+/// </summary>
+public sealed class AgentFixture : IDisposable
+{
+    private readonly string _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    public string Folder { get; } = Directory.CreateTempSubdirectory("agent").FullName;
+    public TestDesigner Designer { get; } = new TestDesigner();
+
+    public AgentFixture()
+    {
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
+        MainHelpers.Paths.ReInitialize("");
+        Helpers.ClassSetting.Current = null;
+        ClassStartMode.ServerAddr = "127.0.0.1";
+        ClassStartMode.ServerPort = Designer.Port;
+        App.Start();
+        Assert.True(Designer.WaitConnected(20000), "the agent did not join the designer");
+    }
+
+    /// <summary>
+    /// Starts a run of the robot as ClassScript.RunThreadScript does once the licence checks are
+    /// passed: breakpoints, the generated script, its references, the run mode, the script thread.
+    /// </summary>
+    public void RunPastTheGate(string robotFile, RunModeEnum mode, params string[] breakpoints)
+    {
+        var script = App.cScript;
+        var type = typeof(ClassScript);
+        const BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+        var command = new Command
+        {
+            RunMode = mode,
+            CommandString = robotFile,
+            Breakpoints = new BlockBreakpoints { Breakpoint = breakpoints.Select(b => new BlockBreakpoint { BlockID = b }).ToArray() },
+        };
+        App.cData.ThisCommand = command;
+        script.SetBreakpoints(command);
+        var robot = ClassFileRobotBase.GeneratePS(robotFile, false);
+        Assert.False(robot.PSFileName.StartsWith("ERROR"), robot.PSFileName);
+        type.GetField("cRobot", flags).SetValue(script, robot);
+        var args = new object[] { File.ReadAllText(robot.PSFileName) };
+        type.GetMethod("RefactoringCode", flags).Invoke(script, args);
+        string code = ((string)args[0]).Replace("{AddReferences}",
+            (string)type.GetMethod("AddReferences", flags).Invoke(script, new object[] { Path.GetDirectoryName(robot.PSFileName), robot }));
+        script.CurrentState = new ScriptState();
+        script.RunMode = mode;
+        var run = type.GetMethod("ThreadScriptProcessed", flags);
+        var thread = new Thread(o => run.Invoke(script, new[] { o })) { IsBackground = true };
+        type.GetField("ThreadScript", flags).SetValue(script, thread);
+        thread.Start(code);
+    }
+
+    /// <summary>True once the run's script thread has ended.</summary>
+    public bool WaitRunEnded(int ms) => SpinWait.SpinUntil(() => App.cScript.GetStatusForRunScript() != "{wait}", ms);
+
+    public void Dispose()
+    {
+        // The work threads end first: an agent whose designer goes away leaves the process.
+        App.cWork.Stop();
+        Thread.Sleep(300);
+        App.StopGlobalHook();
+        Designer.Dispose();
+        Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
+        MainHelpers.Paths.ReInitialize("");
+        Helpers.ClassSetting.Current = null;
+        try { Directory.Delete(Folder, true); } catch { }
+    }
+}

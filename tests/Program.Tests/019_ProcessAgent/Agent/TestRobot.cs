@@ -1,0 +1,54 @@
+using System.IO.Compression;
+using System.Security;
+
+namespace Program.Tests.Agent;
+
+/// <summary>
+/// Writes .robot files as the Designer saves them: a zip with one diagram (Main.process) whose
+/// blocks are chained by their "Next" connector, __app.process naming the format version and the
+/// start diagram, and the project file (*.sherpa).
+/// </summary>
+public static class TestRobot
+{
+    private const string Ns = "clr-namespace:ToolboxDesigner.Core;assembly=DiagramDesigner";
+
+    public record Block(string InternalName, string Name, string Code)
+    {
+        public string Id { get; } = Guid.NewGuid().ToString();
+    }
+
+    public static Block Start() => new("Start", "Start", "function Start{{{block_id}}} {\n return \"{{{connectorBottom}}}\";\n}");
+
+    /// <summary>A block that adds to $counter and tells the agent (an &lt;info&gt; named Log).</summary>
+    public static Block Step(string name, int add) => new("MyLog", name,
+        "function MyLog{{{block_id}}} {\n $script:counter = $script:counter + " + add + "; __Info \"{{{block_id}}}\" \"Log\" \"" + name + " $($script:counter)\";\n return \"{{{connectorBottom}}}\";\n}");
+
+    public static Block End() => new("ReturnOrStop", "End", "function ReturnOrStop{{{block_id}}} {\n return \"\";\n}");
+
+    public static string Build(string folder, string name, string version, params Block[] blocks)
+    {
+        string items = string.Concat(blocks.Select(b =>
+        {
+            string content = $"<ToolboxItemSettings xmlns=\"{Ns}\" DisplayName=\"{SecurityElement.Escape(b.Name)}\" InternalName=\"{b.InternalName}\" Code=\"{SecurityElement.Escape(b.Code).Replace("\n", "&#10;")}\">"
+                + "<ToolboxItemSettings.Properties><PropertiesCollection /></ToolboxItemSettings.Properties>"
+                + "<ToolboxItemSettings.ConnectorsSettings><ConnectorsSettingsCollection><ConnectorSettings Name=\"Next\" Orientation=\"Bottom\" /></ConnectorsSettingsCollection></ToolboxItemSettings.ConnectorsSettings></ToolboxItemSettings>";
+            return $"<DesignerItem><ID>{b.Id}</ID><IsGroup>False</IsGroup><IsEnabled>True</IsEnabled><Content>{SecurityElement.Escape(content)}</Content></DesignerItem>";
+        }));
+        string connections = string.Concat(blocks.Zip(blocks.Skip(1), (a, b) =>
+            $"<Connection><SourceID>{a.Id}</SourceID><SinkID>{b.Id}</SinkID><SourceConnectorName>Next</SourceConnectorName><SinkConnectorName>In</SinkConnectorName></Connection>"));
+        string diagram = $"<?xml version=\"1.0\" encoding=\"utf-8\"?><Root><DesignerItems>{items}</DesignerItems><Connections>{connections}</Connections>"
+            + "<Properties><DiagramProperty Name=\"counter\" Type=\"Number\" DefaultValue=\"0\" IsGlobal=\"True\" /></Properties></Root>";
+
+        string file = Path.Combine(folder, name + ".robot");
+        using var zip = ZipFile.Open(file, ZipArchiveMode.Create);
+        void Add(string entry, string text)
+        {
+            using var writer = new StreamWriter(zip.CreateEntry(entry).Open());
+            writer.Write(text);
+        }
+        Add("Main.process", diagram);
+        Add("__app.process", $"<app version=\"{version}\" start=\"Main.process\" />");
+        Add(name + ".sherpa", "{\"Version\":\"1\",\"Properties\":{\"RobotName\":\"" + name + "\",\"TotalBlockExecutionDelay\":0}}");
+        return file;
+    }
+}
