@@ -93,6 +93,7 @@ namespace ToolDialogs
             {
                 var fMain = new WindowSelectRect();
                 fMain.BackImage = BackImage;
+                fMain.cSelectRect.Function = select;
                 var dr = fMain.ShowDialog(based);
                 result.dr = dr;
                 // The caller receives the clipped bitmap and is then responsible for disposing it.
