@@ -6,6 +6,7 @@ using Avalonia.Input;
 using Avalonia.Threading;
 using Program.Tests.Desktop;
 using SkiaSharp;
+using MainHelpers;
 using ToolDialogs;
 using Xunit;
 using MouseButton = Avalonia.Input.MouseButton;
