@@ -147,7 +147,7 @@ public sealed class MacAutomationService : IDisposable
         }
     }
 
-    /// <summary>The desktop: the root window, with the viewable windows as its children.</summary>
+    /// <summary>The desktop: the root window, with the applications that have windows on it.</summary>
     public IAutomationElement GetDesktopElement()
     {
         if (_display == 0) return null;
@@ -157,15 +157,11 @@ public sealed class MacAutomationService : IDisposable
     /// <summary>The topmost viewable window under the point; null when there is none.</summary>
     public IAutomationElement GetElementFromPoint(double x, double y)
     {
-        var desktop = GetDesktopElement();
-        if (desktop == null) return null;
-        IAutomationElement found = null;
-        foreach (var child in desktop.Children)
+        return (GetDesktopElement() as XWindowElement)?.Windows().LastOrDefault(w =>
         {
-            var b = child.BoundingRectangle;
-            if (x >= b.X && y >= b.Y && x < b.X + b.Width && y < b.Y + b.Height) found = child;
-        }
-        return found;
+            var b = w.BoundingRectangle;
+            return x >= b.X && y >= b.Y && x < b.X + b.Width && y < b.Y + b.Height;
+        });
     }
 
     /// <summary>Raises and focuses the first window of the process; null when it has none.</summary>
@@ -180,17 +176,18 @@ public sealed class MacAutomationService : IDisposable
         return Focus(FindWindow(w => string.Equals(w.ProcessName, processName, StringComparison.OrdinalIgnoreCase)), method);
     }
 
-    /// <summary>Raises and focuses the window that holds the element.</summary>
+    /// <summary>Raises and focuses the window that holds the element (an application's first window).</summary>
     public IAutomationElement FocusWindow(IAutomationElement element, FocusWindowMethod method)
     {
         var window = element as XWindowElement;
-        while (window?.ParentElement != null && window.ParentElement.ParentElement != null) window = window.ParentElement;
-        return Focus(window, method);
+        if (window != null && window.IsApplication) window = window.Children.OfType<XWindowElement>().FirstOrDefault();
+        while (window?.ParentElement != null && window.ParentElement.ParentElement != null && !window.ParentElement.IsApplication) window = window.ParentElement;
+        return window?.ParentElement == null ? null : Focus(window, method);
     }
 
     private XWindowElement FindWindow(Func<XWindowElement, bool> match)
     {
-        return GetDesktopElement()?.Children.OfType<XWindowElement>().FirstOrDefault(match);
+        return (GetDesktopElement() as XWindowElement)?.Windows().FirstOrDefault(match);
     }
 
     private IAutomationElement Focus(XWindowElement window, FocusWindowMethod method)

@@ -1,5 +1,7 @@
-// Stand-in for the macOS accessibility tree on the X display: the root window is the desktop and
-// the mapped windows under it are its elements (name, bounds, process, children).
+// Stand-in for the macOS accessibility tree on the X display: the root window is the desktop,
+// each process that has windows on it is an application under the desktop (as macOS lists its
+// running applications), and the process's mapped windows are that application's windows (name,
+// bounds, process).
 using SherpaAXUI.X11Host;
 
 namespace SherpaAXUI;
@@ -7,7 +9,9 @@ namespace SherpaAXUI;
 public sealed class XWindowElement : IAutomationElement
 {
     private readonly nint _display;
+    private readonly int _pid;
 
+    /// <summary>The desktop (no parent) or one window.</summary>
     internal XWindowElement(nint display, nint window, XWindowElement parent, int index)
     {
         _display = display;
@@ -16,50 +20,106 @@ public sealed class XWindowElement : IAutomationElement
         Index = index;
     }
 
+    /// <summary>The application of process <paramref name="pid"/> under the desktop.</summary>
+    private XWindowElement(nint display, XWindowElement desktop, int pid, int index)
+    {
+        _display = display;
+        ParentElement = desktop;
+        _pid = pid;
+        Index = index;
+        IsApplication = true;
+    }
+
     public nint Window { get; }
     internal XWindowElement ParentElement { get; }
     private bool IsRoot => ParentElement == null;
+    internal bool IsApplication { get; }
 
-    public uint NativeHandle => (uint)Window;
+    public uint NativeHandle => IsApplication ? 0x80000000u | (uint)_pid : (uint)Window;
     public int Index { get; }
-    public AXRole Role => IsRoot ? AXRole.Desktop : AXRole.Window;
+    public AXRole Role => IsRoot ? AXRole.Desktop : IsApplication ? AXRole.Application : AXRole.Window;
     public string RoleName => Role.ToAXRoleName();
     public string Subrole => string.Empty;
-    public string Title => IsRoot ? "Desktop" : XWindows.Name(_display, Window);
+    public string Title => IsRoot ? "Desktop" : IsApplication ? ProcessName : XWindows.Name(_display, Window);
     public string Description => string.Empty;
-    public string Identifier => IsRoot ? "Desktop" : $"0x{(long)Window:x}";
+    public string Identifier => IsRoot ? "Desktop" : IsApplication ? string.Empty : $"0x{(long)Window:x}";
     public string Value { get => string.Empty; set => SetValue(value); }
     public bool SetValue(string value) => false;
     public string States => string.Empty;
     public string Name => Title;
     public string AutomationId => Identifier;
-    public AutomationRect Bounds => XWindows.Bounds(_display, Window);
+
+    /// <summary>A window's place on the screen; an application spans its windows.</summary>
+    public AutomationRect Bounds
+    {
+        get
+        {
+            if (!IsApplication) return XWindows.Bounds(_display, Window);
+            var all = Children.Select(w => w.Bounds).Where(b => !b.IsEmpty).ToList();
+            if (all.Count == 0) return AutomationRect.Empty;
+            double left = all.Min(b => b.X), top = all.Min(b => b.Y);
+            return new AutomationRect(left, top, all.Max(b => b.X + b.Width) - left, all.Max(b => b.Y + b.Height) - top);
+        }
+    }
+
     public AutomationRect BoundingRectangle => Bounds;
     public IAutomationElement? Parent => ParentElement;
     public IReadOnlyList<IAutomationElement> Childrens => Children;
 
-    public int ProcessId => XWindows.Pid(_display, Window);
+    public int ProcessId => IsRoot ? 0 : IsApplication ? _pid : ParentElement.IsApplication ? ParentElement._pid : XWindows.Pid(_display, Window);
 
     public string ProcessName
     {
         get
         {
-            try { return File.ReadAllText($"/proc/{ProcessId}/comm").Trim(); }
-            catch { return string.Empty; }
+            if (ProcessId <= 0) return string.Empty;
+            try
+            {
+                using var process = System.Diagnostics.Process.GetProcessById(ProcessId);
+                return process.ProcessName;
+            }
+            catch
+            {
+                return string.Empty;
+            }
         }
     }
 
-    /// <summary>The viewable child windows, bottom first as X stacks them.</summary>
+    /// <summary>
+    /// The desktop's applications (one per process, in the order their first window is stacked;
+    /// a window of no known process stands by itself), an application's windows, bottom first
+    /// as X stacks them.
+    /// </summary>
     public IReadOnlyList<IAutomationElement> Children
     {
         get
         {
             var list = new List<IAutomationElement>();
-            foreach (var child in XWindows.ViewableChildren(_display, Window))
-                list.Add(new XWindowElement(_display, child, this, list.Count));
+            if (IsApplication)
+            {
+                foreach (var window in XWindows.ViewableChildren(_display, X11.XDefaultRootWindow(_display)))
+                    if (XWindows.Pid(_display, window) == _pid)
+                        list.Add(new XWindowElement(_display, window, this, list.Count));
+            }
+            else if (IsRoot)
+            {
+                var pids = new HashSet<int>();
+                foreach (var window in XWindows.ViewableChildren(_display, Window))
+                {
+                    int pid = XWindows.Pid(_display, window);
+                    if (pid <= 0)
+                        list.Add(new XWindowElement(_display, window, this, list.Count));
+                    else if (pids.Add(pid))
+                        list.Add(new XWindowElement(_display, this, pid, list.Count));
+                }
+            }
             return list;
         }
     }
+
+    /// <summary>Every window on the desktop, bottom first, each under its application.</summary>
+    internal IEnumerable<XWindowElement> Windows() =>
+        Children.OfType<XWindowElement>().SelectMany(c => c.IsApplication ? c.Children.OfType<XWindowElement>() : new[] { c });
 
     public IReadOnlyDictionary<string, object?> GetAttributes()
     {

@@ -1,53 +1,133 @@
-using System.Drawing;
+using System;
+using System.Diagnostics;
 using MainHelpers;
-using OCRModules;
+using MyShapes;
+using ProcessAgent.Automation;
+using ProcessAgent.Helpers;
+using ToolDialogs;
 
 namespace ProcessAgent.ClassTools
 {
     /// <summary>
-    /// Block that looks for the image ImageName on the whole screen, retrying until WaitTime
-    /// seconds have passed, and answers where it is (the found rectangle) without clicking.
+    /// Step that counts where a saved image stands anywhere on the whole screen: the number of
+    /// matches, 0 when the image is not found within WaitTime seconds.
     /// </summary>
-    public class ClassFindImageScreen : ClassClickImageScreen
+    public class ClassFindImageScreen : ClassBase, ToolDialogs.IClassEmpty
     {
-        internal override void Processed(BaseUIBlock block)
+        public override void Dispose()
         {
-            block.Result = FindImage(block, () => App.helpers.CaptureScreen(), Point.Empty);
+            base.Dispose();
         }
 
-        /// <summary>The search the FindImage blocks share: rectangle of the first match, on screen.</summary>
-        internal static PSResult FindImage(BaseUIBlock block, Func<SkiaSharp.SKBitmap> capture, Point offset)
+        public override void Capture()
+        {
+            base.Capture();
+            CurrentSelectedElement = App.cWork.UIAutomation.GetDesktop();
+            cHighlightElement.Start(OnScreenCapture, OnToolsCancel, ControlHighlightElement.HighlightType.Screen);
+        }
+
+        private async void OnScreenCapture(AutomationElement element)
+        {
+            WindowResult resultdr = await ToolDialogs.Program.ShowWindowSelectRect(this, SelectRectFunction.Select);
+            if (resultdr.dr == DialogResult.OK && resultdr.ClipImage != null)
+            {
+                string imageName = App.helpers.SaveImage(resultdr.ClipImage);
+                if (imageName.Length > 0)
+                {
+                    cThumbImage.Capture(resultdr.RealSelectPoint);
+                    BaseUIBlock block = new BaseUIBlock();
+                    block.ID = BlockID;
+                    block.InternalName = CurrentInternalName;
+                    block.Selector = new BlockSelector();
+                    block.ImageName = System.IO.Path.GetFileNameWithoutExtension(imageName);
+                    OnToolsSuccess(block);
+                    return;
+                }
+            }
+            OnToolsCancel();
+        }
+
+        internal override void Processed(BaseUIBlock block)
         {
             try
             {
-                int waitsec = block.WaitTime.HasValue && block.WaitTime.Value > 0 ? (int)block.WaitTime.Value : 1;
-                int method = (block.CompareType ?? "SQDIFF") switch { "CCORR" => 3, "CCOEFF" => 5, "NATIVE" => 10, _ => 1 };
-                float percent = block.Percent ?? 95;
-                int index = block.IndexImage ?? 0;
-                var sw = System.Diagnostics.Stopwatch.StartNew();
+                int waitsec = FindImage.WaitSeconds(block);
+                Stopwatch sw = Stopwatch.StartNew();
                 while (true)
                 {
-                    using (var imageSearch = capture())
-                    using (var imageTemplate = App.helpers.LoadImage(block.ImageName))
+                    using (SkiaSharp.SKBitmap imageSearch = App.helpers.CaptureScreen(),
+                        imageTemplate = App.helpers.LoadImage(block.ImageName))
                     {
-                        if (imageSearch == null) return PSResult.Error("ERRORCONST_NOTFOUNDIMAGE: Error capture screen");
-                        if (imageTemplate == null) return PSResult.Error("ERRORCONST_NOTFOUNDIMAGE: Error load image => " + block.ImageName);
-                        MatchImageResult match = App.helpers.SearchImage(imageSearch, imageTemplate, method, percent, index, false, waitsec * 1000);
-                        if (match != null && !match.Rect.IsEmpty)
+                        if (imageSearch == null)
                         {
-                            var rect = match.Rect;
-                            rect.Offset(offset);
-                            return PSResult.Success(rect);
+                            block.Result = PSResult.Error("ERRORCONST_NOTFOUNDIMAGE: Error capture screen");
+                            return;
                         }
+                        if (imageTemplate == null)
+                        {
+                            block.Result = PSResult.Error("ERRORCONST_NOTFOUNDIMAGE: Error load image => " + block.ImageName);
+                            return;
+                        }
+                        if (FindImage.Count(block, imageSearch, imageTemplate, waitsec, sw))
+                            return;
                     }
-                    if (sw.Elapsed.TotalSeconds > waitsec) return PSResult.Error("ERRORCONST_NOTFOUNDIMAGE: " + block.ImageName);
-                    Thread.Sleep(1000);
+                    System.Threading.Thread.Sleep(1000);
                 }
             }
             catch (Exception ex)
             {
-                return PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message);
+                block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message);
             }
+        }
+
+        public void CaptureCVCancel()
+        {
+        }
+
+        public void CaptureCVSuccess(string captureCVData, MyPoint offsetCaptureCV, SkiaSharp.SKBitmap imageCaptureCV)
+        {
+        }
+    }
+
+    /// <summary>
+    /// What the FindImage steps share: the wait and the comparison of the block, and one count.
+    /// </summary>
+    internal static class FindImage
+    {
+        /// <summary>WaitTime in seconds; 1 when it is unset or not positive.</summary>
+        internal static int WaitSeconds(BaseUIBlock block)
+        {
+            return block.WaitTime.HasValue && block.WaitTime.Value > 0 ? (int)block.WaitTime.Value : 1;
+        }
+
+        /// <summary>
+        /// Counts the matches of the template in the picture by the block's CompareType and
+        /// Percent (as the ClickImage steps compare). True once the result is set: matches were
+        /// found, or the wait is over and the count is 0.
+        /// </summary>
+        internal static bool Count(BaseUIBlock block, SkiaSharp.SKBitmap imageSearch, SkiaSharp.SKBitmap imageTemplate, int waitsec, Stopwatch sw)
+        {
+            int matchMethod = 1; // TM_SQDIFF_NORMED; an unknown compare type keeps it
+            if (block.CompareType == "CCORR")
+                matchMethod = 3; // TM_CCORR_NORMED
+            else if (block.CompareType == "CCOEFF")
+                matchMethod = 5; // TM_CCOEFF_NORMED
+            else if (block.CompareType == "NATIVE")
+                matchMethod = 10;
+            float minPercent = block.Percent ?? 95;
+
+            OCRModules.MatchImageResult matchImage = App.helpers.SearchImage(imageSearch, imageTemplate, matchMethod, minPercent, 0, true, waitsec);
+            if (matchImage != null && matchImage.CountMatches > 0)
+            {
+                block.Result = PSResult.Success(matchImage.CountMatches);
+                return true;
+            }
+            if (sw.Elapsed.TotalSeconds > waitsec)
+            {
+                block.Result = PSResult.Success(0);
+                return true;
+            }
+            return false;
         }
     }
 }

@@ -1,71 +1,82 @@
-using System.Collections;
 using ProcessAgent.Automation;
+using ProcessAgent.AutomationHelpers;
 using ProcessAgent.Helpers;
+using MainHelpers;
+using System;
+using System.Collections.Generic;
 
 namespace ProcessAgent.ClassTools
 {
     /// <summary>
-    /// Block that reads the attributes of the element its selector finds: all of them for a desktop
-    /// element, the one named by AttributeName (or the element's text) for a browser element.
+    /// Step that finds an element and hands back all its attributes (name, class, id, bounds,
+    /// states... as the element's snapshot gives them), a desktop element or a browser node alike.
     /// </summary>
     public class ClassGetAttributes : ClassBase
     {
+        public override void Dispose()
+        {
+            base.Dispose();
+        }
+
         public override void Capture()
         {
             base.Capture();
+
             CurrentSelectedElement = App.cWork.UIAutomation.GetDesktop();
             App.ShowTextOverlay.Show(Properties.Resources.HighlightCtrl);
-            cHighlightElement.Start(OnGetAttributes, OnToolsCancel);
+            cHighlightElement.Start(OnGetAttributes, OnToolsCancel, ControlHighlightElement.HighlightType.Basic, FindElementEnum.None);
         }
 
         private void OnGetAttributes(AutomationElement element)
         {
-            CurrentSelectedElement = element ?? App.cWork.UIAutomation.FromPoint(App.helpers.GetCursor(0, 0));
+            CurrentSelectedElement = element;
+            GenerateToolsSuccess();
+        }
+
+        private void GenerateToolsSuccess()
+        {
+            if (CurrentSelectedElement == null)
+                CurrentSelectedElement = App.cWork.UIAutomation.FromPoint(App.helpers.GetCursor(0, 0), FindElementEnum.None);
             if (CurrentSelectedElement == null)
             {
                 OnToolsError("CurrentSelectedElement = null");
                 return;
             }
-            BaseUIBlock blockdata = new BaseUIBlock();
-            blockdata.ID = BlockID;
-            blockdata.InternalName = CurrentInternalName;
-            blockdata.InternalType = CurrentInternalType;
-            blockdata.Selector = CurrentSelectedElement.Selector;
-            OnToolsSuccess(blockdata);
+
+            BaseUIBlock block = new BaseUIBlock();
+            block.ID = BlockID;
+            block.InternalName = CurrentInternalName;
+            block.InternalType = CurrentInternalType;
+            block.Selector = CurrentSelectedElement.Selector;
+            IsPanelGenerateNameType(ref block);
+            OnToolsSuccess(block);
         }
 
         internal override void Processed(BaseUIBlock block)
         {
             try
             {
-                block.Result = MainHelpers.PSResult.Error("ERRORCONST_INTERNALBLOCKERROR...");
                 if (block.Selector.IsEmpty())
                     return;
-                AutomationElement element = App.helpers.FindElement(block);
+
+                FindElementEnum flags = FindElementEnum.None;
+                if (block.AutoScroll != null && !block.AutoScroll.Value)
+                    flags |= FindElementEnum.IgnoreScroll | FindElementEnum.IgnoreRectangle;
+
+                AutomationElement element = null;
+                if (!App.helpers.WaitFindElement(block, flags, out element))
+                    return;
                 if (element == null)
                 {
-                    block.Result = MainHelpers.PSResult.Error("ERRORCONST_ELEMENTNOTFOUND: " + block.Selector.GetStringBadBlock());
+                    block.Result = PSResult.Error("ERRORCONST_ELEMENTNOTFOUND: " + block.Selector.GetStringBadBlock());
                     return;
                 }
-                var attributes = new Hashtable();
-                if (element.NativeElement is DesktopNativeElement desktop && desktop.Element != null)
-                {
-                    foreach (var pair in desktop.Element.GetAttributes())
-                    {
-                        if (pair.Value is System.Collections.IEnumerable && pair.Value is not string) continue;
-                        attributes[pair.Key] = pair.Value?.ToString() ?? "";
-                    }
-                }
-                else
-                {
-                    string name = block.AttributeName ?? "";
-                    attributes[name.Length > 0 ? name : "text"] = name.Length > 0 ? element.GetText("attribute", name) : element.GetText("text");
-                }
-                block.Result = MainHelpers.PSResult.Success(attributes);
+
+                block.Result = PSResult.Success(element.GetSnapshot() ?? new Dictionary<string, string>());
             }
-            catch (System.Exception ex)
+            catch (Exception ex)
             {
-                block.Result = MainHelpers.PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message);
+                block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message);
             }
         }
     }

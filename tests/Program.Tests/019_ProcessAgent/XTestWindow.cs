@@ -27,7 +27,10 @@ public sealed class XTestWindow : IDisposable
         if (!mapped.Wait(10000)) throw new TimeoutException("the test window did not appear");
     }
 
-    /// <summary>Waits for the next input: "click B at X,Y" (window coordinates) or "key TEXT".</summary>
+    /// <summary>
+    /// Waits for the next input: "click B at X,Y" (window coordinates), "release B at screen X,Y"
+    /// or "key TEXT".
+    /// </summary>
     public string Next(int timeoutMs = 5000) => Input.TryTake(out var s, timeoutMs) ? s : null;
 
     private void Loop(string title, uint rgb)
@@ -40,7 +43,7 @@ public sealed class XTestWindow : IDisposable
         XStoreName(d, Window, title);
         long pid = Environment.ProcessId;
         XChangeProperty(d, Window, XInternAtom(d, "_NET_WM_PID", false), 6, 32, 0, ref pid, 1);
-        XSelectInput(d, Window, 1 | 4 | (1 << 17));
+        XSelectInput(d, Window, 1 | 4 | 8 | (1 << 17));
         XMapRaised(d, Window);
         XSync(d, false);
         var ev = new byte[192];
@@ -53,6 +56,8 @@ public sealed class XTestWindow : IDisposable
             if (type == 19) mapped.Set();
             if (type == 4)
                 Input.Add($"click {BitConverter.ToUInt32(ev, 84)} at {BitConverter.ToInt32(ev, 64)},{BitConverter.ToInt32(ev, 68)}");
+            if (type == 5)
+                Input.Add($"release {BitConverter.ToUInt32(ev, 84)} at screen {BitConverter.ToInt32(ev, 72)},{BitConverter.ToInt32(ev, 76)}");
             if (type == 2)
             {
                 int n = XLookupString(ev, text, text.Length, 0, 0);

@@ -1,0 +1,194 @@
+using System.Drawing;
+using MainHelpers;
+using ProcessAgent;
+using Program.Tests.Agent;
+using Program.Tests.Desktop;
+using SkiaSharp;
+using Xunit;
+
+namespace Program.Tests.DesktopBlocks;
+
+/// <summary>
+/// The desktop blocks as a robot runs them (ClassScript.ExecuteBlock, the call the script's block
+/// messages end in), each on a window the test opens on the X display. The selector of a window
+/// is the one the capture builds for the element under the pointer.
+/// </summary>
+[Collection("process-agent")]
+public class DesktopBlocksTests
+{
+    private readonly AgentFixture agent;
+
+    public DesktopBlocksTests(AgentFixture agent)
+    {
+        this.agent = agent;
+        XDisplay.Require();
+        App.cData.ThisCommand = new Command();
+        // elements found for another test's windows (gone now) are not looked at again
+        App.cCache.Clear();
+    }
+
+    internal static BlockSelector SelectorOf(XTestWindow window)
+    {
+        var element = App.cWork.UIAutomation.FromPoint(new Point(window.X + window.Width / 2, window.Y + window.Height / 2));
+        element.BuildSelector();
+        return element.Selector;
+    }
+
+    internal static PSResult Run(BaseUIBlock block) => PSResult.Deserialize(App.cScript.ExecuteBlock(block));
+
+    private static void Ok(PSResult result) => Assert.False(result.IsError, result.ErrorMessage);
+
+    [Fact]
+    public void ClickUI_ClicksTheWindowWithTheButtonAndCountTheActionNames()
+    {
+        using var window = new XTestWindow("clickme", 300, 200, 200, 100);
+        var selector = SelectorOf(window);
+
+        Ok(Run(new BaseUIBlock { InternalName = "ClickUI", Selector = selector, Action = "Click" }));
+        Assert.Equal("click 1 at 100,50", window.Next());
+        Assert.StartsWith("release 1", window.Next());
+
+        Ok(Run(new BaseUIBlock { InternalName = "ClickUI", Selector = selector, Action = "RightClick" }));
+        Assert.Equal("click 3 at 100,50", window.Next());
+        Assert.StartsWith("release 3", window.Next());
+
+        Ok(Run(new BaseUIBlock { InternalName = "ClickUI", Selector = selector, Action = "DoubleClick" }));
+        Assert.Equal(new[] { "click 1 at 100,50", "release 1 at screen 400,250", "click 1 at 100,50", "release 1 at screen 400,250" },
+            new[] { window.Next(), window.Next(), window.Next(), window.Next() });
+    }
+
+    [Fact]
+    public void ClickUI_MouseWheelScrollsOverTheWindow()
+    {
+        using var window = new XTestWindow("wheel", 300, 200, 200, 100);
+        Ok(Run(new BaseUIBlock { InternalName = "ClickUI", Selector = SelectorOf(window), Action = "Wheel", WheelDelta = -2 }));
+        Assert.Equal("click 5 at 100,50", window.Next());
+    }
+
+    [Fact]
+    public void SendKeys_TypesTheTextIntoTheWindow()
+    {
+        using var window = new XTestWindow("typing", 300, 200, 200, 100);
+        Ok(Run(new BaseUIBlock { InternalName = "SendKeys", Selector = SelectorOf(window), KeysValue = "[TEXT]Hi, 42!" }));
+        var typed = "";
+        for (string input; (input = window.Next(2000)) != null;)
+            if (input.StartsWith("key ")) typed += input.Substring(4);
+        Assert.Equal("Hi, 42!", typed);
+    }
+
+    [Fact]
+    public void GetUIText_GivesTheWindowsName_AndSetUITextClicksIntoIt()
+    {
+        using var window = new XTestWindow("Invoice 42 - Editor", 300, 200, 200, 100);
+        var selector = SelectorOf(window);
+        var text = Run(new BaseUIBlock { InternalName = "GetUIText", Selector = selector, UITextType = "Name" });
+        Ok(text);
+        Assert.Equal("Invoice 42 - Editor", text.Result);
+
+        Ok(Run(new BaseUIBlock { InternalName = "SetUIText", Selector = selector, UITextType = "Text", UITextValue = "x", UseClick = true }));
+        Assert.Equal("click 1 at 100,50", window.Next());
+    }
+
+    [Fact]
+    public void GetAttributes_GivesTheWindowsAttributes()
+    {
+        using var window = new XTestWindow("attributes", 310, 220, 180, 90);
+        var result = Run(new BaseUIBlock { InternalName = "GetAttributes", Selector = SelectorOf(window) });
+        Ok(result);
+        var attributes = (System.Collections.IDictionary)Serializer.Binary.Deserialize(result.Result);
+        Assert.Equal("attributes", attributes["Name"]);
+        Assert.Equal("310;220;180;90", attributes["BoundingRectangle"]);
+        Assert.Equal(Environment.ProcessId.ToString(), attributes["ProcessId"]);
+    }
+
+    [Fact]
+    public void ElementExistsAppearDisappear_FollowTheWindow()
+    {
+        var window = new XTestWindow("comes and goes", 300, 200, 200, 100);
+        var selector = SelectorOf(window);
+        Ok(Run(new BaseUIBlock { InternalName = "AppearDisappear", Selector = selector, AppearType = "Appear", WaitTime = 1 }));
+
+        // the window closes while the block waits for it to disappear
+        var closing = Task.Run(() => { Thread.Sleep(1500); window.Dispose(); });
+        var gone = Run(new BaseUIBlock { InternalName = "AppearDisappear", Selector = selector, AppearType = "Disappear", WaitTime = 10 });
+        closing.Wait();
+        Ok(gone);
+        Assert.InRange(int.Parse(gone.Result), 1, 9);
+
+        Assert.True(Run(new BaseUIBlock { InternalName = "AppearDisappear", Selector = selector, AppearType = "Appear", WaitTime = 1 }).IsError);
+    }
+
+    [Fact]
+    public void DragAndDrop_PressesOnTheFirstWindowAndReleasesOnTheSecond()
+    {
+        using var from = new XTestWindow("drag from", 100, 100, 200, 100);
+        using var to = new XTestWindow("drop here", 600, 400, 200, 100, 0x30A030);
+        Ok(Run(new BaseUIBlock { InternalName = "DragAndDrop", Selector = SelectorOf(from), Selector2 = SelectorOf(to) }));
+        Assert.Equal("click 1 at 100,50", from.Next());
+        Assert.Equal("release 1 at screen 700,450", from.Next(5000));
+    }
+
+    [Fact]
+    public void ProcessClipboard_FindsItsElement()
+    {
+        using var window = new XTestWindow("clipboard", 300, 200, 200, 100);
+        var selector = SelectorOf(window);
+        Ok(Run(new BaseUIBlock { InternalName = "ProcessClipboard", Selector = selector, ClipboardType = "Copy", UITextType = "Name" }));
+        window.Dispose();
+        Assert.StartsWith("ERRORCONST_ELEMENTNOTFOUND", Run(new BaseUIBlock { InternalName = "ProcessClipboard", Selector = selector, ClipboardType = "Copy", UITextType = "Name" }).ErrorMessage);
+    }
+
+    [Fact]
+    public void LaunchApp_StartsTheProgramAndGivesItsProcess()
+    {
+        var result = Run(new BaseUIBlock { InternalName = "LaunchApp", AppPath = XDisplay.Bin("show-text-overlay"), AppCommandLine = "launched" });
+        Ok(result);
+        var pid = ProcessID.Deserialize(result.Result).PID;
+        using var process = System.Diagnostics.Process.GetProcessById(pid);
+        try
+        {
+            Assert.Equal("show-text-overlay", process.ProcessName);
+        }
+        finally
+        {
+            process.Kill();
+        }
+    }
+
+    [Fact]
+    public void MakeScreenshotAndSaveImage_SaveTheWindowsPicture()
+    {
+        using var window = new XTestWindow("picture", 300, 200, 120, 60, 0xC03030);
+        var selector = SelectorOf(window);
+        foreach (var block in new[]
+        {
+            new BaseUIBlock { InternalName = "MakeScreenshot", Selector = selector },
+            new BaseUIBlock { InternalName = "SaveImage", Selector = selector, TypeMechanizm = "Screenshot" },
+        })
+        {
+            var result = Run(block);
+            Ok(result);
+            using var image = SKBitmap.Decode(result.Result);
+            Assert.Equal((120, 60), (image.Width, image.Height));
+            Assert.True(XDisplay.IsColor(image.GetPixel(60, 30), new SKColor(0xC0, 0x30, 0x30)), block.InternalName);
+            File.Delete(result.Result);
+        }
+
+        var screen = Run(new BaseUIBlock { InternalName = "MakeScreenshot", Selector = new BlockSelector() });
+        Ok(screen);
+        using (var image = SKBitmap.Decode(screen.Result))
+            Assert.True(XDisplay.IsColor(image.GetPixel(360, 230), new SKColor(0xC0, 0x30, 0x30)));
+        File.Delete(screen.Result);
+    }
+
+    [Fact]
+    public void HighlightElement_FramesTheWindowForTheHighlightTime()
+    {
+        using var window = new XTestWindow("highlight", 300, 200, 200, 100);
+        var red = new SKColor(255, 0, 0);
+        var run = Task.Run(() => Run(new BaseUIBlock { InternalName = "HighlightElement", Selector = SelectorOf(window), HighlightTime = 3000 }));
+        Assert.True(XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(298, 250), red) && XDisplay.IsColor(s.GetPixel(400, 301), red)));
+        Ok(run.Result);
+        Assert.True(XDisplay.WaitScreen(s => !XDisplay.IsColor(s.GetPixel(298, 250), red)));
+    }
+}
