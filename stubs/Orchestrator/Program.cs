@@ -9,4 +9,4 @@ string data = args.Length > 1 ? args[1] : Path.Combine(Environment.CurrentDirect
 await using var server = new Orchestrator(port, data) { Trace = Console.WriteLine };
 await server.StartAsync();
 Console.WriteLine($"Orchestrator stand-in on http://127.0.0.1:{port}, data in {Path.GetFullPath(data)}");
-await Task.Delay(Timeout.Infinite);
+await server.WaitForShutdownAsync();
