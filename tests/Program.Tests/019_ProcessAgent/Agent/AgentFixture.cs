@@ -66,6 +66,16 @@ public sealed class AgentFixture : IDisposable
     /// <summary>True once the run's script thread has ended.</summary>
     public bool WaitRunEnded(int ms) => SpinWait.SpinUntil(() => App.cScript.GetStatusForRunScript() != "{wait}", ms);
 
+    /// <summary>The end of the agent's newest log, for failure messages.</summary>
+    public string LogTail()
+    {
+        var file = new DirectoryInfo(MainHelpers.Paths.PathLog).GetFiles("*.log", SearchOption.AllDirectories).OrderBy(f => f.LastWriteTimeUtc).LastOrDefault();
+        if (file == null) return "";
+        using var reader = new StreamReader(new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+        string text = reader.ReadToEnd();
+        return text.Length > 3000 ? text.Substring(text.Length - 3000) : text;
+    }
+
     public void Dispose()
     {
         // The work threads end first: an agent whose designer goes away leaves the process.

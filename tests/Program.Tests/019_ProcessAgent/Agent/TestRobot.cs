@@ -23,6 +23,14 @@ public static class TestRobot
     public static Block Step(string name, int add) => new("MyLog", name,
         "function MyLog{{{block_id}}} {\n $script:counter = $script:counter + " + add + "; __Info \"{{{block_id}}}\" \"Log\" \"" + name + " $($script:counter)\";\n return \"{{{connectorBottom}}}\";\n}");
 
+    /// <summary>A block that runs itself again (200 ms each time) the given number of times.</summary>
+    public static Block Loop(int times) => new("MyLoop", "Loop",
+        "function MyLoop{{{block_id}}} {\n Start-Sleep -Milliseconds 200; $script:loops = $script:loops + 1;\n if ($script:loops -lt " + times + ") { return \"MyLoop{{{block_id}}}\"; }\n return \"{{{connectorBottom}}}\";\n}");
+
+    /// <summary>A block that sends a log line to the orchestrator through the agent (SendLogOrkest).</summary>
+    public static Block LogToOrchestrator(string text) => new("MyOrkestLog", "Log to orchestrator",
+        "function MyOrkestLog{{{block_id}}} {\n $r = __Block '<block><InternalName>SendLogOrkest</InternalName><UITextValue>" + text + "</UITextValue><UITextType>Info</UITextType></block>';\n return \"{{{connectorBottom}}}\";\n}");
+
     public static Block End() => new("ReturnOrStop", "End", "function ReturnOrStop{{{block_id}}} {\n return \"\";\n}");
 
     public static string Build(string folder, string name, string version, params Block[] blocks)
