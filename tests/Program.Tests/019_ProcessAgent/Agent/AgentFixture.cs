@@ -17,6 +17,7 @@ public class AgentCollection : ICollectionFixture<AgentFixture>
 public sealed class AgentFixture : IDisposable
 {
     private readonly string _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    private readonly string _oldDirectory = Environment.CurrentDirectory;
     public string Folder { get; } = Directory.CreateTempSubdirectory("agent").FullName;
     public TestDesigner Designer { get; } = new TestDesigner();
 
@@ -83,6 +84,8 @@ public sealed class AgentFixture : IDisposable
         Thread.Sleep(300);
         App.StopGlobalHook();
         Designer.Dispose();
+        // A run moves the process's current directory next to its script (ClassScript).
+        Environment.CurrentDirectory = _oldDirectory;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         MainHelpers.Paths.ReInitialize("");
         Helpers.ClassSetting.Current = null;
