@@ -17,6 +17,7 @@ public class AgentCollection : ICollectionFixture<AgentFixture>
 public sealed class AgentFixture : IDisposable
 {
     private readonly string _oldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+    private readonly string _oldDirectory = Environment.CurrentDirectory;
     public string Folder { get; } = Directory.CreateTempSubdirectory("agent").FullName;
     public TestDesigner Designer { get; } = new TestDesigner();
 
@@ -66,6 +67,16 @@ public sealed class AgentFixture : IDisposable
     /// <summary>True once the run's script thread has ended.</summary>
     public bool WaitRunEnded(int ms) => SpinWait.SpinUntil(() => App.cScript.GetStatusForRunScript() != "{wait}", ms);
 
+    /// <summary>The end of the agent's newest log, for failure messages.</summary>
+    public string LogTail()
+    {
+        var file = new DirectoryInfo(MainHelpers.Paths.PathLog).GetFiles("*.log", SearchOption.AllDirectories).OrderBy(f => f.LastWriteTimeUtc).LastOrDefault();
+        if (file == null) return "";
+        using var reader = new StreamReader(new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+        string text = reader.ReadToEnd();
+        return text.Length > 3000 ? text.Substring(text.Length - 3000) : text;
+    }
+
     public void Dispose()
     {
         // The work threads end first: an agent whose designer goes away leaves the process.
@@ -73,6 +84,8 @@ public sealed class AgentFixture : IDisposable
         Thread.Sleep(300);
         App.StopGlobalHook();
         Designer.Dispose();
+        // A run moves the process's current directory next to its script (ClassScript).
+        Environment.CurrentDirectory = _oldDirectory;
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", _oldConfig);
         MainHelpers.Paths.ReInitialize("");
         Helpers.ClassSetting.Current = null;
