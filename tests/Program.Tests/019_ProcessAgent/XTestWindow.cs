@@ -18,11 +18,14 @@ public sealed class XTestWindow : IDisposable
     private volatile bool run = true;
     private readonly Thread thread;
 
-    /// <summary>Opens the window and returns once it is on the screen.</summary>
-    public XTestWindow(string title, int x, int y, int width, int height, uint rgb = 0x3060C0)
+    /// <summary>
+    /// Opens the window, filled with the colour or showing the picture (as big as the window),
+    /// and returns once it is on the screen.
+    /// </summary>
+    public XTestWindow(string title, int x, int y, int width, int height, uint rgb = 0x3060C0, SkiaSharp.SKBitmap picture = null)
     {
         (X, Y, Width, Height) = (x, y, width, height);
-        thread = new Thread(() => Loop(title, rgb)) { IsBackground = true };
+        thread = new Thread(() => Loop(title, rgb, picture)) { IsBackground = true };
         thread.Start();
         if (!mapped.Wait(10000)) throw new TimeoutException("the test window did not appear");
     }
@@ -33,7 +36,7 @@ public sealed class XTestWindow : IDisposable
     /// </summary>
     public string Next(int timeoutMs = 5000) => Input.TryTake(out var s, timeoutMs) ? s : null;
 
-    private void Loop(string title, uint rgb)
+    private void Loop(string title, uint rgb, SkiaSharp.SKBitmap picture)
     {
         nint d = XOpenDisplay(null);
         nint root = XDefaultRootWindow(d);
@@ -43,6 +46,7 @@ public sealed class XTestWindow : IDisposable
         XStoreName(d, Window, title);
         long pid = Environment.ProcessId;
         XChangeProperty(d, Window, XInternAtom(d, "_NET_WM_PID", false), 6, 32, 0, ref pid, 1);
+        if (picture != null) ShowPicture(d, picture);
         XSelectInput(d, Window, 1 | 4 | 8 | (1 << 17));
         XMapRaised(d, Window);
         XSync(d, false);
@@ -67,6 +71,22 @@ public sealed class XTestWindow : IDisposable
         XDestroyWindow(d, Window);
         XSync(d, false);
         XCloseDisplay(d);
+    }
+
+    /// <summary>The picture as the window's background (32-bit pixels, as Xvfb's 24-bit depth keeps them).</summary>
+    private void ShowPicture(nint d, SkiaSharp.SKBitmap picture)
+    {
+        using var bgra = picture.Copy(SkiaSharp.SKColorType.Bgra8888);
+        int screen = XDefaultScreen(d);
+        nint pixmap = XCreatePixmap(d, Window, (uint)bgra.Width, (uint)bgra.Height, 24);
+        nint data = Marshal.AllocHGlobal(bgra.ByteCount);
+        Marshal.Copy(bgra.Bytes, 0, data, bgra.ByteCount);
+        nint image = XCreateImage(d, XDefaultVisual(d, screen), 24, 2, 0, data, (uint)bgra.Width, (uint)bgra.Height, 32, bgra.RowBytes);
+        XPutImage(d, pixmap, XDefaultGC(d, screen), image, 0, 0, 0, 0, (uint)bgra.Width, (uint)bgra.Height);
+        XFree(image);
+        Marshal.FreeHGlobal(data);
+        XSetWindowBackgroundPixmap(d, Window, pixmap);
+        XClearWindow(d, Window);
     }
 
     public void Dispose()
@@ -104,5 +124,14 @@ public sealed class XTestWindow : IDisposable
     [DllImport(Lib)] private static extern int XSync(nint d, bool discard);
     [DllImport(Lib)] private static extern int XPending(nint d);
     [DllImport(Lib)] private static extern int XNextEvent(nint d, byte[] ev);
+    [DllImport(Lib)] private static extern int XDefaultScreen(nint d);
+    [DllImport(Lib)] private static extern nint XDefaultVisual(nint d, int screen);
+    [DllImport(Lib)] private static extern nint XDefaultGC(nint d, int screen);
+    [DllImport(Lib)] private static extern nint XCreatePixmap(nint d, nint drawable, uint w, uint h, uint depth);
+    [DllImport(Lib)] private static extern nint XCreateImage(nint d, nint visual, uint depth, int format, int offset, nint data, uint w, uint h, int pad, int bytesPerLine);
+    [DllImport(Lib)] private static extern int XPutImage(nint d, nint drawable, nint gc, nint image, int sx, int sy, int dx, int dy, uint w, uint h);
+    [DllImport(Lib)] private static extern int XFree(nint data);
+    [DllImport(Lib)] private static extern int XSetWindowBackgroundPixmap(nint d, nint w, nint pixmap);
+    [DllImport(Lib)] private static extern int XClearWindow(nint d, nint w);
     [DllImport(Lib)] private static extern int XLookupString(byte[] ev, byte[] buffer, int length, nint keysym, nint status);
 }
