@@ -192,9 +192,9 @@ namespace Helpers
         {    
             Setting[section][key] = value.ToString();
         }
-        public void SetBoolean(string key, bool value)
+        public void SetBoolean(string key, bool? value)
         {
-            SetBoolean("Main", key, value);
+            SetBoolean("Main", key, value == true);
         }
 
         /// <summary>
@@ -354,7 +354,7 @@ namespace Helpers
         /// A missing value is seeded with the encrypted default, so the returned text always comes
         /// through ClassSystem.Decrypt.
         /// </summary>
-        public string Decrypt(string key, object defvalue)
+        public string Decrypt(string key, object defvalue = null)
         {
             if (GetString(key).Length == 0)
             {

@@ -1236,6 +1236,15 @@ public static partial class ClassSystem
         return str.ToString();
     }
 
+    /// <summary>
+    /// The licence server's replies are encoded by the product; their decoding is not part of this
+    /// build, so a reply is never read (the caller reports the server error).
+    /// </summary>
+    public static string XorProcessed(string text, string key)
+    {
+        throw new NotSupportedException("The licence server's reply can't be read here.");
+    }
+
     public static string ToBase64(this string value)
     {
         return Convert.ToBase64String(Encoding.UTF8.GetBytes(value));
