@@ -5,12 +5,13 @@ namespace ToolDialogs
     /// <summary>
     /// Shows a hint text over the screen while a capture runs, through the show-text-overlay
     /// program beside this library (started with the text, ended on Close). Without the program
-    /// nothing is shown.
+    /// nothing is shown. There is one overlay for the whole process, whichever instance shows it:
+    /// a new text replaces the one shown and any Close takes it away.
     /// </summary>
     public class ClassShowTextOverlay
     {
-        private readonly object _sync = new object();
-        private Process _process;
+        private static readonly object _sync = new object();
+        private static Process _process;
 
         public static string FileShowTextOverlay => Path.Combine(AppContext.BaseDirectory, "show-text-overlay");
 

@@ -135,17 +135,10 @@ public class DialogsTests
         }
         OnOpened<WindowOCRClickText>(async w =>
         {
-            // The picture is shown, then shown again once recognition has run: with no language
-            // ticked yet that finds nothing. The user ticks English and refreshes.
-            async Task Redrawn(Avalonia.Media.Imaging.Bitmap before)
-            {
-                for (int i = 0; i < 600 && ReferenceEquals(w.MainImage, before); i++) await Task.Delay(50);
-            }
-            await Redrawn(w.MainImage);
-            w.LanguageItems.First(l => l.Name == "English").IsChecked = true;
+            // The picture is shown, then shown again with the words outlined once recognition
+            // (in the default languages) has run.
             var shown = w.MainImage;
-            Click(w, w.FindControl<Button>("but_refresh")!);
-            await Redrawn(shown);
+            for (int i = 0; i < 600 && ReferenceEquals(w.MainImage, shown); i++) await Task.Delay(50);
             // "Settings" starts at about x 120; the click lands 20 px into it
             Click(w, w.FindControl<Image>("picture_image")!, new Point(140, 45));
             Click(w, w.FindControl<Button>("but_finish")!);
