@@ -3,7 +3,11 @@ using Xunit;
 
 namespace Program.Tests.Agent;
 
-/// <summary>bin/process-agent started on a robot file, as a user starts it.</summary>
+/// <summary>
+/// bin/process-agent started on a robot file, as a user starts it. It runs alone: an agent's
+/// start closes the highlight program and joins the browser host's pipe.
+/// </summary>
+[Collection("process-agent")]
 public class AgentCommandLineTests : IDisposable
 {
     private readonly string dir = Directory.CreateTempSubdirectory("agent-cli").FullName;

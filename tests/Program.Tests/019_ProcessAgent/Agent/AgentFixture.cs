@@ -83,6 +83,8 @@ public sealed class AgentFixture : IDisposable
         App.cWork.Stop();
         Thread.Sleep(300);
         App.StopGlobalHook();
+        App.cOrkest.Stop();
+        ProcessAgent.AutomationHelpers.ChromeDriver.ThisClient?.Stop();
         Designer.Dispose();
         // A run moves the process's current directory next to its script (ClassScript).
         Environment.CurrentDirectory = _oldDirectory;
