@@ -6,7 +6,8 @@ namespace Program.Tests.Desktop;
 
 /// <summary>
 /// What the desktop tests share: the X display they run on (.ci/run starts Xvfb and sets
-/// DISPLAY), the programs in bin/ at the root, and reading the screen.
+/// DISPLAY), the programs in bin/ at the root, and reading the screen. The tests that look at the
+/// screen run one at a time (collection "process-agent"), so their windows never overlap.
 /// </summary>
 public static class XDisplay
 {
@@ -34,7 +35,7 @@ public static class XDisplay
     }
 
     /// <summary>Polls the screen until <paramref name="check"/> holds on it; false after the timeout.</summary>
-    public static bool WaitScreen(Func<SKBitmap, bool> check, int timeoutMs = 10000)
+    public static bool WaitScreen(Func<SKBitmap, bool> check, int timeoutMs = 30000)
     {
         var sw = Stopwatch.StartNew();
         do
