@@ -41,6 +41,9 @@ namespace ProcessAgent.AutomationHelpers
         /// </summary>
         internal static double GetBackingScaleFactor(System.Drawing.RectangleF browserBounds)
         {
+            // Other desktops (X11 here) place windows in device pixels: no backing scale.
+            if (!OperatingSystem.IsMacOS())
+                return 1;
             // The first call, with no buffer, only asks how many displays are active. A nonzero
             // result is a CoreGraphics error code.
             if (CGGetActiveDisplayList(0, null, out uint count) != 0 || count == 0)

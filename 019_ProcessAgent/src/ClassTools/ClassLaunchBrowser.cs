@@ -45,15 +45,17 @@ namespace ProcessAgent.ClassTools
             var config = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
             if (string.IsNullOrEmpty(config))
                 config = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".config");
-            var hosts = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(config, "chromium", "NativeMessagingHosts")).FullName;
+            var profile = System.IO.Path.Combine(config, "chromium");
+            var hosts = System.IO.Directory.CreateDirectory(System.IO.Path.Combine(profile, "NativeMessagingHosts")).FullName;
             var extension = System.IO.Path.Combine(Paths.PathRobot, "extension");
             var manifest = System.IO.File.ReadAllText(System.IO.Path.Combine(extension, "processagent.host.json"))
                 .Replace("\"ProcessAgentHostMac\"", Newtonsoft.Json.JsonConvert.ToString(System.IO.Path.Combine(Paths.PathRobot, "ProcessAgentHostMac")));
             System.IO.File.WriteAllText(System.IO.Path.Combine(hosts, "processagent.host.json"), manifest);
 
-            var args = $"--load-extension=\"{extension}\" --silent-debugger-extension-api --no-first-run ";
+            // The profile is named, since a headless chromium would otherwise take a new empty one.
+            var args = $"--user-data-dir=\"{profile}\" --load-extension=\"{extension}\" --silent-debugger-extension-api --no-first-run ";
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")) && string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WAYLAND_DISPLAY")))
-                args += "--headless --disable-gpu --disable-background-networking --disable-component-update --disable-sync ";
+                args += "--headless --disable-gpu --disable-background-networking --disable-component-update --disable-sync --log-level=3 ";
             if (Environment.UserName == "root")
                 args += "--no-sandbox ";
             return args;
@@ -163,7 +165,7 @@ namespace ProcessAgent.ClassTools
             }
             catch (Exception ex)
             {
-                PSResult.InternalError(ex.Message);
+                block.Result = PSResult.InternalError(ex.Message);
             }
         }
 
@@ -268,7 +270,7 @@ namespace ProcessAgent.ClassTools
             }
             catch (Exception ex)
             {
-                PSResult.InternalError(ex.Message);
+                block.Result = PSResult.InternalError(ex.Message);
             }
         }
 
@@ -373,7 +375,7 @@ namespace ProcessAgent.ClassTools
             }
             catch (Exception ex)
             {
-                PSResult.InternalError(ex.Message);
+                block.Result = PSResult.InternalError(ex.Message);
             }
         }
 

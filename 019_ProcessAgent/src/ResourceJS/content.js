@@ -109,8 +109,15 @@
     });
   }
 
+  // "xpath:" before the selector makes it an XPath expression.
   function query(root, css) {
-    try { return Array.from(root.querySelectorAll(css)); } catch (e) { return []; }
+    try {
+      if (!css.startsWith('xpath:')) return Array.from(root.querySelectorAll(css));
+      const found = document.evaluate(css.substring(6), root, null, XPathResult.ORDERED_NODE_SNAPSHOT_TYPE, null);
+      return Array.from({ length: found.snapshotLength }, (v, i) => found.snapshotItem(i)).filter(n => n.nodeType === 1);
+    } catch (e) {
+      return [];
+    }
   }
 
   function resolveBlock(root, b, multiple) {
@@ -118,7 +125,11 @@
       root = root.parentElement || document;
     let list = b.css ? query(root, b.css) : [];
     if (b.attribute) list = list.filter(el => attributesMatch(el, b.attribute));
-    if (b.text) list = list.filter(el => wildcard(b.text, textOf(el)));
+    // Of elements with the same text, the innermost: a link rather than the list item holding it.
+    if (b.text) {
+      list = list.filter(el => wildcard(b.text, textOf(el)));
+      list = list.filter(el => !list.some(other => other !== el && el.contains(other)));
+    }
     if (!list.length && b.rawparentcss) list = query(document, b.rawparentcss);
     if (!multiple && b.index !== '') {
       const el = list[Number(b.index) || 0];

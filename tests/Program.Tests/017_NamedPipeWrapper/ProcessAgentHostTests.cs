@@ -13,7 +13,7 @@ namespace Program.Tests.Pipes;
 /// stdin and reads them on its stdout, as the browser does, and talks to its pipe servers as the
 /// agent's ChromeDriver (and the explorer's) does.
 /// </summary>
-[Collection("browser")]
+[Collection("process-agent")]
 public class ProcessAgentHostTests
 {
     private static readonly char Esc = (char)27;
@@ -78,6 +78,8 @@ public class ProcessAgentHostTests
     [Fact]
     public void Host_RelaysBetweenBrowserAndAgentPipes()
     {
+        // The agent of this test process (its collection's) stays off the host's pipe.
+        lock (ProcessAgent.AutomationHelpers.ChromeDriver.InitializeLock) ProcessAgent.AutomationHelpers.ChromeDriver.Reset();
         using var host = new Host();
         host.Write("{\"init\":\"Привет\"}");
         Assert.Equal("Привет", (string)JObject.Parse(host.Read())["init"]);

@@ -6,9 +6,6 @@ using Xunit;
 
 namespace Program.Tests.Browser;
 
-[CollectionDefinition("browser")]
-public class BrowserCollection { }
-
 /// <summary>
 /// Pages the browser tests open, served on 127.0.0.1 at a port the test picks: a form, a table
 /// with links and an image, and the page the form sends to.
@@ -39,8 +36,22 @@ public sealed class TestSite : IDisposable
         <table id="prices"><tr><th>Item</th><th>Price</th></tr>
           <tr><td>Apple</td><td>10</td></tr><tr><td>Pear</td><td>20</td></tr></table>
         <ul><li><a href="/form">to form</a></li><li><a href="/result?q=link">to result</a></li></ul>
-        <img id="logo" src="/logo.png">
+        <img id="logo" src="/logo.png"><div style="height:3000px"></div>
         </body></html>
+        """;
+
+    private const string Drag = """
+        <html><head><title>Drag page</title></head><body style="margin:0">
+        <div id="from" style="position:absolute;left:20px;top:20px;width:60px;height:60px;background:red"></div>
+        <div id="to" style="position:absolute;left:300px;top:200px;width:80px;height:80px;background:blue"></div>
+        <script>
+          var dragging = false;
+          document.getElementById('from').addEventListener('mousedown', () => dragging = true);
+          document.addEventListener('mouseup', e => {
+            if (dragging) document.title = 'dropped on ' + document.elementFromPoint(e.clientX, e.clientY).id;
+            dragging = false;
+          });
+        </script></body></html>
         """;
 
     public TestSite()
@@ -70,6 +81,9 @@ public sealed class TestSite : IDisposable
                 case "/form":
                     response.AppendHeader("Set-Cookie", "visit=1; Path=/");
                     body = Encoding.UTF8.GetBytes(Form);
+                    break;
+                case "/drag":
+                    body = Encoding.UTF8.GetBytes(Drag);
                     break;
                 case "/table":
                     body = Encoding.UTF8.GetBytes(Table);
@@ -135,13 +149,5 @@ public sealed class TestBrowser : IDisposable
     {
         try { if (!Process.HasExited) { Process.Kill(true); Process.WaitForExit(10000); } } catch { }
         try { Directory.Delete(Profile, true); } catch { }
-    }
-
-    /// <summary>The repository's folder (the tests run from tests/Program.Tests/bin/...).</summary>
-    public static string RepoRoot()
-    {
-        var dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Program.slnx"))) dir = dir.Parent;
-        return dir?.FullName;
     }
 }
