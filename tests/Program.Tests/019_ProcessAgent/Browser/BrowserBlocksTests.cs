@@ -86,7 +86,7 @@ public class BrowserBlocksTests : IDisposable
     {
         var tab = Launch("/table");
         Assert.Equal("3", Block("GetElementsCount", tab, Css("tr")).Result);
-        var attributes = (System.Collections.Hashtable)Serializer.Binary.Deserialize(
+        var attributes = (System.Collections.IDictionary)Serializer.Binary.Deserialize(
             Block("GetAttributes", tab, Css("a", "1"), b => b.AttributeName = "href").Result);
         Assert.Equal("/result?q=link", attributes["href"]);
 
