@@ -23,7 +23,7 @@ namespace DiagramDesigner
     {
         #region Variables
         public static LightInject.IServiceContainer Container;
-        public static LorroTix.ClassLogger cLog { get; set; } = null;         // Класс для работы с журналом
+        public static MegaLogger.Logger cLog { get; set; } = null;         // Класс для работы с журналом
         private static string CurrentMutexPipeServerName = "";   // Имя Мьютекса сервера
         private static Mutex CurrentMutexPipeServer = null;      // Мьютекс сервера именованных каналов
         // Параметры командной строки
@@ -127,17 +127,13 @@ namespace DiagramDesigner
                     // The loader is started before the log exists, so a failure here is only
                     // visible as a zero PID.
                     SherpaLoaderPID = StartSherpaLoader();
-                    cLog = new LorroTix.ClassLogger(MainHelpers.Paths.PathLog, 20000000L, 7);
+                    cLog = MegaLogger.Logger.InitializeDates(MainHelpers.Paths.PathLog, "", 20000000L, 7);
                     cOSManagement = new ClassOSManagement();
                     
                     
                     cLog.Write("Sherpa RPA Designer. Start. v " + GetFullVersion());
                     cLog.Write("OS: " + cOSManagement.OSName + " " + cOSManagement.OSVersion);
 
-                    // EPPlus refuses to open packages until a license context is set, so this must
-                    // precede any Excel use.
-                    OfficeOpenXml.ExcelPackage.LicenseContext =
-                        OfficeOpenXml.LicenseContext.Commercial;
 
                     // set current culture
                     string currentCultureString = Infrastructure.Settings.Instance.Language;

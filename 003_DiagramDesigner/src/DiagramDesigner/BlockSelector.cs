@@ -1,4 +1,3 @@
-using UIBlocks.Blocks;
 
 using System;
 using System.Collections.Generic;

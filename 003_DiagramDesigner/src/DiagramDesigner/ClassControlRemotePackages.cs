@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Timers;
-using ClassOrkestrData;
+using static DiagramDesigner.ClassOrkestrData;
 using AvaloniaEdit.Utils;
 using System.IO;
 using MainHelpers;

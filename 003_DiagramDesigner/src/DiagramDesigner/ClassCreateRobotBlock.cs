@@ -1,7 +1,7 @@
 using DiagramDesigner.Models;
 using DiagramDesigner.ViewModels;
 using EditMyBlocks;
-using EditMyBlocks.XAML;
+using static EditMyBlocks.XAML;
 using Languages.Properties;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,6 @@
 using Avalonia.Controls;
 using Avalonia.Threading;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using System;
 using System.IO;
 using System.Threading;

@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Linq;
 using ToolboxDesigner.Core;
 using Color = System.Drawing.Color;
+using Bitmap = Avalonia.Media.Imaging.Bitmap;
 
 namespace DiagramDesigner
 {

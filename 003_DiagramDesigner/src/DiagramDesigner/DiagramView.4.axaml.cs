@@ -6,9 +6,6 @@ using Avalonia.Markup.Xaml;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using DiagramDesigner.Controls;
-using DiagramDesigner.Helpers;
-using DiagramShared.ItemModels;
-using DiagramShared.ViewModels;
 using Languages;
 using Material.Icons;
 using Material.Icons.Avalonia;
@@ -19,13 +16,6 @@ namespace DiagramDesigner;
 
 public partial class DiagramView : UserControl
 {
-    public DiagramView()
-    {
-        AvaloniaXamlLoader.Load(this);
-
-
-    }
-
     /// <summary>
     /// Builds a new menu on each call, so no items or Click subscriptions are shared between menus.
     /// Items appear in the order added, with separators between the groups.

@@ -6,17 +6,9 @@ using Avalonia.LogicalTree;
 using Avalonia.Markup.Xaml;
 using Avalonia.Media.Immutable;
 using Avalonia.Styling;
-using DiagramDesigner.Categories;
-using FileManager;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Nodes;
-using static DiagramDesigner.Controls.DiagramItem;
-using static DiagramDesigner.Controls.DiagramShapes;
-using static DiagramDesigner.DiagramProperty;
-using static DiagramDesigner.Functionality.Comment;
-using Components;
-using DataBaseManagerHandler;
 using DiagramDesigner.Controls;
 using Avalonia.Media;
 

@@ -6,7 +6,6 @@ using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
 using Avalonia.Controls.Metadata;
 using Avalonia.Markup.Xaml;
-using System.Reactive.Linq;
 using Avalonia.PropertyGrid.Services;
 using Avalonia.Threading;
 using DiagramDesigner.ViewModels;
@@ -16,12 +15,11 @@ using DiagramDesigner.Views;
 using DiagramDesigner.Controls;
 using DiagramDesigner.Services;
 using Avalonia.Controls.Primitives;
-using Assets;
 using System.Linq.Expressions;
 
 namespace DiagramDesigner
 {
-	public class DiagramView : UserControl
+	public partial class DiagramView : UserControl
 	{
 		bool loaded = false;
 
@@ -803,7 +801,7 @@ namespace DiagramDesigner
 		{
 			if (loadXaml)
 			{
-				Avalonia.Markup.Xaml.AvaloniaXamlLoader.Load(this);
+				InitializeComponent();
 			}
 
 			diagram = this.FindNameScope()?.Find<Avalonia.Controls.UserControl>("diagram");

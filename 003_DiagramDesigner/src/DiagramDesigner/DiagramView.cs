@@ -7,16 +7,12 @@ using Avalonia.Diagnostics;
 using Avalonia.Input;
 using Avalonia.Layout;
 using DiagramDesigner.Controls;
-using DiagramDesigner.Dialog;
-using DiagramDesigner.Helpers;
-using DiagramDesigner.Helpers.Windows;
 using DiagramDesigner.Services;
 using Languages.Properties;
 using Material.Icons;
 using Material.Icons.Avalonia;
 using Newtonsoft.Json;
 using System.Collections.Concurrent;
-using System.Reactive.Linq;
 
 namespace DiagramDesigner
 {

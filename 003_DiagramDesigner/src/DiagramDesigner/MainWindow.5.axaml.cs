@@ -36,8 +36,8 @@ namespace DiagramDesigner
             cell.Styles.Add(CreateCellStyle("CellTemplateLogical", CreateLogicalCell));
             cell.Styles.Add(CreateCellStyle("CellTemplateText", CreateTextCell));
             cell.Styles.Add(CreateCellStyle("CellTemplateButton", CreateButtonCell));
-            cell.Styles.Add(CreateCellStyle("CellTemplateEmpty", CreateEmptyCell));
-            cell.Styles.Add(CreateCellStyle("CellTemplateDateTime", CreateDateTimeCell));
+            cell.Styles.Add(CreateCellStyle("CellTemplateEmpty", BuildEmptyTextBlock));
+            cell.Styles.Add(CreateCellStyle("CellTemplateDateTime", CreateNumberCell));
 
             return cell;
         }

@@ -13,20 +13,14 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media;
-using Avalonia.SettingsEditor;
 using Avalonia.Styling;
 using AvaloniaEdit;
 using DiagramDesigner.Functionality;
-using DiagramDesigner.Helpers;
 using Helpers;
-using Localization;
 using LumenWorks.Framework.IO.Csv;
 using OfficeOpenXml;
 using PropertyModels.ComponentModel;
-using PropertyModels.ComponentModel.DataAnnotations;
 using PropertyModels.Extensions;
-using PropertyModels.Localization;
-using Effects = Avalonia.PropertyGrid.Services.Effects;
 
 namespace DiagramDesigner
 {
@@ -70,21 +64,10 @@ namespace DiagramDesigner
             content.Styles.Add(CreateCellStyle("CellTemplateNumber", () => BuildNumberCell()));
             content.Styles.Add(CreateCellStyle("CellTemplateLogical", () => BuildLogicalCell()));
             content.Styles.Add(CreateCellStyle("CellTemplateText", () => BuildTextCell()));
-            content.Styles.Add(CreateCellStyle("CellTemplateButton", () => BuildButtonCell()));
-            content.Styles.Add(CreateCellStyle("CellTemplateEmpty", () => BuildEmptyCell()));
-            content.Styles.Add(CreateCellStyle("CellTemplateDateTime", () => BuildDateTimeCell()));
+            content.Styles.Add(CreateCellStyle("CellTemplateButton", () => BuildEditVariableButton()));
+            content.Styles.Add(CreateCellStyle("CellTemplateEmpty", () => BuildBlankTextCell()));
+            content.Styles.Add(CreateCellStyle("CellTemplateDateTime", () => BuildValueTextCell()));
             return content;
-        }
-
-        /// <summary>
-        /// Wraps the builder in a FuncTemplate, so each matching control gets its own new cell
-        /// rather than sharing one instance between rows.
-        /// </summary>
-        private static Style CreateCellStyle(string className, Func<Control> build)
-        {
-            var style = new Style(x => x.OfType<ContentControl>().Class(className));
-            style.Setters.Add(new Setter(ContentControl.ContentProperty, new FuncTemplate<Control>(build)));
-            return style;
         }
 
         private Control BuildNumberCell()

@@ -1,4 +1,4 @@
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using Languages.Properties;
 using Newtonsoft.Json.Linq;
 using Rest;

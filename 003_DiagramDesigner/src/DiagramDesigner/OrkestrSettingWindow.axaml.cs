@@ -1,7 +1,7 @@
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Interactivity;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using Helpers;
 using System;
 

@@ -11,10 +11,6 @@ namespace DiagramDesigner
 {
     public partial class ProjectPropertiesWindow : Window, INotifyPropertyChanged
     {
-        public ProjectPropertiesWindow()
-        {
-            InitializeComponent();
-        }
 
         /// <summary>
         /// Builds a drop-down whose items come from the enclosing window's DataContext, while its

@@ -6,7 +6,6 @@ using Avalonia.Data.Converters;
 using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
 using DiagramDesigner.Services;
@@ -18,9 +17,12 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Reactive;
 using System.Runtime.CompilerServices;
 using System.Text;
+// the grids' rows are the project file's own parameter, setting and debug objects
+using ParamItem = DiagramDesigner.ViewModels.ParamObject;
+using SettingItem = DiagramDesigner.ViewModels.SettingObject;
+using DebugItem = DiagramDesigner.ViewModels.DebugObject;
 
 namespace DiagramDesigner
 {

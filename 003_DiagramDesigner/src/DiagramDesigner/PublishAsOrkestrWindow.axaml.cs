@@ -3,7 +3,6 @@ using Avalonia.Controls;
 using Avalonia.Media;
 using Avalonia.Platform.Storage;
 using Avalonia.Threading;
-using DiagramDesigner.Classes;
 using Ionic.Zip;
 using MsBox.Avalonia.Enums;
 using Newtonsoft.Json;

@@ -4,6 +4,7 @@ using Avalonia.Interactivity;
 using AvaloniaEdit.Highlighting;
 using MainHelpers;
 using MVVM_Framework;
+using static DiagramDesigner.ClassInvokeCode;
 using PropertyModels.Extensions;
 using System;
 using System.Collections.Generic;
@@ -12,7 +13,6 @@ using System.Reflection;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Input;
-using ClassInvokeCode;
 
 namespace DiagramDesigner
 {

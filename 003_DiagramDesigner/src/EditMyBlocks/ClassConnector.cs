@@ -3,7 +3,7 @@ using System.Drawing;
 using System;
 using System.Text;
 using System.Xml.Serialization;
-using EditMyBlocks.XAML;
+using static EditMyBlocks.XAML;
 
 namespace EditMyBlocks
 {

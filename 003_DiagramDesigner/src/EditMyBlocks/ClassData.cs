@@ -5,10 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
-using EditMyBlocks.XAML;
-using InputRedirector;
-using Replacer;
-using XAML;
+using static EditMyBlocks.XAML;
 
 namespace EditMyBlocks
 {

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Text;
 using PropertyModels.ComponentModel;
 using System.Xml.Serialization;
-using EditMyBlocks.XAML;
+using static EditMyBlocks.XAML;
 
 
 namespace EditMyBlocks

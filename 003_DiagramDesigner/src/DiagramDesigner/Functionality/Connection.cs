@@ -9,7 +9,6 @@ using System.Linq;
 using Avalonia.Interactivity;
 using System.ComponentModel;
 using Newtonsoft.Json;
-using DiagramDesigner.CPhelper;
 using System.Runtime.CompilerServices;
 using Avalonia.Collections;
 

@@ -800,7 +800,7 @@ namespace DiagramDesigner.Functionality
         /// Edit mode stays on while the pointer is over the block, so clicking inside the block's
         /// own editor does not close it.
         /// </summary>
-        protected override void OnLostFocus(RoutedEventArgs e)
+        protected override void OnLostFocus(FocusChangedEventArgs e)
         {
             if (!IsPointerOver)
                 IsEditMode = false;

@@ -7,7 +7,7 @@ namespace DiagramDesigner.Functionality
     /// <summary>
     /// Claims every format and returns Data for any of them, while listing only "Files".
     /// </summary>
-    public class DragObject : IDataObject
+    public class DragObject : IDataTransfer
     {
         public object? Data { get; set; }
 
@@ -17,5 +17,10 @@ namespace DiagramDesigner.Functionality
 
         public object? Get(string dataFormat) => Data;
         public IEnumerable<string> GetDataFormats() => new List<string>() { "Files" };
+
+        // A drag from the toolbox stays in this process: the canvas reads Data from this object.
+        public IReadOnlyList<DataFormat> Formats => [];
+        public IReadOnlyList<IDataTransferItem> Items => [];
+        public void Dispose() { }
     }
 }

@@ -4,7 +4,6 @@ using IniParser;
 using IniParser.Model;
 
 using MVVM_Framework;
-using MVVM_Framework.Models;
 
 using ReactiveUI;
 
@@ -18,14 +17,6 @@ using System.Xml.Serialization;
 
 namespace DiagramDesigner.Models
 {
-    /// <summary>
-    /// Numeric order matters: Command.CurrentRunMode sends these as integers.
-    /// </summary>
-    enum CurrentRunMode
-    {
-        CR_STOP, CR_RUN, CR_RUNDEBUG, CR_RUNSTEPINTO, CR_RUNSTEPOVER, CR_PAUSED, CR_PAUSEOVER, CR_IDLE, CR_INVOKEPSCOMMAND, CR_GETINTELLISENCE
-    }
-
     /// <summary>
     /// Process-wide singleton holding run state, window positions and publish settings.
     /// </summary>

@@ -2,7 +2,6 @@ using Avalonia.Media;
 
 using System.Collections.Generic;
 
-using System.Reactive;
 using System.Xml;
 using System.Xml.Linq;
 using System.Xml.Serialization;

@@ -11,7 +11,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Avalonia.Threading;
-using Databases;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
 using static DiagramDesigner.Models.Globals;
@@ -21,7 +20,6 @@ using MsBox.Avalonia.Base;
 using MsBox.Avalonia.Enums;
 using OfficeOpenXml;
 using SkiaSharp;
-using ToolboxDesigner.Services;
 using ToolboxDesigner.Windows;
 using static Languages.Properties.Resources;
 

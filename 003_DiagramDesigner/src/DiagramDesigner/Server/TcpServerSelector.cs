@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Avalonia.Threading;
-using Databases;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
 using DiagramDesigner.Properties;
@@ -19,9 +18,7 @@ using MsBox.Avalonia.Base;
 using MsBox.Avalonia.Enums;
 using OfficeOpenXml;
 using SkiaSharp;
-using ToolboxDesigner.Services;
 using ToolboxDesigner.Windows;
-using static Infrastructure.Resources;
 using static Languages.Properties.Resources;
 
 namespace DiagramDesigner.Server;

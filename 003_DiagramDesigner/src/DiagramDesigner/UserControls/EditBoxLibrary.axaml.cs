@@ -128,7 +128,7 @@ public class EditBoxLibrary: UserControl
         catch { }
 	}
 
-    private void TextBox_GotFocus(object? sender, GotFocusEventArgs e)
+    private void TextBox_GotFocus(object? sender, FocusChangedEventArgs e)
     {
         if (IsEditing == false) return;
     }

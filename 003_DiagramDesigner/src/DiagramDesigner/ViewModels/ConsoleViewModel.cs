@@ -10,7 +10,6 @@ using Avalonia.Media;
 using Avalonia.Threading;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Resources;
 using DiagramDesigner.Views;
 using MsBox.Avalonia.Enums;
 using ReactiveUI;

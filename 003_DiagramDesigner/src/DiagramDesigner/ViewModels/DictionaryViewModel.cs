@@ -3,7 +3,7 @@ using Avalonia.Platform.Storage;
 using Avalonia.Threading;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using Helpers;
 using Languages.Properties;
 using MVVM_Framework;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using static DiagramDesigner.ViewModels.ClassFindReplaceControl;
+using static DiagramDesigner.ClassFindReplaceControl;
 
 namespace DiagramDesigner.ViewModels
 {

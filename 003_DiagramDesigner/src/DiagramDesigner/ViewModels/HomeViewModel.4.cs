@@ -11,7 +11,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
 using ToolboxDesigner.Core;
-using Variables = DiagramDesigner.Models.Globals.Variables;
+using static DiagramDesigner.Models.Globals;
 
 namespace DiagramDesigner.ViewModels
 {

@@ -2,7 +2,7 @@ using DiagramDesigner.Functionality;
 using DiagramDesigner.Models;
 using DiagramDesigner.Views;
 using MsBox.Avalonia;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using System.Collections.Generic;
 using DiagramDesigner.Infrastructure;
 using MainHelpers;
@@ -16,7 +16,6 @@ using System.Globalization;
 using Avalonia.Controls.ApplicationLifetimes;
 using MsBox.Avalonia.Enums;
 using System.Linq;
-using DiagramDesigner.Helpers;
 using MVVM_Framework;
 
 namespace DiagramDesigner.ViewModels

@@ -6,7 +6,6 @@ using ReactiveUI;
 using System;
 using System.IO;
 using System.Linq;
-using System.Reactive;
 using System.Windows.Input;
 using ToolboxDesigner.Core;
 using ToolboxDesigner.Windows;

@@ -1,10 +1,9 @@
 using Avalonia.Platform.Storage;
 using Avalonia.Threading;
 using DiagramDesigner;
-using DiagramDesigner.Helper;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using Languages.Properties;
 using MVVM_Framework;
 using Newtonsoft.Json;

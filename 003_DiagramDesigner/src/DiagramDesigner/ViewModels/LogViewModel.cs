@@ -2,12 +2,10 @@ using Avalonia.Threading;
 using DiagramDesigner.Controls;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Utility;
 using ReactiveUI;
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reactive;
 using System.Windows.Input;
 
 namespace DiagramDesigner.ViewModels

@@ -3,7 +3,7 @@ using Avalonia.Threading;
 using DiagramDesigner;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using Languages.Properties;
 using MainHelpers;
 using MVVM_Framework;

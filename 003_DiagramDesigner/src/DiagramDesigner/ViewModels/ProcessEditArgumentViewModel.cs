@@ -7,11 +7,9 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using System.Reactive;
 using System.Web;
 using System.Windows.Input;
 using ToolboxDesigner.Core;
-using static ActivityItems.Designers.ActivityProcessBlockDesigner;
 
 namespace DiagramDesigner.ViewModels
 {

@@ -1,9 +1,7 @@
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.Views;
-using LibPowerShellHost;
 using Newtonsoft.Json;
-using PSHelpers;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,12 +1,10 @@
 using Avalonia;
 using Avalonia.Input;
 using Avalonia.Media;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.Views;
-using Localization.Languages.Properties;
-using PSHelpers;
+using Languages.Properties;
 using System;
 using System.Collections.Specialized;
 using System.IO;

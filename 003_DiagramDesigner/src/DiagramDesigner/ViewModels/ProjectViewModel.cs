@@ -1,10 +1,10 @@
 using Avalonia.Threading;
-using DiagramDesigner.ClassInvokeCode;
+using static DiagramDesigner.ClassInvokeCode;
 using DiagramDesigner.Controls;
 using DiagramDesigner.Functionality;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.ViewModels;
 using DiagramDesigner.Windows;
 using MsBox.Avalonia.Enums;

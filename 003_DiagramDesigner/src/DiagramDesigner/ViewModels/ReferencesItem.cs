@@ -2,7 +2,7 @@ using Avalonia;
 using Avalonia.Input;
 using Avalonia.Media;
 using DiagramDesigner.Models;
-using Localization.Languages.Properties;
+using Languages.Properties;
 using System;
 using System.IO;
 

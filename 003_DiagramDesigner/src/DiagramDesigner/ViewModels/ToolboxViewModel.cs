@@ -1,10 +1,8 @@
-using CodeFunctions;
 using DiagramDesigner.Infrastructure;
 using MVVM_Framework;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DiagramDesigner.Helpers;
 using ReactiveUI;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
@@ -13,11 +11,8 @@ using System.Threading.Tasks;
 using ToolboxDesigner;
 using ToolboxDesigner.Core;
 using Avalonia.Controls;
-using DialogHelper.Views;
 using Material.Icons;
-using DialogHelper;
 using MsBox.Avalonia.Enums;
-using Localization;
 using MsBox.Avalonia;
 using EditMyBlocks;
 

@@ -7,7 +7,6 @@ using Avalonia.Threading;
 using MVVM_Framework;
 using Avalonia.Media;
 using ReactiveUI;
-using Designer;
 
 namespace DiagramDesigner.ViewModels
 {

@@ -30,11 +30,5 @@ namespace DiagramDesigner.Views
             if (e.Source is MenuItem lmi)
                 App.MainModel?.OpenFromFileName($"{lmi.DataContext}");
 		}
-
-		public void InitializeComponent(bool loadXaml = true)
-        {
-            if(loadXaml)
-                bat(this);
-        }
     }
 }

@@ -6,11 +6,4 @@ namespace DiagramDesigner.Views;
 
 public partial class ApplicationToolbarTab1View : UserControl
 {
-    /// <summary>
-    /// Used by the ApplicationToolbarTab1Template data template in MainWindow resources.
-    /// </summary>
-    public ApplicationToolbarTab1View()
-    {
-        InitializeComponent();
-    }
 }

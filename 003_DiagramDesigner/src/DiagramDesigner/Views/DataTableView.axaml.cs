@@ -4,7 +4,6 @@ using Avalonia.Data.Converters;
 using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using Avalonia.VisualTree;
-using DiagramDesigner.Helper.Extensions;
 using DiagramDesigner.ViewModels;
 using System;
 using System.Data;

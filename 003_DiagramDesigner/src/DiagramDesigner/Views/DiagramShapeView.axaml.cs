@@ -6,7 +6,6 @@ using Avalonia.Controls.Converters;
 using Avalonia.Controls.Primitives;
 using Avalonia.Input;
 using Avalonia.Media;
-using Avalonia.Services;
 using DiagramDesigner.Functionality;
 using DiagramDesigner.Views;
 using System;

@@ -9,8 +9,6 @@ using Avalonia.VisualTree;
 using AvaloniaEdit.CodeCompletion;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.ViewModels;
-using ICSharpCode.AvalonEdit.AddIn;
-using ICSharpCode.SharpDevelop.Editor;
 using Languages.Properties;
 using System;
 using System.Collections;
@@ -21,6 +19,7 @@ using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Language;
 using System.Timers;
+using Timer = System.Timers.Timer;
 
 namespace DiagramDesigner.Views
 {

@@ -6,14 +6,10 @@ using Avalonia.Interactivity;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml;
 using Avalonia.Media.Immutable;
-using DiagramDesigner.Handlers;
-using DiagramDesigner.Helpers;
-using DiagramDesigner.SerialLib;
 using DiagramDesigner.UserControls;
 using DiagramDesigner.ViewModels;
 using Material.Icons;
 using Material.Icons.Avalonia;
-using Shared.Helpers;
 using System;
 
 namespace DiagramDesigner.Views;

@@ -10,14 +10,11 @@ using Avalonia.Platform;
 using Avalonia.Platform.Storage;
 using Avalonia.Threading;
 using AvaloniaEdit;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Models;
 using DiagramDesigner.Controls;
 using Avalonia.Interactivity;
-using DiagramDesigner.Dialogs;
 using Material.Icons;
 using Material.Icons.Avalonia;
-using Helpers = DiagramDesigner.Helpers;
 
 namespace DiagramDesigner.Views
 {
@@ -135,27 +132,6 @@ namespace DiagramDesigner.Views
             textBlock.Bind(TextBlock.ForegroundProperty, new DynamicResourceExtension("BlackBrush"));
             Grid.SetColumn(textBlock, 1);
             return textBlock;
-        }
-
-        /// <summary>
-        ///  Creates a context menu entry with an icon
-        /// </summary>
-        private static MenuItem CreateMenuItem(string header, MaterialIconKind kind, EventHandler<RoutedEventArgs> click)
-        {
-            var menuItem = new MenuItem
-            {
-                Header = header,
-                Icon = new MaterialIcon
-                {
-                    Kind = kind,
-                    Width = 16,
-                    Margin = new Thickness(4)
-                }
-            };
-            // The handler is attached with += and never detached. The menu item lives as long as
-            // the tree item that owns it.
-            menuItem.Click += click;
-            return menuItem;
         }
 
         #endregion

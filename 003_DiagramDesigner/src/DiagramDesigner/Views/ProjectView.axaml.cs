@@ -11,7 +11,6 @@ using Avalonia;
 using Avalonia.Markup.Xaml;
 using Avalonia.Layout;
 using AvaloniaEdit.Highlighting.Xshd;
-using CodeEditor;
 using Avalonia.Threading;
 using System.Linq.Expressions;
 using AvaloniaEdit.CodeCompletion;
@@ -20,7 +19,6 @@ using AvaloniaEdit.Indentation.CSharp;
 using AvaloniaEdit.Document;
 using Avalonia.Skia;
 using AvaloniaEdit.Folding;
-using AvaloniaEdit.AvaloniaDock.Commands;
 using PropertyModels.Extensions;
 
 namespace DiagramDesigner.Views

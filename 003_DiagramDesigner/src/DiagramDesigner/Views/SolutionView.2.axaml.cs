@@ -17,10 +17,6 @@ namespace DiagramDesigner.Views
         private const string TreeSolutionStructureName = "TreeSolutionStructure";
         private const string ToolBarButtonClass = "ToolBarIconMini";
 
-        public SolutionView()
-        {
-            InitializeComponent();
-        }
         /// <summary>
         /// The tree is registered in a new name scope so it can be found by
         /// TreeSolutionStructureName.
@@ -103,36 +99,6 @@ namespace DiagramDesigner.Views
         private static MaterialIcon CreateIcon(MaterialIconKind iconKind)
         {
             return new MaterialIcon { Kind = iconKind, Width = 16, Height = 16 };
-        }
-        private void TreeView_SelectionChanged(object? sender, SelectionChangedEventArgs e)
-        {
-            // Exceptions from the view model are swallowed so that a failing selection handler
-            // cannot break the tree's own selection update.
-            try
-            {
-                if (this.DataContext is ViewModels.SolutionViewModel viewModel)
-                {
-                    viewModel.ExecuteSelectionChanged();
-                }
-            }
-            catch { }
-        }
-        private void DeleteSelectedItemsButton_Click(object? sender, RoutedEventArgs e)
-        {
-            try
-            {
-                if (this.DataContext is ViewModels.SolutionViewModel viewModel)
-                {
-                    // Delete is wired through Click rather than a Command binding because
-                    // DeleteSelectedItemsCommand yields a command and parameter pair, which must
-                    // be unpacked before execution.
-                    var (command, param) = viewModel.DeleteSelectedItemsCommand;
-                    command?.Execute(param);
-                }
-            }
-            catch (Exception ex) 
-            {
-            }
         }
     }
 }

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using Avalonia;
 using Avalonia.Collections;
 using Avalonia.Controls;
-using Avalonia.ReactiveUI;
+using ReactiveUI.Avalonia;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Data;
 using Avalonia.Input;
@@ -14,15 +14,9 @@ using Avalonia.Media.Immutable;
 using Avalonia.Threading;
 using Material.Icons;
 using Material.Icons.Avalonia;
-using DiagramDesigner.ViewModels.Documents;
-using DiagramDesigner.Views.Controls;
-using DiagramDesigner.Views.Documents;
 using ReactiveUI;
 using DiagramDesigner.ViewModels;
-using DiagramDesigner.ViewModels.Main;
-using DiagramDesigner.ViewModels.Dialogs;
 using DiagramDesigner.Converters;
-using DiagramDesigner.Helpers;
 using Languages.Properties;
 
 namespace DiagramDesigner.Views;
@@ -38,14 +32,6 @@ public partial class SolutionView : UserControl
     /// </summary>
     private const MaterialIconKind AddProjectIconKind = (MaterialIconKind)3191;
     private const MaterialIconKind SolutionIconKind = (MaterialIconKind)3175;
-
-    /// <summary>
-    /// Initializes a new instance of the <see cref="SolutionView"/> class.
-    /// </summary>
-    public SolutionView()
-    {
-        InitializeComponent();
-    }
 
     /// <summary>
     /// Creates the converter that turns a boolean into a font weight.

@@ -8,30 +8,18 @@ using Avalonia.Markup.Xaml;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Media.Immutable;
 using Avalonia.Threading;
-using BaseConfiguration;
-using Compatibility.PlatformUtils;
-using DiagramDesigner.Helpers;
-using DiagramDesigner.Helpers.TemplateCodeCreator;
 using DiagramDesigner.ViewModels;
-using DiagramDesigner.Dialogs;
-using Localization;
 using Material.Icons;
 using Material.Icons.Avalonia;
 using PropertyModels.Extensions;
 using System;
 using System.IO;
-using Wildcards;
-using Diagram = PropertyModels.ClassHandlers.Diagram;
 using Path = System.IO.Path;
 
 namespace DiagramDesigner.Views
 {
     public partial class SolutionView : UserControl
     {
-        public SolutionView()
-        {
-            this.InitializeComponent();
-        }
 
         /// <summary>
         /// Builds one project row: the active marker in column 0 and the bound DisplayName in

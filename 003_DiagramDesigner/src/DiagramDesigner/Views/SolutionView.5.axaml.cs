@@ -39,11 +39,6 @@ namespace DiagramDesigner.Views
         private static readonly MaterialIconKind RemoveUnusedIconKind = (MaterialIconKind)2388;
         private static readonly MaterialIconKind PropertiesIconKind = (MaterialIconKind)3979;
 
-        public SolutionView()
-        {
-            this.InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the visual for one folder node: a folder icon beside an editable name, with a
         /// context menu of folder actions. Each call returns a new grid and a new menu, so rows

@@ -105,15 +105,5 @@ public partial class SolutionView : UserControl
         return item;
     }
 
-    private static MaterialIcon CreateMenuIcon(MaterialIconKind iconKind)
-    {
-        return new MaterialIcon
-        {
-            Kind = iconKind,
-            Width = 16,
-            Margin = new Thickness(4)
-        };
-    }
-
     #endregion
 }

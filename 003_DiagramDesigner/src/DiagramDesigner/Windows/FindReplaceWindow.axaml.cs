@@ -1,6 +1,6 @@
 using Avalonia;
 using Avalonia.Controls;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using System;
 using System.Drawing;
 

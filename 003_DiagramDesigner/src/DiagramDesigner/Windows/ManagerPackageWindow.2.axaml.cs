@@ -1,8 +1,7 @@
 using Avalonia.Controls;
 using Avalonia.Interactivity;
 using DiagramDesigner.Infrastructure;
-using DiagramDesigner.Infrastructure.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using EditMyBlocks;
 using System;
 using System.ComponentModel;
@@ -10,7 +9,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
-using ClassOrkestrData;
+using static DiagramDesigner.ClassOrkestrData;
 using Avalonia.Platform.Storage;
 using Newtonsoft.Json;
 using System.Text;

@@ -8,13 +8,6 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Platform;
 using DiagramDesigner.Controls;
-using DiagramDesigner.DrawingComponent;
-using DiagramDesigner.DrawingComponent.Utils;
-using DiagramDesigner.Driver;
-using DiagramDesigner.Driver.Serialize;
-using DiagramDesigner.Helpers;
-using DiagramDesigner.Helpers.ProjectManager;
-using DiagramDesigner.Kernel.Abstraction;
 using Languages.Properties;
 using LightInject;
 using Material.Icons;
@@ -26,14 +19,10 @@ using Newtonsoft.Json.Linq;
 using System.Net.Http;
 using Avalonia.Data;
 using PowerShellHost;
-using Helpers.Settings;
 using Avalonia.Media;
 using System.IO.Compression;
 using System.Text.Json;
-using DiagramDesigner.Driver.Converters;
 using System.ComponentModel;
-using DiagramDesigner.Modules.BlockLoader;
-using DiagramDesigner.Modules;
 using Res = Languages.Properties.Resources;
 
 #pragma warning disable CS1998

@@ -8,12 +8,9 @@ using Avalonia.Layout;
 using Avalonia.Markup.Xaml;
 using Avalonia.Media;
 using Avalonia.Media.Imaging;
-using Avalonia.ReactiveUI;
+using ReactiveUI.Avalonia;
 using Avalonia.Threading;
 using DiagramDesigner.Converters;
-using DiagramDesigner.CxAddApp;
-using DiagramDesigner.Helper;
-using DiagramDesigner.Helper.UserInput;
 using DiagramDesigner.UserControls;
 using DiagramDesigner.ViewModels;
 using Material.Icons;
@@ -22,7 +19,6 @@ using Microsoft.CSharp;
 using Newtonsoft.Json.Linq;
 using PropertyModels.ComponentModel;
 using PropertyModels.Extensions;
-using PropertyModels.Localization;
 using ReactiveUI;
 using System.CodeDom.Compiler;
 using System.Net.Http;
@@ -32,16 +28,6 @@ namespace DiagramDesigner.Windows
 {
     public partial class ManagerPackageWindow : Window
     {
-        public ManagerPackageWindow()
-        {
-            this.InitializeComponent();
-
-            // Registered in code after InitializeComponent, so bindings that look up
-            // "BoolToForegroundConverter" as a static resource while the XAML loads will not find
-            // it; only lookups made later resolve it.
-            this.Resources["BoolToForegroundConverter"] = new BoolToForegroundConverter();
-        }
-
         /// <summary>
         /// Builds a list cell whose text is bound to bindingPath on the row's data context; the
         /// 3-unit left margin keeps text off the cell edge.

@@ -5,10 +5,10 @@ using Avalonia.Interactivity;
 using Avalonia.Media;
 using Avalonia.Platform.Storage;
 using Avalonia.Threading;
-using ClassOrkestrData;
+using static DiagramDesigner.ClassOrkestrData;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using EditMyBlocks;
 using Languages.Properties;
 using MainHelpers;
@@ -45,6 +45,10 @@ namespace DiagramDesigner.Windows
 		public ManagerPackageWindow()
 		{
 			InitializeComponent();
+			// Registered in code after InitializeComponent, so bindings that look up
+			// "BoolToForegroundConverter" as a static resource while the XAML loads will not find
+			// it; only lookups made later resolve it.
+			this.Resources["BoolToForegroundConverter"] = new BoolToForegroundConverter();
 			if (Avalonia.Controls.Design.IsDesignMode)
 			{
 				return;

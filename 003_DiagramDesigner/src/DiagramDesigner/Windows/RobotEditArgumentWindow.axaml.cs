@@ -3,7 +3,7 @@ using Avalonia.Controls;
 using Avalonia.Markup.Xaml;
 using System;
 using System.Drawing;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using Languages.Properties;
 
 namespace DiagramDesigner.Windows

@@ -14,24 +14,14 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using PropertyModels.Extensions;
 using PropertyModels.ComponentModel;
-using PropertyModels.Collections;
 using Helpers;
-using PropertyModels.ComponentModel.ChangeObservable;
-using PropertyModels.ComponentModel.DataAnnotations;
 using Avalonia.Controls;
-using PropertyModels.ComponentModel.DataSource;
-using ToolboxDesigner.Infrastructure;
 using System.ComponentModel.DataAnnotations;
 using System.ServiceModel.Channels;
 using DiagramDesigner.Infrastructure;
 using System.ComponentModel;
 using Avalonia.Data;
-using DynamicData;
-using LorlaLioTestApp;
-using Avalonia.PropertyGrid.Model;
-using LorlaLioTestApp.Helpers;
 using System.Runtime.InteropServices.JavaScript;
-using Localization;
 
 namespace ToolboxDesigner.Core
 {

@@ -11,14 +11,11 @@ using DiagramDesigner;
 using DiagramDesigner.ViewModels;
 using Avalonia.Threading;
 using System.Security.AccessControl;
-using static ToolboxDesigner.Core.FunctionLibrary;
 using LightInject;
-using System.Reactive.Subjects;
 using System.Net.NetworkInformation;
 using System.Runtime.Intrinsics.Arm;
 using NetState = System.Byte;
 using PgState = System.Byte;
-using Localization;
 using ToolboxDesigner.Core;
 using DiagramDesigner.Models;
 

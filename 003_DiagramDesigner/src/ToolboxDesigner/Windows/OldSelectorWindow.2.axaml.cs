@@ -11,7 +11,6 @@ using DiagramDesigner.Controls;
 using ToolboxDesigner.Core;
 
 using Avalonia.Platform.Storage;
-using ToolboxDesigner.UserControls;
 using System.Data;
 using DiagramDesigner;
 using Languages.Properties;

@@ -19,7 +19,6 @@ using DiagramDesigner;
 using DiagramDesigner.Converters;
 using DiagramDesigner.Functionality;
 using DiagramDesigner.Infrastructure;
-using DiagramDesigner.Jobs;
 using DiagramDesigner.Models;
 using DiagramDesigner.Server;
 

@@ -19,6 +19,7 @@ using LightInject;
 using PropertyModels.ComponentModel;
 using ToolboxDesigner.Core;
 using AvaloniaEdit;
+using Selector = ToolboxDesigner.Core.Selector;
 
 namespace ToolboxDesigner.Windows
 {

@@ -1,0 +1,7 @@
+using Avalonia.Controls.Primitives;
+namespace DiagramDesigner.Controls
+{
+    public class ResizeThumb : Thumb
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+namespace DiagramDesigner.Controls
+{
+    public class TabControlEx : TabControl
+    {
+    }
+}

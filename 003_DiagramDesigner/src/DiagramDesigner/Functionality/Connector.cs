@@ -1,0 +1,7 @@
+using Avalonia.Controls.Primitives;
+namespace DiagramDesigner.Functionality
+{
+    public partial class Connector : TemplatedControl
+    {
+    }
+}

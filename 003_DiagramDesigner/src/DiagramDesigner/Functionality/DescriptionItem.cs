@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+namespace DiagramDesigner.Functionality
+{
+    public class DescriptionItem : ContentControl
+    {
+    }
+}

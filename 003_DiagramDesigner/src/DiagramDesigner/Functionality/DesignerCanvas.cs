@@ -1,0 +1,7 @@
+using Avalonia.Controls;
+namespace DiagramDesigner.Functionality
+{
+    public partial class DesignerCanvas : Canvas
+    {
+    }
+}

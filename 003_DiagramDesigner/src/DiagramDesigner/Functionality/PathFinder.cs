@@ -1,0 +1,6 @@
+namespace DiagramDesigner.Functionality
+{
+    internal static class PathFinder
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace DiagramDesigner.Functionality
+{
+    public class SelectionService
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace ToolboxDesigner.Core
+{
+    public class ToolboxItemSettings
+    {
+    }
+
+    public class ConnectorSettings
+    {
+    }
+}
