@@ -45,7 +45,7 @@ namespace DiagramDesigner.Views
     public class TextMarkerService : DocumentColorizingTransformer, IBackgroundRenderer, ITextMarkerService
     {
         private readonly TextSegmentCollection<TextMarker> markers;
-        private readonly List<TextView> textViews = new();
+        private readonly List<AvaloniaEdit.Rendering.TextView> textViews = new();
 
         public TextMarkerService(TextDocument document)
         {
@@ -75,23 +75,11 @@ namespace DiagramDesigner.Views
                 view.InvalidateLayer(Layer);
         }
 
-        protected override void OnAddToTextView(TextView textView)
-        {
-            base.OnAddToTextView(textView);
-            textViews.Add(textView);
-        }
-
-        protected override void OnRemoveFromTextView(TextView textView)
-        {
-            textViews.Remove(textView);
-            base.OnRemoveFromTextView(textView);
-        }
-
         protected override void ColorizeLine(DocumentLine line)
         {
         }
 
-        public void Draw(TextView textView, DrawingContext drawingContext)
+        public void Draw(AvaloniaEdit.Rendering.TextView textView, DrawingContext drawingContext)
         {
             if (!textViews.Contains(textView)) textViews.Add(textView);
             if (markers.Count == 0 || !textView.VisualLinesValid) return;
