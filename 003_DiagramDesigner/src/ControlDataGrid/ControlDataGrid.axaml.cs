@@ -13,6 +13,9 @@ using System.Threading.Tasks;
 
 namespace ControlDataGrid
 {
+    // PowerShell SDK brings a global namespace "Extensions"; this names the Designer's class
+    using Extensions = DiagramDesigner.Extensions;
+
     public partial class ControlDataGrid : UserControl
     {
         /// <summary>

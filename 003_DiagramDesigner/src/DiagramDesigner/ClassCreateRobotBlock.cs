@@ -48,7 +48,7 @@ namespace DiagramDesigner
                     DisplayName = project.Properties.RobotName;
                 }
 
-                Data = Serializer.Deserialize<ResourceDictionary>(File.ReadAllText(robotblocksfile, Encoding.UTF8));
+                Data = EditMyBlocks.Serializer.Deserialize<ResourceDictionary>(File.ReadAllText(robotblocksfile, Encoding.UTF8));
 
                 //Некоторые файлы XAML содержат Property без или с пустым значением в DefaultValue
                 //В таких файлах может возникнуть ошибка при перемещении блока из библиотеки на диаграмму
@@ -143,7 +143,7 @@ namespace DiagramDesigner
 
                 toolboxItemSettings.ToolboxItemSettingsProperties = new ToolboxItemSettingsProperties();
 
-                toolboxItemSettings.ToolboxItemSettingsProperties.PropertiesCollection = new PropertiesCollection();
+                toolboxItemSettings.ToolboxItemSettingsProperties.PropertiesCollection = new XAML.PropertiesCollection();
                 toolboxItemSettings.ToolboxItemSettingsProperties.PropertiesCollection.Property = new List<Property>();
 
                 //Обязательно добавить ряд параметров, чтобы блок мог передавать свой вывод (аналог выходных параметров робота)
@@ -339,7 +339,7 @@ namespace DiagramDesigner
                 // library.
                 toolboxSettings.ToolboxSettingsItemsSettings.ToolboxItemSettingsCollection.ToolboxItemSettings.Add(toolboxItemSettings);
 
-                var serialized = Serializer.Serialize(Data);
+                var serialized = EditMyBlocks.Serializer.Serialize(Data);
                 File.WriteAllBytes(robotblocksfile, serialized);
 
                 return DisplayName;
@@ -363,7 +363,7 @@ namespace DiagramDesigner
             }
             if (toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection == null)
             {
-                toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection = new PropertiesCollection();
+                toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection = new XAML.PropertiesCollection();
             }
             if (toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection.Property == null)
             {

@@ -277,7 +277,7 @@ namespace DiagramDesigner
 
                 // The command is Base64-encoded before sending.
                 ModeDebugControl.SendMessage(
-                    new  Command() { CurrentRunMode = CurrentRunMode.CR_INVOKEPSCOMMAND.ToInt(), CommandString = ClassSystem.ToBase64(textCommand) }
+                    new  Models.Command() { CurrentRunMode = CurrentRunMode.CR_INVOKEPSCOMMAND.ToInt(), CommandString = ClassSystem.ToBase64(textCommand) }
                     );
             }
             catch (Exception)

@@ -7,6 +7,7 @@ using System.Linq;
 using ToolboxDesigner.Core;
 using Color = System.Drawing.Color;
 using Bitmap = Avalonia.Media.Imaging.Bitmap;
+using MainHelpers;
 
 namespace DiagramDesigner
 {

@@ -24,7 +24,7 @@ namespace DiagramDesigner
             }
             if (Application.Current?.ApplicationLifetime is ISingleViewApplicationLifetime singleViewPlatform)
             {
-                if (singleViewPlatform.MainView is not null && singleViewPlatform.MainView.GetVisualRoot() is TopLevel topLevel)
+                if (singleViewPlatform.MainView is not null && TopLevel.GetTopLevel(singleViewPlatform.MainView) is TopLevel topLevel)
                     return topLevel.Clipboard;
             }
             return null;

@@ -72,7 +72,7 @@ public partial class DiagramView : UserControl
                 new Setter(MarginProperty, new Thickness(4)),
                 new Setter(ZIndexProperty, 1),
                 new Setter(ClipToBoundsProperty, false),
-                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<Connector>(BuildConnectorTemplate))
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<Connector>((_, scope) => BuildConnectorTemplate(scope)))
             }
         });
 

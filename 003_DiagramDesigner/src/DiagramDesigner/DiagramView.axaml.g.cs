@@ -5,6 +5,7 @@ using Avalonia.Data;
 using Avalonia.Media;
 using Avalonia.Media.Immutable;
 using DiagramDesigner.Functionality;
+using Path = Avalonia.Controls.Shapes.Path;
 
 namespace DiagramDesigner
 {

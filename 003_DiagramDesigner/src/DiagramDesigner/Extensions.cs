@@ -26,7 +26,7 @@ using Path = System.IO.Path;
 using Point = Avalonia.Point;
 
 namespace DiagramDesigner {
-    public static class Extensions {
+    public static partial class Extensions {
         public static bool IsEmpty(this string str) {
             if (str == null)
                 return true;
@@ -196,7 +196,7 @@ namespace DiagramDesigner {
             return ( reference.GetVisualChildren() ).ElementAt(childIndex);
         }
 
-        public static T FindChild<T>(this Visual parent, string childName)
+        public static T FindChild<T>(this Visual parent, string childName = null)
             where T : Visual {
             if (parent == null)
                 return null;
@@ -455,7 +455,7 @@ namespace DiagramDesigner {
             return r.Width <= 0;
         }
 
-        public static void GetConnectors(Visual parent, List<Connector> connectors) {
+        public static void GetConnectors(this Visual parent, List<Connector> connectors) {
             int childrenCount = parent.GetChildrenCount();
             for (int i = 0; i < childrenCount; i++) {
                 var child = parent.GetChild(i);

@@ -30,7 +30,7 @@ public partial class MainWindow : Window
         button.Click += butEditVar_Click;
         button.Content = new TextBlock
         {
-            Text = Resources.ClickToView,
+            Text = Languages.Properties.Resources.ClickToView,
             HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = VerticalAlignment.Center
         };

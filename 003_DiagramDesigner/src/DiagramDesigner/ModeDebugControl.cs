@@ -11,7 +11,7 @@ namespace DiagramDesigner;
 public class ModeDebugControl
 {
     #region Methods
-    public static async Task<bool> Start(bool isCapture)
+    public static async Task<bool> Start(bool isCapture = false)
     {
         // In remote mode no local server is started; only the capture request is refused, with a
         // log error and false.

@@ -18,7 +18,7 @@ namespace DiagramDesigner
 		{
 			return AppBuilder.Configure<App>()
 				.UsePlatformDetect()
-				.UseReactiveUI();
+				.UseReactiveUI(_ => { });
 		}
 	}
 }

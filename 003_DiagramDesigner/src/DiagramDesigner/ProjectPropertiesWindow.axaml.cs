@@ -19,10 +19,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
-// the grids' rows are the project file's own parameter, setting and debug objects
-using ParamItem = DiagramDesigner.ViewModels.ParamObject;
-using SettingItem = DiagramDesigner.ViewModels.SettingObject;
-using DebugItem = DiagramDesigner.ViewModels.DebugObject;
 
 namespace DiagramDesigner
 {

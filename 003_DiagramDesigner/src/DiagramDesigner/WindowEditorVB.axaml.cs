@@ -236,8 +236,8 @@ public partial class WindowEditorVB : Window, INotifyPropertyChanged
 
             string text = Data.Serialize();
 
-            string path = DiagramDesigner.MainHelpers.Paths.PathRobot;
-            if (DiagramDesigner.MainHelpers.Paths.IsLorrotix)
+            string path = MainHelpers.Paths.PathRobot;
+            if (MainHelpers.Paths.IsLorrotix)
             {
                 path = @"D:\Documents\Visual Studio\Projects\TZ\ProcessAgent\Works\LinuxBuild\ProcessAgent\Debug\net8.0";
             }
@@ -252,7 +252,7 @@ public partial class WindowEditorVB : Window, INotifyPropertyChanged
 
             AddOutput(Languages.Properties.Resources.CompileStart);
 
-            var filename = DiagramDesigner.MainHelpers.Paths.GetTempFile(".dll");
+            var filename = MainHelpers.Paths.GetTempFile(".dll");
 
             dynamic errorList = compileInterface.CompileCodeLocal(filename);
             // An empty error list means the build succeeded. Otherwise the errors are written

@@ -51,7 +51,7 @@ namespace EditMyBlocks
         {
             try
             {
-                Data = XAML.Serializer.Deserialize<XAML.ResourceDictionary>(File.ReadAllText(fileName,System.Text.Encoding.UTF8));
+                Data = Serializer.Deserialize<XAML.ResourceDictionary>(File.ReadAllText(fileName,System.Text.Encoding.UTF8));
 
                 CorrectDataProperties();
 
@@ -96,7 +96,7 @@ namespace EditMyBlocks
         {
             try
             {
-                Data = XAML.Serializer.Deserialize<XAML.ResourceDictionary>(ClassSystem.ReadResource("defaulttemplate.xaml"));
+                Data = Serializer.Deserialize<XAML.ResourceDictionary>(ClassSystem.ReadResource("defaulttemplate.xaml"));
 
                 FileName = fileName;
             }
@@ -118,7 +118,7 @@ namespace EditMyBlocks
                 XAML.ToolboxSettings toolboxsettings1;
                 XAML.ToolboxSettings toolboxsettings2;
 
-                NewData = XAML.Serializer.Deserialize<XAML.ResourceDictionary>(File.ReadAllText(fileName,System.Text.Encoding.UTF8));
+                NewData = Serializer.Deserialize<XAML.ResourceDictionary>(File.ReadAllText(fileName,System.Text.Encoding.UTF8));
                 Data2 = Data;
 
                 toolboxsettings1 = NewData.ToolboxSettings.FirstOrDefault();
@@ -327,7 +327,7 @@ namespace EditMyBlocks
         {
             try
             {
-                byte[] fileData = XAML.Serializer.Serialize<XAML.ResourceDictionary>(Data);
+                byte[] fileData = Serializer.Serialize<XAML.ResourceDictionary>(Data);
 
                 File.WriteAllBytes(fileName, fileData);
             }
@@ -346,7 +346,7 @@ namespace EditMyBlocks
             }
             if (toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection == null)
             {
-                toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection = new PropertiesCollection();
+                toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection = new XAML.PropertiesCollection();
             }
             if (toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection.Property == null)
             {
@@ -471,7 +471,7 @@ namespace EditMyBlocks
 
             // The property list starts empty, so the error properties are the first entries.
             newToolboxItemSettings.ToolboxItemSettingsProperties = new ToolboxItemSettingsProperties();
-            newToolboxItemSettings.ToolboxItemSettingsProperties.PropertiesCollection = new PropertiesCollection();
+            newToolboxItemSettings.ToolboxItemSettingsProperties.PropertiesCollection = new XAML.PropertiesCollection();
             newToolboxItemSettings.ToolboxItemSettingsProperties.PropertiesCollection.Property = new List<XAML.Property>();
 
             AddErrorsProperties(newToolboxItemSettings);
@@ -491,7 +491,7 @@ namespace EditMyBlocks
             }
             if (toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection == null)
             {
-                toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection = new PropertiesCollection();
+                toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection = new XAML.PropertiesCollection();
             }
             if (toolboxitemsettings.ToolboxItemSettingsProperties.PropertiesCollection.Property == null)
             {

@@ -466,7 +466,7 @@ namespace EditMyBlocks
                 if (listToolbox.Tag is not ClassCategory category) return;
 
                 string data = await this.Clipboard.GetTextAsync();
-                if (data.IsEmpty()) return;
+                if (DiagramDesigner.Extensions.IsEmpty(data)) return;
 
                 ClassToolbox toolbox = ClassToolbox.Deserialize(data);
                 if (toolbox == null)
@@ -558,7 +558,7 @@ namespace EditMyBlocks
                 if (listToolbox.SelectedItem is not ClassToolbox toolbox) return;
 
                 string data = await this.Clipboard.GetTextAsync();
-                if (data.IsEmpty()) return;
+                if (DiagramDesigner.Extensions.IsEmpty(data)) return;
 
                 ClassProperty property = ClassProperty.Deserialize(data);
                 if (property == null)

@@ -388,7 +388,7 @@ namespace DiagramDesigner.Functionality
             AvaloniaProperty.Register<DesignerItem, bool>(nameof(IsDragConnectionOver), defaultBindingMode: BindingMode.OneWay);
 
 
-        public DesignerItem(Guid _id, object content, bool isFastLoad)
+        public DesignerItem(Guid _id, object content, bool isFastLoad = false)
         {
             id = _id;
             Content = content;

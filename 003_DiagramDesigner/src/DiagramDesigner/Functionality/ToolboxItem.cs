@@ -12,6 +12,8 @@ namespace DiagramDesigner.Functionality
     public class ToolboxItem : ContentControl
     {
         private Point? dragStartPoint;
+        // Avalonia 12 starts a drag from the press that began it
+        private PointerPressedEventArgs dragStartEvent;
 
         protected override Type StyleKeyOverride => typeof(ToolboxItem);
 
@@ -19,6 +21,7 @@ namespace DiagramDesigner.Functionality
         {
             base.OnPointerPressed(e);
             dragStartPoint = e.GetPosition(this);
+            dragStartEvent = e;
         }
 
         protected override void OnPointerMoved(PointerEventArgs e)
@@ -46,7 +49,8 @@ namespace DiagramDesigner.Functionality
                     dragObject.DesiredSize = new Size(setting.Width, setting.Height);
 
                     // initiate the drag-and-drop operation
-                    DragDrop.DoDragDrop(e, dragObject, DragDropEffects.Copy);
+                    dragStartPoint = null;
+                    DragDrop.DoDragDropAsync(dragStartEvent, dragObject, DragDropEffects.Copy);
                     e.Handled = true;
                 }
             } catch { }

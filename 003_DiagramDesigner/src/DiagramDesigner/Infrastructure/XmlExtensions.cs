@@ -80,7 +80,7 @@ namespace DiagramDesigner.Infrastructure
         /// <summary>
         /// The serializer is built for T rather than for obj's runtime type, so obj must be a T.
         /// </summary>
-        public static XElement ToXElement<T>(this object obj)
+        public static XElement ToXElement<T>(this T obj)
         {
             using (var memoryStream = new MemoryStream())
             {

@@ -22,7 +22,7 @@ namespace MVVM_Framework
         /// <summary>
         /// Registers a rule for a property: the rule returns true when the value is valid.
         /// </summary>
-        protected void AddValidationRule(string propertyName, Func<bool> rule, string message)
+        public void AddValidationRule(string propertyName, Func<bool> rule, string message)
         {
             if (!rules.TryGetValue(propertyName, out var list))
                 rules[propertyName] = list = new List<(Func<bool>, string)>();

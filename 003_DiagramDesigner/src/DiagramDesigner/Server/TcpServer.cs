@@ -102,9 +102,9 @@ public class TcpServer
 				{
 					// Read before CR_IDLE is assigned, because the assignment changes which mode
 					// group the current mode belongs to.
-					var isdebugMode = Variables.IsCurrentModeInDebugModes;
+					var isdebugMode = Globals.Variables.IsCurrentModeInDebugModes;
 
-                    Variables.CurrentRunMode = CurrentRunMode.CR_IDLE;
+                    Globals.Variables.CurrentRunMode = CurrentRunMode.CR_IDLE;
 					
 					if(isdebugMode) 
 					{
@@ -156,7 +156,7 @@ public class TcpServer
             }
             catch (Exception e)
             {
-                Variables.CurrentRunMode = CurrentRunMode.CR_IDLE;
+                Globals.Variables.CurrentRunMode = CurrentRunMode.CR_IDLE;
                 Stop();
                 App.cLog.Write(e);
                 return false;
@@ -182,7 +182,7 @@ public class TcpServer
                 }
                 catch (Win32Exception e)
                 {
-                    Variables.CurrentRunMode = CurrentRunMode.CR_IDLE;
+                    Globals.Variables.CurrentRunMode = CurrentRunMode.CR_IDLE;
                     Stop();
                     App.cLog.Error(e);
                     return false;
@@ -399,30 +399,30 @@ public class TcpServer
             if (result is State state)
             {
                 // A state without a run mode keeps the current one.
-                Variables.CurrentRunMode = state.CurrentRunMode?.ToCurrentRunMode() ?? Variables.CurrentRunMode;
+                Globals.Variables.CurrentRunMode = state.CurrentRunMode?.ToCurrentRunMode() ?? Globals.Variables.CurrentRunMode;
 
-                if (Variables.IsCurrentModeInPauseModes)
+                if (Globals.Variables.IsCurrentModeInPauseModes)
                 {
                     if (state.CurrentBlockID.IsNotEmpty() || state.NextBlockID.IsNotEmpty())
                     {
-                        Variables.SetBlockID(state.CurrentBlockID?.ToGuid() ?? Guid.Empty, state.NextBlockID?.ToGuid() ?? Guid.Empty);
-                        App.MainModel.ShowBlock(Variables.__NextBlockID);
+                        Globals.Variables.SetBlockID(state.CurrentBlockID?.ToGuid() ?? Guid.Empty, state.NextBlockID?.ToGuid() ?? Guid.Empty);
+                        App.MainModel.ShowBlock(Globals.Variables.__NextBlockID);
                     }
                 }
                 else
                 {
-                    if(!Variables.IsCurrentModeInConsoleModes)
+                    if(!Globals.Variables.IsCurrentModeInConsoleModes)
                     {
-						Variables.__NextBlockID = Guid.Empty;
-                        Variables.__CurrentBlockID = Guid.Empty;
+						Globals.Variables.__NextBlockID = Guid.Empty;
+                        Globals.Variables.__CurrentBlockID = Guid.Empty;
                     }
 				}
 
                 // Idle, stop and pause all bring the window forward, but only stop mode also ends
                 // the session.
-                if (Variables.CurrentRunMode == CurrentRunMode.CR_IDLE || Variables.CurrentRunMode == CurrentRunMode.CR_STOP || Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED)
+                if (Globals.Variables.CurrentRunMode == CurrentRunMode.CR_IDLE || Globals.Variables.CurrentRunMode == CurrentRunMode.CR_STOP || Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED)
 				{
-					if (Variables.IsStopMode)
+					if (Globals.Variables.IsStopMode)
 						Stop();
 					App.ToForegroundAsNotSet();
                 }

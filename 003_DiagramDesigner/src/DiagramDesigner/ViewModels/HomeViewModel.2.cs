@@ -357,7 +357,7 @@ internal partial class HomeViewModel : MVVM_Framework.ViewModelBase
         }
     }
 
-    internal async void CloseTabItem(TabItem item, bool isCloseAllButThis, bool isCloseAll)
+    internal async void CloseTabItem(TabItem item, bool isCloseAllButThis, bool isCloseAll = false)
     {
         try {
             if (isCloseAll)

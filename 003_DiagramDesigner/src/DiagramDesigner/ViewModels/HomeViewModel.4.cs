@@ -77,7 +77,7 @@ namespace DiagramDesigner.ViewModels
 			lg.Text = error;
 			LogViewModel.AddLog(lg);
 		}
-		internal void AddLogMessage(string message, bool isbold)
+		internal void AddLogMessage(string message, bool isbold = false)
 		{
 			LogItem lg = new LogItem();
 			lg.ForegroundColor = Colors.Black;
@@ -88,7 +88,7 @@ namespace DiagramDesigner.ViewModels
 			// operation on the UI thread.
 			App.DoEvents(10);
 		}
-		internal void AddLogMessageInfo(string message, bool isbold, string commandtitle = "", string command = "")
+		internal void AddLogMessageInfo(string message, bool isbold = false, string commandtitle = "", string command = "")
 		{
 			LogItem lg = new LogItem();
 			lg.ForegroundColor = Colors.DarkBlue;

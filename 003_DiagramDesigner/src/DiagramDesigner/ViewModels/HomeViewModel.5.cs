@@ -759,7 +759,7 @@ namespace DiagramDesigner.ViewModels
                 await MessageBox.MessageError(ex.Message);
             }
         }
-        public void AddPublishLog(string publishAsLog, string filename)
+        public void AddPublishLog(string publishAsLog, string filename = "")
         {
             try
             {

@@ -101,7 +101,7 @@ namespace DiagramDesigner.ViewModels
 
                 // The block creator is disposable and is released even when an early return
                 // happens on an empty register name.
-                using (var classToolbox = new ServiceLibrary.ClassCreateRobotBlock())
+                using (var classToolbox = new ClassCreateRobotBlock())
                 {
                     // An empty returned name is the only failure signal taken from this call; a
                     // non-empty name is shown in the success log.

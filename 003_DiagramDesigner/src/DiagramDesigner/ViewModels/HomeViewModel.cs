@@ -460,7 +460,7 @@ namespace DiagramDesigner.ViewModels
                         executionProject, executionMainDiagram);
 
                     SendCommand(executionProject.ProjectRobot?.FullName,
-                        CurrentRunMode: (int)CurrentRunMode.CR_BREAK_POINT);
+                        CurrentRunMode: (int)CurrentRunMode.CR_SETBREAKPOINTS);
                 }
             }
             catch { }
@@ -576,7 +576,7 @@ namespace DiagramDesigner.ViewModels
                                 if (propValue.Length < 2)
                                 {
                                     propValue = "\"\"";
-                                    property.Value = Serializer.Binary.Serialize<string>(propValue);
+                                    property.Value = Serializer.Binary.Serialize(propValue);
                                     property.DefaultValue = property.Value;
                                 }
                                 else
@@ -596,7 +596,7 @@ namespace DiagramDesigner.ViewModels
                                     }
                                     if (isUpdated)
                                     {
-                                        property.Value = Serializer.Binary.Serialize<string>(propValue);
+                                        property.Value = Serializer.Binary.Serialize(propValue);
                                         property.DefaultValue = property.Value;
                                     }
                                 }

@@ -35,7 +35,7 @@ namespace DiagramDesigner.ViewModels
             ListLogTimer.Start();
         }
 
-        bool IsLogExists
+        public bool IsLogExists
         {
             get
             {

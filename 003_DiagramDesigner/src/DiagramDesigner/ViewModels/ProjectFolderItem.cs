@@ -3,6 +3,7 @@ using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.Views;
 using Newtonsoft.Json;
 using System;
+using PSHelpers;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -6,6 +6,7 @@ using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.Views;
 using Languages.Properties;
 using System;
+using PSHelpers;
 using System.Collections.Specialized;
 using System.IO;
 

@@ -243,7 +243,7 @@ namespace DiagramDesigner.ViewModels
 
     }
 
-    public class SettingObject
+    class SettingObject
     {
         public string Name { get; set; } = "";
         public string Type { get; set; } = "";

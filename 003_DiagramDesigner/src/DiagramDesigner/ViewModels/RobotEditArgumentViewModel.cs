@@ -56,7 +56,7 @@ namespace DiagramDesigner.ViewModels
                 ListDirection.Add("Out");
                 ListDirection.Add("InOut");
                 // Offers only script variables as choices for argument values.
-                var list = await App.MainModel.GetAllVariables(onlyscripts: true);
+                var list = await App.MainModel.GetAllVariables(onlyCurrentDiagram: true);
                 foreach (var item in list)
                 {
                     ListCurrentVariables.Add(item.Name);

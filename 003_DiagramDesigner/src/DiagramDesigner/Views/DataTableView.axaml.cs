@@ -69,8 +69,9 @@ public partial class DataTableView : UserControl
                             FontSize = 12,
                             IsReadOnly = false,
                             Header = ThisModel.DataTable.Columns[i].ColumnName,
-                            Binding = new Avalonia.Data.Binding("Row", Avalonia.Data.BindingMode.Default)
+                            Binding = new Avalonia.Data.Binding("Row")
                             {
+                                Mode = Avalonia.Data.BindingMode.Default,
                                 Converter = new CellConverter(this),
                                 ConverterParameter = ThisModel.DataTable.Columns[i].ColumnName ?? "",
                             }

@@ -107,7 +107,7 @@ namespace DiagramDesigner.Views
 
                 // Registers the marker service in the document's service container so that it can
                 // be found through ITextMarkerService.
-                var services = (System.ComponentModel.Design.IServiceContainer)ExpressionText.Document.ServiceProvider.GetService(typeof(System.ComponentModel.Design.IServiceContainer));
+                var services = (System.ComponentModel.Design.IServiceContainer)((IServiceProvider)ExpressionText.Document).GetService(typeof(System.ComponentModel.Design.IServiceContainer));
                 if (services != null)
                 {
                     services.AddService(typeof(ITextMarkerService), textMarkerService);
@@ -667,11 +667,11 @@ namespace DiagramDesigner.Views
 
                 var Options = new Avalonia.Platform.Storage.FilePickerOpenOptions
                 {
-                    Title = Resources.Open,
+                    Title = Languages.Properties.Resources.Open,
                     AllowMultiple = false,
                     SuggestedStartLocation = Settings.Instance.PreviousDirectory.ToStorage(),
                     FileTypeFilter = new Avalonia.Platform.Storage.FilePickerFileType[]{
-                            new Avalonia.Platform.Storage.FilePickerFileType(Resources.AllFiles + " (*.*)")
+                            new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.AllFiles + " (*.*)")
                             {
                                 // A single filter that accepts any file.
                                 Patterns = new string[]{ "*.*" },
@@ -780,7 +780,7 @@ namespace DiagramDesigner.Views
                 }
                 // With that project flag, the "show all variables" item reloads the quick-insert
                 // variables instead of inserting its own name.
-                if (App.MainModel.IsProjectVersion100 && el.Name == Resources.ShowAllVariables)
+                if (App.MainModel.IsProjectVersion100 && el.Name == Languages.Properties.Resources.ShowAllVariables)
                 {
                     Avalonia.Threading.Dispatcher.UIThread.InvokeAsync(() =>
                     {

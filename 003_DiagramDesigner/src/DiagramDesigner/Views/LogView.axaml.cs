@@ -78,13 +78,13 @@ public partial class LogView : UserControl, ILogViewCommand
             // The hidden first column holds the LogItem itself. GetSelectedItem, copying and
             // saving read the item back from it.
             listLog.Columns.Add(new DataColumn() { HeaderText = "obj", Type = DataColumnType.DataColumnString, Visible = false });
-            listLog.Columns.Add(new DataColumn() { HeaderText = Resources.LogHeaderTime, Type = DataColumnType.DataColumnDateTime });
-            listLog.Columns.Add(new DataColumn() { HeaderText = Resources.LogHeaderBlockAndCommand, Type = DataColumnType.DataColumnDarkLink });
-            listLog.Columns.Add(new DataColumn() { HeaderText = Resources.LogHeaderText, Type = DataColumnType.DataColumnString, FitWidth = true });
-            listLog.Columns.Add(new DataColumn() { HeaderText = Resources.LogHeaderType, Type = DataColumnType.DataColumnString });
+            listLog.Columns.Add(new DataColumn() { HeaderText = Languages.Properties.Resources.LogHeaderTime, Type = DataColumnType.DataColumnDateTime });
+            listLog.Columns.Add(new DataColumn() { HeaderText = Languages.Properties.Resources.LogHeaderBlockAndCommand, Type = DataColumnType.DataColumnDarkLink });
+            listLog.Columns.Add(new DataColumn() { HeaderText = Languages.Properties.Resources.LogHeaderText, Type = DataColumnType.DataColumnString, FitWidth = true });
+            listLog.Columns.Add(new DataColumn() { HeaderText = Languages.Properties.Resources.LogHeaderType, Type = DataColumnType.DataColumnString });
         }
         listLog.ReCalculateWidth = true;
-        listLog.EmptyStatus = Resources.LogEmptyStatus;
+        listLog.EmptyStatus = Languages.Properties.Resources.LogEmptyStatus;
 
         //Если таблица уже была заполнена, добавляем строки из памяти
         try
@@ -313,7 +313,7 @@ public partial class LogView : UserControl, ILogViewCommand
                 return;
             }
 
-            if (await MessageBox.MessageQuestion(Resources.NoLinesSelectedForCopying, "") == ButtonResult.Yes)
+            if (await MessageBox.MessageQuestion(Languages.Properties.Resources.NoLinesSelectedForCopying, "") == ButtonResult.Yes)
             {
                 var sb = new StringBuilder();
                 for (int i = 0; i < listLog.RowCount; i++)
@@ -345,8 +345,8 @@ public partial class LogView : UserControl, ILogViewCommand
         {
             var options = new FilePickerSaveOptions() { DefaultExtension = "*.txt",
                                                         FileTypeChoices = [
-                                                            new FilePickerFileType(Resources.TextFiles) { Patterns = ["*.txt"], MimeTypes = ["*/*"] },
-                                                            new FilePickerFileType(Resources.AllFiles) { Patterns = ["*.*"] , MimeTypes = ["*/*"]} ],
+                                                            new FilePickerFileType(Languages.Properties.Resources.TextFiles) { Patterns = ["*.txt"], MimeTypes = ["*/*"] },
+                                                            new FilePickerFileType(Languages.Properties.Resources.AllFiles) { Patterns = ["*.*"] , MimeTypes = ["*/*"]} ],
                                                         SuggestedStartLocation = Settings.Instance.PreviousDirectory.ToStorage() };
 
             var path = await App.ThisMainWindow.StorageProvider.SaveFilePickerAsync(options);

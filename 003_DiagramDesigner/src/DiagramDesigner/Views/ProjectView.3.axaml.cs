@@ -51,38 +51,38 @@ namespace DiagramDesigner.Views
             grid.ColumnDefinitions.Add(new ColumnDefinition(GridLength.Auto));
             grid.ColumnDefinitions.Add(new ColumnDefinition(1d, GridUnitType.Star));
 
-            var addItem = new MenuItem { Header = Resources.ProjectContextFolderAdd };
+            var addItem = new MenuItem { Header = Languages.Properties.Resources.ProjectContextFolderAdd };
             // Both entries in this submenu and the folder entries below it pass a Click handler
             // through CreateFolderMenuItem.
-            addItem.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderAddNew, MaterialIconKind.NewBox, FolderAddNewCommand_Click));
-            addItem.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderAddExists, MaterialIconKind.PlusBox, FolderAddExistsCommand_Click));
+            addItem.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderAddNew, MaterialIconKind.NewBox, FolderAddNewCommand_Click));
+            addItem.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderAddExists, MaterialIconKind.PlusBox, FolderAddExistsCommand_Click));
             addItem.Items.Add(new Separator());
-            addItem.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderNewFolder, MaterialIconKind.FolderPlus, FolderNewFolderCommand_Click));
-            addItem.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderAddFolderExists, MaterialIconKind.Folder, FolderAddFolderExistsCommand_Click));
+            addItem.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderNewFolder, MaterialIconKind.FolderPlus, FolderNewFolderCommand_Click));
+            addItem.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderAddFolderExists, MaterialIconKind.Folder, FolderAddFolderExistsCommand_Click));
             addItem.Items.Add(new Separator());
-            addItem.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderAddLinkExists, MaterialIconKind.Link, FolderAddLinkExistsCommand_Click));
-            addItem.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderAddUrlLinkExists, MaterialIconKind.Web, FolderAddUrlLinkExistsCommand_Click));
+            addItem.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderAddLinkExists, MaterialIconKind.Link, FolderAddLinkExistsCommand_Click));
+            addItem.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderAddUrlLinkExists, MaterialIconKind.Web, FolderAddUrlLinkExistsCommand_Click));
 
             // A new menu is built for every folder row, so no menu instance is shared between
             // rows.
             var contextMenu = new ContextMenu();
             contextMenu.Items.Add(addItem);
             contextMenu.Items.Add(new Separator());
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ImportAllFromFolder, MaterialIconKind.Import, ImportAllFromCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ImportAllFromFolder, MaterialIconKind.Import, ImportAllFromCommand_Click));
             contextMenu.Items.Add(new Separator());
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.CorrectPathLinks, MaterialIconKind.Pencil, CorrectPathLinksCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.CorrectPathLinks, MaterialIconKind.Pencil, CorrectPathLinksCommand_Click));
             contextMenu.Items.Add(new Separator());
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderCut, MaterialIconKind.ContentCut, FolderCutCommand_Click));
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderCopy, MaterialIconKind.ContentCopy, FolderCopyCommand_Click));
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderPaste, MaterialIconKind.ContentPaste, FolderPasteCommand_Click));
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderDelete, MaterialIconKind.Delete, FolderDeleteCommand_Click));
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderRename, MaterialIconKind.PencilBox, FolderRenameCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderCut, MaterialIconKind.ContentCut, FolderCutCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderCopy, MaterialIconKind.ContentCopy, FolderCopyCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderPaste, MaterialIconKind.ContentPaste, FolderPasteCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderDelete, MaterialIconKind.Delete, FolderDeleteCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderRename, MaterialIconKind.PencilBox, FolderRenameCommand_Click));
             contextMenu.Items.Add(new Separator());
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectContextFolderShow, MaterialIconKind.Eye, FolderShowCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectContextFolderShow, MaterialIconKind.Eye, FolderShowCommand_Click));
             contextMenu.Items.Add(new Separator());
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.RemoveUnusedDiagram, MaterialIconKind.DeleteSweep, RemoveUnusedDiagramCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.RemoveUnusedDiagram, MaterialIconKind.DeleteSweep, RemoveUnusedDiagramCommand_Click));
             contextMenu.Items.Add(new Separator());
-            contextMenu.Items.Add(CreateFolderMenuItem(Resources.ProjectProperties, MaterialIconKind.Information, ProjectPropertiesCommand_Click));
+            contextMenu.Items.Add(CreateFolderMenuItem(Languages.Properties.Resources.ProjectProperties, MaterialIconKind.Information, ProjectPropertiesCommand_Click));
             grid.ContextMenu = contextMenu;
 
             var folderIcon = new MaterialIcon

@@ -68,10 +68,10 @@ public partial class ProjectView : UserControl
 
         var editBox = new EditBoxLibrary();
         // Two-way so a finished edit writes the new name back to the item.
-        editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("Name", BindingMode.TwoWay));
+        editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("Name") { Mode = BindingMode.TwoWay });
         // Two-way so editing can be started from the item and ended by the box, with both sides
         // kept in agreement.
-        editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditing", BindingMode.TwoWay));
+        editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditing") { Mode = BindingMode.TwoWay });
         editBox.Bind(EditBoxLibrary.IsBoldProperty, new Binding("IsMain"));
         editBox.Bind(EditBoxLibrary.IsNotInProjectProperty, new Binding("IsNotInProject"));
         editBox.Bind(EditBoxLibrary.ValueToolTipProperty, new Binding("Path"));

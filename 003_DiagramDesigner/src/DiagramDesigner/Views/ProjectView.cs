@@ -31,7 +31,7 @@ public partial class ProjectView : UserControl
 
         Resources.Add("BoolToFontWeightConverter", CreateBoolToFontWeightConverter());
 
-        DataTemplates.Add(new FuncTreeDataTemplate<ProjectFolderItem>((_, _) => CreateProjectFolderItemContent(), item => item.Items));
+        DataTemplates.Add(new FuncTreeDataTemplate<ProjectFolderItem>((_, _) => CreateProjectFolderItemContent(), item => item.Children));
         DataTemplates.Add(new FuncDataTemplate<ProjectFileItem>((_, _) => CreateProjectFileItemContent()));
         DataTemplates.Add(new FuncDataTemplate<ProjectLinkItem>((_, _) => CreateProjectLinkItemContent()));
         DataTemplates.Add(new FuncTreeDataTemplate<ReferencesFolder>((_, _) => CreateReferencesFolderContent(), item => item.Items));
@@ -68,8 +68,8 @@ public partial class ProjectView : UserControl
         {
             Setters =
             {
-                new Setter(TreeViewItem.IsExpandedProperty, new Binding("IsExpanded", BindingMode.TwoWay)),
-                new Setter(TreeViewItem.IsSelectedProperty, new Binding("IsSelected", BindingMode.TwoWay)),
+                new Setter(TreeViewItem.IsExpandedProperty, new Binding("IsExpanded") { Mode = BindingMode.TwoWay }),
+                new Setter(TreeViewItem.IsSelectedProperty, new Binding("IsSelected") { Mode = BindingMode.TwoWay }),
                 new Setter(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch),
                 new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch),
             }

@@ -17,6 +17,7 @@ using AvaloniaEdit;
 using Avalonia.Platform;
 using DiagramDesigner.ViewModels;
 using Language = Languages.Properties.Resources;
+using DiagramDesigner.Helpers;
 using DiagramDesigner.Services;
 using Avalonia;
 using Avalonia.VisualTree;

@@ -27,6 +27,7 @@ using Res = Languages.Properties.Resources;
 
 #pragma warning disable CS1998
 
+using DiagramDesigner.Converters;
 namespace DiagramDesigner.Windows;
 
 public partial class ManagerPackageWindow : Window

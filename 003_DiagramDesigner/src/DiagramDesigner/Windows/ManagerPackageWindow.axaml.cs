@@ -24,6 +24,7 @@ using System.Threading.Tasks;
 using System.Xml;
 using ToolboxDesigner.Core;
 
+using DiagramDesigner.Converters;
 namespace DiagramDesigner.Windows
 {
 	public partial class ManagerPackageWindow : Window
@@ -127,7 +128,7 @@ namespace DiagramDesigner.Windows
 				text_MyBlocksBackupPath.Text = Settings.Instance.MyBlocksBackupPath;
 				if (Settings.Instance.MyBlocksBackupPath.IsEmpty())
 				{
-					SetStatus(Resources.RecommendMyBlocksBackupEnable, Colors.Red);
+					SetStatus(Languages.Properties.Resources.RecommendMyBlocksBackupEnable, Colors.Red);
 				}
 			}
 			catch { }
@@ -305,7 +306,7 @@ namespace DiagramDesigner.Windows
 		{
 			if (category.ToolboxSettings.Caption.IsEmpty())
 			{
-				category.ToolboxSettings.Caption = Resources.MyBlocksCaption;
+				category.ToolboxSettings.Caption = Languages.Properties.Resources.MyBlocksCaption;
 			}
 			return category.ToolboxSettings.Caption;
 		}
@@ -379,7 +380,7 @@ namespace DiagramDesigner.Windows
 						string dn = Path.Combine(Path.GetDirectoryName(fileName), newName + Path.GetExtension(fileName));
 						if (File.Exists(dn))
 						{
-							await MessageBox.MessageError(this, Resources.FileExists);
+							await MessageBox.MessageError(this, Languages.Properties.Resources.FileExists);
 							return false;
 						}
 						File.Move(fileName, dn);
@@ -448,7 +449,7 @@ namespace DiagramDesigner.Windows
 				{
 					return;
 				}
-				ButtonResult result = await MessageBox.MessageQuestion(this, string.Format(Resources.MessageRemovePackage, category.ToolboxSettings.Caption));
+				ButtonResult result = await MessageBox.MessageQuestion(this, string.Format(Languages.Properties.Resources.MessageRemovePackage, category.ToolboxSettings.Caption));
 				if (result != ButtonResult.Yes)
 				{
 					return;
@@ -514,7 +515,7 @@ namespace DiagramDesigner.Windows
 					Patterns = new string[] { "*.xaml" },
 					MimeTypes = new string[] { "*/*" }
 				});
-				filetypes.Add(new FilePickerFileType(Resources.AllFiles)
+				filetypes.Add(new FilePickerFileType(Languages.Properties.Resources.AllFiles)
 				{
 					Patterns = new string[] { "*.*" },
 					MimeTypes = new string[] { "*/*" }
@@ -587,7 +588,7 @@ namespace DiagramDesigner.Windows
 				{
 					return;
 				}
-				ButtonResult result = await MessageBox.MessageQuestion(this, string.Format(Resources.MessageRemoveBlock, toolbox.ToolboxItemSettings.DisplayName));
+				ButtonResult result = await MessageBox.MessageQuestion(this, string.Format(Languages.Properties.Resources.MessageRemoveBlock, toolbox.ToolboxItemSettings.DisplayName));
 				if (result != ButtonResult.Yes)
 				{
 					return;
@@ -666,7 +667,7 @@ namespace DiagramDesigner.Windows
 					Patterns = new string[] { "*.xaml" },
 					MimeTypes = new string[] { "*/*" }
 				});
-				filetypes.Add(new FilePickerFileType(Resources.AllFiles)
+				filetypes.Add(new FilePickerFileType(Languages.Properties.Resources.AllFiles)
 				{
 					Patterns = new string[] { "*.*" },
 					MimeTypes = new string[] { "*/*" }
@@ -692,7 +693,7 @@ namespace DiagramDesigner.Windows
 				{
 					return;
 				}
-				ButtonResult result = await MessageBox.MessageQuestion(this, Resources.MessageImportBlockProject);
+				ButtonResult result = await MessageBox.MessageQuestion(this, Languages.Properties.Resources.MessageImportBlockProject);
 				if (result != ButtonResult.Yes)
 				{
 					return;
@@ -745,7 +746,7 @@ namespace DiagramDesigner.Windows
 		/// </summary>
 		private EditMyBlocks.XAML.ToolboxItemSettings ToToolbox(ToolboxItemSettings toolbox)
 		{
-			EditMyBlocks.XAML.ToolboxItemSettings s = Serializer.Deserialize<EditMyBlocks.XAML.ToolboxItemSettings>(toolbox.SaveXmlProcess());
+			EditMyBlocks.XAML.ToolboxItemSettings s = EditMyBlocks.Serializer.Deserialize<EditMyBlocks.XAML.ToolboxItemSettings>(toolbox.SaveXmlProcess());
 			XmlDocument document = new XmlDocument();
 			s.ToolboxItemSettingsCode = document.CreateCDataSection(toolbox.Code);
 			return s;
@@ -799,7 +800,7 @@ namespace DiagramDesigner.Windows
 			{
 				this.UseWaitCursor(true);
 				ClassOrkestrData.Processes.Clear();
-				SetStatus(Resources.Orkest_InfoGetPackages);
+				SetStatus(Languages.Properties.Resources.Orkest_InfoGetPackages);
 				await App.MainModel.cRemotePackages.LoadItems();
 				error = App.MainModel.cRemotePackages.LastError;
 				App.MainModel.cRemotePackages.CompareItems(false);

@@ -14,9 +14,9 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using PropertyModels.Extensions;
 using PropertyModels.ComponentModel;
-using Helpers;
 using Avalonia.Controls;
 using System.ComponentModel.DataAnnotations;
+using System.Data;
 using System.ServiceModel.Channels;
 using DiagramDesigner.Infrastructure;
 using System.ComponentModel;
@@ -194,7 +194,7 @@ namespace ToolboxDesigner.Core
             TranslateCategory(ref res);
 
             if (!string.IsNullOrEmpty(DefaultValue))
-                res.Attributes.Add(new WatermarkAttribute(DefaultValue));
+                res.Attributes.Add(new PropertyModels.ComponentModel.WatermarkAttribute(DefaultValue));
 
             res.Attributes.Add(new Avalonia.PropertyGrid.Attributes.RequiredAttribute(IsRequired));
             res.Attributes.Add(new PSVerifiedAttribute(IsPSVerified));
@@ -237,7 +237,7 @@ namespace ToolboxDesigner.Core
                 propertyAttributes.Category = Languages.Properties.Resources.CategoryErrorProcessing;
         }
 
-        public string CaptionName => Caption.IsEmpty() ? Name : Caption;
+        public string CaptionName => DiagramDesigner.Extensions.IsEmpty(Caption) ? Name : Caption;
     }
 
     [TypeConverter(typeof(SelectorTypeConverter))]

@@ -10,6 +10,7 @@ using DiagramDesigner.Functionality;
 using Material.Icons;
 using Material.Icons.Avalonia;
 using Strings = Languages.Properties.Resources;
+using DiagramDesigner.Converters;
 
 namespace ToolboxDesigner.Windows;
 

@@ -102,7 +102,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             if (Settings.Instance.ModeDebugRemote)
             {
-                App.MainModel.AddLogError(Resources.DebugRemoteIncorrectMode);
+                App.MainModel.AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
                 return;
             }
 
@@ -124,9 +124,9 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
             // Uses the remembered capture mode. Only the CV choice sends "CV". Default and any
             // other value send a null mode.
             string mode = null;
-            if (Settings.Instance.LastCaptureMode != Resources.CaptureDefault)
+            if (Settings.Instance.LastCaptureMode != Languages.Properties.Resources.CaptureDefault)
             {
-                if (Settings.Instance.LastCaptureMode == Resources.CaptureCV) mode = "CV";
+                if (Settings.Instance.LastCaptureMode == Languages.Properties.Resources.CaptureCV) mode = "CV";
             }
 
             // The main window is minimized before sending, so the capture target on screen is not
@@ -135,7 +135,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             TcpServerSelector.Instance.SendMessage(new DiagramDesigner.Models.Command
             {
-                CurrentRunMode = (int) CurrentRunMode.CR_VERIFY,
+                CurrentRunMode = (int) CurrentRunMode.CR_VERIFYSELECTOR,
                 BlockID = ID,
                 BlockInternalName = internalName,
                 BlockInternalType = internalType,
@@ -155,7 +155,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             if (Settings.Instance.ModeDebugRemote)
             {
-                App.MainModel.AddLogError(Resources.DebugRemoteIncorrectMode);
+                App.MainModel.AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
                 return;
             }
 
@@ -172,7 +172,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             // The CV mode is saved before sending, so the plain verify button repeats CV next
             // time. The label shows the saved value.
-            Settings.Instance.LastCaptureMode = Resources.CaptureCV;
+            Settings.Instance.LastCaptureMode = Languages.Properties.Resources.CaptureCV;
             Settings.Instance.Save();
             CaptureText.Text = Settings.Instance.LastCaptureMode;
 
@@ -180,7 +180,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             TcpServerSelector.Instance.SendMessage(new DiagramDesigner.Models.Command
             {
-                CurrentRunMode = (int) CurrentRunMode.CR_VERIFY,
+                CurrentRunMode = (int) CurrentRunMode.CR_VERIFYSELECTOR,
                 BlockID = ID,
                 BlockInternalName = internalName,
                 BlockInternalType = internalType,
@@ -200,7 +200,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             if (Settings.Instance.ModeDebugRemote)
             {
-                App.MainModel.AddLogError(Resources.DebugRemoteIncorrectMode);
+                App.MainModel.AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
                 return;
             }
 
@@ -215,7 +215,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
             }
 
             // Default capture is saved as the last mode and ignores AlternateMethod.
-            Settings.Instance.LastCaptureMode = Resources.CaptureDefault;
+            Settings.Instance.LastCaptureMode = Languages.Properties.Resources.CaptureDefault;
             Settings.Instance.Save();
             CaptureText.Text = Settings.Instance.LastCaptureMode;
 
@@ -223,7 +223,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
             var msg = new DiagramDesigner.Models.Command
             {
-                CurrentRunMode = (int) CurrentRunMode.CR_VERIFY,
+                CurrentRunMode = (int) CurrentRunMode.CR_VERIFYSELECTOR,
                 BlockID = ID,
                 BlockInternalName = internalName,
                 BlockInternalType = internalType,
@@ -245,7 +245,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
             // capture server. Remote debug mode is rejected first.
             if (Settings.Instance.ModeDebugRemote)
             {
-                App.MainModel.AddLogError(Resources.DebugRemoteIncorrectMode);
+                App.MainModel.AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
                 return;
             }
 
@@ -275,7 +275,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
         {
             if (Settings.Instance.ModeDebugRemote)
             {
-                App.MainModel.AddLogError(Resources.DebugRemoteIncorrectMode);
+                App.MainModel.AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
                 return;
             }
 
@@ -302,7 +302,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
         {
             if (Settings.Instance.ModeDebugRemote)
             {
-                App.MainModel.AddLogError(Resources.DebugRemoteIncorrectMode);
+                App.MainModel.AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
                 return;
             }
 

@@ -23,6 +23,9 @@ using Selector = ToolboxDesigner.Core.Selector;
 
 namespace ToolboxDesigner.Windows
 {
+    // PowerShell SDK brings a global namespace "Extensions"; this names the Designer's class
+    using Extensions = DiagramDesigner.Extensions;
+
     public partial class OldSelectorWindow : Window, IControlClosedWindow
     {
         #region Properties
@@ -258,7 +261,7 @@ namespace ToolboxDesigner.Windows
             // capture mode to the CV mode and persists it.
             if (selectedBlock.ToolboxItemSettings.InternalName.Contains("CV"))
             {
-                DiagramDesigner.Infrastructure.Settings.Instance.LastCaptureMode = Resources.CaptureCV;
+                DiagramDesigner.Infrastructure.Settings.Instance.LastCaptureMode = Languages.Properties.Resources.CaptureCV;
                 DiagramDesigner.Infrastructure.Settings.Instance.Save();
             }
 
@@ -268,7 +271,7 @@ namespace ToolboxDesigner.Windows
 
             if (DiagramDesigner.Extensions.IsEmpty(DiagramDesigner.Infrastructure.Settings.Instance.LastCaptureMode))
             {
-                DiagramDesigner.Infrastructure.Settings.Instance.LastCaptureMode = Resources.CaptureDefault;
+                DiagramDesigner.Infrastructure.Settings.Instance.LastCaptureMode = Languages.Properties.Resources.CaptureDefault;
             }
             CaptureText.Text = DiagramDesigner.Infrastructure.Settings.Instance.LastCaptureMode;
         }
