@@ -696,7 +696,7 @@ namespace ControlDataGrid
             }
             // The +1 counts the header row. For example, 50 rows in a 400 px view with 20 px rows
             // gives ceil(51 - 20) = 31.
-            int max = (int)Math.Ceiling(this.Rows.Count + 1d - ActualHeight() / HeightItem);
+            int max = (int)Math.Ceiling(this.Rows.Count + 1d - this.ActualHeight() / HeightItem);
             if (max < 0)
             {
                 max = 0;
@@ -1108,14 +1108,14 @@ namespace ControlDataGrid
                     }
                     string tempstr;
                     tempstr = $"{this[icol, i].Value}";
-                    tempstr = GetOneLineText(tempfont, tempstr, (int)ActualWidth(), gr);
+                    tempstr = GetOneLineText(tempfont, tempstr, (int)this.ActualWidth(), gr);
                     float tw = Extensions.MeasureString(tempstr, tempfont).Width + 30 + (this[icol, i].IsBold ? 20 : 0);
                     if (tw > tempwidth)
                     {
                         tempwidth = tw;
                     }
                 }
-                if (tempwidth > ActualWidth())
+                if (tempwidth > this.ActualWidth())
                 {
                     tempwidth = (int)this.ActualWidth();
                 }

@@ -7,6 +7,7 @@ using System.Text;
 using DiagramDesigner.Infrastructure;
 using IniParser;
 
+using Microsoft.Win32;
 namespace DiagramDesigner
 {
     public class ClassRobotHelpers

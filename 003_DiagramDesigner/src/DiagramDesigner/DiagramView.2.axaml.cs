@@ -33,7 +33,7 @@ public partial class DiagramView : UserControl
         Resources.AddDeferred("ClickToOpenToVisibilityConverter", CreateClickToOpenToVisibilityConverter);
         Resources.AddDeferred("GuidToImageConverter", CreateGuidToImageConverter);
         Resources.AddDeferred("RelativeMarginToMarginConverter", CreateRelativeMarginToMarginConverter);
-        Resources.AddDeferred("DesignerCanvasContextMenu", CreateDesignerCanvasContextMenu);
+        Resources.AddDeferred("DesignerCanvasContextMenu", CreateCanvasContextMenu);
         Resources.AddDeferred("DesignerItemContextMenu", CreateDesignerItemContextMenu);
         Resources.AddDeferred("ConnectionContextMenu", CreateConnectionContextMenu);
         Resources.AddDeferred("ConnectorDecoratorTemplate", CreateConnectorDecoratorTemplate);
@@ -43,7 +43,7 @@ public partial class DiagramView : UserControl
         {
             Setters =
             {
-                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<ToolTip>(BuildToolTipDescriptionTemplate))
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<ToolTip>((_, _) => BuildToolTipTemplate()))
             }
         });
 
@@ -51,7 +51,7 @@ public partial class DiagramView : UserControl
         {
             Setters =
             {
-                new Setter(ToolTip.TipProperty, new FuncTemplate<Control>(BuildDescriptionGridTip))
+                new Setter(ToolTip.TipProperty, new FuncTemplate<Control>(BuildDescriptionToolTip))
             }
         });
 
@@ -59,7 +59,7 @@ public partial class DiagramView : UserControl
         {
             Setters =
             {
-                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<DragThumb>(BuildDragThumbTemplate))
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<DragThumb>((_, _) => BuildTransparentRectangle()))
             }
         });
 
@@ -154,7 +154,7 @@ public partial class DiagramView : UserControl
         {
             Setters =
             {
-                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<Connection>(BuildConnectionTemplate))
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<Connection>((_, _) => BuildConnectionCanvas()))
             }
         });
 
@@ -166,7 +166,7 @@ public partial class DiagramView : UserControl
                 new Setter(MinHeightProperty, 10d),
                 new Setter(UseLayoutRoundingProperty, true),
                 new Setter(PaddingProperty, new Thickness(4)),
-                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<DescriptionItem>(BuildDescriptionItemTemplate))
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<DescriptionItem>((_, _) => BuildDescriptionTemplate()))
             }
         });
 
@@ -178,7 +178,7 @@ public partial class DiagramView : UserControl
                 new Setter(MinHeightProperty, 10d),
                 new Setter(UseLayoutRoundingProperty, true),
                 new Setter(PaddingProperty, new Thickness(4)),
-                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<DesignerItem>(BuildDesignerItemTemplate))
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<DesignerItem>((_, scope) => BuildDesignerItemTemplate(scope)))
             }
         });
 

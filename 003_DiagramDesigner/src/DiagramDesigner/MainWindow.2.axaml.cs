@@ -14,6 +14,20 @@ namespace DiagramDesigner
 {
     public partial class MainWindow : Window
     {
+        /// <summary>
+        /// The converters and the tab host theme the window's markup looks up; they are added
+        /// before the markup loads.
+        /// </summary>
+        private void AddResources()
+        {
+            Resources.AddDeferred("BoolToFontWeightConverter", CreateBoolToFontWeightConverter);
+            Resources.AddDeferred("SizeConverter", CreateSizeConverter);
+            Resources.AddDeferred("AddDollarTextConverter", CreateAddDollarTextConverter);
+            Resources.AddDeferred("RunModeToBoolConverter", CreateRunModeToBoolConverter);
+            Resources.AddDeferred("RunModeToInvBoolConverter", CreateRunModeToInvBoolConverter);
+            Resources.Add(typeof(TabControlEx), CreateTabControlExTheme());
+        }
+
         private static object CreateBoolToFontWeightConverter() => new BoolToFontWeightConverter();
 
         private static object CreateSizeConverter() => new SizeConverter();

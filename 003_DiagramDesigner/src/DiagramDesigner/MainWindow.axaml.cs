@@ -20,6 +20,7 @@ public partial class MainWindow : Window
 
     public MainWindow()
     {
+        AddResources();
         InitializeComponent();
         if (Design.IsDesignMode)
             return;

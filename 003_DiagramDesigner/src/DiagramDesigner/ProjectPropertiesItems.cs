@@ -34,6 +34,20 @@ namespace DiagramDesigner
     /// </summary>
     public class ParamItem : ProjectPropertiesItem
     {
+        /// <summary>
+        /// The global variable chosen in the grid: the parameter takes its name and type.
+        /// </summary>
+        public VariableItem Variable
+        {
+            get => null;
+            set
+            {
+                if (value == null) return;
+                Name = value.Name;
+                Type = value.Type;
+            }
+        }
+
         private string _description = "";
         public string Description
         {

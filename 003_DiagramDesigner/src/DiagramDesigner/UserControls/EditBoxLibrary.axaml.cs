@@ -96,6 +96,12 @@ public class EditBoxLibrary: UserControl
 		get => GetValue(IsBoldProperty);
 		set => SetValue(IsBoldProperty, value);
 	}
+
+	public bool IsHighlight
+	{
+		get => GetValue(IsHighlightProperty);
+		set => SetValue(IsHighlightProperty, value);
+	}
 	
 	public bool IsNotInProject
 	{

@@ -628,6 +628,33 @@ namespace DiagramDesigner.ViewModels
 			}
 		}
 
+		/// <summary>
+		/// Shows a file of the project in the project tree (its folders opened, the file selected).
+		/// </summary>
+		internal void SelectProjectItem(string fullName)
+		{
+			var fileItem = Project?.GetFileItem(fullName);
+			if (fileItem == null) return;
+			for (var folder = fileItem.Folder; folder != null; folder = folder.Folder)
+				folder.IsExpanded = true;
+			fileItem.IsSelected = true;
+		}
+
+		/// <summary>
+		/// Removes the listed files from the project (and from the disk) once the user agrees.
+		/// </summary>
+		internal async void RemoveFileItems(params string[] fileNames)
+		{
+			if (Project == null || fileNames.Length == 0) return;
+			if (await MessageBox.MessageQuestion(Languages.Properties.Resources.RemoveUnusedDiagramText4) != ButtonResult.Yes) return;
+			foreach (var fileName in fileNames)
+			{
+				var fileItem = Project.GetFileItem(fileName);
+				if (fileItem != null) Project.Instance.RemoveFileItem(fileItem, true);
+			}
+			Project.OnChangeInstance();
+		}
+
 		internal void RunDblClickCommand(string command)
 		{
 			try
@@ -650,11 +677,11 @@ namespace DiagramDesigner.ViewModels
 				{
 					// Navigation is posted to the UI thread at Render priority, so it runs after
 					// the current double-click handling has finished.
-					Dispatcher.UIThread.InvokeAsync(() => { GoToBlock(); }, DispatcherPriority.Render);
+					Dispatcher.UIThread.InvokeAsync(() => { ShowFindBlock(strarr[1]); }, DispatcherPriority.Render);
 				}
 				else if (strarr[0] == "GoDiagram")
 				{
-					Dispatcher.UIThread.InvokeAsync(() => { GoToDiagram(); }, DispatcherPriority.Render);
+					Dispatcher.UIThread.InvokeAsync(() => { ShowDiagram(strarr[1]); }, DispatcherPriority.Render);
 				}
 				else if (strarr[0] == "ShowFile")
 				{
@@ -672,7 +699,7 @@ namespace DiagramDesigner.ViewModels
 				}
 				else if (strarr[0] == "RemoveFileItems")
 				{
-					Dispatcher.UIThread.InvokeAsync(() => { RemoveFileItems(strarr[1]); }, DispatcherPriority.Render);
+					Dispatcher.UIThread.InvokeAsync(() => { RemoveFileItems(strarr[1..]); }, DispatcherPriority.Render);
 				}
 			}
 			catch

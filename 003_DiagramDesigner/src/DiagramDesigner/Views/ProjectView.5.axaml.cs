@@ -90,6 +90,31 @@ namespace DiagramDesigner.Views
         /// <summary>
         ///  Creates the two column grid of a tree item, tagged with the view's data context
         /// </summary>
+        /// <summary>
+        /// One reference of the project: its name, with delete and show in its menu.
+        /// </summary>
+        private Control BuildReferenceItem()
+        {
+            var grid = CreateItemGrid();
+
+            var contextMenu = new ContextMenu();
+            contextMenu.Items.Add(CreateMenuItem(Languages.Properties.Resources.ProjectContextFolderDelete, MaterialIconKind.Delete, ReferenceDeleteCommand_Click));
+            contextMenu.Items.Add(CreateMenuItem(Languages.Properties.Resources.ProjectContextFileShow, MaterialIconKind.Eye, ReferenceShowCommand_Click));
+            grid.ContextMenu = contextMenu;
+
+            var icon = new MaterialIcon
+            {
+                Width = 20,
+                Height = 20,
+                VerticalAlignment = VerticalAlignment.Center,
+                Kind = MaterialIconKind.Bookshelf
+            };
+            Grid.SetColumn(icon, 0);
+            grid.Children.Add(icon);
+            grid.Children.Add(CreateItemText());
+            return grid;
+        }
+
         private static Grid CreateItemGrid()
         {
             var grid = new Grid

@@ -29,13 +29,13 @@ public partial class ProjectView : UserControl
     {
         var nameScope = new NameScope();
 
-        Resources.Add("BoolToFontWeightConverter", CreateBoolToFontWeightConverter());
+        Resources.Add("BoolToFontWeightConverter", BuildFontWeightConverter());
 
-        DataTemplates.Add(new FuncTreeDataTemplate<ProjectFolderItem>((_, _) => CreateProjectFolderItemContent(), item => item.Children));
-        DataTemplates.Add(new FuncDataTemplate<ProjectFileItem>((_, _) => CreateProjectFileItemContent()));
-        DataTemplates.Add(new FuncDataTemplate<ProjectLinkItem>((_, _) => CreateProjectLinkItemContent()));
-        DataTemplates.Add(new FuncTreeDataTemplate<ReferencesFolder>((_, _) => CreateReferencesFolderContent(), item => item.Items));
-        DataTemplates.Add(new FuncDataTemplate<ReferencesItem>((_, _) => CreateReferencesItemContent()));
+        DataTemplates.Add(new FuncTreeDataTemplate<ProjectFolderItem>((_, _) => BuildFolderItem(), item => item.Children));
+        DataTemplates.Add(new FuncDataTemplate<ProjectFileItem>((_, _) => CreateProjectItemView()));
+        DataTemplates.Add(new FuncDataTemplate<ProjectLinkItem>((_, _) => BuildUrlLinkItem()));
+        DataTemplates.Add(new FuncTreeDataTemplate<ReferencesFolder>((_, _) => BuildReferencesItem(), item => item.Items));
+        DataTemplates.Add(new FuncDataTemplate<ReferencesItem>((_, _) => BuildReferenceItem()));
 
         var grid = new Grid();
         grid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));

@@ -16,6 +16,7 @@ namespace DiagramDesigner.Views
     {
         private const string TreeSolutionStructureName = "TreeSolutionStructure";
         private const string ToolBarButtonClass = "ToolBarIconMini";
+        private TreeView TreeSolutionStructure;
 
         /// <summary>
         /// The tree is registered in a new name scope so it can be found by
@@ -36,6 +37,7 @@ namespace DiagramDesigner.Views
                 Name = TreeSolutionStructureName,
                 SelectionMode = SelectionMode.Multiple
             };
+            TreeSolutionStructure = tree;
             Grid.SetRow(tree, 1);
             tree.Bind(ItemsControl.ItemsSourceProperty, new Binding("RootItems"));
             tree.DoubleTapped += TreeView_DoubleTapped;

@@ -2,6 +2,7 @@ using Avalonia.Controls;
 using Avalonia.Interactivity;
 using DiagramDesigner.Infrastructure;
 using static DiagramDesigner.Models.Globals;
+using DiagramDesigner.Models;
 using EditMyBlocks;
 using System;
 using System.ComponentModel;

@@ -119,41 +119,4 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
     public void ActivateWindow() => Activate();
 
-    /// <summary>
-    /// Looks up each named control through the name scope; a name absent from the markup leaves its
-    /// field null.
-    /// </summary>
-    public void InitializeComponent(bool loadXaml = true, bool attachDevTools = true)
-    {
-        if (loadXaml)
-            AvaloniaXamlLoader.Load(this);
-
-        oldselectorWindow = this.FindNameScope()?.Find<Window>("oldselectorWindow");
-        butAddRow = this.FindNameScope()?.Find<Button>("butAddRow");
-        butDeleteRow = this.FindNameScope()?.Find<Button>("butDeleteRow");
-        butPasteClipboard = this.FindNameScope()?.Find<Button>("butPasteClipboard");
-        butInsertWildcard = this.FindNameScope()?.Find<DropDownButton>("butInsertWildcard");
-        butInsertWildcardOneSymbol = this.FindNameScope()?.Find<Button>("butInsertWildcardOneSymbol");
-        butInsertWildcardSeveralSymbol = this.FindNameScope()?.Find<Button>("butInsertWildcardSeveralSymbol");
-        butInsertWildcardXPath = this.FindNameScope()?.Find<Button>("butInsertWildcardXPath");
-        butInsertWildcardRegex = this.FindNameScope()?.Find<Button>("butInsertWildcardRegex");
-        butInsertBind = this.FindNameScope()?.Find<Button>("butInsertBind");
-        Capture = this.FindNameScope()?.Find<SplitButton>("Capture");
-        CaptureText = this.FindNameScope()?.Find<TextBlock>("CaptureText");
-        CaptureDefault = this.FindNameScope()?.Find<Button>("CaptureDefault");
-        CaptureCV = this.FindNameScope()?.Find<Button>("CaptureCV");
-        CaptureBreak = this.FindNameScope()?.Find<Button>("CaptureBreak");
-        butOpenValvaRio = this.FindNameScope()?.Find<Button>("butOpenValvaRio");
-        butInsertVariable = this.FindNameScope()?.Find<DropDownButton>("butInsertVariable");
-        panelInsertVariable = this.FindNameScope()?.Find<StackPanel>("panelInsertVariable");
-        Verify = this.FindNameScope()?.Find<Button>("Verify");
-        Highlight = this.FindNameScope()?.Find<SplitButton>("Highlight");
-        HighlightPath = this.FindNameScope()?.Find<Button>("HighlightPath");
-        SelectorDataGrid = this.FindNameScope()?.Find<DataGrid>("SelectorDataGrid");
-        DeleteAll = this.FindNameScope()?.Find<Button>("DeleteAll");
-        SetVariableType = this.FindNameScope()?.Find<Button>("SetVariableType");
-        SetCursorType = this.FindNameScope()?.Find<Button>("SetCursorType");
-        Ok = this.FindNameScope()?.Find<Button>("Ok");
-        Cancel = this.FindNameScope()?.Find<Button>("Cancel");
-    }
 }

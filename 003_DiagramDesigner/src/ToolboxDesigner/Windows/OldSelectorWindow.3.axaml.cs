@@ -169,7 +169,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
         Capture = Named(new SplitButton { MinWidth = 80, Margin = new Thickness(6) }, "Capture");
         Grid.SetColumn(Capture, 0);
-        Capture.Click += Capture_Click;
+        Capture.Click += VerifyCapture_Click;
         Capture.Classes.Add("SplitButtonOver");
         CaptureText = Named(CreateLabel(Strings.CaptureDefault, VerticalAlignment.Center, 12), "CaptureText");
         Capture.Content = CreateIconPanel(MaterialIconKind.Application, CaptureText);
@@ -177,11 +177,11 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
         var capturePanel = CreateMenuPanel();
 
         CaptureDefault = Named(CreateMenuButton(CreateIconPanel(MaterialIconKind.Application, CreateLabel(Strings.CaptureDefault))), "CaptureDefault");
-        CaptureDefault.Click += CaptureDefault_Click;
+        CaptureDefault.Click += VerifyCaptureDefault_Click;
         capturePanel.Children.Add(CaptureDefault);
 
         CaptureCV = Named(CreateMenuButton(CreateIconPanel(MaterialIconKind.Application, CreateLabel(Strings.CaptureCV))), "CaptureCV");
-        CaptureCV.Click += CaptureCV_Click;
+        CaptureCV.Click += VerifyCaptureCV_Click;
         capturePanel.Children.Add(CaptureCV);
 
         Capture.Flyout = CreateFlyout(capturePanel);
@@ -239,7 +239,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
         Verify = Named(new Button { MinWidth = 80, Margin = new Thickness(5) }, "Verify");
         Grid.SetColumn(Verify, 5);
         Grid.SetRow(Verify, 1);
-        Verify.Click += Verify_Click;
+        Verify.Click += VerifySelector_Click;
         BindResource(Verify, TemplatedControl.BackgroundProperty, "WhiteBrush");
         Verify.Content = CreateIconPanel(MaterialIconKind.AccountCheck, CreateLabel(Strings.Verify));
         toolbarGrid.Children.Add(Verify);
@@ -248,12 +248,12 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
         Highlight = Named(new SplitButton { MinWidth = 80, Margin = new Thickness(6) }, "Highlight");
         Grid.SetColumn(Highlight, 6);
         Grid.SetRow(Highlight, 1);
-        Highlight.Click += Highlight_Click;
+        Highlight.Click += HighligthSelector_Click;
         Highlight.Classes.Add("SplitButtonOver");
         Highlight.Content = CreateIconPanel(MaterialIconKind.Eye, CreateLabel(Strings.Highlight, VerticalAlignment.Center, 12));
 
         HighlightPath = Named(CreateMenuButton(CreateIconPanel(MaterialIconKind.Eye, CreateLabel(Strings.HighlightPath))), "HighlightPath");
-        HighlightPath.Click += HighlightPath_Click;
+        HighlightPath.Click += HighligthSelectorFast_Click;
         Highlight.Flyout = CreateFlyout(HighlightPath);
         toolbarGrid.Children.Add(Highlight);
 
