@@ -207,6 +207,13 @@ namespace DiagramDesigner
 			}
 		}
 
+		/// <summary>
+		/// Icon of the console's watch (variables) button.
+		/// </summary>
+		public Bitmap ImgWatch => ImageHelper.LoadFromResource(new Uri(IsDarkTheme
+			? "avares://diagram-designer/Resources/Images/WatchDark.png"
+			: "avares://diagram-designer/Resources/Images/Watch.png"));
+
 		public Bitmap ImgMyBlocksEdit
 		{
 			get
