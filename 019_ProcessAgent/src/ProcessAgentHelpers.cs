@@ -19,10 +19,10 @@ using NamedPipeWrapper;
 using SherpaAXUI.Input;
 using SkiaSharp;
 using OCRModules;
-using OCRModules.Helpers;
 using Desktop.Robot;
 using ProcessAgent.AutomationHelpers;
 using ProcessAgent.Helpers;
+using AutomationElement = ProcessAgent.Automation.AutomationElement;
 
 namespace ProcessAgent
 {
