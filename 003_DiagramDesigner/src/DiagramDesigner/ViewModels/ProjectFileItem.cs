@@ -7,6 +7,7 @@ using DiagramDesigner.Views;
 using LightInject;
 using Languages.Properties;
 using System;
+using PSHelpers;
 using System.Collections.Specialized;
 using System.IO;
 
