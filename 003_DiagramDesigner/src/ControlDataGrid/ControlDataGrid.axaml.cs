@@ -4,6 +4,7 @@ using Avalonia.Controls.Primitives;
 using Avalonia.Input;
 using Avalonia.Media;
 using DiagramDesigner;
+using MainHelpers;
 using PropertyGrid;
 using SkiaSharp;
 using System;

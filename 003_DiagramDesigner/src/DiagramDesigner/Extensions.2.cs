@@ -32,18 +32,6 @@ namespace DiagramDesigner
         /// </summary>
         public static Avalonia.Media.Color ToColor(this SKColor color) => Avalonia.Media.Color.FromArgb(color.Alpha, color.Red, color.Green, color.Blue);
 
-        /// <summary>
-        /// The SkiaSharp bitmap as an Avalonia bitmap (through PNG).
-        /// </summary>
-        public static Avalonia.Media.Imaging.Bitmap ToAvaloniaImage(this SKBitmap bitmap)
-        {
-            if (bitmap == null) return null;
-            using var image = SKImage.FromBitmap(bitmap);
-            using var data = image.Encode(SKEncodedImageFormat.Png, 100);
-            using var stream = new System.IO.MemoryStream(data.ToArray());
-            return new Avalonia.Media.Imaging.Bitmap(stream);
-        }
-
         public static double GetDistance(this Point point, Point other) =>
             Math.Sqrt((point.X - other.X) * (point.X - other.X) + (point.Y - other.Y) * (point.Y - other.Y));
 

@@ -383,16 +383,6 @@ namespace DiagramDesigner {
             return true;
         }
 
-        public static string GetPath(this IStorageFolder storage) {
-            return System.Web.HttpUtility.UrlDecode(storage.Path.AbsolutePath)
-                .Replace('/', Path.DirectorySeparatorChar);
-        }
-
-        public static string GetPath(this IStorageFile storage) {
-            return System.Web.HttpUtility.UrlDecode(storage.Path.AbsolutePath)
-                .Replace('/', Path.DirectorySeparatorChar);
-        }
-
         public static string toString(this Point p) {
             try {
                 return p.X.ToString().Replace(",", ".") + "," + p.Y.ToString().Replace(",", ".");
