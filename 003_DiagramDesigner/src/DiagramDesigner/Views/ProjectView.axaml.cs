@@ -516,11 +516,5 @@ namespace DiagramDesigner.Views
 
 
 
-        public void InitializeComponent(bool loadXaml = true)
-        {
-            if (loadXaml)
-                AvaloniaXamlLoader.Load(this);
-            this.TreeProjectStructure = this.FindNameScope()?.Find<TreeView>("TreeProjectStructure");
-        }
     }
 }

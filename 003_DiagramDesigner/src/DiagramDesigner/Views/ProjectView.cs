@@ -43,6 +43,7 @@ public partial class ProjectView : UserControl
 
         var tree = new TreeView { Name = TreeName };
         nameScope.Register(TreeName, tree);
+        TreeProjectStructure = tree;
 
         var toolBar = new StackPanel { Orientation = Orientation.Horizontal };
         Grid.SetRow(toolBar, 0);

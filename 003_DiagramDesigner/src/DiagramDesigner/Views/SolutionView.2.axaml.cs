@@ -24,13 +24,16 @@ namespace DiagramDesigner.Views
         /// </summary>
         void InitializeComponent()
         {
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.SolutionRootItem), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.SolutionProjectItem), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.ProjectFolderItem), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ProjectFileItem) });
-            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ProjectLinkItem) });
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.ReferencesFolder), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ReferencesItem) });
+            Resources.Add("BoolToFontWeightConverter", CreateBoolToFontWeightConverter());
+            Resources.Add("ActiveProjectFontWeightConverter", CreateActiveProjectFontWeightConverter());
+            Resources.Add("ActiveProjectMatchConverter", CreateActiveProjectMatchConverter());
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.SolutionRootItem>((_, _) => BuildSolutionHeader(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.SolutionProjectItem>((_, _) => BuildProjectItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.ProjectFolderItem>((_, _) => BuildFolderItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncDataTemplate<ViewModels.ProjectFileItem>((_, _) => CreateProjectItem()));
+            DataTemplates.Add(new FuncDataTemplate<ViewModels.ProjectLinkItem>((_, _) => CreateProjectItem()));
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.ReferencesFolder>((_, _) => BuildReferencesItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncDataTemplate<ViewModels.ReferencesItem>((_, _) => BuildReferenceItem()));
 
             var tree = new TreeView
             {
