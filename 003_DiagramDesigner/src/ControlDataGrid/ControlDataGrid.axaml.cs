@@ -5,7 +5,6 @@ using Avalonia.Input;
 using Avalonia.Media;
 using DiagramDesigner;
 using MainHelpers;
-using PropertyGrid;
 using SkiaSharp;
 using System;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Avalonia.Controls;
 using DiagramDesigner;
-using PropertyGrid;
 using SkiaSharp;
 using System;
 using System.Collections.Generic;

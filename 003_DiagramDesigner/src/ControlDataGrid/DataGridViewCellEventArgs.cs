@@ -39,17 +39,20 @@ namespace ControlDataGrid
         public static List<ControlDataGrid.DataRow> LogRows { get; } = new List<ControlDataGrid.DataRow>();
         public static List<ControlDataGrid.DataRow> VariableRows { get; } = new List<ControlDataGrid.DataRow>();
     }
-}
 
-namespace PropertyGrid
-{
     /// <summary>
-    /// Horizontal placement of a column header's text.
+    /// The grid's column settings named as the grid calls them (PropertyGrid.ContentAlignment).
     /// </summary>
-    public enum ContentAlignment
+    public static class PropertyGrid
     {
-        MiddleLeft = 0,
-        MiddleCenter = 1,
-        MiddleRight = 2,
+        /// <summary>
+        /// Horizontal placement of a column header's text.
+        /// </summary>
+        public enum ContentAlignment
+        {
+            MiddleLeft = 0,
+            MiddleCenter = 1,
+            MiddleRight = 2,
+        }
     }
 }

@@ -95,8 +95,12 @@ namespace DiagramDesigner.Services
                     App.cLog?.Error(ex);
                 }
             }
+            // the texts are translated before the main model exists: the constants are read here then
+            App.cErrorConst ??= new ClassErrorConst();
             foreach (var toolbox in result)
             {
+                toolbox.Name = App.cErrorConst.Processed(toolbox.Name ?? "");
+                toolbox.Caption = App.cErrorConst.Processed(toolbox.Caption ?? "");
                 foreach (var item in toolbox.ItemsSettings.ToList())
                 {
                     var translated = item;

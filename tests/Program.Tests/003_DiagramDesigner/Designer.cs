@@ -1,0 +1,84 @@
+using Avalonia;
+using Avalonia.Markup.Xaml.MarkupExtensions;
+using Avalonia.Markup.Xaml.Styling;
+using Avalonia.Threading;
+using DiagramDesigner;
+using DiagramDesigner.ViewModels;
+using Material.Icons.Avalonia;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>
+/// The Designer started inside the headless test application: its styles and resources are added
+/// to the test application, its App sets up what it sets up at start (log, settings, theme, the
+/// block palette), then its main window opens as at start, with a new diagram.
+/// </summary>
+internal static class Designer
+{
+    private static bool started;
+    private static MainWindow window;
+
+    private static void Start()
+    {
+        if (started)
+            return;
+        started = true;
+        var current = Application.Current!;
+        var baseUri = new Uri("avares://diagram-designer/");
+        foreach (var source in new[]
+                 {
+                     "avares://Avalonia.Controls.DataGrid/Themes/Fluent.xaml",
+                     "avares://AvaloniaEdit/Themes/Fluent/AvaloniaEdit.xaml",
+                     "avares://diagram-designer/src/DiagramDesigner/Resources/BlockStyles.axaml",
+                 })
+        {
+            current.Styles.Add(new StyleInclude(baseUri) { Source = new Uri(source) });
+        }
+        current.Styles.Add(new MaterialIconStyles(null));
+        current.Resources.MergedDictionaries.Add(new ResourceInclude(baseUri)
+        {
+            Source = new Uri("avares://diagram-designer/src/DiagramDesigner/Resources/AppResources.axaml")
+        });
+        new App().Initialize();
+        App.ArgOpenFile = "";
+        App.ArgBlocksFile = "";
+    }
+
+    /// <summary>The main window (one for all tests, as the Designer has one).</summary>
+    public static MainWindow Window
+    {
+        get
+        {
+            if (window == null)
+            {
+                Start();
+                window = new MainWindow();
+                App.ThisMainWindow = window;
+                window.Show();
+                Run();
+            }
+            return window;
+        }
+    }
+
+    internal static HomeViewModel Model => (HomeViewModel)Window.DataContext!;
+
+    /// <summary>Runs the jobs queued on the UI thread (twice, for those queued by the first).</summary>
+    public static void Run()
+    {
+        Dispatcher.UIThread.RunJobs();
+        Dispatcher.UIThread.RunJobs();
+    }
+
+    /// <summary>The diagram of the selected tab.</summary>
+    internal static DiagramViewModel Diagram => Model.CurrentTabItem?.Content;
+
+    /// <summary>A new diagram in its own tab, selected.</summary>
+    internal static DiagramViewModel NewDiagram()
+    {
+        var _ = Window;
+        Model.NewDiagram();
+        Run();
+        return Diagram;
+    }
+}
