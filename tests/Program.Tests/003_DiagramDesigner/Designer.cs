@@ -17,6 +17,7 @@ internal static class Designer
 {
     private static bool started;
     private static MainWindow window;
+    private static Mutex instanceMutex;
 
     private static void Start()
     {
@@ -39,6 +40,13 @@ internal static class Designer
         {
             Source = new Uri("avares://diagram-designer/src/DiagramDesigner/Resources/AppResources.axaml")
         });
+        // The Designer's instance mutex is taken first, so this Designer starts as a second
+        // instance without its pipe server: the pipe stays free for the tests that stand in for
+        // the Designer on it (001's "add as block").
+        var hash = 23;
+        foreach (var c in Environment.UserName)
+            hash = hash * 31 + c;
+        instanceMutex = new Mutex(true, "DiagramDesigner" + hash, out _);
         new App().Initialize();
         App.ArgOpenFile = "";
         App.ArgBlocksFile = "";
