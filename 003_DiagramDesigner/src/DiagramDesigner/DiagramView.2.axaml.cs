@@ -134,7 +134,7 @@ public partial class DiagramView : UserControl
         {
             Setters =
             {
-                new Setter(Shape.FillProperty, new Binding("Stroke")),
+                new Setter(Shape.FillProperty, new Binding(nameof(Connection.StrokeBrush))),
                 new Setter(Shape.StretchProperty, Stretch.Fill),
                 new Setter(Avalonia.Controls.Shapes.Path.DataProperty, Geometry.Parse("M0,0 8,4 0,8 Z"))
             }
@@ -144,7 +144,7 @@ public partial class DiagramView : UserControl
         {
             Setters =
             {
-                new Setter(Shape.FillProperty, new Binding("Stroke")),
+                new Setter(Shape.FillProperty, new Binding(nameof(Connection.StrokeBrush))),
                 new Setter(Shape.StretchProperty, Stretch.Fill),
                 new Setter(Avalonia.Controls.Shapes.Path.DataProperty, Geometry.Parse("M-5,0 0,-5 5,0 0,5 Z"))
             }

@@ -48,7 +48,8 @@ public partial class DiagramView : UserControl
             Name = "PART_ContentPresenter",
             ContentTemplate = new FuncDataTemplate<ToolboxItemSettings>((_, _) => new DiagramShapeView()),
         };
-        content.Bind(ContentPresenter.ContentProperty, new Binding(nameof(DesignerItem.Content)));
+        // from the block itself: the presenter's own DataContext becomes its content
+        content.Bind(ContentPresenter.ContentProperty, new Binding(nameof(DesignerItem.Content)) { RelativeSource = new RelativeSource(RelativeSourceMode.TemplatedParent) });
         scope.Register(content.Name, content);
         root.Children.Add(content);
 

@@ -26,11 +26,11 @@ namespace DiagramDesigner
             connectionPath.Name = "PART_ConnectionPath";
             nameScope.Register("PART_ConnectionPath", connectionPath);
             connectionPath.StrokeThickness = 2;
-            connectionPath.Bind(Shape.StrokeProperty, new Binding("Stroke"));
+            connectionPath.Bind(Shape.StrokeProperty, new Binding(nameof(Connection.StrokeBrush)));
             connectionPath.Bind(Shape.StrokeDashArrayProperty, new Binding("StrokeDashArray"));
             connectionPath.StrokeLineCap = PenLineCap.Round;
             connectionPath.StrokeJoin = PenLineJoin.Round;
-            connectionPath.Bind(Path.DataProperty, new Binding("Data"));
+            connectionPath.Bind(Path.DataProperty, new Binding(nameof(Connection.PathGeometry)));
 
             var hitTestPath = new Path();
             canvas.Children.Add(hitTestPath);
@@ -41,23 +41,23 @@ namespace DiagramDesigner
             hitTestPath.StrokeLineCap = PenLineCap.Round;
             hitTestPath.StrokeJoin = PenLineJoin.Round;
             hitTestPath.Bind(Shape.StrokeDashArrayProperty, new Binding("StrokeDashArray"));
-            hitTestPath.Bind(Path.DataProperty, new Binding("Data"));
+            hitTestPath.Bind(Path.DataProperty, new Binding(nameof(Connection.PathGeometry)));
 
             var arrowControl = new LayoutTransformControl();
             canvas.Children.Add(arrowControl);
             arrowControl.Classes.Add("ArrowGridStyle");
-            arrowControl.Bind(Canvas.LeftProperty, new Binding("ArrowGridStyle.Width"));
-            arrowControl.Bind(Canvas.TopProperty, new Binding("ArrowGridStyle.Height"));
+            arrowControl.Bind(Canvas.LeftProperty, new Binding("AnchorPositionSink.X"));
+            arrowControl.Bind(Canvas.TopProperty, new Binding("AnchorPositionSink.Y"));
 
             var rotation = new RotateTransform();
-            rotation.Bind(RotateTransform.AngleProperty, new Binding("DataContext.Angle") { Source = arrowControl });
+            rotation.Bind(RotateTransform.AngleProperty, new Binding("DataContext.AnchorAngleSink") { Source = arrowControl });
             arrowControl.LayoutTransform = rotation;
 
             var sinkAnchorPath = new Path();
             arrowControl.Child = sinkAnchorPath;
             sinkAnchorPath.Name = "PART_SinkAnchorPath";
             nameScope.Register("PART_SinkAnchorPath", sinkAnchorPath);
-            sinkAnchorPath.Bind(ConnectionArrowClasses.ClassesProperty, new Binding("SinkClasses"));
+            sinkAnchorPath.Bind(ConnectionArrowClasses.ClassesProperty, new Binding(nameof(Connection.SinkArrowSymbol)));
 
             return canvas;
         }

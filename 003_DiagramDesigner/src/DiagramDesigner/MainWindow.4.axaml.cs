@@ -18,7 +18,8 @@ namespace DiagramDesigner
                 HorizontalAlignment = HorizontalAlignment.Center,
                 HorizontalContentAlignment = HorizontalAlignment.Center,
             };
-            checkBox.Bind(ToggleButton.IsCheckedProperty, new Binding("IsEnabled"));
+            checkBox.Bind(ToggleButton.IsCheckedProperty, new Binding(nameof(Models.DiagramProperty.IsGlobal)));
+            ToolTip.SetTip(checkBox, Languages.Properties.Resources.IsGlobalTooltip);
             // The border brush follows the "GrayBrush9" resource as an observable, so a theme or
             // resource change updates the border without rebuilding the cell.
             checkBox.Bind(TemplatedControl.BorderBrushProperty, checkBox.GetResourceObservable("GrayBrush9"));
@@ -74,7 +75,7 @@ namespace DiagramDesigner
             // ItemsSource comes from the shared Settings instance, not the row's data context, so
             // every row offers the same choices; the selection below still binds to the row's
             // Type.
-            comboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("VariableTypes") { Source = Settings.Instance });
+            comboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding(nameof(Settings.PropertyTypes)) { Source = Settings.Instance });
             comboBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("Type"));
             return comboBox;
         }

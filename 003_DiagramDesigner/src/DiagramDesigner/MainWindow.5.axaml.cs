@@ -19,6 +19,7 @@ namespace DiagramDesigner
     {
         /// <summary>
         /// Builds the value cell whose editor is chosen by the style class of the property type.
+        /// The editors write the variable's default value (its value when a run starts).
         /// </summary>
         private ContentControl CreateVariableCellContent()
         {
@@ -27,7 +28,7 @@ namespace DiagramDesigner
             // below pick the editor. When the property type changes, the matching style and the
             // editor change with it.
             cell.Bind(DiagramPropertyTypeClasses.ClassesProperty,
-                new Binding("PropertyTypeClasses") { Mode = BindingMode.OneWay });
+                new Binding(nameof(Models.DiagramProperty.Type)) { Mode = BindingMode.OneWay });
 
             // All six styles sit on the same cell and select only by class. If a row carries more
             // than one of these classes, the style added later wins, so the order of these lines
@@ -60,7 +61,7 @@ namespace DiagramDesigner
             };
             // Two-way binding writes the typed text back to Value, and the binding converts it to
             // the value's type.
-            textBox.Bind(TextBox.TextProperty, new Binding("Value") { Mode = BindingMode.TwoWay });
+            textBox.Bind(TextBox.TextProperty, new Binding(nameof(Models.DiagramProperty.DefaultValue)) { Mode = BindingMode.TwoWay });
             // A dynamic resource, so the border follows theme changes without rebuilding the cell.
             textBox.Bind(TemplatedControl.BorderBrushProperty, new DynamicResourceExtension("GrayBrush9"));
             return textBox;
@@ -74,7 +75,7 @@ namespace DiagramDesigner
                 HorizontalAlignment = HorizontalAlignment.Stretch,
                 HorizontalContentAlignment = HorizontalAlignment.Center
             };
-            checkBox.Bind(ToggleButton.IsCheckedProperty, new Binding("Value") { Mode = BindingMode.TwoWay });
+            checkBox.Bind(ToggleButton.IsCheckedProperty, new Binding(nameof(Models.DiagramProperty.BoolDefaultValue)) { Mode = BindingMode.TwoWay });
             return checkBox;
         }
 
@@ -93,7 +94,7 @@ namespace DiagramDesigner
             };
             Grid.SetColumn(textBox, 0);
             textBox.Bind(TemplatedControl.BorderBrushProperty, new DynamicResourceExtension("GrayBrush9"));
-            textBox.Bind(TextBox.TextProperty, new Binding("Value") { Mode = BindingMode.TwoWay });
+            textBox.Bind(TextBox.TextProperty, new Binding(nameof(Models.DiagramProperty.TextDefaultValue)) { Mode = BindingMode.TwoWay });
             grid.Children.Add(textBox);
 
             var editButton = new Button

@@ -22,6 +22,7 @@ public partial class MainWindow : Window
     {
         AddResources();
         InitializeComponent();
+        BuildDiagramDataGridColumns();
         if (Design.IsDesignMode)
             return;
         try

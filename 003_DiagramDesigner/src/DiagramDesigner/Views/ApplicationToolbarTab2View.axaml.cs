@@ -17,5 +17,7 @@ public partial class ApplicationToolbarTab2View : UserControl
         // Loads the markup whose root element is a UserControl whose background uses the
         // WhiteBrush dynamic resource.
         InitializeComponent();
+        if (!Avalonia.Controls.Design.IsDesignMode)
+            DataContext = App.MainModel;
     }
 }
