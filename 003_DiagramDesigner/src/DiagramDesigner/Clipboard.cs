@@ -11,8 +11,8 @@ namespace DiagramDesigner
     public class Clipboard
     {
         /// <summary>
-        /// Returns null when there is no desktop main window and no single-view root TopLevel, for
-        /// example before the main window exists.
+        /// Returns null when there is no desktop main window, no single-view root TopLevel and no
+        /// Designer main window, for example before the main window exists.
         /// </summary>
         public static IClipboard Get()
         {
@@ -27,7 +27,9 @@ namespace DiagramDesigner
                 if (singleViewPlatform.MainView is not null && TopLevel.GetTopLevel(singleViewPlatform.MainView) is TopLevel topLevel)
                     return topLevel.Clipboard;
             }
-            return null;
+            // without an application lifetime (the Designer hosted by another application): the
+            // clipboard of its main window
+            return App.ThisMainWindow?.Clipboard;
         }
         internal static async Task SetTextAsync(string v)
         {

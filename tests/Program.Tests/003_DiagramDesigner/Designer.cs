@@ -1,4 +1,5 @@
 using Avalonia;
+using Avalonia.Headless;
 using Avalonia.Markup.Xaml.MarkupExtensions;
 using Avalonia.Markup.Xaml.Styling;
 using Avalonia.Threading;
@@ -52,22 +53,25 @@ internal static class Designer
         App.ArgBlocksFile = "";
     }
 
-    /// <summary>The main window (one for all tests, as the Designer has one).</summary>
-    public static MainWindow Window
+    /// <summary>
+    /// A new main window as at start, with its new diagram (each test opens its own: input reaches
+    /// only the windows shown in the running test). It becomes the Designer's main window.
+    /// </summary>
+    public static MainWindow Open()
     {
-        get
-        {
-            if (window == null)
-            {
-                Start();
-                window = new MainWindow();
-                App.ThisMainWindow = window;
-                window.Show();
-                Run();
-            }
-            return window;
-        }
+        Start();
+        App.DesignersTabControl = null;
+        App.ItemPropertyGrid = null;
+        window = new MainWindow { Width = 1400, Height = 900 };
+        App.ThisMainWindow = window;
+        window.Show();
+        window.Activate();
+        Run();
+        return window;
     }
+
+    /// <summary>The main window the running test opened.</summary>
+    public static MainWindow Window => window ?? Open();
 
     internal static HomeViewModel Model => (HomeViewModel)Window.DataContext!;
 
@@ -75,6 +79,8 @@ internal static class Designer
     public static void Run()
     {
         Dispatcher.UIThread.RunJobs();
+        AvaloniaHeadlessPlatform.ForceRenderTimerTick();
+        window?.UpdateLayout();
         Dispatcher.UIThread.RunJobs();
     }
 
@@ -84,7 +90,7 @@ internal static class Designer
     /// <summary>A new diagram in its own tab, selected.</summary>
     internal static DiagramViewModel NewDiagram()
     {
-        var _ = Window;
+        Open();
         Model.NewDiagram();
         Run();
         return Diagram;

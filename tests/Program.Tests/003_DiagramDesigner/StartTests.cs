@@ -7,6 +7,7 @@ using Xunit;
 namespace Program.Tests.DiagramDesigner;
 
 /// <summary>The Designer's start: its block palette and the main window with a new diagram.</summary>
+[Collection("Designer")]
 public class StartTests
 {
     [AvaloniaFact]
@@ -26,7 +27,7 @@ public class StartTests
     [AvaloniaFact]
     public void Main_window_opens_with_a_new_diagram_holding_the_start_block()
     {
-        var window = Designer.Window;
+        var window = Designer.Open();
         Assert.True(window.IsVisible);
         Assert.NotNull(App.MainModel);
         var diagram = Designer.Diagram;

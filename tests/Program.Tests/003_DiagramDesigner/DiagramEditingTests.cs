@@ -1,0 +1,116 @@
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
+using DiagramDesigner.Functionality;
+using DiagramDesigner.ViewModels;
+using Xunit;
+using PropertyGrid = Avalonia.PropertyGrid.Controls.PropertyGrid;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>
+/// Editing a diagram in the Designer's window: blocks from the palette, connections, block
+/// properties, the clipboard and the history, through the controls a user works.
+/// </summary>
+[Collection("Designer")]
+public class DiagramEditingTests
+{
+    internal static ToolboxItem PaletteBlock(string internalName)
+    {
+        var window = Designer.Window;
+        foreach (var group in window.GetVisualDescendants().OfType<Expander>().Where(e => e.Classes.Contains("Toolbox") && !e.IsExpanded).ToList())
+            group.IsExpanded = true;
+        Designer.Run();
+        return window.GetVisualDescendants().OfType<ToolboxItem>()
+            .First(i => ((ToolboxDesigner.Core.ToolboxItemSettings)i.Content).InternalName == internalName);
+    }
+
+    internal static DesignerItem Block(DiagramViewModel diagram, string internalName) =>
+        diagram.Blocks.First(b => b.ToolboxItemSettings.InternalName == internalName);
+
+    internal static Connector ConnectorOf(DesignerItem block, string name) =>
+        block.GetVisualDescendants().OfType<Connector>().First(c => c.Name == name);
+
+    internal static Connection[] Connections(DiagramViewModel diagram) =>
+        diagram.DesignerCanvas.Children.OfType<Connection>().ToArray();
+
+    internal static Button Ribbon(string name) => Ui.Named<Button>(Designer.Window, name);
+
+    [AvaloniaFact]
+    public void Double_click_in_the_palette_adds_the_block_and_a_connector_drag_connects_it()
+    {
+        var diagram = Designer.NewDiagram();
+
+        Ui.DoubleClick(PaletteBlock("Assign"));
+
+        Assert.Equal(2, diagram.Blocks.Count());
+        var start = Block(diagram, "Start");
+        var assign = Block(diagram, "Assign");
+        Assert.True(diagram.IsChanged);
+
+        Ui.Drag(ConnectorOf(start, "Next"), ConnectorOf(assign, "In"));
+
+        var connection = Assert.Single(Connections(diagram));
+        Assert.Same(start, connection.Source.ParentDesignerItem);
+        Assert.Same(assign, connection.Sink.ParentDesignerItem);
+        Assert.Equal("In", connection.Sink.Name);
+    }
+
+    [AvaloniaFact]
+    public void Property_grid_edits_the_selected_blocks_properties()
+    {
+        var diagram = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var assign = Block(diagram, "Assign");
+
+        Ui.Click(assign);
+        Assert.Same(assign, diagram.DesignerCanvas.SelectedItem);
+        var grid = Designer.Window.FindControl<PropertyGrid>("ItemPropertyGrid")!;
+        var boxes = grid.GetVisualDescendants().OfType<TextBox>().Where(t => t.IsEffectivelyVisible).ToList();
+        Assert.True(boxes.Count >= 2);
+        Ui.Type(boxes[0], "$total");
+        Ui.Type(boxes[1], "2 + 3");
+
+        var settings = assign.ToolboxItemSettings;
+        settings.Update();
+        Assert.Equal("$total", settings.Properties.First(p => p.Name == "Variable").Value);
+        Assert.Equal("2 + 3", settings.Properties.First(p => p.Name == "Value").Value);
+        // the block as the diagram stores it for the robot agent
+        Assert.Contains("2 + 3", settings.SaveXmlProcess());
+    }
+
+    [AvaloniaFact]
+    public void Ribbon_undo_redo_copy_paste_and_delete_work_on_the_selected_blocks()
+    {
+        var diagram = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("WriteLog"));
+        Assert.Equal(2, diagram.Blocks.Count());
+
+        Ui.Click(Ribbon("butUndo"));
+        Assert.Single(diagram.Blocks);
+        Ui.Click(Ribbon("butRedo"));
+        Assert.Equal(2, diagram.Blocks.Count());
+
+        var log = Block(diagram, "WriteLog");
+        Ui.Click(log);
+        Ui.Click(Ribbon("butCopy"));
+        Ui.Click(Ribbon("butPaste"));
+        Assert.Equal(3, diagram.Blocks.Count());
+        var copies = diagram.Blocks.Where(b => b.ToolboxItemSettings.InternalName == "WriteLog").ToList();
+        Assert.Equal(2, copies.Count);
+        Assert.NotEqual(copies[0].ID, copies[1].ID);
+
+        // the pasted block is the selected one: delete takes it away again
+        var pasted = diagram.DesignerCanvas.SelectedItem;
+        Assert.NotNull(pasted);
+        Assert.NotSame(log, pasted);
+        Ui.Click(Ribbon("butDelete"));
+        Assert.Equal(2, diagram.Blocks.Count());
+        Assert.Contains(log, diagram.Blocks);
+
+        // the start block can't be deleted
+        Ui.Click(Block(diagram, "Start"));
+        Ui.Click(Ribbon("butDelete"));
+        Assert.Contains(diagram.Blocks, b => b.ToolboxItemSettings.InternalName == "Start");
+    }
+}

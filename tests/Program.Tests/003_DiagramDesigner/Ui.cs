@@ -1,0 +1,64 @@
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Headless;
+using Avalonia.Input;
+using Avalonia.VisualTree;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>Mouse and keyboard on the Designer's windows, as a user works them.</summary>
+internal static class Ui
+{
+    public static Point Center(Visual c, TopLevel top) =>
+        c.TranslatePoint(new Point(c.Bounds.Width / 2, c.Bounds.Height / 2), top)!.Value;
+
+    private static TopLevel Top(Visual c) => TopLevel.GetTopLevel(c)!;
+
+    public static void Click(Visual c)
+    {
+        var top = Top(c);
+        var p = Center(c, top);
+        top.MouseDown(p, MouseButton.Left);
+        top.MouseUp(p, MouseButton.Left);
+        Designer.Run();
+    }
+
+    public static void DoubleClick(Visual c)
+    {
+        var top = Top(c);
+        var p = Center(c, top);
+        top.MouseDown(p, MouseButton.Left);
+        top.MouseUp(p, MouseButton.Left);
+        top.MouseDown(p, MouseButton.Left);
+        top.MouseUp(p, MouseButton.Left);
+        Designer.Run();
+    }
+
+    /// <summary>Presses on one control, moves to the other and lets go there.</summary>
+    public static void Drag(Visual from, Visual to)
+    {
+        var top = Top(from);
+        var a = Center(from, top);
+        var b = Center(to, top);
+        top.MouseDown(a, MouseButton.Left);
+        top.MouseMove(new Point((a.X + b.X) / 2, (a.Y + b.Y) / 2), RawInputModifiers.LeftMouseButton);
+        top.MouseMove(b, RawInputModifiers.LeftMouseButton);
+        top.MouseUp(b, MouseButton.Left);
+        Designer.Run();
+    }
+
+    /// <summary>Replaces the text of a box by typing, then leaves the box with Tab.</summary>
+    public static void Type(TextBox box, string text)
+    {
+        var top = Top(box);
+        box.Focus();
+        box.SelectAll();
+        Designer.Run();
+        top.KeyTextInput(text);
+        top.KeyPress(Key.Tab, RawInputModifiers.None, PhysicalKey.Tab, "\t");
+        Designer.Run();
+    }
+
+    public static T Named<T>(Visual root, string name) where T : Control =>
+        root.GetVisualDescendants().OfType<T>().First(c => c.Name == name);
+}
