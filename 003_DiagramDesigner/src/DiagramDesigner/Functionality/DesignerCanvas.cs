@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using System.Xml.Linq;
 using Avalonia;
+using Avalonia.VisualTree;
 using Avalonia.Controls;
 using Avalonia.Controls.Shapes;
 using Avalonia.Input;
@@ -315,7 +316,12 @@ namespace DiagramDesigner.Functionality
         public Connector GetConnector(Guid id, string name)
         {
             var item = Children.OfType<DesignerItem>().FirstOrDefault(d => d.ID == id);
-            return item?.GetConnector(name);
+            // a block whose template is not applied yet has no connectors to look up (its
+            // connections are made when it is)
+            if (item?.FindName("PART_ConnectorDecorator") is not ContentControl decorator ||
+                !decorator.GetVisualDescendants().OfType<Connector>().Any())
+                return null;
+            return item.GetConnector(name);
         }
 
         /// <summary>

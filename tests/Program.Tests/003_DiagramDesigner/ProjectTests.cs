@@ -1,0 +1,106 @@
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
+using DiagramDesigner;
+using Xunit;
+using static Program.Tests.DiagramDesigner.DiagramEditingTests;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>
+/// Projects and solutions: a new solution through the create-project window, a diagram edited
+/// and saved into it, and the project opened again.
+/// </summary>
+[Collection("Designer")]
+public class ProjectTests
+{
+    private static string NewFolder()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "designer-tests-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        return folder;
+    }
+
+    /// <summary>Runs the UI jobs until the condition holds (work queued behind dialogs and saves).</summary>
+    internal static void RunUntil(Func<bool> done, int rounds = 100)
+    {
+        for (var i = 0; i < rounds && !done(); i++)
+        {
+            Designer.Run();
+            Thread.Sleep(20);
+        }
+    }
+
+    /// <summary>
+    /// "Create solution" on the ribbon, then the create-project window: name, location, Create.
+    /// </summary>
+    internal static string CreateSolution(string folder, string name)
+    {
+        var window = Designer.Open();
+        Ui.Click(Ribbon("butNewSolution"));
+        CreateProjectWindow dialog = null;
+        RunUntil(() => (dialog = window.OwnedWindows.OfType<CreateProjectWindow>().FirstOrDefault()) != null);
+        Assert.NotNull(dialog);
+        Ui.Type(Ui.Named<TextBox>(dialog, "text_projectname"), name);
+        // what the folder button's picker gives: the folder becomes the first location
+        var location = Ui.Named<ComboBox>(dialog, "text_location");
+        location.Items.Insert(0, folder);
+        location.SelectedIndex = 0;
+        Designer.Run();
+        Ui.Click(Ui.Named<Button>(dialog, "but_ok"));
+        var project = Directory.Exists(folder)
+            ? Path.Combine(folder, name, name + ".sherpa")
+            : "";
+        RunUntil(() => File.Exists(project) && Designer.Model.TabItemList.Any(t => t.Content?.FileItem != null));
+        return project;
+    }
+
+    [AvaloniaFact]
+    public void New_solution_creates_the_project_and_its_diagram_on_disk()
+    {
+        var folder = NewFolder();
+        var project = CreateSolution(folder, "Demo");
+
+        Assert.True(File.Exists(project), project);
+        Assert.True(File.Exists(Path.ChangeExtension(project, "sherpax")));
+        var diagrams = Directory.GetFiles(Path.GetDirectoryName(project)!, "*.process");
+        var diagram = Assert.Single(diagrams);
+        Assert.Contains("Start", File.ReadAllText(diagram));
+        Assert.Equal(project, Designer.Model.Project.ProjectFile.FullName);
+    }
+
+    [AvaloniaFact]
+    public void Diagram_saved_in_the_project_opens_again_with_its_blocks_and_connection()
+    {
+        var folder = NewFolder();
+        var project = CreateSolution(folder, "Saved");
+        var diagram = Designer.Diagram;
+        Assert.NotNull(diagram.FileItem);
+        var file = diagram.ThisPath.FullName;
+
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var start = Block(diagram, "Start");
+        var assign = Block(diagram, "Assign");
+        Ui.Drag(ConnectorOf(start, "Next"), ConnectorOf(assign, "In"));
+        Assert.True(diagram.IsChanged);
+
+        Ui.Click(Ribbon("butSave"));
+        RunUntil(() => !diagram.IsChanged);
+        Assert.False(diagram.IsChanged);
+        var text = File.ReadAllText(file);
+        Assert.Contains("Assign", text);
+        Assert.Contains("<Connection>", text);
+
+        // a new window, as at the next start, opens the project from its file
+        Designer.Open();
+        Designer.Model.OpenFromFileName(project);
+        RunUntil(() => Designer.Model.TabItemList.Any(t => t.Content?.ThisPath?.FullName == file));
+        var tab = Designer.Model.TabItemList.First(t => t.Content?.ThisPath?.FullName == file);
+        var reopened = tab.Content;
+        RunUntil(() => reopened.Blocks.Count() == 2 && Connections(reopened).Length == 1);
+        Assert.Equal(2, reopened.Blocks.Count());
+        var connection = Assert.Single(Connections(reopened));
+        Assert.Equal("Start", connection.Source.ParentDesignerItem.ToolboxItemSettings.InternalName);
+        Assert.Equal("Assign", connection.Sink.ParentDesignerItem.ToolboxItemSettings.InternalName);
+    }
+}
