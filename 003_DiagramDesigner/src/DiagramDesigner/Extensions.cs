@@ -7,17 +7,10 @@ using Avalonia.Platform.Storage;
 using Avalonia.PropertyGrid.Services;
 using Avalonia.VisualTree;
 using DiagramDesigner.Functionality;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
-using DiagramDesigner.Styles;
-using DiagramDesigner.Utils;
+using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.ViewModels;
-using DiagramUtils;
-using DiagramUtils.Models;
-using EPPlus.Converts;
-using PowerShellHost.Client.Infrastructure;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +26,7 @@ using Path = System.IO.Path;
 using Point = Avalonia.Point;
 
 namespace DiagramDesigner {
-    public static class Extensions {
+    public static partial class Extensions {
         public static bool IsEmpty(this string str) {
             if (str == null)
                 return true;
@@ -203,7 +196,7 @@ namespace DiagramDesigner {
             return ( reference.GetVisualChildren() ).ElementAt(childIndex);
         }
 
-        public static T FindChild<T>(this Visual parent, string childName)
+        public static T FindChild<T>(this Visual parent, string childName = null)
             where T : Visual {
             if (parent == null)
                 return null;
@@ -390,16 +383,6 @@ namespace DiagramDesigner {
             return true;
         }
 
-        public static string GetPath(this IStorageFolder storage) {
-            return System.Web.HttpUtility.UrlDecode(storage.Path.AbsolutePath)
-                .Replace('/', Path.DirectorySeparatorChar);
-        }
-
-        public static string GetPath(this IStorageFile storage) {
-            return System.Web.HttpUtility.UrlDecode(storage.Path.AbsolutePath)
-                .Replace('/', Path.DirectorySeparatorChar);
-        }
-
         public static string toString(this Point p) {
             try {
                 return p.X.ToString().Replace(",", ".") + "," + p.Y.ToString().Replace(",", ".");
@@ -462,7 +445,7 @@ namespace DiagramDesigner {
             return r.Width <= 0;
         }
 
-        public static void GetConnectors(Visual parent, List<Connector> connectors) {
+        public static void GetConnectors(this Visual parent, List<Connector> connectors) {
             int childrenCount = parent.GetChildrenCount();
             for (int i = 0; i < childrenCount; i++) {
                 var child = parent.GetChild(i);

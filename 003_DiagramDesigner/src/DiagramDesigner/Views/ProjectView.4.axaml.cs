@@ -6,14 +6,10 @@ using Avalonia.Interactivity;
 using Avalonia.Layout;
 using Avalonia.Markup.Xaml;
 using Avalonia.Media.Immutable;
-using DiagramDesigner.Handlers;
-using DiagramDesigner.Helpers;
-using DiagramDesigner.SerialLib;
 using DiagramDesigner.UserControls;
 using DiagramDesigner.ViewModels;
 using Material.Icons;
 using Material.Icons.Avalonia;
-using Shared.Helpers;
 using System;
 
 namespace DiagramDesigner.Views;
@@ -72,10 +68,10 @@ public partial class ProjectView : UserControl
 
         var editBox = new EditBoxLibrary();
         // Two-way so a finished edit writes the new name back to the item.
-        editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("Name", BindingMode.TwoWay));
+        editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("Name") { Mode = BindingMode.TwoWay });
         // Two-way so editing can be started from the item and ended by the box, with both sides
         // kept in agreement.
-        editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditing", BindingMode.TwoWay));
+        editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditing") { Mode = BindingMode.TwoWay });
         editBox.Bind(EditBoxLibrary.IsBoldProperty, new Binding("IsMain"));
         editBox.Bind(EditBoxLibrary.IsNotInProjectProperty, new Binding("IsNotInProject"));
         editBox.Bind(EditBoxLibrary.ValueToolTipProperty, new Binding("Path"));

@@ -29,13 +29,13 @@ public partial class ProjectView : UserControl
     {
         var nameScope = new NameScope();
 
-        Resources.Add("BoolToFontWeightConverter", CreateBoolToFontWeightConverter());
+        Resources.Add("BoolToFontWeightConverter", BuildFontWeightConverter());
 
-        DataTemplates.Add(new FuncTreeDataTemplate<ProjectFolderItem>((_, _) => CreateProjectFolderItemContent(), item => item.Items));
-        DataTemplates.Add(new FuncDataTemplate<ProjectFileItem>((_, _) => CreateProjectFileItemContent()));
-        DataTemplates.Add(new FuncDataTemplate<ProjectLinkItem>((_, _) => CreateProjectLinkItemContent()));
-        DataTemplates.Add(new FuncTreeDataTemplate<ReferencesFolder>((_, _) => CreateReferencesFolderContent(), item => item.Items));
-        DataTemplates.Add(new FuncDataTemplate<ReferencesItem>((_, _) => CreateReferencesItemContent()));
+        DataTemplates.Add(new FuncTreeDataTemplate<ProjectFolderItem>((_, _) => BuildFolderItem(), item => item.Children));
+        DataTemplates.Add(new FuncDataTemplate<ProjectFileItem>((_, _) => CreateProjectItemView()));
+        DataTemplates.Add(new FuncDataTemplate<ProjectLinkItem>((_, _) => BuildUrlLinkItem()));
+        DataTemplates.Add(new FuncTreeDataTemplate<ReferencesFolder>((_, _) => BuildReferencesItem(), item => item.Items));
+        DataTemplates.Add(new FuncDataTemplate<ReferencesItem>((_, _) => BuildReferenceItem()));
 
         var grid = new Grid();
         grid.RowDefinitions.Add(new RowDefinition(GridLength.Auto));
@@ -43,6 +43,7 @@ public partial class ProjectView : UserControl
 
         var tree = new TreeView { Name = TreeName };
         nameScope.Register(TreeName, tree);
+        TreeProjectStructure = tree;
 
         var toolBar = new StackPanel { Orientation = Orientation.Horizontal };
         Grid.SetRow(toolBar, 0);
@@ -68,8 +69,8 @@ public partial class ProjectView : UserControl
         {
             Setters =
             {
-                new Setter(TreeViewItem.IsExpandedProperty, new Binding("IsExpanded", BindingMode.TwoWay)),
-                new Setter(TreeViewItem.IsSelectedProperty, new Binding("IsSelected", BindingMode.TwoWay)),
+                new Setter(TreeViewItem.IsExpandedProperty, new Binding("IsExpanded") { Mode = BindingMode.TwoWay }),
+                new Setter(TreeViewItem.IsSelectedProperty, new Binding("IsSelected") { Mode = BindingMode.TwoWay }),
                 new Setter(Layoutable.VerticalAlignmentProperty, VerticalAlignment.Stretch),
                 new Setter(Layoutable.HorizontalAlignmentProperty, HorizontalAlignment.Stretch),
             }
