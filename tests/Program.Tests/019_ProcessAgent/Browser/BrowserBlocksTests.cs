@@ -172,4 +172,35 @@ public class BrowserBlocksTests : IDisposable
         Block("DragAndDrop", tab, Css("#from"), b => b.Selector2 = Css("#to"));
         Assert.Equal(site.Root + "/drag|||dropped on to", Block("GetUrlTab", tab, new BlockSelector()).Result);
     }
+
+    [Fact]
+    public void Robot_OpensThePageAndReadsItThroughItsBlocks()
+    {
+        // The blocks as a robot's PowerShell hands them to the agent (__Block), the tab that
+        // LaunchBrowser gives passed on to the next block.
+        static string Xml(BaseUIBlock block)
+        {
+            var xml = Serializer.Xml.Serialize(block);
+            return xml.Substring(xml.IndexOf("<block"));
+        }
+        var launch = Xml(new BaseUIBlock { InternalName = "LaunchBrowser", InternalType = "Chrome", URL = site.Root + "/form", AppWaitStart = true, AppWaitStartTime = 20 });
+        var read = Xml(new BaseUIBlock { InternalName = "GetUIText", InternalType = "Chrome", Selector = Css("#head"), UITextType = "Text" });
+        int open = read.IndexOf('>') + 1;
+        var code = "function MyBrowser{{{block_id}}} {\n"
+            + $" $launch = [xml](__Block '{launch}');\n"
+            + $" $text = [xml](__Block ('{read.Substring(0, open)}<ProcessID>' + (__Xml $launch.PSResult.Result) + '</ProcessID>{read.Substring(open)}'));\n"
+            + " __Info \"{{{block_id}}}\" \"Log\" $text.PSResult.Result;\n return \"{{{connectorBottom}}}\";\n}";
+        var dir = Directory.CreateTempSubdirectory("robots").FullName;
+        try
+        {
+            var robot = TestRobot.Build(dir, "browser", "1.25", TestRobot.Start(), new TestRobot.Block("MyBrowser", "Browser", code), TestRobot.End());
+            agent.RunPastTheGate(robot, RunModeEnum.CR_RUN);
+            Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<info") && m.Contains("<InternalValue>Order"), 60000));
+            Assert.True(agent.WaitRunEnded(10000));
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
 }
