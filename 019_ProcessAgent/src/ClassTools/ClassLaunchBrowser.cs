@@ -56,8 +56,9 @@ namespace ProcessAgent.ClassTools
             var args = $"--user-data-dir=\"{profile}\" --load-extension=\"{extension}\" --silent-debugger-extension-api --no-first-run ";
             if (string.IsNullOrEmpty(Environment.GetEnvironmentVariable("DISPLAY")) && string.IsNullOrEmpty(Environment.GetEnvironmentVariable("WAYLAND_DISPLAY")))
                 args += "--headless --disable-gpu --disable-background-networking --disable-component-update --disable-sync --log-level=3 ";
+            // As root chromium runs only without its sandbox (--test-type keeps the warning bar away).
             if (Environment.UserName == "root")
-                args += "--no-sandbox ";
+                args += "--no-sandbox --test-type ";
             return args;
         }
 

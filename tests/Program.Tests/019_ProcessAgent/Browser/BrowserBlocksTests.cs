@@ -27,7 +27,7 @@ public class BrowserBlocksTests : IDisposable
     {
         Run(new BaseUIBlock { InternalName = "CloseInternet", InternalType = "Chrome", FullClose = true });
         foreach (var p in Helpers.SystemInformation.GetProcessesByName("Google Chrome"))
-            try { p.Kill(true); } catch { }
+            try { p.Kill(true); p.WaitForExit(10000); } catch { }
         ChromeDriver.Reset();
         site.Dispose();
     }
