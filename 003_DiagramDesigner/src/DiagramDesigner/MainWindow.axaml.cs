@@ -20,7 +20,9 @@ public partial class MainWindow : Window
 
     public MainWindow()
     {
+        AddResources();
         InitializeComponent();
+        BuildDiagramDataGridColumns();
         if (Design.IsDesignMode)
             return;
         try

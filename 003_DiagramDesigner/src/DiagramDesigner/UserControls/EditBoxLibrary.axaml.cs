@@ -96,6 +96,12 @@ public class EditBoxLibrary: UserControl
 		get => GetValue(IsBoldProperty);
 		set => SetValue(IsBoldProperty, value);
 	}
+
+	public bool IsHighlight
+	{
+		get => GetValue(IsHighlightProperty);
+		set => SetValue(IsHighlightProperty, value);
+	}
 	
 	public bool IsNotInProject
 	{
@@ -128,7 +134,7 @@ public class EditBoxLibrary: UserControl
         catch { }
 	}
 
-    private void TextBox_GotFocus(object? sender, GotFocusEventArgs e)
+    private void TextBox_GotFocus(object? sender, FocusChangedEventArgs e)
     {
         if (IsEditing == false) return;
     }

@@ -9,7 +9,7 @@ using System.Threading.Tasks;
 using DiagramDesigner.Functionality;
 using Helpers;
 using Newtonsoft.Json;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using System.ServiceModel;
 using ToolboxDesigner.Core;
 using System.Windows;
@@ -25,10 +25,6 @@ using Avalonia.Threading;
 using static ToolboxDesigner.Core.ToolboxItemSettings;
 using System.Net.Http;
 using Avalonia.Controls.Platform;
-using DiagramDesigner.Editors.TypeEditors;
-using ToolboxDesigner.Core.ClassGenerator.InputOutput;
-using WorkflowForge;
-using DiagramDesigner.Functionality.Workflow;
 using System.Linq;
 using Avalonia.Threading;
 namespace DiagramDesigner.ViewModels;
@@ -361,7 +357,7 @@ internal partial class HomeViewModel : MVVM_Framework.ViewModelBase
         }
     }
 
-    internal async void CloseTabItem(TabItem item, bool isCloseAllButThis, bool isCloseAll)
+    internal async void CloseTabItem(TabItem item, bool isCloseAllButThis, bool isCloseAll = false)
     {
         try {
             if (isCloseAll)

@@ -9,8 +9,6 @@ using Avalonia.VisualTree;
 using AvaloniaEdit.CodeCompletion;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.ViewModels;
-using ICSharpCode.AvalonEdit.AddIn;
-using ICSharpCode.SharpDevelop.Editor;
 using Languages.Properties;
 using System;
 using System.Collections;
@@ -21,6 +19,7 @@ using System.Linq;
 using System.Management.Automation;
 using System.Management.Automation.Language;
 using System.Timers;
+using Timer = System.Timers.Timer;
 
 namespace DiagramDesigner.Views
 {
@@ -108,7 +107,7 @@ namespace DiagramDesigner.Views
 
                 // Registers the marker service in the document's service container so that it can
                 // be found through ITextMarkerService.
-                var services = (System.ComponentModel.Design.IServiceContainer)ExpressionText.Document.ServiceProvider.GetService(typeof(System.ComponentModel.Design.IServiceContainer));
+                var services = (System.ComponentModel.Design.IServiceContainer)((IServiceProvider)ExpressionText.Document).GetService(typeof(System.ComponentModel.Design.IServiceContainer));
                 if (services != null)
                 {
                     services.AddService(typeof(ITextMarkerService), textMarkerService);
@@ -668,11 +667,11 @@ namespace DiagramDesigner.Views
 
                 var Options = new Avalonia.Platform.Storage.FilePickerOpenOptions
                 {
-                    Title = Resources.Open,
+                    Title = Languages.Properties.Resources.Open,
                     AllowMultiple = false,
                     SuggestedStartLocation = Settings.Instance.PreviousDirectory.ToStorage(),
                     FileTypeFilter = new Avalonia.Platform.Storage.FilePickerFileType[]{
-                            new Avalonia.Platform.Storage.FilePickerFileType(Resources.AllFiles + " (*.*)")
+                            new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.AllFiles + " (*.*)")
                             {
                                 // A single filter that accepts any file.
                                 Patterns = new string[]{ "*.*" },
@@ -781,7 +780,7 @@ namespace DiagramDesigner.Views
                 }
                 // With that project flag, the "show all variables" item reloads the quick-insert
                 // variables instead of inserting its own name.
-                if (App.MainModel.IsProjectVersion100 && el.Name == Resources.ShowAllVariables)
+                if (App.MainModel.IsProjectVersion100 && el.Name == Languages.Properties.Resources.ShowAllVariables)
                 {
                     Avalonia.Threading.Dispatcher.UIThread.InvokeAsync(() =>
                     {

@@ -14,24 +14,14 @@ using System.Runtime.Serialization;
 using System.Xml.Serialization;
 using PropertyModels.Extensions;
 using PropertyModels.ComponentModel;
-using PropertyModels.Collections;
-using Helpers;
-using PropertyModels.ComponentModel.ChangeObservable;
-using PropertyModels.ComponentModel.DataAnnotations;
 using Avalonia.Controls;
-using PropertyModels.ComponentModel.DataSource;
-using ToolboxDesigner.Infrastructure;
 using System.ComponentModel.DataAnnotations;
+using System.Data;
 using System.ServiceModel.Channels;
 using DiagramDesigner.Infrastructure;
 using System.ComponentModel;
 using Avalonia.Data;
-using DynamicData;
-using LorlaLioTestApp;
-using Avalonia.PropertyGrid.Model;
-using LorlaLioTestApp.Helpers;
 using System.Runtime.InteropServices.JavaScript;
-using Localization;
 
 namespace ToolboxDesigner.Core
 {
@@ -204,7 +194,7 @@ namespace ToolboxDesigner.Core
             TranslateCategory(ref res);
 
             if (!string.IsNullOrEmpty(DefaultValue))
-                res.Attributes.Add(new WatermarkAttribute(DefaultValue));
+                res.Attributes.Add(new PropertyModels.ComponentModel.WatermarkAttribute(DefaultValue));
 
             res.Attributes.Add(new Avalonia.PropertyGrid.Attributes.RequiredAttribute(IsRequired));
             res.Attributes.Add(new PSVerifiedAttribute(IsPSVerified));
@@ -247,7 +237,7 @@ namespace ToolboxDesigner.Core
                 propertyAttributes.Category = Languages.Properties.Resources.CategoryErrorProcessing;
         }
 
-        public string CaptionName => Caption.IsEmpty() ? Name : Caption;
+        public string CaptionName => DiagramDesigner.Extensions.IsEmpty(Caption) ? Name : Caption;
     }
 
     [TypeConverter(typeof(SelectorTypeConverter))]
