@@ -8,7 +8,10 @@ using System.Linq.Expressions;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using System.Text.RegularExpressions;
-using static ValvaRio.ControlHighlightElement;
+using ProcessAgent.ClassTools;
+using ProcessAgent.Helpers;
+using static ProcessAgent.Helpers.ControlHighlightElement;
+using AutomationHelpers = ProcessAgent.AutomationHelpers;
 using Process = System.Diagnostics.Process;
 
 namespace ValvaRio
@@ -46,8 +49,9 @@ namespace ValvaRio
             try
             {
                 cHighlightElement?.Dispose();
-                App.ShowTextOverlay.Close();
-                App.StopMouHook();
+                ProcessAgent.App.ShowTextOverlay.Close();
+                ProcessAgent.App.StopMouHook();
+                ProcessAgent.App.StopKeyHook();
             }
             catch
             {
@@ -61,12 +65,14 @@ namespace ValvaRio
                 // Ends any earlier session first, so hooks and handlers are never attached twice.
                 Stop();
 
-                App.StartMouHook();
-                App.ShowTextOverlay.Show(Properties.Resources.HighlightCtrl);
+                ProcessAgent.App.StartMouHook();
+                ProcessAgent.App.StartKeyHook();
+                ProcessAgent.App.ShowTextOverlay.Show(Properties.Resources.HighlightCtrl);
 
                 cHighlightElement = new ControlHighlightElement();
+                cHighlightElement.Initialize(new ClassBase { CurrentProcessId = CurrentProcessId, IsInternet = IsInternet, IsDesktop = IsDesktop, IsPanel = IsPanel });
                 // The desktop stands in as the selection until the user picks a control.
-                _currentSelectedElement = App.cWork.UIAutomation.GetDesktop();
+                _currentSelectedElement = ProcessAgent.App.cWork.UIAutomation.GetDesktop();
 
                 cHighlightElement.Start(OnSuccess, OnCancel, HighlightType.Basic, AutomationHelpers.FindElementEnum.None);
             }
@@ -117,7 +123,7 @@ namespace ValvaRio
                 findBlock.Selector = selector;
                 findBlock.CanUsedFast = true;
 
-                AutomationElement element = App.helpers.FindElement(findBlock, AutomationHelpers.FindElementEnum.FindElement);
+                AutomationElement element = ProcessAgent.App.helpers.FindElement(findBlock, AutomationHelpers.FindElementEnum.None);
 
                 if (element != null)
                 {

@@ -1,6 +1,8 @@
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Controls.Templates;
 using Avalonia.Input;
+using Avalonia.Input.Platform;
 using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using Avalonia.Threading;
@@ -20,8 +22,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using static System.Net.Mime.MediaTypeNames;
-using ClassSystem = ProcessAgent.ClassSystem;
-using Serializer = ProcessAgent.Serializer;
+using ClassSystem = Helpers.ClassSystem;
 using TreeNode = ValvaRio.TreeNode;
 
 namespace ValvaRio
@@ -72,6 +73,7 @@ namespace ValvaRio
 		public MainWindow()
 		{
 			InitializeComponent();
+			((DataGridTemplateColumn)list_selector.Columns[2]).CellTemplate = new FuncDataTemplate<SelectorItem>((_, _) => BuildValueTemplate());
 
 			if (Avalonia.Controls.Design.IsDesignMode)
 			{
@@ -116,7 +118,7 @@ namespace ValvaRio
 				Structures.Clear();
 				try
 				{
-					ClassNativeElement.FindElementFlag = FindElementEnum.USE_CacheRequest;
+					ClassNativeElement.FindElementFlag = FindElementEnum.None;
 					var rootElement = ProcessAgent.App.cWork.UIAutomation.GetDesktop();
 					var rootNode = GetTreeNode(rootElement);
 					if (rootNode == null)
@@ -183,7 +185,7 @@ namespace ValvaRio
 		{
 			ShowHideForm(false);
 
-			ClassNativeElement.FindElementFlag = FindElementEnum.NONE;
+			ClassNativeElement.FindElementFlag = FindElementEnum.None;
 			FillTree();
 		}
 		private void OnCaptureCancel()
@@ -268,7 +270,7 @@ namespace ValvaRio
 		{
 			try
 			{
-				ClassNativeElement.FindElementFlag = FindElementEnum.USE_CacheRequest;
+				ClassNativeElement.FindElementFlag = FindElementEnum.None;
 				var elements = new Stack<AutomationElement>();
 				AutomationElement element = Program.cWork.SelectedElement;
 				while (element != null)
@@ -299,7 +301,7 @@ namespace ValvaRio
 		{
 			try
 			{					
-		        TreeViewItem? selectedContainer = (TreeViewItem?)tree_structures.ItemContainerGenerator.Index.ContainerFromItem(tree_structures.SelectedItem);
+		        TreeViewItem? selectedContainer = (TreeViewItem?)tree_structures.TreeContainerFromItem(tree_structures.SelectedItem);
 				selectedContainer.IsExpanded = true;
 			}
 			catch
@@ -717,7 +719,7 @@ namespace ValvaRio
 		{
 			await Task.Run(() =>
 			{
-				GoSelector(value64);
+				return WaitAvrhtmlTimeOut(value64);
 			});
 		}
 		private void GoSelector(string value64)
@@ -726,7 +728,7 @@ namespace ValvaRio
 			{
 				ShowMainForm();
 				ShowHideWaitCursor(true);
-				ClassNativeElement.FindElementFlag = FindElementEnum.NONE;
+				ClassNativeElement.FindElementFlag = FindElementEnum.None;
 
 				// The payload is Base64 text of a serialized BlockSelector, the same shape that
 				// the send action builds with the "SetSelector|||" prefix.
@@ -821,6 +823,13 @@ namespace ValvaRio
 				}
 				var name = item.Name;
 				var value = item.Value;
+				// The attribute is written to the property of the same name on the selected row.
+				if (list_selector.SelectedItem is not SelectorItem row)
+				{
+					return;
+				}
+				SetPropValue(row.Tag, name, value);
+				UpdateListSelectorItem(row.Tag);
 			}
 			catch
 			{
@@ -887,20 +896,20 @@ namespace ValvaRio
 
 				// The hint is shown on at most the first three exports. The stored counter goes 3,
 				// 2, 1, 0, the last showing adds the closing text, and at 0 no box appears.
-				var CountExportSelectorText = Program.cSetting.Setting.GetInt32("CountExportSelectorText", 3);
+				var CountExportSelectorText = Program.cSetting.GetInt32("CountExportSelectorText", 3);
 				if (CountExportSelectorText > 0)
 				{
 					CountExportSelectorText--;
-					var txt = Resources.ExportSelectorText;
+					var txt = Properties.Resources.ExportSelectorText;
 					if (CountExportSelectorText == 0)
 					{
-						txt = $"{txt}{Environment.NewLine}{Environment.NewLine}{Resources.CountExportSelectorText}";
+						txt = $"{txt}{Environment.NewLine}{Environment.NewLine}{Properties.Resources.CountExportSelectorText}";
 					}
 					await MessageBox.MessageInformation(this, txt, "ValvaRio");
 
 					// The counter is saved only after the message box closes, so an exception
 					// before this point leaves the count unchanged.
-					Program.cSetting.Setting.SetInt32("CountExportSelectorText", CountExportSelectorText);
+					Program.cSetting.SetInt32("CountExportSelectorText", CountExportSelectorText);
 				}
 			}
 			catch
@@ -1069,7 +1078,7 @@ namespace ValvaRio
 					return;
 				}
 				if (await MessageBox.MessageQuestion(this,
-					   Resources.ResetSelectorText, "ValvaRio") != MsBox.Avalonia.Enums.ButtonResult.Yes) return;
+					   Properties.Resources.ResetSelectorText, "ValvaRio") != MsBox.Avalonia.Enums.ButtonResult.Yes) return;
 				// Dropping all cached data makes FillData rebuild both the attributes and the
 				// selector from the live element.
 				element.ValvaRioData = null;
@@ -1157,7 +1166,7 @@ namespace ValvaRio
 					return;
 				}
 				if (await MessageBox.MessageQuestion(this,
-					   Resources.DeleteRowText, "ValvaRio") != MsBox.Avalonia.Enums.ButtonResult.Yes) return;
+					   Properties.Resources.DeleteRowText, "ValvaRio") != MsBox.Avalonia.Enums.ButtonResult.Yes) return;
 
 				element.ValvaRioData.Selector.RemoveElement(block);
 

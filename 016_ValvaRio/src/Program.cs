@@ -24,7 +24,7 @@ namespace ValvaRio
         public static int UserSID = 0;
         static Mutex m_instance = null;
         public static string m_appName = null;
-        public static ClassSetting cSetting = null;
+        public static Helpers.ClassSetting cSetting = null;
         public static ClassWork cWork = null;
         public static MainWindow fMain = null;
         public static float Scale = (float)1;
@@ -53,8 +53,8 @@ namespace ValvaRio
             // Order matters: the agent is initialised before the settings load, and the language
             // is set before any window is created so resources pick up the culture.
             ProcessAgent.App.MainValvaRio();
-            cSetting = new ClassSetting();
-            Error myError = cSetting.LoadRobotSetting();
+            cSetting = new Helpers.ClassSetting();
+            MainHelpers.Error myError = cSetting.LoadRobotSetting();
             // If the settings fail to load, the app logs to InnerLog and quits without showing any
             // UI.
             if (myError.YesError)

@@ -13,7 +13,6 @@ public sealed class XWindowElement : IAutomationElement
         _display = display;
         Window = window;
         ParentElement = parent;
-        Index = index;
     }
 
     public nint Window { get; }
@@ -21,7 +20,8 @@ public sealed class XWindowElement : IAutomationElement
     private bool IsRoot => ParentElement == null;
 
     public uint NativeHandle => (uint)Window;
-    public int Index { get; }
+    /// <summary>The place among its parent's viewable windows now (it changes as windows are raised).</summary>
+    public int Index => IsRoot ? 0 : Math.Max(0, XWindows.ViewableChildren(_display, ParentElement.Window).IndexOf(Window));
     public AXRole Role => IsRoot ? AXRole.Desktop : AXRole.Window;
     public string RoleName => Role.ToAXRoleName();
     public string Subrole => string.Empty;

@@ -1,0 +1,265 @@
+using System.Collections.Concurrent;
+using Avalonia.Controls;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
+using Avalonia.Headless;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input.Platform;
+using Helpers;
+using NamedPipeWrapper;
+using ProcessAgent;
+using Program.Tests.Desktop;
+using Xunit;
+using static Program.Tests.Explorer.ExplorerUser;
+
+namespace Program.Tests.Explorer;
+
+/// <summary>
+/// The element explorer's jobs, done on its window as a user does them, on windows of another
+/// program on the X display.
+/// </summary>
+[Collection("valvario")]
+public class ExplorerTests
+{
+    [Fact]
+    public void Start_FromBin_ItsWindowIsOnTheDesktopAndTheDesignerReachesItsPipe()
+    {
+        var explorer = XDisplay.Start("valvario");
+        try
+        {
+            var desktop = App.cWork.MacAutomation;
+            Assert.True(Pump(() => desktop.GetDesktopElement().Children.Any(w => w.ProcessId == explorer.Id && w.Name.StartsWith("ValvaRio v")), 30000),
+                "the explorer's window did not appear");
+            var client = new NamedPipeClient<string>("ValvaRio" + SystemInformation.GetUserSessionId(), ".");
+            client.Start();
+            Assert.True(client.WaitForConnection(10000), "the explorer's pipe did not answer");
+            client.Stop();
+        }
+        finally
+        {
+            XDisplay.Stop(explorer);
+        }
+    }
+
+    [AvaloniaFact]
+    public async Task Tree_ShowsTheDesktopsWindows_APickedOneShowsItsAttributesToCopy()
+    {
+        using var target = new TargetWindow("explorer target", 300, 300);
+        var window = Open();
+        var node = Node(window, "explorer target");
+        Assert.NotNull(node);
+
+        ClickNode(window, node);
+        Assert.Equal("300;300;240;120", window.Attributes.Single(a => a.Name == "BoundingRectangle").Value);
+        var name = window.Attributes.Single(a => a.Name == "Name");
+        Assert.Equal("explorer target", name.Value);
+
+        window.FindControl<DataGrid>("property_attributes").SelectedItem = name;
+        Click(window, "tool_attributes_copy");
+        Assert.Equal("explorer target", await window.Clipboard.TryGetTextAsync());
+        Click(window, "tool_attributes_copyascss");
+        Assert.Equal("[Name='explorer target']", await window.Clipboard.TryGetTextAsync());
+        window.Close();
+    }
+
+    [AvaloniaFact]
+    public void Capture_CtrlOverAWindowPicksIt_EscEndsTheCapture()
+    {
+        using var target = new TargetWindow("capture me", 300, 300);
+        var window = Open();
+        var tree = window.FindControl<TreeView>("tree_structures");
+        var mac = App.cWork.MacAutomation;
+
+        // Esc ends a capture: a later Ctrl over the window picks nothing.
+        ClickNode(window, window.Structures[0]);
+        Click(window, "tool_structures_Capture");
+        Thread.Sleep(300);
+        Press(0x35);
+        Thread.Sleep(300);
+        mac.MouseMove(400, 350);
+        Thread.Sleep(200);
+        Press(0x3B);
+        Assert.False(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "capture me (Window)", 2000));
+
+        Click(window, "tool_structures_Capture");
+        Thread.Sleep(300);
+        mac.MouseMove(410, 360);
+        Thread.Sleep(200);
+        mac.MouseMove(420, 370);
+        Thread.Sleep(200);
+        Press(0x3B);
+        Assert.True(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "capture me (Window)"), "Ctrl did not pick the window");
+        Assert.Equal("300;300;240;120", window.Attributes.Single(a => a.Name == "BoundingRectangle").Value);
+        window.Close();
+    }
+
+    /// <summary>A key pressed and let go as a user does (macOS key code).</summary>
+    private static void Press(ushort key)
+    {
+        App.cWork.MacAutomation.KeyDown(key);
+        Thread.Sleep(150);
+        App.cWork.MacAutomation.KeyUp(key);
+        Thread.Sleep(150);
+    }
+
+    [AvaloniaFact]
+    public void Selector_IsBuiltForThePickedElement_ItsRowsAreAddedMovedClonedAndDeleted()
+    {
+        using var target = new TargetWindow("selector target", 300, 300);
+        var window = Open();
+        var rows = window.Selectors;
+        var list = window.FindControl<DataGrid>("list_selector");
+        ClickNode(window, Node(window, "selector target"));
+        Click(window, "tool_selector_collect");
+
+        Assert.Equal(new[] { "Process", "UIElement" }, rows.Select(r => r.Name));
+        // the process and what tells the window from the others on the desktop
+        Assert.Contains("Name=\"sleep\"", rows[0].Value);
+        Assert.Contains("ControlType=\"Window\"", rows[1].Value);
+        list.SelectedIndex = 1;
+        Assert.Contains(window.SelectorValues, v => v.Name == "ControlType" && v.Value == "Window" && v.IsEnabled);
+        Assert.Contains(window.SelectorValues, v => v.Name == "Id" && !v.IsEnabled);
+
+        // an attribute of the element goes into the selected row
+        window.FindControl<DataGrid>("property_attributes").SelectedItem = window.Attributes.Single(a => a.Name == "Name");
+        Click(window, "tool_attributes_importtoselector");
+        Assert.Contains("Name=\"selector target\"", rows[1].Value);
+        Assert.Contains(window.SelectorValues, v => v.Name == "Name" && v.Value == "selector target" && v.IsEnabled);
+
+        // a new row goes after the selected one; up and down move it
+        Click(window, "tool_selector_addrow");
+        Assert.Equal(3, rows.Count);
+        var added = rows[2].Tag;
+        list.SelectedIndex = 2;
+        Click(window, "tool_selector_uprow");
+        Assert.Same(added, rows[1].Tag);
+        Assert.Equal(1, list.SelectedIndex);
+        Click(window, "tool_selector_downrow");
+        Assert.Same(added, rows[2].Tag);
+
+        // clone and delete ask first
+        list.SelectedIndex = 1;
+        AnswerNextBox(0);
+        Click(window, "tool_selector_clonerow");
+        Assert.True(Pump(() => rows.Count == 4));
+        Assert.Equal(rows[1].Value, rows[3].Value);
+        list.SelectedIndex = 3;
+        AnswerNextBox(1);
+        Click(window, "tool_selector_deleterow");
+        Assert.False(Pump(() => rows.Count != 4, 1500));
+        list.SelectedIndex = 3;
+        AnswerNextBox(0);
+        Click(window, "tool_selector_deleterow");
+        Assert.True(Pump(() => rows.Count == 3));
+        // the Process row stays
+        list.SelectedIndex = 0;
+        Click(window, "tool_selector_deleterow");
+        Assert.False(Pump(() => rows.Count != 3, 1000));
+        window.Close();
+    }
+
+    [AvaloniaFact]
+    public void VerifyAndHighlight_FindTheElementBySelectorAndFrameIt_AWrongValueMarksItsRow()
+    {
+        using var target = new TargetWindow("verify target", 300, 300);
+        var window = Open();
+        ClickNode(window, Node(window, "verify target"));
+        Click(window, "tool_selector_collect");
+
+        Click(window, "tool_control_Verify");
+        Assert.True(Pump(() => window.IsVerifySuccess));
+
+        var red = new SkiaSharp.SKColor(255, 0, 0);
+        var framed = Task.Run(() => XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(298, 360), red) && XDisplay.IsColor(s.GetPixel(541, 360), red)));
+        Click(window, "tool_control_Highlight");
+        Assert.True(framed.Result, "no frame was drawn around the element");
+        Assert.True(window.IsVerifySuccess);
+
+        // the user types a control type the window does not have
+        var list = window.FindControl<DataGrid>("list_selector");
+        list.SelectedIndex = 1;
+        var values = window.FindControl<DataGrid>("data_selectorvalues");
+        values.SelectedItem = window.SelectorValues.Single(v => v.Name == "ControlType");
+        values.CurrentColumn = values.Columns[2];
+        window.CaptureRenderedFrame()?.Dispose();
+        Assert.True(values.BeginEdit());
+        window.CaptureRenderedFrame()?.Dispose();
+        values.GetVisualDescendants().OfType<TextBox>().Single().Text = "Button";
+        values.CommitEdit();
+        Assert.Contains("ControlType=\"Button\"", window.Selectors[1].Value);
+
+        Click(window, "tool_control_Verify");
+        Assert.True(Pump(() => window.IsVerifyError));
+        Assert.True(window.Selectors[1].IsBad);
+        window.CaptureRenderedFrame()?.Dispose();
+        Assert.Contains(list.GetVisualDescendants().OfType<TextBlock>(), t => t.Classes.Contains("IsBad") && t.Text == window.Selectors[1].Value);
+        window.Close();
+    }
+
+    [AvaloniaFact]
+    public async Task Export_CopiesTheSelectorXmlWithoutItsAttributes_TheHintShowsThreeTimes()
+    {
+        using var target = new TargetWindow("export target", 300, 300);
+        var window = Open();
+        ClickNode(window, Node(window, "export target"));
+        Click(window, "tool_selector_collect");
+
+        int boxes = 0;
+        for (int i = 0; i < 4; i++)
+        {
+            using var opened = Avalonia.Controls.Window.WindowOpenedEvent.AddClassHandler<Avalonia.Controls.Window>((w, _) => { if (w != window) boxes++; });
+            if (i < 3) AnswerNextBox(0);
+            await window.Clipboard.ClearAsync();
+            Click(window, "tool_control_exportselector");
+            Assert.True(Pump(() => boxes == Math.Min(i + 1, 3) && ValvaRio.Program.cSetting.GetInt32("CountExportSelectorText") == Math.Max(2 - i, 0)));
+        }
+        var xml = await window.Clipboard.TryGetTextAsync();
+        var selector = Serializer.Xml.Deserialize<BlockSelector>(xml);
+        Assert.Equal("sleep", selector.Process.Name);
+        Assert.Equal("Window", ((BlockUIElement)selector.GetElements().Single()).ControlType);
+        Assert.Null(selector.Additional);
+        window.Close();
+    }
+
+    [AvaloniaFact]
+    public void Pipe_TheDesignersGoSelectorPicksTheElement_SendGivesItBackWithoutDisabledRows()
+    {
+        using var target = new TargetWindow("pipe target", 300, 300);
+        var window = Open();
+        var messages = new BlockingCollection<string>();
+        // the Designer's selector window (003 OldSelectorWindow) connects and sends as it does
+        var client = new NamedPipeClient<string>("ValvaRio" + ValvaRio.Program.UserSID, ".");
+        client.ServerMessage += (_, message) => messages.Add(message);
+        client.AutoReconnect = true;
+        client.Start();
+        Assert.True(client.WaitForConnection(5000));
+        try
+        {
+            const string selector = "<Selector><Process Name=\"sleep\" /><UIElement Name=\"pipe target\" ControlType=\"Window\"></UIElement></Selector>";
+            client.PushMessage("GoSelector|||" + selector.ToBase64());
+            var tree = window.FindControl<TreeView>("tree_structures");
+            Assert.True(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "pipe target (Window)"), "GoSelector did not pick the element");
+
+            Click(window, "tool_selector_collect");
+            window.FindControl<DataGrid>("list_selector").SelectedIndex = 1;
+            Click(window, "tool_selector_addrow");
+            window.Selectors[2].IsEnabled = false;
+            Click(window, "tool_control_sendselector");
+
+            string answer = null;
+            Assert.True(Pump(() => messages.TryTake(out answer)), "nothing came back over the pipe");
+            var parts = answer.Split("|||");
+            Assert.Equal("SetSelector", parts[0]);
+            var back = Serializer.Xml.Deserialize<BlockSelector>(parts[1].FromBase64());
+            Assert.Equal("sleep", back.Process.Name);
+            Assert.Equal("Window", ((BlockUIElement)back.GetElements().Single()).ControlType);
+            Assert.Null(back.Additional);
+            Assert.Equal(3, window.Selectors.Count);
+        }
+        finally
+        {
+            client.Stop();
+            window.Close();
+        }
+    }
+}
