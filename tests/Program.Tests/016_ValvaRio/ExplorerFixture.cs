@@ -124,31 +124,44 @@ public static class ExplorerUser
         return true;
     }
 
-    /// <summary>A left click in the middle of the control.</summary>
-    public static void Click(Window window, Control control)
+    /// <summary>A left click (or a double one) in the middle of the control.</summary>
+    public static void Click(Window window, Control control, int clicks = 1)
     {
         window.CaptureRenderedFrame()?.Dispose();
         var p = control.TranslatePoint(new Point(control.Bounds.Width / 2, control.Bounds.Height / 2), window).Value;
-        window.MouseDown(p, MouseButton.Left);
-        window.MouseUp(p, MouseButton.Left);
+        for (int i = 0; i < clicks; i++)
+        {
+            window.MouseDown(p, MouseButton.Left);
+            window.MouseUp(p, MouseButton.Left);
+        }
         Dispatcher.UIThread.RunJobs();
     }
 
     public static void Click(Window window, string name) => Click(window, window.FindControl<Control>(name));
 
-    /// <summary>Clicks the node of the tree, as the user picks an element.</summary>
-    public static void ClickNode(ValvaRio.MainWindow window, ValvaRio.TreeNode node)
+    /// <summary>Clicks the node of the tree, as the user picks an element; two clicks open it.</summary>
+    public static void ClickNode(ValvaRio.MainWindow window, ValvaRio.TreeNode node, int clicks = 1)
     {
         window.CaptureRenderedFrame()?.Dispose();
         var tree = window.FindControl<TreeView>("tree_structures");
         var item = (TreeViewItem)tree.TreeContainerFromItem(node);
         var header = item.GetVisualDescendants().OfType<ContentControl>().First(c => c.Content as string == node.Name);
-        Click(window, header);
+        Click(window, header, clicks);
     }
 
-    /// <summary>The node of the desktop's child with this window title.</summary>
-    public static ValvaRio.TreeNode Node(ValvaRio.MainWindow window, string title) =>
-        window.Structures[0].Nodes.FirstOrDefault(n => n.Name == title + " (Window)");
+    /// <summary>
+    /// Picks the window with this title in the tree: the application of its process (sleep)
+    /// under the desktop is opened with a double click, then the window is clicked.
+    /// </summary>
+    public static ValvaRio.TreeNode PickWindow(ValvaRio.MainWindow window, string title)
+    {
+        var application = window.Structures[0].Nodes.First(n => n.Name == "sleep (Application)");
+        ClickNode(window, application, 2);
+        var node = application.Nodes.FirstOrDefault(n => n.Name == title + " (Window)");
+        Assert.NotNull(node);
+        ClickNode(window, node);
+        return node;
+    }
 
     /// <summary>Answers the next message box with its button number <paramref name="button"/> (0 = Yes or OK).</summary>
     public static void AnswerNextBox(int button)

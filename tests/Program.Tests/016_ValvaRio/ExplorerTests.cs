@@ -28,7 +28,7 @@ public class ExplorerTests
         try
         {
             var desktop = App.cWork.MacAutomation;
-            Assert.True(Pump(() => desktop.GetDesktopElement().Children.Any(w => w.ProcessId == explorer.Id && w.Name.StartsWith("ValvaRio v")), 30000),
+            Assert.True(SpinWait.SpinUntil(() => desktop.GetDesktopElement().Children.SelectMany(a => a.Children).Any(w => w.ProcessId == explorer.Id && w.Name.StartsWith("ValvaRio v")), 30000),
                 "the explorer's window did not appear");
             var client = new NamedPipeClient<string>("ValvaRio" + SystemInformation.GetUserSessionId(), ".");
             client.Start();
@@ -42,14 +42,11 @@ public class ExplorerTests
     }
 
     [AvaloniaFact]
-    public async Task Tree_ShowsTheDesktopsWindows_APickedOneShowsItsAttributesToCopy()
+    public async Task Tree_ShowsTheDesktopsApplicationsAndTheirWindows_APickedOneShowsItsAttributesToCopy()
     {
         using var target = new TargetWindow("explorer target", 300, 300);
         var window = Open();
-        var node = Node(window, "explorer target");
-        Assert.NotNull(node);
-
-        ClickNode(window, node);
+        PickWindow(window, "explorer target");
         Assert.Equal("300;300;240;120", window.Attributes.Single(a => a.Name == "BoundingRectangle").Value);
         var name = window.Attributes.Single(a => a.Name == "Name");
         Assert.Equal("explorer target", name.Value);
@@ -109,52 +106,52 @@ public class ExplorerTests
         var window = Open();
         var rows = window.Selectors;
         var list = window.FindControl<DataGrid>("list_selector");
-        ClickNode(window, Node(window, "selector target"));
+        PickWindow(window, "selector target");
         Click(window, "tool_selector_collect");
 
-        Assert.Equal(new[] { "Process", "UIElement" }, rows.Select(r => r.Name));
-        // the process and what tells the window from the others on the desktop
+        // the process, its application and the window
+        Assert.Equal(new[] { "Process", "UIElement", "UIElement" }, rows.Select(r => r.Name));
         Assert.Contains("Name=\"sleep\"", rows[0].Value);
-        Assert.Contains("ControlType=\"Window\"", rows[1].Value);
-        list.SelectedIndex = 1;
+        Assert.Contains("ControlType=\"Window\"", rows[2].Value);
+        list.SelectedIndex = 2;
         Assert.Contains(window.SelectorValues, v => v.Name == "ControlType" && v.Value == "Window" && v.IsEnabled);
         Assert.Contains(window.SelectorValues, v => v.Name == "Id" && !v.IsEnabled);
 
         // an attribute of the element goes into the selected row
         window.FindControl<DataGrid>("property_attributes").SelectedItem = window.Attributes.Single(a => a.Name == "Name");
         Click(window, "tool_attributes_importtoselector");
-        Assert.Contains("Name=\"selector target\"", rows[1].Value);
+        Assert.Contains("Name=\"selector target\"", rows[2].Value);
         Assert.Contains(window.SelectorValues, v => v.Name == "Name" && v.Value == "selector target" && v.IsEnabled);
 
         // a new row goes after the selected one; up and down move it
         Click(window, "tool_selector_addrow");
-        Assert.Equal(3, rows.Count);
-        var added = rows[2].Tag;
-        list.SelectedIndex = 2;
+        Assert.Equal(4, rows.Count);
+        var added = rows[3].Tag;
+        list.SelectedIndex = 3;
         Click(window, "tool_selector_uprow");
-        Assert.Same(added, rows[1].Tag);
-        Assert.Equal(1, list.SelectedIndex);
-        Click(window, "tool_selector_downrow");
         Assert.Same(added, rows[2].Tag);
+        Assert.Equal(2, list.SelectedIndex);
+        Click(window, "tool_selector_downrow");
+        Assert.Same(added, rows[3].Tag);
 
         // clone and delete ask first
-        list.SelectedIndex = 1;
+        list.SelectedIndex = 2;
         AnswerNextBox(0);
         Click(window, "tool_selector_clonerow");
-        Assert.True(Pump(() => rows.Count == 4));
-        Assert.Equal(rows[1].Value, rows[3].Value);
-        list.SelectedIndex = 3;
+        Assert.True(Pump(() => rows.Count == 5));
+        Assert.Equal(rows[2].Value, rows[4].Value);
+        list.SelectedIndex = 4;
         AnswerNextBox(1);
         Click(window, "tool_selector_deleterow");
-        Assert.False(Pump(() => rows.Count != 4, 1500));
-        list.SelectedIndex = 3;
+        Assert.False(Pump(() => rows.Count != 5, 1500));
+        list.SelectedIndex = 4;
         AnswerNextBox(0);
         Click(window, "tool_selector_deleterow");
-        Assert.True(Pump(() => rows.Count == 3));
+        Assert.True(Pump(() => rows.Count == 4));
         // the Process row stays
         list.SelectedIndex = 0;
         Click(window, "tool_selector_deleterow");
-        Assert.False(Pump(() => rows.Count != 3, 1000));
+        Assert.False(Pump(() => rows.Count != 4, 1000));
         window.Close();
     }
 
@@ -163,7 +160,7 @@ public class ExplorerTests
     {
         using var target = new TargetWindow("verify target", 300, 300);
         var window = Open();
-        ClickNode(window, Node(window, "verify target"));
+        PickWindow(window, "verify target");
         Click(window, "tool_selector_collect");
 
         Click(window, "tool_control_Verify");
@@ -177,7 +174,7 @@ public class ExplorerTests
 
         // the user types a control type the window does not have
         var list = window.FindControl<DataGrid>("list_selector");
-        list.SelectedIndex = 1;
+        list.SelectedIndex = 2;
         var values = window.FindControl<DataGrid>("data_selectorvalues");
         values.SelectedItem = window.SelectorValues.Single(v => v.Name == "ControlType");
         values.CurrentColumn = values.Columns[2];
@@ -186,13 +183,13 @@ public class ExplorerTests
         window.CaptureRenderedFrame()?.Dispose();
         values.GetVisualDescendants().OfType<TextBox>().Single().Text = "Button";
         values.CommitEdit();
-        Assert.Contains("ControlType=\"Button\"", window.Selectors[1].Value);
+        Assert.Contains("ControlType=\"Button\"", window.Selectors[2].Value);
 
         Click(window, "tool_control_Verify");
         Assert.True(Pump(() => window.IsVerifyError));
-        Assert.True(window.Selectors[1].IsBad);
+        Assert.True(window.Selectors[2].IsBad);
         window.CaptureRenderedFrame()?.Dispose();
-        Assert.Contains(list.GetVisualDescendants().OfType<TextBlock>(), t => t.Classes.Contains("IsBad") && t.Text == window.Selectors[1].Value);
+        Assert.Contains(list.GetVisualDescendants().OfType<TextBlock>(), t => t.Classes.Contains("IsBad") && t.Text == window.Selectors[2].Value);
         window.Close();
     }
 
@@ -201,7 +198,7 @@ public class ExplorerTests
     {
         using var target = new TargetWindow("export target", 300, 300);
         var window = Open();
-        ClickNode(window, Node(window, "export target"));
+        PickWindow(window, "export target");
         Click(window, "tool_selector_collect");
 
         int boxes = 0;
@@ -216,7 +213,7 @@ public class ExplorerTests
         var xml = await window.Clipboard.TryGetTextAsync();
         var selector = Serializer.Xml.Deserialize<BlockSelector>(xml);
         Assert.Equal("sleep", selector.Process.Name);
-        Assert.Equal("Window", ((BlockUIElement)selector.GetElements().Single()).ControlType);
+        Assert.Equal("Window", ((BlockUIElement)selector.GetElements().Last()).ControlType);
         Assert.Null(selector.Additional);
         window.Close();
     }
@@ -252,9 +249,10 @@ public class ExplorerTests
             Assert.Equal("SetSelector", parts[0]);
             var back = Serializer.Xml.Deserialize<BlockSelector>(parts[1].FromBase64());
             Assert.Equal("sleep", back.Process.Name);
-            Assert.Equal("Window", ((BlockUIElement)back.GetElements().Single()).ControlType);
+            Assert.Equal(2, back.GetElements().Length);
+            Assert.Equal("Window", ((BlockUIElement)back.GetElements().Last()).ControlType);
             Assert.Null(back.Additional);
-            Assert.Equal(3, window.Selectors.Count);
+            Assert.Equal(4, window.Selectors.Count);
         }
         finally
         {
