@@ -1,5 +1,5 @@
 using Avalonia;
-using Avalonia.ReactiveUI;
+using ReactiveUI.Avalonia;
 using System;
 
 namespace DiagramDesigner
@@ -18,7 +18,7 @@ namespace DiagramDesigner
 		{
 			return AppBuilder.Configure<App>()
 				.UsePlatformDetect()
-				.UseReactiveUI();
+				.UseReactiveUI(_ => { });
 		}
 	}
 }
