@@ -49,6 +49,9 @@ public sealed class ExplorerFixture : IDisposable
         ProcessAgent.App.SpyAgentLocator.Close();
         ProcessAgent.App.StopGlobalHook();
         ProcessAgent.App.IsValvaRio = false;
+        // the explorer's window turns CSS selectors off for the whole agent
+        ProcessAgent.AutomationHelpers.ClassNativeElement.IgnoreCssSelector = false;
+        ProcessAgent.AutomationHelpers.ClassNativeElement.FindElementFlag = ProcessAgent.AutomationHelpers.FindElementEnum.None;
         ProcessAgent.ClassStartMode.IsModeBackground = false;
         CultureInfo.DefaultThreadCurrentCulture = _culture;
         CultureInfo.DefaultThreadCurrentUICulture = _uiCulture;

@@ -67,25 +67,30 @@ public class ExplorerTests
         var tree = window.FindControl<TreeView>("tree_structures");
         var mac = App.cWork.MacAutomation;
 
+        // the hint on the screen tells a capture runs
+        bool hint() => mac.GetDesktopElement().Children.Any(a => a.Name == "show-text-overlay");
+
         // Esc ends a capture: a later Ctrl over the window picks nothing.
         ClickNode(window, window.Structures[0]);
         Click(window, "tool_structures_Capture");
-        Thread.Sleep(300);
+        Assert.True(Pump(hint), "the capture's hint did not show");
         Press(0x35);
-        Thread.Sleep(300);
+        Assert.True(Pump(() => !hint()), "Esc did not end the capture");
         mac.MouseMove(400, 350);
-        Thread.Sleep(200);
         Press(0x3B);
         Assert.False(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "capture me (Window)", 2000));
 
         Click(window, "tool_structures_Capture");
-        Thread.Sleep(300);
+        Assert.True(Pump(hint), "the capture's hint did not show");
         mac.MouseMove(410, 360);
         Thread.Sleep(200);
         mac.MouseMove(420, 370);
-        Thread.Sleep(200);
+        // the window under the mouse is framed
+        var red = new SkiaSharp.SKColor(255, 0, 0);
+        Assert.True(XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(298, 360), red), 30000), "the window under the mouse was not framed");
         Press(0x3B);
-        Assert.True(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "capture me (Window)"), "Ctrl did not pick the window");
+        Assert.True(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "capture me (Window)", 30000), "Ctrl did not pick the window");
+        Assert.False(hint());
         Assert.Equal("300;300;240;120", window.Attributes.Single(a => a.Name == "BoundingRectangle").Value);
         window.Close();
     }
@@ -94,7 +99,7 @@ public class ExplorerTests
     private static void Press(ushort key)
     {
         App.cWork.MacAutomation.KeyDown(key);
-        Thread.Sleep(150);
+        Thread.Sleep(300);
         App.cWork.MacAutomation.KeyUp(key);
         Thread.Sleep(150);
     }
