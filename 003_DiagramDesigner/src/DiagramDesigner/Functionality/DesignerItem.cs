@@ -388,7 +388,7 @@ namespace DiagramDesigner.Functionality
             AvaloniaProperty.Register<DesignerItem, bool>(nameof(IsDragConnectionOver), defaultBindingMode: BindingMode.OneWay);
 
 
-        public DesignerItem(Guid _id, object content, bool isFastLoad)
+        public DesignerItem(Guid _id, object content, bool isFastLoad = false)
         {
             id = _id;
             Content = content;
@@ -800,7 +800,7 @@ namespace DiagramDesigner.Functionality
         /// Edit mode stays on while the pointer is over the block, so clicking inside the block's
         /// own editor does not close it.
         /// </summary>
-        protected override void OnLostFocus(RoutedEventArgs e)
+        protected override void OnLostFocus(FocusChangedEventArgs e)
         {
             if (!IsPointerOver)
                 IsEditMode = false;

@@ -1,18 +1,9 @@
 using Avalonia.Media;
-using DiagramDesigner.Addons;
 using DiagramDesigner.Controls;
-using DiagramDesigner.Controls.Capture;
-using DiagramDesigner.Core;
-using DiagramDesigner.Capture;
-using DiagramDesigner.GlobalHotKeys;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Infrastructure;
-using DiagramDesigner.Infrastructure.Methods;
 using DiagramDesigner.Models;
-using DiagramDesigner.Semantics;
 using DiagramDesigner.Services;
 using DiagramDesigner.Windows;
-using DiagramDesigner.Core.Models;
 using MVVM_Framework;
 using PowerShellHost;
 using System;
@@ -33,12 +24,8 @@ using System.Xml.Serialization;
 using Avalonia.Threading;
 using Avalonia.Controls;
 using System.Web;
-using ToolboxPackageManager;
 using ToolboxDesigner.Core;
 using System.ServiceModel;
-using DiagramDesigner.HotKeys;
-using DiagramDesigner.Pages;
-using DiagramDesigner.DebuggingTools;
 using System.Diagnostics.CodeAnalysis;
 using DiagramDesigner.Functionality;
 using System.Diagnostics.Contracts;
@@ -114,7 +101,7 @@ namespace DiagramDesigner.ViewModels
 
                 // The block creator is disposable and is released even when an early return
                 // happens on an empty register name.
-                using (var classToolbox = new ServiceLibrary.ClassCreateRobotBlock())
+                using (var classToolbox = new ClassCreateRobotBlock())
                 {
                     // An empty returned name is the only failure signal taken from this call; a
                     // non-empty name is shown in the success log.

@@ -2,7 +2,7 @@ using DiagramDesigner.Functionality;
 using DiagramDesigner.Models;
 using DiagramDesigner.Views;
 using MsBox.Avalonia;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using System.Collections.Generic;
 using DiagramDesigner.Infrastructure;
 using MainHelpers;
@@ -16,7 +16,6 @@ using System.Globalization;
 using Avalonia.Controls.ApplicationLifetimes;
 using MsBox.Avalonia.Enums;
 using System.Linq;
-using DiagramDesigner.Helpers;
 using MVVM_Framework;
 
 namespace DiagramDesigner.ViewModels
@@ -461,7 +460,7 @@ namespace DiagramDesigner.ViewModels
                         executionProject, executionMainDiagram);
 
                     SendCommand(executionProject.ProjectRobot?.FullName,
-                        CurrentRunMode: (int)CurrentRunMode.CR_BREAK_POINT);
+                        CurrentRunMode: (int)CurrentRunMode.CR_SETBREAKPOINTS);
                 }
             }
             catch { }
@@ -577,7 +576,7 @@ namespace DiagramDesigner.ViewModels
                                 if (propValue.Length < 2)
                                 {
                                     propValue = "\"\"";
-                                    property.Value = Serializer.Binary.Serialize<string>(propValue);
+                                    property.Value = Serializer.Binary.Serialize(propValue);
                                     property.DefaultValue = property.Value;
                                 }
                                 else
@@ -597,7 +596,7 @@ namespace DiagramDesigner.ViewModels
                                     }
                                     if (isUpdated)
                                     {
-                                        property.Value = Serializer.Binary.Serialize<string>(propValue);
+                                        property.Value = Serializer.Binary.Serialize(propValue);
                                         property.DefaultValue = property.Value;
                                     }
                                 }
