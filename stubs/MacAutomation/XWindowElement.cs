@@ -17,7 +17,6 @@ public sealed class XWindowElement : IAutomationElement
         _display = display;
         Window = window;
         ParentElement = parent;
-        Index = index;
     }
 
     /// <summary>The application of process <paramref name="pid"/> under the desktop.</summary>
@@ -26,7 +25,6 @@ public sealed class XWindowElement : IAutomationElement
         _display = display;
         ParentElement = desktop;
         _pid = pid;
-        Index = index;
         IsApplication = true;
     }
 
@@ -36,7 +34,8 @@ public sealed class XWindowElement : IAutomationElement
     internal bool IsApplication { get; }
 
     public uint NativeHandle => IsApplication ? 0x80000000u | (uint)_pid : (uint)Window;
-    public int Index { get; }
+    /// <summary>The place among its parent's children now (windows are restacked as they are raised).</summary>
+    public int Index => IsRoot ? 0 : Math.Max(0, ParentElement.Children.Cast<XWindowElement>().ToList().FindIndex(c => c.Window == Window && c._pid == _pid));
     public AXRole Role => IsRoot ? AXRole.Desktop : IsApplication ? AXRole.Application : AXRole.Window;
     public string RoleName => Role.ToAXRoleName();
     public string Subrole => string.Empty;
