@@ -317,7 +317,8 @@
       if (!el) return '';
       for (const type of ['mouseover', 'mousedown', 'mouseup']) mouse(el, type);
       if (el.focus) el.focus();
-      el.click();
+      // The click (which may leave the page) comes after this answer is back.
+      setTimeout(() => el.click(), 0);
       return '';
     },
     SET_simulateTyping(d) {
@@ -375,7 +376,7 @@
       const el = byIndex(d.elementid);
       if (!el) return '';
       typeInto(el, d.text || '', true);
-      if (isTrue(d.sendenter)) pressEnter(el);
+      if (isTrue(d.sendenter)) setTimeout(() => pressEnter(el), 0);
       return '';
     }
   };

@@ -26,10 +26,17 @@ public class BrowserBlocksTests : IDisposable
     public void Dispose()
     {
         Run(new BaseUIBlock { InternalName = "CloseInternet", InternalType = "Chrome", FullClose = true });
-        foreach (var p in Helpers.SystemInformation.GetProcessesByName("Google Chrome"))
+        // Only the browser this test process started: other runs on the machine keep theirs.
+        foreach (var p in Helpers.SystemInformation.GetProcessesByName("Google Chrome").Where(IsOurs))
             try { p.Kill(true); p.WaitForExit(10000); } catch { }
         ChromeDriver.Reset();
         site.Dispose();
+    }
+
+    private static bool IsOurs(System.Diagnostics.Process p)
+    {
+        try { return File.ReadAllText($"/proc/{p.Id}/stat").Split(") ")[1].Split(' ')[1] == Environment.ProcessId.ToString(); }
+        catch { return false; }
     }
 
     private static PSResult Run(BaseUIBlock block) =>
@@ -145,7 +152,7 @@ public class BrowserBlocksTests : IDisposable
         Block("CloseInternet", second);
         Assert.Equal(new[] { site.Root + "/form|||Form page" }, Block("GetUrlTab", first, new BlockSelector(), b => b.AllTabs = true).Result.Split('\n'));
         Block("CloseInternet", first, null, b => b.FullClose = true);
-        Assert.True(SpinWait.SpinUntil(() => Helpers.SystemInformation.GetProcessesByName("Google Chrome").Length == 0, 10000));
+        Assert.True(SpinWait.SpinUntil(() => !Helpers.SystemInformation.GetProcessesByName("Google Chrome").Any(IsOurs), 10000));
     }
 
     [Fact]
