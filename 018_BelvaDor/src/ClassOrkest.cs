@@ -1,9 +1,7 @@
 using MainHelpers;
-using MainHelpers.Enums;
 using BelvaDor.Enums;
-using BelvaDor.Forms;
 using Newtonsoft.Json;
-using OCRModules.Rest;
+using Rest;
 using System;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;

@@ -1,5 +1,5 @@
 using Avalonia;
-using Avalonia.ReactiveUI;
+using ReactiveUI.Avalonia;
 using System;
 using System.Collections.Generic;
 using MainHelpers;
@@ -142,7 +142,7 @@ namespace BelvaDor {
         public static AppBuilder BuildAvaloniaApp () {
             return AppBuilder.Configure<App> ()
                 .UsePlatformDetect ()
-                .UseReactiveUI();
+                .UseReactiveUI(_ => { });
         }
 
         static void CurrentDomain_UnhandledException (object sender, UnhandledExceptionEventArgs e) {

@@ -4,12 +4,7 @@ using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
 using Avalonia.Media;
 using Avalonia.Platform;
-using Email.Lib;
-using Final.OCR;
 using Helpers;
-using Productivity;
-using RPA;
-using Schedule;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 

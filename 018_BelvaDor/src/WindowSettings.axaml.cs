@@ -7,14 +7,12 @@ using Material.Icons.Avalonia;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NetCoreServer;
-using Org.BouncyCastle.Asn1.Ocsp;
 using SkiaSharp;
 using System;
 using System.IO.Pipes;
 using System.Security.Principal;
 using System.Text;
 using System.Web;
-using ProgramVision;
 
 namespace BelvaDor;
 
@@ -79,7 +77,7 @@ public partial class WindowSettings : Window
     /// </summary>
     private void UpdateOrkest()
     {
-        if (Program.cOrkest.CurrentStatus == ClassOrkest.StatusOrkest.NotConnect)
+        if (Program.cOrkest.CurrentStatus == ClassOrkest.StatusOrkest.None)
         {
             but_orkestr_connect.IsEnabled = true;
             but_orkestr_connect.Content = Properties.Resources.torkestr_connect_connect;

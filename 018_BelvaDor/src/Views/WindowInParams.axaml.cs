@@ -1,12 +1,10 @@
 using Avalonia;
 using Avalonia.Interactivity;
 using System.Collections.ObjectModel;
-using BelvaDor.ViewModels;
 using Avalonia.Controls;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using BelvaDor.Models;
-using BelvaDor.Helpers;
 
 namespace BelvaDor.Views;
 
