@@ -111,7 +111,7 @@ namespace BelvaDor
             {
                 // Robots started outside this app are found by process name. They get an empty
                 // file name, so their Name falls back to the pipe name.
-                Process[] prs = Process.GetProcessesByName("ProcessAgent");
+                Process[] prs = Process.GetProcessesByName(System.IO.Path.GetFileNameWithoutExtension(Paths.FileRobot));
                 foreach (Process pr in prs)
                 {
                     RobotItem item = new RobotItem(pr, "", "");
@@ -266,6 +266,12 @@ namespace BelvaDor
                 // Loads the robot's returned argument string into its declared out-parameters.
                 // Nothing happens if the file defines none.
                 ClassPropertiesObject.LoadArguments(properties, fileRobotArguments);
+
+                Avalonia.Threading.Dispatcher.UIThread.Post(() => new WindowOutParams
+                {
+                    Title = "Output parameters - " + System.IO.Path.GetFileNameWithoutExtension(fileName),
+                    DataContext = properties
+                }.Show());
             }
             catch { }
         }
