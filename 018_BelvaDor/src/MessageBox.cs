@@ -11,13 +11,13 @@ namespace BelvaDor {
         /// </summary>
         public static async Task MessageError (this Window window, string message) {
             await MsBox.Avalonia.MessageBoxManager
-                .GetMessageBoxStandard ("BelvaDor", message, ButtonEnum.Ok, Icon.Error, WindowStartupLocation.CenterScreen)
+                .GetMessageBoxStandard ("BelvaDor", message, ButtonEnum.Ok, Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen)
                 .ShowWindowDialogAsync (window);
         }
 
         public static async Task MessageInformation (this Window window, string message) {
             await MsBox.Avalonia.MessageBoxManager
-                .GetMessageBoxStandard ("BelvaDor", message, ButtonEnum.Ok, Icon.Info, WindowStartupLocation.CenterScreen)
+                .GetMessageBoxStandard ("BelvaDor", message, ButtonEnum.Ok, Icon.Info, windowStartupLocation: WindowStartupLocation.CenterScreen)
                 .ShowWindowDialogAsync (window);
         }
 
@@ -26,7 +26,7 @@ namespace BelvaDor {
         /// </summary>
         public static async Task<ButtonResult> MessageQuestion (this Window window, string message) {
             var result  = await MsBox.Avalonia.MessageBoxManager
-                .GetMessageBoxStandard ("BelvaDor", message, ButtonEnum.YesNo, Icon.Question, WindowStartupLocation.CenterScreen)
+                .GetMessageBoxStandard ("BelvaDor", message, ButtonEnum.YesNo, Icon.Question, windowStartupLocation: WindowStartupLocation.CenterScreen)
                 .ShowWindowDialogAsync(window);
             return result;
         }

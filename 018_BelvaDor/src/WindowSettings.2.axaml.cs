@@ -538,16 +538,16 @@ public partial class WindowSettings : Window
             using HttpRequest webc = new HttpRequest();
             webc.AddParam("CInfo", MainHelpers.ClassGlobal.ComputerInfo);
             webc.AddParam("SerialKey", MainHelpers.ClassGlobal.SerialKey);
-            HttpResult result = webc.Post("https://licensing.example/processagent/checklimitsprice.php");
+            string url = Program.cSetting.GetString("LicenseServer", ClassRegister.DefaultLicenseServer).TrimEnd('/') + "/processagent/checklimitsprice.php";
+            HttpResult result = webc.Post(url);
             if (result.IsError)
             {
                 await MessageBox.MessageError(this, string.Format(Properties.Resources.ServerError, result.ErrorMessage));
                 return;
             }
 
-            // The cookie is looked up by the same host name the POST went to. If the URL host
-            // changes, this lookup has to change with it.
-            string session = webc.Cookies.GetCookie("licensing.example", "session");
+            // The cookie is looked up by the host name the POST went to.
+            string session = webc.Cookies.GetCookie(new Uri(url).Host, "session");
             // The response body is run through ClassSystem.XorProcessed, keyed by the "session"
             // cookie from this same request. The cookie therefore has to be read from webc after
             // Post, not from a fresh HttpRequest.
@@ -842,7 +842,7 @@ public partial class WindowSettings : Window
             // A short timeout keeps the UI from hanging for long, because this request runs
             // synchronously on the UI thread.
             rest.Timeout = 5000;
-            HttpResult result = rest.Get("https://downloads.example/downloads/linux/SherpaRPA.SHA1SUM");
+            HttpResult result = rest.Get(ServiceSetting.Url("UpdateServer", "https://downloads.example/downloads/linux/SherpaRPA.SHA1SUM"));
             // The update manifest is parsed as: first non-empty line, then the text after its
             // first colon, trimmed. For "name: X " this yields "X". A body with no colon, or an
             // empty body, throws here and lands in the catch, which reports CheckUpdateError.

@@ -86,7 +86,7 @@ public partial class WindowShowUpdate : Window, INotifyPropertyChanged
 	string TempFile = "";
 	private void but_start_Click(object? sender, RoutedEventArgs e)
 	{
-		Url = "https://updates.example/downloads/linux/DalroNo";
+		Url = ServiceSetting.Url("UpdateServer", "https://updates.example/downloads/linux/DalroNo");
 		TempFile = Path.Combine(
 			Path.Combine(MainHelpers.Paths.PathRoot,
 			"install"),"DalroNo");
@@ -157,7 +157,7 @@ public partial class WindowShowUpdate : Window, INotifyPropertyChanged
 			Process.Start(new ProcessStartInfo("chmod")
 					{
 						ArgumentList = { "+x", TempFile }
-					});
+					})?.WaitForExit();
 		}
 		catch(Exception ex)
 		{

@@ -20,7 +20,7 @@ namespace AntiGate
             {
                 string key = Program.cSetting.GetString64("AntiCaptchaKey").Trim();
                 using var request = new Rest.HttpRequest { Timeout = 30000 };
-                var result = request.Post(ClassChatGPT.ServiceUrl("AntiCaptchaUrl", "https://api.anti-captcha.com/getBalance"), JsonConvert.SerializeObject(new { clientKey = key }), "application/json");
+                var result = request.Post(ServiceSetting.Url("AntiCaptchaUrl", "https://api.anti-captcha.com/getBalance"), JsonConvert.SerializeObject(new { clientKey = key }), "application/json");
                 if (result.IsError)
                     return PSResult.Error(result.ErrorMessage);
                 var answer = JObject.Parse(result.ToString());

@@ -14,7 +14,7 @@ namespace BelvaDor
         public static PSResult Verify()
         {
             string token = Program.cSetting.GetString64("OpenAIToken").Trim();
-            return Chat(ServiceUrl("OpenAIUrl", "https://api.openai.com/v1/chat/completions"), "Bearer " + token, "gpt-4o-mini");
+            return Chat(ServiceSetting.Url("OpenAIUrl", "https://api.openai.com/v1/chat/completions"), "Bearer " + token, "gpt-4o-mini");
         }
 
         /// <summary>
@@ -41,16 +41,6 @@ namespace BelvaDor
             {
                 return PSResult.Error(ex);
             }
-        }
-
-        /// <summary>
-        /// <paramref name="url"/> with the scheme, host and port the robot setting
-        /// <paramref name="settingKey"/> gives (e.g. http://127.0.0.1:8089), when it gives one.
-        /// </summary>
-        internal static string ServiceUrl(string settingKey, string url)
-        {
-            string address = Program.cSetting.GetString(settingKey).Trim();
-            return address.Length == 0 ? url : address.TrimEnd('/') + new Uri(url).PathAndQuery;
         }
     }
 }

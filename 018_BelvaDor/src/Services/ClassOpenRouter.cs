@@ -9,7 +9,7 @@ namespace BelvaDor
         public static PSResult Verify()
         {
             string token = Program.cSetting.GetString64("OpenRouterToken").Trim();
-            return ClassChatGPT.Chat(ClassChatGPT.ServiceUrl("OpenRouterUrl", "https://openrouter.ai/api/v1/chat/completions"), "Bearer " + token, "openai/gpt-4o-mini");
+            return ClassChatGPT.Chat(ServiceSetting.Url("OpenRouterUrl", "https://openrouter.ai/api/v1/chat/completions"), "Bearer " + token, "openai/gpt-4o-mini");
         }
     }
 }

@@ -23,11 +23,11 @@ namespace BelvaDor
                 request.Authorization = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(clientId + ":" + clientSecret));
                 request.AddHeader("RqUID", Guid.NewGuid().ToString());
                 request.AddParam("scope", scope.Length > 0 ? scope : "GIGACHAT_API_PERS");
-                var result = request.Post(ClassChatGPT.ServiceUrl("SberGigaChatUrl", "https://ngw.devices.sberbank.ru:9443/api/v2/oauth"));
+                var result = request.Post(ServiceSetting.Url("SberGigaChatUrl", "https://ngw.devices.sberbank.ru:9443/api/v2/oauth"));
                 if (result.IsError)
                     return PSResult.Error(result.ErrorMessage);
                 string token = $"{JObject.Parse(result.ToString())["access_token"]}";
-                return ClassChatGPT.Chat(ClassChatGPT.ServiceUrl("SberGigaChatUrl", "https://gigachat.devices.sberbank.ru/api/v1/chat/completions"), "Bearer " + token, "GigaChat");
+                return ClassChatGPT.Chat(ServiceSetting.Url("SberGigaChatUrl", "https://gigachat.devices.sberbank.ru/api/v1/chat/completions"), "Bearer " + token, "GigaChat");
             }
             catch (Exception ex)
             {
