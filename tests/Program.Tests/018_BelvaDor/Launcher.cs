@@ -39,6 +39,7 @@ public sealed class Launcher : IDisposable
         Launch.cSetting = new ClassSetting();
         Assert.False(Launch.cSetting.LoadRobotSetting().YesError);
         Launch.cLog = new ClassLog();
+        File.Delete(ProgramProxy.Setting.FileSetting);
         ProgramProxy.Setting.Initialize();
         Launch.cLaunchScripts = new ClassLaunchScripts();
         Launch.cOrkest = new ClassOrkest();
@@ -117,6 +118,7 @@ public sealed class Launcher : IDisposable
     public static async Task<string> Answer(Window owner, string answer = "OK")
     {
         var box = await Dialog(owner);
+        await Until(() => Texts(box).Any(t => t != answer), 5000);
         string text = string.Join("\n", Texts(box));
         Press(box, answer);
         Assert.True(await Until(() => !owner.OwnedWindows.Contains(box)), "the message stayed open");

@@ -118,6 +118,10 @@ public class LauncherRobotsTests
         Assert.True(await Until(() => (robot = Launch.cWork.GetRobot(item.FileName)) != null));
         Assert.True(File.Exists(item.FileName), "the production version was not fetched");
         Assert.Equal("World", (string)JObject.Parse(File.ReadAllText(robot.FileRobotArguments))["In"]["Name"]);
+
+        // abort ends the agent's process
+        robot.Stop(true);
+        Assert.True(SpinWait.SpinUntil(() => { try { using var p = Process.GetProcessById(robot.PID); return p.HasExited; } catch (ArgumentException) { return true; } }, 10000));
         w.Close();
         Directory.Delete(outside, true);
     }
