@@ -6,7 +6,6 @@ using Avalonia.Data.Converters;
 using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.Markup.Xaml;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
 using DiagramDesigner.Services;
@@ -18,7 +17,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
-using System.Reactive;
 using System.Runtime.CompilerServices;
 using System.Text;
 

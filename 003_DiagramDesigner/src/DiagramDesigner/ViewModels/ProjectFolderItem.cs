@@ -1,10 +1,9 @@
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.Views;
-using LibPowerShellHost;
 using Newtonsoft.Json;
-using PSHelpers;
 using System;
+using PSHelpers;
 using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -10,14 +10,11 @@ using Avalonia.Platform;
 using Avalonia.Platform.Storage;
 using Avalonia.Threading;
 using AvaloniaEdit;
-using DiagramDesigner.Helpers;
 using DiagramDesigner.Models;
 using DiagramDesigner.Controls;
 using Avalonia.Interactivity;
-using DiagramDesigner.Dialogs;
 using Material.Icons;
 using Material.Icons.Avalonia;
-using Helpers = DiagramDesigner.Helpers;
 
 namespace DiagramDesigner.Views
 {
@@ -56,7 +53,7 @@ namespace DiagramDesigner.Views
             var textBlock = CreateItemText();
             // The tooltip shows the Url of the item's data context and the text shows its Name.
             // Both bindings are one-way, so editing the tree entry never writes back.
-            textBlock.Bind(ToolTip.TipProperty, new Binding("Url", BindingMode.OneWay));
+            textBlock.Bind(ToolTip.TipProperty, new Binding("Url") { Mode = BindingMode.OneWay });
             textBlock.FontWeight = FontWeight.Thin;
             grid.Children.Add(textBlock);
 
@@ -93,6 +90,31 @@ namespace DiagramDesigner.Views
         /// <summary>
         ///  Creates the two column grid of a tree item, tagged with the view's data context
         /// </summary>
+        /// <summary>
+        /// One reference of the project: its name, with delete and show in its menu.
+        /// </summary>
+        private Control BuildReferenceItem()
+        {
+            var grid = CreateItemGrid();
+
+            var contextMenu = new ContextMenu();
+            contextMenu.Items.Add(CreateMenuItem(Languages.Properties.Resources.ProjectContextFolderDelete, MaterialIconKind.Delete, ReferenceDeleteCommand_Click));
+            contextMenu.Items.Add(CreateMenuItem(Languages.Properties.Resources.ProjectContextFileShow, MaterialIconKind.Eye, ReferenceShowCommand_Click));
+            grid.ContextMenu = contextMenu;
+
+            var icon = new MaterialIcon
+            {
+                Width = 20,
+                Height = 20,
+                VerticalAlignment = VerticalAlignment.Center,
+                Kind = MaterialIconKind.Bookshelf
+            };
+            Grid.SetColumn(icon, 0);
+            grid.Children.Add(icon);
+            grid.Children.Add(CreateItemText());
+            return grid;
+        }
+
         private static Grid CreateItemGrid()
         {
             var grid = new Grid
@@ -129,33 +151,12 @@ namespace DiagramDesigner.Views
                 Margin = new Thickness(7, 0, 7, 0),
                 VerticalAlignment = VerticalAlignment.Center
             };
-            textBlock.Bind(TextBlock.TextProperty, new Binding("Name", BindingMode.OneWay));
+            textBlock.Bind(TextBlock.TextProperty, new Binding("Name") { Mode = BindingMode.OneWay });
             // A dynamic resource lets the text colour follow theme changes at runtime instead of
             // being fixed when the item is built.
             textBlock.Bind(TextBlock.ForegroundProperty, new DynamicResourceExtension("BlackBrush"));
             Grid.SetColumn(textBlock, 1);
             return textBlock;
-        }
-
-        /// <summary>
-        ///  Creates a context menu entry with an icon
-        /// </summary>
-        private static MenuItem CreateMenuItem(string header, MaterialIconKind kind, EventHandler<RoutedEventArgs> click)
-        {
-            var menuItem = new MenuItem
-            {
-                Header = header,
-                Icon = new MaterialIcon
-                {
-                    Kind = kind,
-                    Width = 16,
-                    Margin = new Thickness(4)
-                }
-            };
-            // The handler is attached with += and never detached. The menu item lives as long as
-            // the tree item that owns it.
-            menuItem.Click += click;
-            return menuItem;
         }
 
         #endregion

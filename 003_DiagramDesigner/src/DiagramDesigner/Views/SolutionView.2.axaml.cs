@@ -16,30 +16,31 @@ namespace DiagramDesigner.Views
     {
         private const string TreeSolutionStructureName = "TreeSolutionStructure";
         private const string ToolBarButtonClass = "ToolBarIconMini";
+        private TreeView TreeSolutionStructure;
 
-        public SolutionView()
-        {
-            InitializeComponent();
-        }
         /// <summary>
         /// The tree is registered in a new name scope so it can be found by
         /// TreeSolutionStructureName.
         /// </summary>
         void InitializeComponent()
         {
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.SolutionRootItem), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.SolutionProjectItem), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.ProjectFolderItem), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ProjectFileItem) });
-            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ProjectLinkItem) });
-            DataTemplates.Add(new TreeDataTemplate { DataType = typeof(ViewModels.ReferencesFolder), ItemsSource = new Binding("Children") });
-            DataTemplates.Add(new DataTemplate { DataType = typeof(ViewModels.ReferencesItem) });
+            Resources.Add("BoolToFontWeightConverter", CreateBoolToFontWeightConverter());
+            Resources.Add("ActiveProjectFontWeightConverter", CreateActiveProjectFontWeightConverter());
+            Resources.Add("ActiveProjectMatchConverter", CreateActiveProjectMatchConverter());
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.SolutionRootItem>((_, _) => BuildSolutionHeader(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.SolutionProjectItem>((_, _) => BuildProjectItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.ProjectFolderItem>((_, _) => BuildFolderItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncDataTemplate<ViewModels.ProjectFileItem>((_, _) => CreateProjectItem()));
+            DataTemplates.Add(new FuncDataTemplate<ViewModels.ProjectLinkItem>((_, _) => CreateProjectItem()));
+            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.ReferencesFolder>((_, _) => BuildReferencesItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new FuncDataTemplate<ViewModels.ReferencesItem>((_, _) => BuildReferenceItem()));
 
             var tree = new TreeView
             {
                 Name = TreeSolutionStructureName,
                 SelectionMode = SelectionMode.Multiple
             };
+            TreeSolutionStructure = tree;
             Grid.SetRow(tree, 1);
             tree.Bind(ItemsControl.ItemsSourceProperty, new Binding("RootItems"));
             tree.DoubleTapped += TreeView_DoubleTapped;
@@ -103,36 +104,6 @@ namespace DiagramDesigner.Views
         private static MaterialIcon CreateIcon(MaterialIconKind iconKind)
         {
             return new MaterialIcon { Kind = iconKind, Width = 16, Height = 16 };
-        }
-        private void TreeView_SelectionChanged(object? sender, SelectionChangedEventArgs e)
-        {
-            // Exceptions from the view model are swallowed so that a failing selection handler
-            // cannot break the tree's own selection update.
-            try
-            {
-                if (this.DataContext is ViewModels.SolutionViewModel viewModel)
-                {
-                    viewModel.ExecuteSelectionChanged();
-                }
-            }
-            catch { }
-        }
-        private void DeleteSelectedItemsButton_Click(object? sender, RoutedEventArgs e)
-        {
-            try
-            {
-                if (this.DataContext is ViewModels.SolutionViewModel viewModel)
-                {
-                    // Delete is wired through Click rather than a Command binding because
-                    // DeleteSelectedItemsCommand yields a command and parameter pair, which must
-                    // be unpacked before execution.
-                    var (command, param) = viewModel.DeleteSelectedItemsCommand;
-                    command?.Execute(param);
-                }
-            }
-            catch (Exception ex) 
-            {
-            }
         }
     }
 }
