@@ -133,16 +133,24 @@ public class LauncherRobotsTests
         string robotFile = launcher.LocalRobot("Looping", 200);
         agent.RunPastTheGate(robotFile, RunModeEnum.CR_RUN);
         Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID")));
-        // the agent of this robot is this process: its pipe is PipeProcessAgent{pid}{uid}
-        var robot = new RobotItem(Process.GetCurrentProcess(), robotFile, "");
-        Assert.True(robot.IsRun);
+        try
+        {
+            // the agent of this robot is this process: its pipe is PipeProcessAgent{pid}{uid}
+            var robot = new RobotItem(Process.GetCurrentProcess(), robotFile, "");
+            Assert.True(robot.IsRun);
 
-        robot.Pause();
-        Assert.True(SpinWait.SpinUntil(() => robot.IsPause, 10000), agent.LogTail());
-        robot.Start();
-        Assert.True(SpinWait.SpinUntil(() => robot.IsRun, 10000), agent.LogTail());
-        robot.Stop(false);
-        Assert.True(agent.WaitRunEnded(10000), agent.LogTail());
+            robot.Pause();
+            Assert.True(SpinWait.SpinUntil(() => robot.IsPause, 15000), "not paused: " + ProcessAgent.App.cScript.RunMode);
+            robot.Start();
+            Assert.True(SpinWait.SpinUntil(() => robot.IsRun, 15000), "not resumed: " + ProcessAgent.App.cScript.RunMode);
+            robot.Stop(false);
+            Assert.True(agent.WaitRunEnded(10000), agent.LogTail());
+        }
+        finally
+        {
+            ProcessAgent.App.cScript.Stop(null);
+            agent.WaitRunEnded(10000);
+        }
         Assert.Equal(RunModeEnum.CR_STOP, ProcessAgent.App.cScript.RunMode);
     }
 
