@@ -6,8 +6,10 @@ namespace Program.Tests.Launcher;
 /// <summary>
 /// The launcher started as a user starts it (BelvaDor beside the test, on the X display), its
 /// user data in a home of its own: one instance per session; -autorun and a robot file given on
-/// the command line, which go to the agent (process-agent beside it).
+/// the command line, which go to the agent (process-agent beside it). Its window is on the screen,
+/// so it runs with the other tests that use the X display, one at a time.
 /// </summary>
+[Collection("process-agent")]
 public sealed class LauncherProgramTests : IDisposable
 {
     private readonly string home = Directory.CreateTempSubdirectory("launcher-user").FullName;
