@@ -21,6 +21,11 @@ namespace Program.Tests.Launcher;
 public sealed class Launcher : IDisposable
 {
     private readonly string _oldHome = Environment.GetEnvironmentVariable("HOME");
+    // the agent of AgentFixture shares the robot settings and the proxies: given back afterwards
+    private readonly string _oldSetting = File.Exists(Paths.FileRobotSetting) ? File.ReadAllText(Paths.FileRobotSetting) : null;
+    private readonly string _oldProxy = File.Exists(ProgramProxy.Setting.FileSetting) ? File.ReadAllText(ProgramProxy.Setting.FileSetting) : null;
+    private readonly ClassSetting _oldCurrent = ClassSetting.Current;
+    private readonly string _oldKey = ClassGlobal.SerialKey;
     public string Home { get; } = Directory.CreateTempSubdirectory("launcher").FullName;
 
     public Launcher(string setting = null)
@@ -62,8 +67,20 @@ public sealed class Launcher : IDisposable
         Launch.cDebugRemoteClient?.Stop(false);
         Environment.SetEnvironmentVariable("HOME", _oldHome);
         Paths.ReInitialize("");
-        ClassSetting.Current = null;
+        Restore(Paths.FileRobotSetting, _oldSetting);
+        Restore(ProgramProxy.Setting.FileSetting, _oldProxy);
+        ProgramProxy.Setting.Initialize();
+        ClassSetting.Current = _oldCurrent;
+        ClassGlobal.SerialKey = _oldKey;
         try { Directory.Delete(Home, true); } catch { }
+    }
+
+    private static void Restore(string file, string text)
+    {
+        if (text == null)
+            File.Delete(file);
+        else
+            File.WriteAllText(file, text);
     }
 
     // ---- the user's hands on the windows ----
