@@ -17,7 +17,7 @@ namespace Program.Tests.ToolDialogsTests;
 /// The dialogs as the agent opens them (ToolDialogs.Program.ShowWindow*), driven by a user's
 /// input on the window once it is open. The rectangle dialog shows a capture of the X display.
 /// </summary>
-[Collection("process-agent")]
+[Collection("X display")]
 public class DialogsTests
 {
     /// <summary>Runs <paramref name="user"/> on the next window of type T once it has opened.</summary>

@@ -8,7 +8,7 @@ namespace Program.Tests.Desktop;
 /// The programs the agent starts, run as it runs them: SherpaCV on a screenshot, and the three
 /// overlays on the X display, seen on a capture of the screen.
 /// </summary>
-[Collection("process-agent")]
+[Collection("X display")]
 public class HelperProgramsTests : IDisposable
 {
     private readonly string dir = Directory.CreateTempSubdirectory("desktop").FullName;

@@ -5,9 +5,17 @@ using Xunit;
 namespace Program.Tests.Desktop;
 
 /// <summary>
+/// The tests that look at the X screen without the agent run alone, so no other test's windows
+/// lie over theirs (those with the agent run alone in "process-agent").
+/// </summary>
+[CollectionDefinition("X display", DisableParallelization = true)]
+public class XDisplayCollection
+{
+}
+
+/// <summary>
 /// What the desktop tests share: the X display they run on (.ci/run starts Xvfb and sets
-/// DISPLAY), the programs in bin/ at the root, and reading the screen. The tests that look at the
-/// screen run one at a time (collection "process-agent"), so their windows never overlap.
+/// DISPLAY), the programs in bin/ at the root, and reading the screen.
 /// </summary>
 public static class XDisplay
 {
