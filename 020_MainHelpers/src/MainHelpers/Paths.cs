@@ -91,7 +91,7 @@ namespace MainHelpers
             PathRobotLog = Path.Combine(PathRoot, "log");
             PathMyBlocks = Path.Combine(PathRoot, "myblocks");
             PathMyRobots = Path.Combine(PathRoot, "myrobots");
-            PathMyRobotsDocuments = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "myrobots");
+            PathMyRobotsDocuments = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create), "myrobots");
             PathProjects = Path.Combine(PathRoot, "projects");
             PathLibrary = Path.Combine(PathRoot, "library");
             PathTemplates = Path.Combine(PathRoot, "templates");
