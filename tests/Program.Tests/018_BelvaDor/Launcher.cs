@@ -41,6 +41,7 @@ public sealed class Launcher : IDisposable
         Launch.ThisCultureInfo = CultureInfo.InvariantCulture;
         Launch.UserSID = SystemInformation.GetUserSessionId();
         Launch.IsAutorun = false;
+        ClassSetting.Current = null;  // the launcher's own settings are the first loaded, as in the program
         Launch.cSetting = new ClassSetting();
         Assert.False(Launch.cSetting.LoadRobotSetting().YesError);
         Launch.cLog = new ClassLog();
