@@ -142,7 +142,7 @@ public class LauncherRobotsTests
             robot.Pause();
             Assert.True(SpinWait.SpinUntil(() => robot.IsPause, 15000), "not paused: " + ProcessAgent.App.cScript.RunMode);
             robot.Start();
-            Assert.True(SpinWait.SpinUntil(() => robot.IsRun, 15000), "not resumed: " + ProcessAgent.App.cScript.RunMode + agent.LogTail());
+            Assert.True(SpinWait.SpinUntil(() => robot.IsRun, 15000), "not resumed: " + ProcessAgent.App.cScript.RunMode + agent.LogTail("GetRunMode"));
             robot.Stop(false);
             Assert.True(agent.WaitRunEnded(10000), agent.LogTail());
         }

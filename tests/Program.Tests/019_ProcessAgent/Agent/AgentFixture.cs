@@ -68,12 +68,13 @@ public sealed class AgentFixture : IDisposable
     public bool WaitRunEnded(int ms) => SpinWait.SpinUntil(() => App.cScript.GetStatusForRunScript() != "{wait}", ms);
 
     /// <summary>The end of the agent's newest log, for failure messages.</summary>
-    public string LogTail()
+    public string LogTail(string without = null)
     {
         var file = new DirectoryInfo(MainHelpers.Paths.PathLog).GetFiles("*.log", SearchOption.AllDirectories).OrderBy(f => f.LastWriteTimeUtc).LastOrDefault();
         if (file == null) return "";
         using var reader = new StreamReader(new FileStream(file.FullName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
         string text = reader.ReadToEnd();
+        if (without != null) text = string.Join("\n", text.Split('\n').Where(l => !l.Contains(without)));
         return text.Length > 3000 ? text.Substring(text.Length - 3000) : text;
     }
 
