@@ -90,6 +90,8 @@ namespace DiagramDesigner.Functionality
         {
             try
             {
+                // the ribbon's commands on the selection (breakpoint, enabled ...) follow it
+                App.MainModel?.UpdateCanCommands();
                 var grid = App.ItemPropertyGrid;
                 if (grid == null) return;
                 var selected = SelectedItem;

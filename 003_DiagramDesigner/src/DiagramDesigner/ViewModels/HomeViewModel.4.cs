@@ -724,8 +724,40 @@ namespace DiagramDesigner.ViewModels
 			Variables.CurrentRunMode = CurrentRunMode.CR_PAUSED;
 			SendCommand(null, null, null);
 		}
+		/// <summary>
+		/// Runs the diagram in the active tab as the main diagram of its project, as
+		/// SendDebugActiveDiagram debugs it; a diagram that is not part of the project is refused
+		/// with a log message.
+		/// </summary>
 		private async void SendRunActiveDiagram()
 		{
+			try
+			{
+				if (CurrentTabItem.IsWelcome)
+					return;
+				var owner = CurrentTabItem.Content?.OwnerProject;
+				if (owner == null)
+					return;
+				if (owner.Diagrams.FirstOrDefault(d => d.Main) == null)
+					return;
+				var activeDiagram = owner.GetFileItem(CurrentTabItem.Content);
+				if (activeDiagram.IsNotInProject)
+				{
+					AddLogMessageInfo(Languages.Properties.Resources.NeedAddDiagramToProject, true);
+					return;
+				}
+				if (Variables.IsStopMode)
+				{
+					VariableViewModel.OnButPanelViewClear();
+					if (Settings.Instance.SettingRunClearLog)
+						LogViewModel.OnButPanelViewClear();
+				}
+				AddLogMessageInfo(string.Format(Languages.Properties.Resources.RunActiveDiagramText, activeDiagram.DisplayName), false);
+				await Run(owner, activeDiagram);
+			}
+			catch
+			{
+			}
 		}
 		private async void SendRun(ProjectViewModel projectContext = null, ProjectFileItem mainDiagramOverride = null)
 		{

@@ -690,6 +690,49 @@ namespace DiagramDesigner.ViewModels
             SendCommand(StartCaptureCommandString, StartCaptureCommandData, null, "CaptureImageScreenThumb");
             return;
         }
+
+        /// <summary>
+        /// Captures through the agent started in its selector mode (TcpServerSelector), as the
+        /// selector window does: the selected block when it is of the asked kind (any kind when
+        /// none is asked), else a new block of that kind, which the agent hands back as a Block.
+        /// The window is minimized so the screen to capture is free.
+        /// </summary>
+        public async void SendCapture(string internalName)
+        {
+            try
+            {
+                if (Settings.Instance.ModeDebugRemote)
+                {
+                    AddLogError(Languages.Properties.Resources.DebugRemoteIncorrectMode);
+                    return;
+                }
+                var project = CurrentTabItem?.Content?.OwnerProject ?? Project;
+                if (project?.ProjectFile == null && !await IsProjectPublished(false, Settings.Instance.ModeDebugRemote)) return;
+                project = CurrentTabItem?.Content?.OwnerProject ?? Project;
+
+                string blockId = null;
+                var block = CurrentTabItem?.Content?.SelectedBlock;
+                if (block?.Content is ToolboxItemSettings settings && (internalName == null || settings.InternalName == internalName))
+                {
+                    internalName = settings.InternalName;
+                    blockId = block.ID.ToString();
+                }
+                internalName ??= "ClickUI";
+
+                if (!await Server.TcpServerSelector.Instance.Start()) return;
+                App.MinimizedMainWindow();
+                Server.TcpServerSelector.Instance.SendMessage(new Command
+                {
+                    CurrentRunMode = (int)CurrentRunMode.CR_STARTCAPTURE,
+                    BlockID = blockId,
+                    BlockInternalName = internalName,
+                    CommandString = project.ProjectFile.DirectoryName
+                });
+            }
+            catch
+            {
+            }
+        }
         #region ProjectList
         public void OnRemoveProjectList(string path)
         {

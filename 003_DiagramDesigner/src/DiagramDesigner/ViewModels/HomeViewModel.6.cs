@@ -905,6 +905,11 @@ namespace DiagramDesigner.ViewModels
         /// </summary>
         public ICommand CaptureCommand { get; }
 
+        /// <summary>
+        /// CanCaptureCommand: the capture commands are enabled in the same run modes
+        /// </summary>
+        public bool CanCaptureCommand => CanExecuteCommands("CaptureCommand");
+
         #region CaptureImageCommand
 
         /// <summary>

@@ -157,7 +157,12 @@ internal partial class HomeViewModel : ViewModelBase
             // the current run mode.
             PauseCommand = ReactiveCommand.Create(SendPause, this.WhenAnyValue(x => x.CanPauseCommand));
             RunCommand = ReactiveCommand.Create(SendRunExtra, this.WhenAnyValue(x => x.CanRunCommand));
+            RunActiveDiagramCommand = ReactiveCommand.Create(SendRunActiveDiagram, this.WhenAnyValue(x => x.CanRunCommand));
             RunAlternateActiveDiagramCommand = ReactiveCommand.Create(SendRunAlternateActiveDiagram, this.WhenAnyValue(x => x.CanRunCommand));
+            CaptureCommand = ReactiveCommand.Create(() => SendCapture(null), this.WhenAnyValue(x => x.CanCaptureCommand));
+            CaptureImageCommand = ReactiveCommand.Create(() => SendCapture("ClickImageScreen"), this.WhenAnyValue(x => x.CanCaptureCommand));
+            CaptureOcrCommand = ReactiveCommand.Create(() => SendCapture("ClickOCRText"), this.WhenAnyValue(x => x.CanCaptureCommand));
+            CaptureImageScreenThumbCommand = ReactiveCommand.Create(SendCaptureImageScreenThumb, this.WhenAnyValue(x => x.CanCaptureCommand));
             StopCommand = ReactiveCommand.Create(SendStop, this.WhenAnyValue(x => x.CanStopCommand));
             StepIntoCommand = ReactiveCommand.Create(SendStepInto, this.WhenAnyValue(x => x.CanStepIntoCommand));
             StepOverCommand = ReactiveCommand.Create(SendStepOver, this.WhenAnyValue(x => x.CanStepOverCommand));

@@ -962,7 +962,7 @@ namespace DiagramDesigner.ViewModels
         public void UpdateCanCommands()
         {
             OnPropertyChanged("CanRunCommand");
-            OnPropertyChanged("CanRunCommand");
+            OnPropertyChanged("CanCaptureCommand");
             OnPropertyChanged("CanRunCommand");
             OnPropertyChanged("CanPauseCommand");
             OnPropertyChanged("CanStopCommand");

@@ -1,0 +1,84 @@
+using DiagramDesigner.Models;
+using DiagramDesigner.Server;
+using Program.Tests.Agent;
+using Xunit;
+using static Program.Tests.DiagramDesigner.DiagramEditingTests;
+using static Program.Tests.DiagramDesigner.ProjectTests;
+using static Program.Tests.DiagramDesigner.RunTests;
+using Avalonia.Headless.XUnit;
+using DiagramDesigner.Functionality;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>
+/// Debugging from the ribbon with the agent of this process behind the Designer's TCP server, its
+/// runs begun past the licence check: the pause at a breakpoint with the block shown, the steps
+/// and the stop, as the Designer sends and shows them.
+/// </summary>
+[Collection("process-agent")]
+public class DebugTests
+{
+    private readonly AgentFixture agent;
+
+    public DebugTests(AgentFixture agent) => this.agent = agent;
+
+    /// <summary>
+    /// A new solution whose diagram runs Start, "counter = 41 + 1" and "counter = counter + 1",
+    /// counter a variable of the diagram.
+    /// </summary>
+    internal static (DesignerItem first, DesignerItem second) ProjectCountingTwice(string name)
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "designer-debug-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        CreateSolution(folder, name);
+        var diagram = Designer.Diagram;
+        diagram.OnAddPropertyCommand();
+        var counter = diagram.Properties.Last();
+        counter.Name = "counter";
+        counter.IsGlobal = true;
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var first = diagram.Blocks.Last();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var second = diagram.Blocks.Last();
+        Ui.Drag(ConnectorOf(Block(diagram, "Start"), "Next"), ConnectorOf(first, "In"));
+        Ui.Drag(ConnectorOf(first, "Next"), ConnectorOf(second, "In"));
+        SetProperties(first, ("Variable", "$counter"), ("Value", "41 + 1"));
+        SetProperties(second, ("Variable", "$counter"), ("Value", "$counter + 1"));
+        return (first, second);
+    }
+
+    private static void SetProperties(DesignerItem block, params (string name, string value)[] values)
+    {
+        var settings = block.ToolboxItemSettings;
+        foreach (var (name, value) in values)
+            settings.DynamicProperties[name] = settings.SetPropertyValue(settings.Properties.First(p => p.Name == name), value);
+        settings.Update();
+    }
+
+    [AvaloniaFact]
+    public void Debug_pauses_at_the_breakpoint_with_the_variables_steps_into_the_block_and_the_run_ends()
+    {
+        var (_, second) = ProjectCountingTwice("Debugged");
+        Ui.Click(second);
+        Ui.Click(RibbonButton("butBreakpoint"));
+        Assert.True(second.Breakpoint);
+
+        using var link = new AgentBehindDesigner(agent);
+        Ui.Click(RibbonButton("butDebug"));
+        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, 1500);
+
+        Assert.True(Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, agent.LogTail());
+        Assert.Equal(second.ID, Globals.Variables.__NextBlockID);
+        Assert.Contains(link.Sent, c => c.Contains("<breakpoint BlockID=\"" + second.ID + "\""));
+        var counter = Designer.Diagram.Properties.First(p => p.Name == "counter");
+        Assert.Equal("42", counter.Value);
+        Assert.True(Designer.Model.CanStepIntoCommand);
+
+        Ui.Click(RibbonButton("butStepInto"));
+        RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient, 1500);
+
+        Assert.Contains(link.Sent, c => c.Contains("CurrentRunMode=\"5\""));
+        Assert.True(Globals.Variables.IsStopMode);
+        Assert.False(TcpServer.Instance.ActiveClient);
+    }
+}

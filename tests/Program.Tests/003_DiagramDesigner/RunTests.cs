@@ -1,0 +1,75 @@
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using DiagramDesigner;
+using DiagramDesigner.Functionality;
+using DiagramDesigner.Models;
+using DiagramDesigner.Server;
+using DiagramDesigner.Views;
+using Program.Tests.Agent;
+using Xunit;
+using static Program.Tests.DiagramDesigner.DiagramEditingTests;
+using static Program.Tests.DiagramDesigner.ProjectTests;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>
+/// Run from the ribbon: the project built into its robot file, the agent program started and
+/// joined to the Designer's TCP server, and its refusal while unregistered shown in the log. (It
+/// runs before the agent of the "process-agent" collection starts, whose mode's mutex would end
+/// the agent program at once.)
+/// </summary>
+[Collection("Designer")]
+public class RunTests
+{
+    internal static string[] LogTexts()
+    {
+        var view = (LogView)Designer.Model.LogViewModel.ThisView;
+        if (view == null) return [];
+        return view.listLog.Rows.Select(r => (r[0].Value as LogItem)?.Text ?? r[2].Value?.ToString()).ToArray();
+    }
+
+    /// <summary>A new solution whose diagram runs Start, then a WriteLog block writing the text.</summary>
+    internal static (global::DiagramDesigner.ViewModels.DiagramViewModel diagram, DesignerItem log) ProjectWithLogBlock(string name, string text)
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "designer-run-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        CreateSolution(folder, name);
+        var diagram = Designer.Diagram;
+        Ui.DoubleClick(PaletteBlock("WriteLog"));
+        var start = Block(diagram, "Start");
+        var log = Block(diagram, "WriteLog");
+        Ui.Drag(ConnectorOf(start, "Next"), ConnectorOf(log, "In"));
+        var settings = log.ToolboxItemSettings;
+        var message = settings.Properties.First(p => p.Name == "Message");
+        settings.DynamicProperties["Message"] = settings.SetPropertyValue(message, "\"" + text + "\"");
+        settings.Update();
+        return (diagram, log);
+    }
+
+    /// <summary>A ribbon button, the ribbon scrolled to it first as a user scrolls it.</summary>
+    internal static Button RibbonButton(string name)
+    {
+        var button = Ribbon(name);
+        button.BringIntoView();
+        Designer.Run();
+        return button;
+    }
+
+    [AvaloniaFact]
+    public void Run_builds_the_robot_starts_the_agent_and_shows_its_refusal_while_unregistered()
+    {
+        var (diagram, _) = ProjectWithLogBlock("Refused", "hello");
+
+        Ui.Click(RibbonButton("butRun"));
+        var refusal = ProcessAgent.Properties.Resources.register_ERROR_REGISTER;
+        RunUntil(() => LogTexts().Any(t => t.Contains(refusal)), 1500);
+
+        Assert.Contains(LogTexts(), t => t.Contains(refusal));
+        var robot = Path.ChangeExtension(Designer.Model.Project.ProjectFile.FullName, "robot");
+        Assert.True(File.Exists(robot), robot);
+        // the agent's stop ends the session and the agent: the ribbon can run again
+        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_IDLE && !TcpServer.Instance.ActiveClient, 500);
+        Assert.Equal(CurrentRunMode.CR_IDLE, Globals.Variables.CurrentRunMode);
+        Assert.True(Designer.Model.CanRunCommand);
+    }
+}
