@@ -81,4 +81,42 @@ public class DebugTests
         Assert.True(Globals.Variables.IsStopMode);
         Assert.False(TcpServer.Instance.ActiveClient);
     }
+    [AvaloniaFact]
+    public void CSharp_block_runs_its_code_on_the_diagrams_variable()
+    {
+        // Start, "counter = 1", a C# block doubling counter and adding 40 (as its editor stores
+        // it), then "counter = counter + 0" with a breakpoint
+        var folder = Path.Combine(Path.GetTempPath(), "designer-debug-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        CreateSolution(folder, "CodeRun");
+        var diagram = Designer.Diagram;
+        diagram.OnAddPropertyCommand();
+        var counter = diagram.Properties.Last();
+        counter.Name = "counter";
+        counter.IsGlobal = true;
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var first = diagram.Blocks.Last();
+        Ui.DoubleClick(PaletteBlock("InvokeCSharpCode"));
+        var code = diagram.Blocks.Last();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var second = diagram.Blocks.Last();
+        Ui.Drag(ConnectorOf(Block(diagram, "Start"), "Next"), ConnectorOf(first, "In"));
+        Ui.Drag(ConnectorOf(first, "Next"), ConnectorOf(code, "In"));
+        Ui.Drag(ConnectorOf(code, "Next"), ConnectorOf(second, "In"));
+        var json = "{\"code\":\"counter = counter * 2 + 40;\",\"variables\":[{\"psname\":\"counter\",\"csname\":\"counter\",\"type\":\"int\",\"dir\":\"Out\"}],\"dlls\":[],\"namespaces\":[\"System\"]}";
+        SetProperties(code, ("Configuration", "\"" + System.Web.HttpUtility.HtmlEncode(json) + "\""));
+        SetProperties(first, ("Variable", "$counter"), ("Value", "1"));
+        SetProperties(second, ("Variable", "$counter"), ("Value", "$counter + 0"));
+        Ui.Click(second);
+        Ui.Click(RibbonButton("butBreakpoint"));
+
+        using var link = new AgentBehindDesigner(agent);
+        Ui.Click(RibbonButton("butDebug"));
+        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, 3000);
+
+        Assert.True(Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, agent.LogTail());
+        Assert.Equal("42", Designer.Diagram.Properties.First(p => p.Name == "counter").Value);
+        Ui.Click(RibbonButton("butStop"));
+        RunUntil(() => !TcpServer.Instance.ActiveClient, 1500);
+    }
 }

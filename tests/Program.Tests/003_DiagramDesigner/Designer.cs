@@ -20,12 +20,14 @@ internal static class Designer
     private static MainWindow window;
     private static Mutex instanceMutex;
 
+    private static Application styled;
+
     private static void Start()
     {
-        if (started)
+        if (started && styled == Application.Current)
             return;
-        started = true;
-        var current = Application.Current!;
+        // a test session of its own has an application of its own: the styles go there too
+        var current = styled = Application.Current!;
         var baseUri = new Uri("avares://diagram-designer/");
         foreach (var source in new[]
                  {
@@ -41,6 +43,9 @@ internal static class Designer
         {
             Source = new Uri("avares://diagram-designer/src/DiagramDesigner/Resources/AppResources.axaml")
         });
+        if (started)
+            return;
+        started = true;
         // The Designer's instance mutex is taken first, so this Designer starts as a second
         // instance without its pipe server: the pipe stays free for the tests that stand in for
         // the Designer on it (001's "add as block").

@@ -277,10 +277,10 @@ namespace DiagramDesigner.Functionality
             catch { }
         }
 
-        public void InvokeCSharpCode() => InvokeCode("CSharp");
-        public void InvokeVBCode() => InvokeCode("VB");
-        public void InvokePythonCode() => InvokeCode("Python");
-        public void InvokeJavaScriptCode() => InvokeCode("JavaScript");
+        public void InvokeCSharpCode() => App.MainModel.OnOpenInvokeCSharpCode(SelectedItem);
+        public void InvokeVBCode() => App.MainModel.OnOpenInvokeVBCode(SelectedItem);
+        public void InvokePythonCode() => App.MainModel.OnOpenInvokePythonCode(SelectedItem);
+        public void InvokeJavaScriptCode() => App.MainModel.OnOpenInvokeJavaScriptCode(SelectedItem);
         public void InvokeShowWindow() => InvokeCode("ShowWindow");
 
         /// <summary>

@@ -237,6 +237,7 @@ namespace DiagramDesigner.ViewModels
 
                 //обновляем динамические свойства, чтобы применились в диаграмме
                 toolbox.DynamicProperties["Configuration"] = dynamicProps;
+                CurrentTabItem?.Content?.UpdateSelectedDesignerItem();
             }
             catch (Exception ex)
             {
@@ -296,6 +297,7 @@ namespace DiagramDesigner.ViewModels
 
                 //обновляем динамические свойства, чтобы применились в диаграмме
                 toolbox.DynamicProperties["Configuration"] = dynamicProps;
+                CurrentTabItem?.Content?.UpdateSelectedDesignerItem();
             }
             catch (Exception ex)
             {
@@ -355,6 +357,7 @@ namespace DiagramDesigner.ViewModels
 
                 //обновляем динамические свойства, чтобы применились в диаграмме
                 toolbox.DynamicProperties["Configuration"] = dynamicProps;
+                CurrentTabItem?.Content?.UpdateSelectedDesignerItem();
             }
             catch (Exception ex)
             {
@@ -419,6 +422,7 @@ namespace DiagramDesigner.ViewModels
 
                 //обновляем динамические свойства, чтобы применились в диаграмме
                 toolbox.DynamicProperties["Configuration"] = dynamicProps;
+                CurrentTabItem?.Content?.UpdateSelectedDesignerItem();
             }
             catch (Exception ex)
             {
