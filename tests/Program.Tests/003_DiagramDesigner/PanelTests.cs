@@ -1,18 +1,64 @@
+using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
+using Avalonia.Threading;
+using Avalonia.Input.Platform;
+using Avalonia.VisualTree;
+using DiagramDesigner.Models;
 using DiagramDesigner.Views;
 using Xunit;
 using static Program.Tests.DiagramDesigner.ProjectTests;
 
 namespace Program.Tests.DiagramDesigner;
 
-/// <summary>The bottom panels: the PowerShell console.</summary>
+/// <summary>The bottom panels: the log and the PowerShell console.</summary>
 [Collection("Designer")]
 public class PanelTests
 {
+    /// <summary>Runs the UI loop, its timers too (the log's lines come in on a timer), until done or 5 s.</summary>
+    private static void Pump(Func<bool> done)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && watch.ElapsedMilliseconds < 5000)
+        {
+            using var slice = new CancellationTokenSource();
+            DispatcherTimer.RunOnce(slice.Cancel, TimeSpan.FromMilliseconds(20));
+            Dispatcher.UIThread.MainLoop(slice.Token);
+            Designer.Run();
+        }
+    }
+
+    [AvaloniaFact]
+    public void Log_shows_the_lines_copies_the_selected_one_and_clears()
+    {
+        var window = Designer.Open();
+        Ui.Click(Ui.Named<ToggleButton>(window, "butLogViewShow"));
+        var log = Designer.Model.LogViewModel;
+        log.AddLog(new LogItem { Text = "first line", MessageType = "Info" });
+        log.AddLog(new LogItem { Text = "second line", MessageType = "Info" });
+        var grid = ((LogView)log.ThisView).listLog;
+        Pump(() => grid.RowCount == 2);
+        Assert.Equal(2, grid.RowCount);
+
+        // a click on the second line selects it; the copy button copies that line
+        var cell = grid.CalculateRectCell(grid.Rows[1][3]);
+        var at = grid.TranslatePoint(new Avalonia.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2), window)!.Value;
+        window.MouseDown(at, MouseButton.Left);
+        window.MouseUp(at, MouseButton.Left);
+        Designer.Run();
+        Ui.Click(Ui.Named<Button>(window, "butCopyToClipboard"));
+        string copied = null;
+        RunUntil(() => (copied = window.Clipboard!.TryGetTextAsync().Result) != null, 50);
+        Assert.Contains("second line", copied);
+        Assert.DoesNotContain("first line", copied);
+
+        Ui.Click(Ui.Named<Button>(window, "butClear"));
+        Assert.Equal(0, grid.RowCount);
+    }
+
     [AvaloniaFact]
     public void Console_runs_the_typed_command_in_the_local_PowerShell_and_shows_its_output_and_errors()
     {
