@@ -24,6 +24,7 @@ internal sealed class AgentBehindDesigner : IDisposable
     private readonly TcpClient client = new TcpClient();
     private readonly string agentProgram, agentArguments;
     private volatile bool stopped;
+    private Thread toDesigner;
 
     /// <summary>The commands the Designer sent, as XML.</summary>
     public List<string> Sent { get; } = new List<string>();
@@ -48,7 +49,7 @@ internal sealed class AgentBehindDesigner : IDisposable
             catch (SocketException) { Thread.Sleep(100); }
         }
         if (stopped) return;
-        new Thread(ToDesigner) { IsBackground = true }.Start();
+        (toDesigner = new Thread(ToDesigner) { IsBackground = true }).Start();
         var buffer = new byte[65536];
         var text = new StringBuilder();
         try
@@ -103,7 +104,12 @@ internal sealed class AgentBehindDesigner : IDisposable
     {
         // the Designer ends the session first (a link it loses would be waited for again)
         ProjectTests.RunUntil(() => !TcpServer.Instance.ActiveClient, 250);
+        // and the agent's run has ended (its end settles the orchestrator's job state that the
+        // agent's next test begins from)
+        agent.WaitRunEnded(10000);
         stopped = true;
+        // the link takes no message of the agent's next test
+        toDesigner?.Join(2000);
         client.Close();
         var process = (Process)typeof(TcpServer).GetField("clientApp", Flags)!.GetValue(TcpServer.Instance)!;
         (process.StartInfo.FileName, process.StartInfo.Arguments) = (agentProgram, agentArguments);

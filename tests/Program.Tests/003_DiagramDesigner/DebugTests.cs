@@ -116,7 +116,7 @@ public class DebugTests
 
         Assert.True(Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, agent.LogTail());
         Assert.Equal("42", Designer.Diagram.Properties.First(p => p.Name == "counter").Value);
-        Ui.Click(RibbonButton("butStop"));
-        RunUntil(() => !TcpServer.Instance.ActiveClient, 1500);
+        Ui.Click(RibbonButton("butStepInto"));
+        RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient, 1500);
     }
 }
