@@ -1,6 +1,6 @@
 using System;
 using System.ComponentModel;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using OCRModules;
 
 namespace PatternGenerator

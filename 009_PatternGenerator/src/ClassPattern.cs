@@ -700,7 +700,7 @@ namespace PatternGenerator
             return newtable;
         }
 
-        public async Task OpenFiles(string? fileSource, string? filePattern, int? pageIndex = null, bool reloadPattern = false, bool reloadSource = false)
+        public async Task OpenFiles(string? fileSource = null, string? filePattern = null, int? pageIndex = null, bool reloadPattern = false, bool reloadSource = false)
         {
             try
             {
@@ -717,7 +717,7 @@ namespace PatternGenerator
                     ClosePattern();
                     if (File.Exists(FilePattern))
                     {
-                        Error err = RP.LoadPattern();
+                        OCRModules.Error err = RP.LoadPattern();
                         if (err.YesError)
                         {
                             OnNotification(err.Value, Colors.Red);
@@ -762,7 +762,7 @@ namespace PatternGenerator
                         // and views rebuild against the new page.
                         reloadPattern = true;
 
-                        Error result = new Error("");
+                        OCRModules.Error result = new OCRModules.Error("");
                         // Image loading runs off the UI thread; the result is captured in a
                         // closure and read after the await.
                         await Task.Run(() =>
@@ -812,7 +812,7 @@ namespace PatternGenerator
                 OnNotification(Properties.Resources.ProcessingDocument);
                 try
                 {
-                    Error result = new Error("");
+                    OCRModules.Error result = new OCRModules.Error("");
                     await Task.Run(() =>
                     {
                         // Recognition runs on a worker thread; the result is copied out through
@@ -842,7 +842,7 @@ namespace PatternGenerator
                 }
 
                 OnNotification(Properties.Resources.ProcessingElements);
-                Error err = RP.ProcessingElements(enableOcrTables);
+                OCRModules.Error err = RP.ProcessingElements(enableOcrTables);
                 if (err.YesError)
                 {
                     OnNotification(err.Value, Colors.Red);

@@ -36,6 +36,7 @@ using Avalonia.Platform;
 using Avalonia.Media.Imaging;
 using SkiaSharp;
 using Avalonia.Media;
+using Bitmap = Avalonia.Media.Imaging.Bitmap;
 
 namespace PatternGenerator
 {
@@ -234,6 +235,14 @@ namespace PatternGenerator
             }
         }
 
+        /// <summary>
+        /// A drawing table's column or row line, both ends rescaled like a point.
+        /// </summary>
+        public static OCRModules.Line Rescale(this OCRModules.Line line, double zoom, bool back = false)
+        {
+            return new OCRModules.Line(((MyPoint)line.P1).Rescale(zoom, back), ((MyPoint)line.P2).Rescale(zoom, back));
+        }
+
         public static Avalonia.Visual GetParent<T>(this Avalonia.Visual visual)
         {
             while (true)
@@ -423,7 +432,7 @@ namespace PatternGenerator
             return en.ToString();
         }
 
-        public static Avalonia.Media.Color ToColor(string value, Avalonia.Media.Color def)
+        public static Avalonia.Media.Color ToColor(this string value, Avalonia.Media.Color def)
         {
             try
             {

@@ -1,4 +1,4 @@
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using OCRModules;
 using System;
 using System.ComponentModel;

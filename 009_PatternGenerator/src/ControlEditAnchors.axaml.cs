@@ -19,6 +19,9 @@ namespace PatternGenerator
 {
     public partial class ControlEditAnchors : UserControl, INotifyPropertyChanged
     {
+        // Resources in this class's code means the UI texts, not the control's resource dictionary.
+        private new class Resources : PatternGenerator.Properties.Resources { }
+
         /// <summary>
         /// Row wrapper around one AnchorWork for binding. Getters read through Data, but setters
         /// write to Data.Main, so an edit shows only after UpdateData re-raises the getters.

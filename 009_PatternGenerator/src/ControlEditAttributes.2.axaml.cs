@@ -49,7 +49,7 @@ namespace PatternGenerator
                 MinHeight = 20,
                 MaxHeight = 600
             };
-            mainExpander.Bind(HeaderedContentControl.HeaderProperty, new Binding("Title"));
+            mainExpander.Bind(HeaderedContentControl.HeaderProperty, new Binding("Header"));
             mainExpander.Expanded += mainExpander_Expanded;
             nameScope.Register("mainExpander", mainExpander);
             border.Child = mainExpander;
@@ -92,7 +92,7 @@ namespace PatternGenerator
 
             var placesHeader = CreateHeaderGrid();
             var placesTitle = new TextBlock { VerticalAlignment = VerticalAlignment.Center };
-            placesTitle.Bind(TextBlock.TextProperty, new Binding("AnchorPlacesTitle"));
+            placesTitle.Bind(TextBlock.TextProperty, new Binding("HeaderPlaces"));
             placesHeader.Children.Add(placesTitle);
             var placeAddButton = CreateAddButton("tool_placeadd");
             placeAddButton.Click += tool_placeadd_Click;
@@ -102,11 +102,11 @@ namespace PatternGenerator
 
             var listAnchorPlaces = new ListBox { Name = "listAnchorPlaces" };
             nameScope.Register("listAnchorPlaces", listAnchorPlaces);
-            listAnchorPlaces.Bind(ItemsControl.ItemsSourceProperty, new Binding("AnchorPlaces"));
+            listAnchorPlaces.Bind(ItemsControl.ItemsSourceProperty, new Binding("Places"));
             listAnchorPlaces.Styles.Add(CreateListItemStyle());
             // The template ignores the item and builds a fresh control per realized item; the
             // built control takes its values from the item through its own bindings.
-            listAnchorPlaces.ItemTemplate = new FuncDataTemplate<object>((item, scope) => CreateAnchorPlaceItem());
+            listAnchorPlaces.ItemTemplate = new FuncDataTemplate<object>((item, scope) => BuildPlaceItem());
             placesExpander.Content = listAnchorPlaces;
 
             // Area anchor places
@@ -126,7 +126,7 @@ namespace PatternGenerator
 
             var areaPlacesHeader = CreateHeaderGrid();
             var areaPlacesTitle = new TextBlock { VerticalAlignment = VerticalAlignment.Center };
-            areaPlacesTitle.Bind(TextBlock.TextProperty, new Binding("AreaAnchorPlacesTitle"));
+            areaPlacesTitle.Bind(TextBlock.TextProperty, new Binding("HeaderAreaPlaces"));
             ToolTip.SetTip(areaPlacesTitle, Properties.Resources.Attribute_AreaAnchorPlace_Description);
             areaPlacesHeader.Children.Add(areaPlacesTitle);
             var areaPlaceAddButton = CreateAddButton("tool_areaplaceadd");
@@ -137,17 +137,17 @@ namespace PatternGenerator
 
             var listAnchorAreaPlaces = new ListBox { Name = "listAnchorAreaPlaces" };
             nameScope.Register("listAnchorAreaPlaces", listAnchorAreaPlaces);
-            listAnchorAreaPlaces.Bind(ItemsControl.ItemsSourceProperty, new Binding("AreaAnchorPlaces"));
+            listAnchorAreaPlaces.Bind(ItemsControl.ItemsSourceProperty, new Binding("AreaPlaces"));
             listAnchorAreaPlaces.Styles.Add(CreateListItemStyle());
             // Area places use their own item builder, so changes to the anchor place item layout
             // do not carry over here.
-            listAnchorAreaPlaces.ItemTemplate = new FuncDataTemplate<object>((item, scope) => CreateAnchorAreaPlaceItem());
+            listAnchorAreaPlaces.ItemTemplate = new FuncDataTemplate<object>((item, scope) => BuildAreaPlaceItem());
             areaPlacesExpander.Content = listAnchorAreaPlaces;
 
             // Line bound
             grid.Children.Add(CreateLabel(3, Properties.Resources.Attribute_LineBound, Properties.Resources.Attribute_LineBound_Description));
             var lineBoundBox = new ComboBox();
-            lineBoundBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("LineBounds"));
+            lineBoundBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListLineBound"));
             lineBoundBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("LineBound"));
             grid.Children.Add(PlaceEditor(lineBoundBox, 3));
 
@@ -208,7 +208,7 @@ namespace PatternGenerator
             // Data type
             grid.Children.Add(CreateLabel(7, Properties.Resources.Attribute_DataType, Properties.Resources.Attribute_DataType_Description));
             var dataTypeBox = new ComboBox();
-            dataTypeBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("DataTypes"));
+            dataTypeBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListDataType"));
             dataTypeBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("DataType"));
             grid.Children.Add(PlaceEditor(dataTypeBox, 7));
 
@@ -233,7 +233,7 @@ namespace PatternGenerator
             // Mode
             grid.Children.Add(CreateLabel(11, Properties.Resources.Attribute_Mode, Properties.Resources.Attribute_Mode_Description));
             var modeBox = new ComboBox();
-            modeBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("Modes"));
+            modeBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListAttributeMode"));
             modeBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("Mode"));
             grid.Children.Add(PlaceEditor(modeBox, 11));
 

@@ -1,7 +1,6 @@
 using Avalonia.Controls;
 using System;
 using System.ComponentModel;
-using System.Reactive;
 using System.Net.Http;
 using Avalonia.Media;
 using Avalonia;
@@ -70,7 +69,7 @@ namespace PatternGenerator
             };
             // Path is relative to the DataContext, so the header text is empty until a place
             // object with Title is assigned.
-            headerText.Bind(TextBlock.TextProperty, new Binding("Title"));
+            headerText.Bind(TextBlock.TextProperty, new Binding("Header"));
             ToolTip.SetTip(headerText, Properties.Resources.Attribute_Places_Description);
             headerGrid.Children.Add(headerText);
 
@@ -163,11 +162,11 @@ namespace PatternGenerator
             contentGrid.Children.Add(CreateLabel(1, Properties.Resources.AnchorPlace_Binding, Properties.Resources.AnchorPlace_Binding_Description));
             // ItemsSource and SelectedItem are bound separately; the selected value must be an
             // item of the Bindings list to show as selected.
-            contentGrid.Children.Add(CreateComboBox(1, "Bindings", "Binding"));
+            contentGrid.Children.Add(CreateComboBox(1, "ListBinding", "BindingValue"));
 
             // Binding point
             contentGrid.Children.Add(CreateLabel(2, Properties.Resources.AnchorPlace_BindingPoint, Properties.Resources.AnchorPlace_BindingPoint_Description));
-            contentGrid.Children.Add(CreateComboBox(2, "BindingPoints", "BindingPoint"));
+            contentGrid.Children.Add(CreateComboBox(2, "ListBindingPoint", "BindingPoint"));
 
             // Forced
             contentGrid.Children.Add(CreateLabel(3, Properties.Resources.AnchorPlace_Forced, Properties.Resources.AnchorPlace_Forced_Description));
@@ -211,25 +210,6 @@ namespace PatternGenerator
             Grid.SetColumn(button, column);
             ToolTip.SetTip(button, tip);
             return button;
-        }
-
-        /// <summary>
-        /// Labels always go in column 0 with wrapping, so long resource text grows the row height
-        /// instead of the column width.
-        /// </summary>
-        private static TextBlock CreateLabel(int row, string text, string tip)
-        {
-            var label = new TextBlock
-            {
-                Text = text,
-                VerticalAlignment = VerticalAlignment.Center,
-                Margin = new Thickness(10, 0, 10, 0),
-                TextWrapping = TextWrapping.Wrap
-            };
-            Grid.SetRow(label, row);
-            Grid.SetColumn(label, 0);
-            ToolTip.SetTip(label, tip);
-            return label;
         }
 
         /// <summary>

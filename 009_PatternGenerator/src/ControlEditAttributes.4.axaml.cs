@@ -5,7 +5,6 @@ using System.Timers;
 using System.Web;
 using System.Net.Http;
 using System.Drawing;
-using System.Reactive;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Interactivity;
@@ -17,7 +16,6 @@ using Avalonia.Threading;
 using System.ComponentModel;
 using Avalonia.Skia;
 using SkiaSharp;
-using ControlCatalog.Pages;
 using Material.Icons;
 using Material.Icons.Avalonia;
 using Newtonsoft.Json;
@@ -25,12 +23,10 @@ using Avalonia;
 using Avalonia.Media.Immutable;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Net.NetworkInformation;
-using static PatternGenerator.General;
 using Avalonia.VisualTree;
 using Avalonia.Controls.ApplicationLifetimes;
 using PatternGenerator.Properties;
 using OCRModules;
-using OfficeOpenXml.Drawing.Chart.ChartEx;
 using static System.Net.Mime.MediaTypeNames;
 using Avalonia.Markup.Xaml;
 using System.ComponentModel.Design.Serialization;
@@ -42,13 +38,11 @@ using Path = System.IO.Path;
 using Pen = Avalonia.Media.Pen;
 using Color = Avalonia.Media.Color;
 using System.Runtime.CompilerServices;
-using Markdown.Avalonia;
 using System.Xml.Xsl;
 using System.Reflection.Metadata;
 using System.Linq.Expressions;
 using Avalonia.Data.Converters;
 using Avalonia.Data;
-using ControlCatalog.CustomModules;
 using Avalonia.Collections;
 using System.Security.Cryptography;
 
@@ -94,7 +88,7 @@ namespace PatternGenerator
             var headerText = new TextBlock { VerticalAlignment = VerticalAlignment.Center };
             // Relative path, so the header text follows the Name of whatever place object is the
             // card's DataContext.
-            headerText.Bind(TextBlock.TextProperty, new Binding("Name"));
+            headerText.Bind(TextBlock.TextProperty, new Binding("Header"));
             headerGrid.Children.Add(headerText);
 
             var deleteButton = new Button
@@ -214,10 +208,10 @@ namespace PatternGenerator
             attributesGrid.Children.Add(idGrid);
 
             AddLabel(1, PatternGenerator.Properties.Resources.AnchorPlace_Binding, PatternGenerator.Properties.Resources.AnchorPlace_Binding_Description);
-            AddEditor(1, CreateComboBox("Bindings", "Binding"));
+            AddEditor(1, CreateComboBox("ListBinding", "BindingValue"));
 
             AddLabel(2, PatternGenerator.Properties.Resources.AnchorPlace_BindingPoint, PatternGenerator.Properties.Resources.AnchorPlace_BindingPoint_Description);
-            AddEditor(2, CreateComboBox("BindingPoints", "BindingPoint"));
+            AddEditor(2, CreateComboBox("ListBindingPoint", "BindingPoint"));
 
             AddLabel(3, PatternGenerator.Properties.Resources.AnchorPlace_Forced, PatternGenerator.Properties.Resources.AnchorPlace_Forced_Description);
             AddEditor(3, CreateCheckBox("Forced"));

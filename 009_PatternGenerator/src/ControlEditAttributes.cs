@@ -8,10 +8,9 @@ using Avalonia.Layout;
 using Avalonia.Styling;
 using Avalonia.Threading;
 using Material.Icons.Avalonia;
-using PatternGenerator.Code.utils;
 using MsBox.Avalonia.Enums;
 using OCRModules;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -311,7 +310,7 @@ namespace PatternGenerator
             itemStyle.Setters.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(0, 0, 0, 0)));
             listAttributes.Styles.Add(itemStyle);
 
-            listAttributes.ItemTemplate = CreateItemTemplate();
+            listAttributes.ItemTemplate = new FuncDataTemplate<object>((_, _) => CreateAttributeEditor());
         }
 
         public ControlEditAttributes()

@@ -1,7 +1,5 @@
 using Avalonia.Controls;
-using JsonPatternLanguage;
 using OCRModules;
-using OCRModules.JsonPattern.Values;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -10,7 +10,6 @@ using Avalonia.Media;
 using Avalonia.Media.Imaging;
 using Avalonia.Platform;
 using Avalonia.Styling;
-using PatternGenerator.PGPattern;
 using System;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -21,14 +20,6 @@ namespace PatternGenerator
     {
         private const string PlaceAddIcon = "avares://pattern-generator/Resources/Images/PlaceAdd.png";
         private const string AddIcon = "avares://pattern-generator/Resources/Images/Add.png";
-
-        private void InitializeComponent()
-        {
-#if DEBUG
-            this.AttachDevTools();
-#endif
-            AvaloniaXamlLoader.Load(this);
-        }
 
         private Control BuildTableEditor(INameScope scope)
         {
@@ -47,7 +38,7 @@ namespace PatternGenerator
                 HorizontalAlignment = HorizontalAlignment.Stretch
             };
             border.Child = mainExpander;
-            mainExpander.Bind(HeaderedContentControl.HeaderProperty, new Binding("DisplayName"));
+            mainExpander.Bind(HeaderedContentControl.HeaderProperty, new Binding("Header"));
             mainExpander.Expanded += mainExpander_Expanded;
             RegisterName(scope, mainExpander, "mainExpander");
 
@@ -65,7 +56,7 @@ namespace PatternGenerator
             grid.RowDefinitions.Add(new RowDefinition(1, GridUnitType.Star));
 
             grid.Children.Add(CreateLabel(0, Properties.Resources.Table_Index, Properties.Resources.Table_Index_Description));
-            var indexBox = CreateTextBox(1 - 1, "Index");
+            var indexBox = CreateTextBox(1 - 1, "Ordinal");
             indexBox.IsReadOnly = true;
             grid.Children.Add(indexBox);
 
@@ -79,28 +70,28 @@ namespace PatternGenerator
             grid.Children.Add(CreateTextBox(3, "CaptionRows"));
 
             grid.Children.Add(CreateListExpander(scope, 4, "ParentAnchorsExpander",
-                "ParentAnchorsHeader", Properties.Resources.Table_ParentAnchor_Description,
+                "HeaderParentAnchors", Properties.Resources.Table_ParentAnchor_Description,
                 null, tool_parentanchorplaceadd_click, Properties.Resources.AnchorPlaceAdd, PlaceAddIcon,
                 "listParentAnchors", "ParentAnchors",
-                new FuncDataTemplate<object>((_, itemScope) => BuildParentAnchorItem(itemScope))));
+                new FuncDataTemplate<object>((_, itemScope) => BuildAnchorPlacePanel(tool_parentanchorplacedelete_click))));
 
             grid.Children.Add(CreateListExpander(scope, 5, "LimitingAnchorsExpander",
-                "LimitingAnchorsHeader", Properties.Resources.Table_LimitingAnchor_Description,
+                "HeaderLimitingAnchors", Properties.Resources.Table_LimitingAnchor_Description,
                 null, tool_limitinganchorplaceadd_click, Properties.Resources.AnchorPlaceAdd, PlaceAddIcon,
                 "listLimitingAnchors", "LimitingAnchors",
-                new FuncDataTemplate<object>((_, itemScope) => BuildLimitingAnchorItem(itemScope))));
+                new FuncDataTemplate<object>((_, itemScope) => BuildAnchorPlacePanel(tool_limitinganchorplacedelete_click))));
 
             grid.Children.Add(CreateListExpander(scope, 6, "UpperBoundingAnchorsExpander",
-                "UpperBoundingAnchorsHeader", Properties.Resources.Table_UpperBoundingAnchor_Description,
+                "HeaderUpperBoundingAnchors", Properties.Resources.Table_UpperBoundingAnchor_Description,
                 null, tool_upperboundinganchorplaceadd_click, Properties.Resources.AnchorPlaceAdd, PlaceAddIcon,
                 "listUpperBoundingAnchors", "UpperBoundingAnchors",
-                new FuncDataTemplate<object>((_, itemScope) => BuildUpperBoundingAnchorItem(itemScope))));
+                new FuncDataTemplate<object>((_, itemScope) => BuildAnchorPlaceEditor(itemScope))));
 
             grid.Children.Add(CreateListExpander(scope, 7, "LowerBoundingAnchorsExpander",
-                "LowerBoundingAnchorsHeader", Properties.Resources.Table_LowerBoundingAnchor_Description,
+                "HeaderLowerBoundingAnchors", Properties.Resources.Table_LowerBoundingAnchor_Description,
                 null, tool_lowerboundinganchorplaceadd_click, Properties.Resources.AnchorPlaceAdd, PlaceAddIcon,
                 "listLowerBoundingAnchors", "LowerBoundingAnchors",
-                new FuncDataTemplate<object>((_, itemScope) => BuildLowerBoundingAnchorItem(itemScope))));
+                new FuncDataTemplate<object>((_, itemScope) => BuildAnchorPlaceView())));
 
             grid.Children.Add(CreateLabel(8, Properties.Resources.Table_MinColumnCount, Properties.Resources.Table_MinColumnCount_Description));
             grid.Children.Add(CreateTextBox(8, "MinColumnCount"));
@@ -121,10 +112,10 @@ namespace PatternGenerator
             grid.Children.Add(CreateCheckBox(13, "ErrorIsEmpty"));
 
             grid.Children.Add(CreateListExpander(scope, 14, "columnsExpander",
-                "ColumnsHeader", Properties.Resources.Table_Columns_Description,
+                "HeaderColumns", Properties.Resources.Table_Columns_Description,
                 "tool_columnadd", tool_columnadd_Click, Properties.Resources.ColumnAdd, AddIcon,
                 "listColumns", "Columns",
-                new FuncDataTemplate<object>((_, itemScope) => BuildColumnItem(itemScope))));
+                new FuncDataTemplate<object>((_, itemScope) => BuildColumnEditor())));
 
             return border;
         }

@@ -17,6 +17,7 @@ using PatternGenerator.Properties;
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using Bitmap = Avalonia.Media.Imaging.Bitmap;
 using System.Numerics;
 using System.Xml.Linq;
 
@@ -35,7 +36,7 @@ namespace PatternGenerator
         /// <summary>
         /// Создаёт панель редактирования места привязки якоря
         /// </summary>
-        private Control BuildAnchorPlacePanel()
+        private Control BuildAnchorPlacePanel(EventHandler<RoutedEventArgs> deleteClick)
         {
             // The border is what the caller gets, so the rounded frame always wraps the expander
             // and moves with it as one control.
@@ -69,13 +70,13 @@ namespace PatternGenerator
             // This binding has no explicit source, so it reads Name from whatever DataContext the
             // returned panel inherits or is given. All later bindings in this panel share that
             // context and rely on its property names.
-            headerText.Bind(TextBlock.TextProperty, new Binding("Name"));
+            headerText.Bind(TextBlock.TextProperty, new Binding("Header"));
             headerGrid.Children.Add(headerText);
 
             var deleteButton = new Button { Margin = new Thickness(3, 0, 0, 0) };
             deleteButton.Classes.Add("ToolBarIconMini");
             Grid.SetColumn(deleteButton, 1);
-            deleteButton.Click += tool_parentanchorplacedelete_click;
+            deleteButton.Click += deleteClick;
             ToolTip.SetTip(deleteButton, Properties.Resources.AnchorPlaceDelete);
             deleteButton.Content = new Avalonia.Controls.Image
             {
@@ -165,8 +166,8 @@ namespace PatternGenerator
             // The list of choices and the current choice come from two separate properties,
             // Bindings and Binding. The selected item must be one of the listed items to show as
             // selected.
-            bindingComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("Bindings"));
-            bindingComboBox.Bind(ComboBox.SelectedItemProperty, new Binding("Binding"));
+            bindingComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListBinding"));
+            bindingComboBox.Bind(ComboBox.SelectedItemProperty, new Binding("BindingValue"));
             AddEditor(1, bindingComboBox);
 
             // Точка привязки
@@ -174,7 +175,7 @@ namespace PatternGenerator
             var bindingPointComboBox = new ComboBox();
             // The same pairing applies here: BindingPoints supplies the choices and BindingPoint
             // holds the one that is selected.
-            bindingPointComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("BindingPoints"));
+            bindingPointComboBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListBindingPoint"));
             bindingPointComboBox.Bind(ComboBox.SelectedItemProperty, new Binding("BindingPoint"));
             AddEditor(2, bindingPointComboBox);
 

@@ -1,30 +1,17 @@
 #region Библиотеки
 
-using PatternGenerator.Service;
 using Avalonia.Controls;
 using Avalonia.Data;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using static PatternGenerator.Commons;
-using static PatternGenerator.PatternGen;
-using static PatternGenerator.UDS.UDSUtils;
 using Avalonia.Interactivity;
-using static PatternGenerator.FileUtils;
-using static PatternGenerator.UDS.UDSGeneratorWrapper;
-using static PatternGenerator.XmlControlEdit;
-using static PatternGenerator.GetData;
-using static PatternGenerator.ManageLibData;
 using Avalonia.Media;
-using static PatternGenerator.View_functions;
 using Avalonia.Controls.Selection;
 using Avalonia.Markup.Xaml;
 using PatternGenerator.Properties;
-using static PatternGenerator.Service.Algorithms.UI_simulation_algorithms.LimitingPlacementAlgorithms;
-using static PatternGenerator.Service.Algorithms.UI_simulation_algorithms.LimitingPlacementAlgorithms_service;
 
 #endregion
 
-using static PatternGenerator.EditActions;
 
 namespace PatternGenerator
 {
@@ -272,94 +259,20 @@ namespace PatternGenerator
         private string _ElementKey_ID = "0";
         #endregion
 
-        #endregion
-
-        #region Конструкторы
-        #region Открыть область
         /// <summary>
-        /// Открыть область.
+        /// The combo boxes of the limiting-anchor card give indexes; the binding and binding point
+        /// texts follow the selected entries.
         /// </summary>
-        /// <param name="sender">Объект.</param>
-        /// <param name="e">Событие.</param>
-        void placeExpander_Expanded(object sender, Avalonia.Interactivity.RoutedEventArgs e)
+        private void SelectIndex(int index)
         {
-            //Рекурсионный флаг
-            fRecurrence_Fragment = true;
-
-            //Если есть новый рисунок
-            if (SelectAddedFragment.Key != null)
-            {
-                //Попытка
-                try
-                {
-                    //Перебираем все элементы привязки
-                    foreach (System.Collections.DictionaryEntry DE
-                        in SelectAddedFragment.Value.ListBinding)
-                    {
-                        //Формируем условие с наличием этой привязки в текущей таблице
-                        bool fExist = false;
-                        // For each binding in the selected added fragment, every entry in the
-                        // target list with the same key is overwritten, so duplicate keys in the
-                        // target list all get replaced. The entry is appended only when no key
-                        // matched.
-                        for (int Ind = 0;
-                            Ind < SelectAddedFragment.Key.
-                            XmlPatternAreaFragment.ListBinding.Count;
-                            Ind++)
-                        {
-                            //Если такая привязка уже была
-                            if (((System.Collections.DictionaryEntry)
-                                SelectAddedFragment.Key.XmlPatternAreaFragment.
-                                ListBinding[Ind]).Key.ToString() == DE.Key.ToString())
-                            {
-                                // Matching compares Key.ToString() on both sides, so keys of
-                                // different types with the same text count as the same binding.
-                                fExist = true;
-
-                                //Она пересоздается
-                                SelectAddedFragment.Key.
-                                    XmlPatternAreaFragment.ListBinding[Ind] = DE;
-                            }
-                        }
-
-                        //Если её не было
-                        if (fExist == false)
-                        {
-                            //Создаем новую запись
-                            SelectAddedFragment.Key.
-                                    XmlPatternAreaFragment.ListBinding.Add(DE);
-                        }
-                    }
-                }
-                catch { }
-            }
-
-            //Обновляем массив привязки
-            if (SelectAddedFragment.Key != null)
-            {
-                // When a fragment is selected, the binding list is updated from its area fragment.
-                // Otherwise it is rebuilt from a new, empty XmlPatternAreaFragment, so the lists
-                // still get refreshed while nothing is selected.
-                UpdateLibBinding(
-                    SelectAddedFragment.Key.
-                    XmlPatternAreaFragment, ElementKey_ID);
-            }
-            else
-            {
-                //Обновляем привязки
-                rebuildingLibBinding(
-                    new XmlPatternAreaFragment(), ElementKey_ID);
-            }
-
-            //Выравниваем раскрывающегося список, чтобы он попадал в стиль
-            //календарей
-            expanderAlign(areaPlaceExpander);
-
-            //Рекурсионный флаг
-            fRecurrence_Fragment = false;
+            if (ElementKey_Binding_Index >= 0 && ElementKey_Binding_Index < ArraySelectBinding.Count)
+                ElementKey_Binding = ArraySelectBinding[ElementKey_Binding_Index];
+            if (ElementKey_AbsorptionPoint_Index >= 0 && ElementKey_AbsorptionPoint_Index < ArrayBindingPoint.Count)
+                ElementKey_BindingPoint = ArrayBindingPoint[ElementKey_AbsorptionPoint_Index];
         }
+
         #endregion
-        #endregion
+
     }
 
     #endregion

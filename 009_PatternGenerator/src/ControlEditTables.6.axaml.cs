@@ -60,7 +60,7 @@ namespace PatternGenerator
             {
                 VerticalAlignment = VerticalAlignment.Center
             };
-            title.Bind(TextBlock.TextProperty, new Binding("Title"));
+            title.Bind(TextBlock.TextProperty, new Binding("Header"));
             header.Children.Add(title);
 
             var deleteButton = new Button
@@ -111,7 +111,7 @@ namespace PatternGenerator
                 HorizontalAlignment = HorizontalAlignment.Stretch
             };
             Grid.SetColumn(idBox, 0);
-            idBox.Bind(TextBox.TextProperty, new Binding("AnchorID"));
+            idBox.Bind(TextBox.TextProperty, new Binding("ID"));
             idGrid.Children.Add(idBox);
 
             var selectAnchorButton = new Button();
@@ -131,10 +131,10 @@ namespace PatternGenerator
             // Passing false skips the explicit column, but Grid.Column defaults to 0, so the label
             // still lands in the label column.
             AddAnchorPlaceLabel(fields, 1, PatternGenerator.Properties.Resources.AnchorPlace_Binding, PatternGenerator.Properties.Resources.AnchorPlace_Binding_Description, false);
-            AddAnchorPlaceComboBox(fields, 1, "BindingTypes", "BindingType");
+            AddAnchorPlaceComboBox(fields, 1, "ListBinding", "BindingValue");
 
             AddAnchorPlaceLabel(fields, 2, PatternGenerator.Properties.Resources.AnchorPlace_BindingPoint, PatternGenerator.Properties.Resources.AnchorPlace_BindingPoint_Description, false);
-            AddAnchorPlaceComboBox(fields, 2, "BindingPoints", "BindingPoint");
+            AddAnchorPlaceComboBox(fields, 2, "ListBindingPoint", "BindingPoint");
 
             AddAnchorPlaceLabel(fields, 3, PatternGenerator.Properties.Resources.AnchorPlace_Forced, PatternGenerator.Properties.Resources.AnchorPlace_Forced_Description);
             AddAnchorPlaceCheckBox(fields, 3, "Forced");

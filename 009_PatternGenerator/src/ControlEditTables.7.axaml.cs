@@ -4,18 +4,15 @@ using System.Linq;
 using System.ComponentModel;
 using Avalonia.Media;
 using Avalonia.Threading;
-using Markdown.Avalonia;
 using Helpers;
 using Avalonia.Platform.Storage;
 using Avalonia.VisualTree;
 using PatternGenerator;
 using Avalonia.Data;
-using Emit;
 using Avalonia.Controls.Primitives;
 using Avalonia.Interactivity;
 using SkiaSharp;
 using System.Threading.Channels;
-using NCalc;
 using Avalonia;
 using Avalonia.Layout;
 using Avalonia.Media.Immutable;
@@ -71,7 +68,7 @@ public partial class ControlEditTables : UserControl, INotifyPropertyChanged
         var title = new TextBlock { VerticalAlignment = VerticalAlignment.Center };
         // The header text follows the placement's Title and updates when that property raises
         // change notification.
-        title.Bind(TextBlock.TextProperty, new Binding("Title"));
+        title.Bind(TextBlock.TextProperty, new Binding("Header"));
         header.Children.Add(title);
 
         var deleteButton = new Button { Margin = new Thickness(3, 0, 0, 0) };
@@ -183,10 +180,10 @@ public partial class ControlEditTables : UserControl, INotifyPropertyChanged
         body.Children.Add(idGrid);
 
         AddLabel(1, Properties.Resources.AnchorPlace_Binding, Properties.Resources.AnchorPlace_Binding_Description);
-        AddField(1, CreateCombo("Bindings", "Binding"));
+        AddField(1, CreateCombo("ListBinding", "BindingValue"));
 
         AddLabel(2, Properties.Resources.AnchorPlace_BindingPoint, Properties.Resources.AnchorPlace_BindingPoint_Description);
-        AddField(2, CreateCombo("BindingPoints", "BindingPoint"));
+        AddField(2, CreateCombo("ListBindingPoint", "BindingPoint"));
 
         AddLabel(3, Properties.Resources.AnchorPlace_Forced, Properties.Resources.AnchorPlace_Forced_Description);
         AddField(3, CreateCheck("Forced"));

@@ -24,12 +24,10 @@ namespace PatternGenerator
 {
     public partial class ControlEditTables : UserControl, INotifyPropertyChanged
     {
-        
-        public ControlEditTables()
-        {
-            InitializeComponent();
-        }
+        // Resources in this class's code means the UI texts, not the control's resource dictionary.
+        private new class Resources : PatternGenerator.Properties.Resources { }
 
+        
         /// <summary>
         /// Builds one column's editor: a bordered expander whose header shows the caption and a
         /// delete button, and whose body lists the column's fields. Every binding is relative, so
@@ -125,7 +123,7 @@ namespace PatternGenerator
             AddColumnField(fields, 1, Resources.Column_Caption, Resources.Column_Caption_Description, captionBox);
 
             var dataTypeBox = new ComboBox();
-            dataTypeBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("DataTypes"));
+            dataTypeBox.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListDataType"));
             // SelectedItem only matches when the bound DataType value is one of the items in
             // DataTypes; otherwise the combo box shows no selection.
             dataTypeBox.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("DataType"));

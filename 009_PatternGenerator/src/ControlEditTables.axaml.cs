@@ -11,7 +11,7 @@ using Avalonia.Threading;
 using MsBox.Avalonia.Enums;
 using Newtonsoft.Json.Linq;
 using OCRModules;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using PatternGenerator.Properties;
 using System;
 using System.Collections.Generic;
@@ -170,7 +170,7 @@ namespace PatternGenerator
             };
             listTables.Styles.Add(itemStyle);
 
-            listTables.ItemTemplate = new FuncDataTemplate<object>((_, _) => BuildTableItem());
+            listTables.ItemTemplate = new FuncDataTemplate<object>((_, scope) => BuildTableEditor(scope));
 
             Content = listTables;
         }

@@ -7,7 +7,7 @@ using Avalonia.Skia;
 using Avalonia.Threading;
 using MainHelpers;
 using OCRModules;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using PatternGenerator.Properties;
 using SkiaSharp;
 using System;
@@ -19,6 +19,9 @@ namespace PatternGenerator
 {
     public partial class ControlScreen : UserControl
     {
+        // Resources in this class's code means the UI texts, not the control's resource dictionary.
+        private new class Resources : PatternGenerator.Properties.Resources { }
+
         public static readonly StyledProperty<bool> RefreshTriggerProperty = AvaloniaProperty.Register<ControlScreen, bool>(nameof(RefreshTrigger));
         public bool RefreshTrigger
         {
@@ -632,7 +635,7 @@ namespace PatternGenerator
 
                 // The available area leaves out both scrollbars and a 20-pixel margin. The margin
                 // is also added below the page at Y += h + 20.
-                this.ScalePage(new MySize(ActualWidth() - cVScroll.Width - 20, ActualHeight() - cHScroll.Height - 20));
+                this.ScalePage(new MySize(this.ActualWidth() - cVScroll.Width - 20, this.ActualHeight() - cHScroll.Height - 20));
                 double w = Page.ScaleSize.Width;
                 double h = Page.ScaleSize.Height;
 
@@ -2109,7 +2112,7 @@ namespace PatternGenerator
                 {
                     // Both points are converted to image pixels before the difference is taken, so
                     // the area moves by the same image distance at any zoom.
-                    MyPoint cur = new MyPoint(e.GetPosition(this)).Rescale(ZoomPercentRaw, true);
+                    MyPoint cur = ((MyPoint)e.GetPosition(this)).Rescale(ZoomPercentRaw, true);
                     MyPoint mdp = MouseDownPoint.Rescale(ZoomPercentRaw, true);
 
                     Page.SelectedItemMove(IsSelectedRectType, (int)(cur.X - mdp.X), (int)(cur.Y - mdp.Y));

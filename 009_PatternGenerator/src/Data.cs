@@ -1,4 +1,5 @@
 using Avalonia.Media;
+using IniParser;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -507,6 +508,24 @@ namespace PatternGenerator
         /// Status text defaults to black unless the sender sets another colour.
         /// </summary>
         public Color ForeColor { get; set; } = Colors.Black;
+    }
+
+    /// <summary>
+    /// Where the last recognition of the page stands: not run, failed or done.
+    /// </summary>
+    public enum ProcessedStatus
+    {
+        None,
+        Error,
+        Success
+    }
+
+    /// <summary>
+    /// The editing wrappers (the *Work classes): each shows one stored pattern element as Main.
+    /// </summary>
+    public interface IBaseWork
+    {
+        object _Main { get; }
     }
 
 }

@@ -119,6 +119,15 @@ namespace PatternGenerator
         }
 
         /// <summary>
+        /// The editors' form with a visited list of their own; null (all they pass) means the shared
+        /// one.
+        /// </summary>
+        public static T FindChild<T>(this Visual parent, string childName, bool isFirst, List<Visual> visited) where T : Visual
+        {
+            return FindChild<T>(parent, childName, isFirst);
+        }
+
+        /// <summary>
         /// Walks up logical Parent links and returns the first ancestor of type T, or null at the
         /// root.
         /// </summary>

@@ -10,7 +10,7 @@ using MsBox.Avalonia.Dto;
 using MsBox.Avalonia.Enums;
 using MsBox.Avalonia.Models;
 using OCRModules;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using PatternGenerator.Properties;
 using SkiaSharp;
 using System;
@@ -29,7 +29,14 @@ namespace PatternGenerator;
 
 public partial class MainWindow : Window
 {
+    // Resources in this class's code means the UI texts, not the control's resource dictionary.
+    private new class Resources : PatternGenerator.Properties.Resources { }
+
     #region Pattern
+    private void mainmenu_file_newpattern_Click(object sender, RoutedEventArgs e)
+    {
+        NewPattern();
+    }
     /// <summary>
     /// The editors are detached before the pattern is closed so they do not hold data from the old
     /// pattern. FillProperties rebinds them at the end.
@@ -260,6 +267,165 @@ public partial class MainWindow : Window
     #endregion
 
     #region Processing
+    #region Pages
+    private void menu_processing_nextpage_Click(object sender, RoutedEventArgs e)
+    {
+        NextPage();
+    }
+    private void tool_setting_processing_nextpage_Click(object sender, RoutedEventArgs e)
+    {
+        NextPage();
+    }
+    private void menu_processing_previouspage_Click(object sender, RoutedEventArgs e)
+    {
+        PreviousPage();
+    }
+    private void tool_setting_processing_previouspage_Click(object sender, RoutedEventArgs e)
+    {
+        PreviousPage();
+    }
+    private async void menu_processing_gotopage_Click(object sender, RoutedEventArgs e)
+    {
+        await GotoPage();
+    }
+    private async void tool_setting_processing_gotopage_Click(object sender, RoutedEventArgs e)
+    {
+        await GotoPage();
+    }
+    /// <summary>
+    /// Reloads the current page from the source, e.g. after the rotation or alignment settings
+    /// changed; the recognition status goes back to None.
+    /// </summary>
+    private async void tool_setting_processing_openpageagain_Click(object sender, RoutedEventArgs e)
+    {
+        if (Program.cPattern.FileSource.IsEmpty)
+        {
+            OnNotification(Resources.NeedSource, Colors.Red);
+            return;
+        }
+        Program.cPattern.Status = ProcessedStatus.None;
+        await IsSavePattern();
+        await Program.cPattern.OpenFiles(null, null, reloadSource: true);
+    }
+    /// <summary>
+    /// Page numbers are 1-based; a step past the first or the last page does nothing.
+    /// </summary>
+    private void NextPage()
+    {
+        int index = Program.cPattern.FileSource.CurrentPageIndex;
+        if (index < Program.cPattern.FileSource.PagesCount)
+            GotoPageIndex(index + 1);
+    }
+    private void PreviousPage()
+    {
+        int index = Program.cPattern.FileSource.CurrentPageIndex;
+        if (index > 1)
+            GotoPageIndex(index - 1);
+    }
+    /// <summary>
+    /// Asks for a page number; one outside 1..PagesCount, or not a number, is ignored.
+    /// </summary>
+    private async Task GotoPage()
+    {
+        if (Program.cPattern.FileSource.IsEmpty)
+        {
+            OnNotification(Resources.NeedSource, Colors.Red);
+            return;
+        }
+        var wnd = new WindowInput
+        {
+            LabelText = Resources.EnterPageNumber,
+            InputText = Program.cPattern.FileSource.CurrentPageIndex.ToString()
+        };
+        await wnd.ShowDialog(this);
+        if (wnd.ThisResult != MainHelpers.DialogResult.OK)
+            return;
+        if (!int.TryParse(wnd.InputText?.Trim(), out int index))
+            return;
+        if (index < 1 || index > Program.cPattern.FileSource.PagesCount)
+            return;
+        GotoPageIndex(index);
+    }
+    #endregion
+
+    /// <summary>
+    /// Full scan asks for the mode: the full recognition mode recognises the page again, the simple
+    /// mode only processes the elements over the last recognition, without the OCR tables pass
+    /// when the tables are not shown.
+    /// </summary>
+    private async void tool_setting_processing_fullscan_Click(object sender, RoutedEventArgs e)
+    {
+        var box = MessageBoxManager.GetMessageBoxCustom(new MessageBoxCustomParams
+        {
+            ContentTitle = Resources.FullScanTitle,
+            ContentMessage = Resources.OperationMode,
+            ButtonDefinitions = new[]
+            {
+                new ButtonDefinition { Name = Resources.FullRecognitionMode, IsDefault = true },
+                new ButtonDefinition { Name = Resources.SimpleMode },
+                new ButtonDefinition { Name = Resources.Cancel, IsCancel = true }
+            },
+            WindowStartupLocation = WindowStartupLocation.CenterOwner
+        });
+        string mode = await box.ShowWindowDialogAsync(this);
+        if (mode == Resources.FullRecognitionMode)
+            await ProcessingDocument();
+        else if (mode == Resources.SimpleMode)
+            await ProcessingElements(true);
+    }
+
+    /// <summary>
+    /// Runs the saved pattern on the source as a robot does (MainRecognizePattern.ProcessedPattern
+    /// from the pattern file, over the pages the pattern asks for) and shows what it returned.
+    /// </summary>
+    private async void menu_processing_asrobot_Click(object sender, RoutedEventArgs e)
+    {
+        try
+        {
+            ClassSystem.UseWaitCursor(this, true);
+            OnNotification("");
+            if (!Program.cPattern.IsDataExists)
+            {
+                OnNotification(Resources.NeedSource, Colors.Red);
+                return;
+            }
+            await SavePattern();
+            if (Program.cPattern.FilePattern.Length == 0)
+                return;
+            OnNotification(Resources.SmartAssistantProcessed, Colors.Blue);
+            var source = Program.cPattern.FileSource.Copy();
+            string filePattern = Program.cPattern.FilePattern;
+            MainHelpers.PSResult result = null;
+            await Task.Run(() =>
+            {
+                using var robot = new MainRecognizePattern();
+                result = robot.ProcessedPattern(source, filePattern);
+            });
+            if (result.IsError)
+            {
+                OnNotification($"{Resources.SmartAssistantProcessedError} {result.ErrorMessage}", Colors.Red);
+                return;
+            }
+            OnNotification(Resources.SmartAssistantProcessedSuccess, Colors.DarkGreen);
+            var lines = new List<string>();
+            if (result.RawResult is System.Collections.Hashtable values)
+                foreach (System.Collections.DictionaryEntry value in values)
+                    lines.Add($"{value.Key}: {value.Value}");
+            lines.Sort();
+            if (result.RawResult2 is List<System.Data.DataTable> tables)
+                foreach (var table in tables)
+                    lines.Add($"{Resources.PropertyTable} {table.TableName}: {table.Rows.Count} {Resources.PropertyRows}");
+            await MessageBox.MessageInformation(this, string.Join(Environment.NewLine, lines));
+        }
+        catch (Exception ex)
+        {
+            OnNotification($"{Resources.SmartAssistantProcessedError} {ex.Message}", Colors.Red);
+        }
+        finally
+        {
+            ClassSystem.UseWaitCursor(this, false);
+        }
+    }
     private void tool_setting_processing_Click(object sender, RoutedEventArgs e)
     {
         // This goes through the same handler as the menu item; the null sender and args are not
@@ -546,6 +712,21 @@ public partial class MainWindow : Window
     #endregion
 
     #region Attributes
+    /// <summary>
+    /// The toolbar's Add attribute: the attribute is added on its tab and its area is picked on the
+    /// page straight away (that step needs a processed document, as the selector says).
+    /// </summary>
+    private void tool_setting_add_attribute_Click(object sender, RoutedEventArgs e)
+    {
+        tabElements.SelectedIndex = 2;
+        var attribute = Program.cPattern.AddAttribute();
+        FillProperties(cEditAttributes);
+        cEditAttributes.SelectGridItem(attribute, true);
+
+        var instance = Program.cPattern.GetInstance(attribute);
+        if (instance == null) return;
+        StartAttributeSelector(instance);
+    }
     private void tool_attributes_add_Click(object sender, RoutedEventArgs e)
     {
         var attribute = Program.cPattern.AddAttribute();
@@ -842,6 +1023,58 @@ public partial class MainWindow : Window
 		{
 		}
 	}
+    /// <summary>
+    /// Removes the column line nearest to the clicked X: the column to its left takes the share of
+    /// the column to its right. Widths are measured as in AddWidthColumnProcessed.
+    /// </summary>
+    void DeleteWidthColumnProcessed()
+    {
+        try
+        {
+            if (cScreen.WidthColumnSelectorInstance is not DrawingTableWork item)
+                return;
+            if (item.ColumnWidths.Count < 2)
+                return;
+            int pos = (int)cScreen.WidthColumnSelectorValue.X;
+            int tablewidth = item.WorkData.Polygon.Width;
+            foreach (var s in item.ColumnWidths)
+            {
+                var w = s.Trim();
+                if (!w.Contains("*"))
+                    tablewidth -= ClassSystem.ToInt32(w);
+            }
+            int posend = Math.Min(item.WorkData.Polygon.TopLeft.X, item.WorkData.Polygon.BottomLeft.X);
+            int column = 0;
+            int distance = int.MaxValue;
+            // Only the lines between two columns can go, so the last column's right edge is not
+            // a candidate.
+            for (int i = 0; i < item.ColumnWidths.Count - 1; i++)
+            {
+                var s = item.ColumnWidths[i].Trim();
+                posend += s.Contains("*") ? (int)((tablewidth * ClassSystem.ToDouble(s.TrimEnd('*'))) / 100) : ClassSystem.ToInt32(s);
+                if (Math.Abs(posend - pos) < distance)
+                {
+                    distance = Math.Abs(posend - pos);
+                    column = i;
+                }
+            }
+            var left = item.ColumnWidths[column].Trim();
+            var right = item.ColumnWidths[column + 1].Trim();
+            // Two shares of the same kind add up; a star and a fixed width cannot, so the left one
+            // keeps its own.
+            if (left.Contains("*") == right.Contains("*"))
+            {
+                double sum = ClassSystem.ToDouble(left.TrimEnd('*')) + ClassSystem.ToDouble(right.TrimEnd('*'));
+                item.ColumnWidths[column] = Math.Round(sum, 1).ToString() + (left.Contains("*") ? "*" : "");
+            }
+            item.ColumnWidths.RemoveAt(column + 1);
+            FillProperties(cEditDrawingTables);
+            cEditDrawingTables.SelectGridItem(item.Main, true);
+        }
+        catch
+        {
+        }
+    }
     #endregion
 
 }

@@ -11,6 +11,7 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 
 namespace PatternGenerator
 {
@@ -604,6 +605,15 @@ namespace PatternGenerator
 			this.Closing -= MainWindow_Closing;
 			this.Closed += MainWindow_Closed;
 			this.Close();
+		}
+		/// <summary>
+		/// The screen stops drawing the page and the source is let go: the loaded page image, and
+		/// with it a page rendered into a temporary file, is released before the window goes.
+		/// </summary>
+		private async Task IsCloseSourceFile()
+		{
+			cScreen.SetOffScreen();
+			await Task.Run( () => Program.cPattern.RP?.Dispose() );
 		}
 		private void MainWindow_Closed( object sender, EventArgs e )
 		{

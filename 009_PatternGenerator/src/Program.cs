@@ -48,8 +48,6 @@ namespace PatternGenerator
             Program.cLog = Logger.InitializeDates(Paths.PathPatternGenerator, "", 20000000, 7);
             AppDomain.CurrentDomain.UnhandledException += OnAppDomainUnhandledException;
             Program.cLog.WriteProcessLog("Sherpa Pattern Generator Start.");
-            // EPPlus needs its license context set before any ExcelPackage is created.
-            ExcelPackage.LicenseContext = LicenseContext.Commercial;
             cSetting = new ClassSetting();
             // If the settings fail to load, the error is logged and the process exits with code 0
             // before any window opens.

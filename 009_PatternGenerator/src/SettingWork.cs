@@ -1,5 +1,5 @@
 using OCRModules;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 using System;
 using System.ComponentModel;
 

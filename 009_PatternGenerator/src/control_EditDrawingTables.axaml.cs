@@ -5,7 +5,7 @@ using System.Linq;
 using Avalonia.Controls;
 
 using OCRModules;
-using OCRModules.JsonPattern;
+using static OCRModules.JsonPattern;
 
 namespace PatternGenerator
 {
