@@ -54,7 +54,7 @@ namespace PatternGenerator
             var title = new TextBlock { VerticalAlignment = VerticalAlignment.Center };
             // The title text follows Placement_ID on the DataContext. It changes whenever the
             // placement's identifier changes, if that property raises change notifications.
-            title.Bind(TextBlock.TextProperty, new Binding("Placement_ID"));
+            title.Bind(TextBlock.TextProperty, new Binding("Header"));
             header.Children.Add(title);
             header.Children.Add(CreatePlacementToolButton(nameScope, "tool_placedelete", 1, Strings.AnchorPlaceDelete, "PlaceDelete.png", tool_placedelete_Click));
             var separator = new Rectangle();
@@ -84,7 +84,7 @@ namespace PatternGenerator
             Grid.SetColumn(idGrid, 1);
             var idBox = new TextBox { HorizontalAlignment = HorizontalAlignment.Stretch };
             Grid.SetColumn(idBox, 0);
-            idBox.Bind(TextBox.TextProperty, new Binding("Placement_Binding"));
+            idBox.Bind(TextBox.TextProperty, new Binding("ID"));
             idGrid.Children.Add(idBox);
             var but_AnchorPlace_ID = new Button { Name = "but_AnchorPlace_ID" };
             Grid.SetColumn(but_AnchorPlace_ID, 1);
@@ -97,22 +97,22 @@ namespace PatternGenerator
             fields.Children.Add(idGrid);
 
             AddPlacementLabel(fields, 1, Strings.AnchorPlace_Binding, Strings.AnchorPlace_Binding_Description);
-            AddPlacementComboBox(fields, 1, "Placement_BindingPoints", "Placement_BindingPoint");
+            AddPlacementComboBox(fields, 1, "ListBinding", "BindingValue");
 
             AddPlacementLabel(fields, 2, Strings.AnchorPlace_BindingPoint, Strings.AnchorPlace_BindingPoint_Description);
-            AddPlacementComboBox(fields, 2, "Placement_Edges", "Placement_Edge");
+            AddPlacementComboBox(fields, 2, "ListBindingPoint", "BindingPoint");
 
             AddPlacementLabel(fields, 3, Strings.AnchorPlace_Forced, Strings.AnchorPlace_Forced_Description);
-            AddPlacementCheckBox(fields, 3, "Placement_Forced");
+            AddPlacementCheckBox(fields, 3, "Forced");
 
             AddPlacementLabel(fields, 4, Strings.AnchorPlace_Necessarily, Strings.AnchorPlace_Necessarily_Description);
-            AddPlacementCheckBox(fields, 4, "Placement_IsNecessary");
+            AddPlacementCheckBox(fields, 4, "Necessarily");
 
             AddPlacementLabel(fields, 5, Strings.AnchorPlace_OffsetX, Strings.AnchorPlace_OffsetX_Description);
-            AddPlacementTextBox(fields, 5, "Placement_OffsetX");
+            AddPlacementTextBox(fields, 5, "OffsetX");
 
             AddPlacementLabel(fields, 6, Strings.AnchorPlace_OffsetY, Strings.AnchorPlace_OffsetY_Description);
-            AddPlacementTextBox(fields, 6, "Placement_OffsetY");
+            AddPlacementTextBox(fields, 6, "OffsetY");
 
             // The expander's MaxHeight is 900. The ScrollViewer lets the field grid scroll rather
             // than being cut off.

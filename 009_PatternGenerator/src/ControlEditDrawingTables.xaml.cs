@@ -1,6 +1,7 @@
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
+using Avalonia.Controls.Templates;
 using Avalonia.Data;
 using Avalonia.Interactivity;
 using Avalonia.Styling;
@@ -153,6 +154,7 @@ namespace PatternGenerator
             var itemStyle = new Style(x => x.OfType<ListBoxItem>());
             itemStyle.Setters.Add(new Setter(TemplatedControl.PaddingProperty, new Thickness(0)));
             listTables.Styles.Add(itemStyle);
+            listTables.ItemTemplate = new FuncDataTemplate<object>((_, scope) => BuildDrawingTableItem(scope));
 
             Content = listTables;
         }

@@ -68,6 +68,11 @@ namespace PatternGenerator
     public class ClassSetting
     {
         public IniParser.Model.IniData Setting;
+        /// <summary>
+        /// Paths.FilePatternGenerator names this program itself (the Designer starts it by that
+        /// name), so the settings file lies in the program's data folder, beside its log.
+        /// </summary>
+        private static string FileSetting => System.IO.Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini");
         public ClassSetting()
         {          
         }
@@ -77,7 +82,7 @@ namespace PatternGenerator
             IniParser.FileIniDataParser parser = new IniParser.FileIniDataParser();
             // A missing or unreadable file is not reported: it yields empty settings, and the
             // returned Error is always a non-error.
-            try { Setting = parser.ReadFile(MainHelpers.Paths.FilePatternGenerator, Encoding.UTF8); }
+            try { Setting = parser.ReadFile(FileSetting, Encoding.UTF8); }
             catch { Setting = new IniParser.Model.IniData(); }
 
             // ApplySetting writes the file straight back, so loading also creates the file when it
@@ -91,7 +96,7 @@ namespace PatternGenerator
             try
             {
                 IniParser.FileIniDataParser parser = new IniParser.FileIniDataParser();
-                parser.SaveFile(MainHelpers.Paths.FilePatternGenerator, Setting, Encoding.UTF8);
+                parser.SaveFile(FileSetting, Setting, Encoding.UTF8);
             }
             catch {}
         }
