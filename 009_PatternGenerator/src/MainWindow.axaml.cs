@@ -560,7 +560,7 @@ namespace PatternGenerator
 		}
 		private void LoadSetting()
 		{
-			toolimage_combo_scale.SelectedValue = Program.cSetting.GetString( "TextZoom", "100%" );
+			toolimage_combo_scale.SelectedValue = Program.cSetting.GetString( "TextZoom", (object)"100%" );
 			SetShowHideThumbnails( Program.cSetting.GetBoolean( "ShowHideThumbnails", false ) );
 		}
 		/// <summary>
