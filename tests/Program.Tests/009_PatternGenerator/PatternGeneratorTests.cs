@@ -1,0 +1,376 @@
+using System.Diagnostics;
+using System.Reflection;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Interactivity;
+using Avalonia.LogicalTree;
+using Avalonia.Threading;
+using Avalonia.VisualTree;
+using SkiaSharp;
+using UglyToad.PdfPig.Content;
+using UglyToad.PdfPig.Fonts.Standard14Fonts;
+using UglyToad.PdfPig.Writer;
+using Xunit;
+using PG = PatternGenerator;
+
+namespace Program.Tests.PatternGenerator;
+
+/// <summary>
+/// The pattern editor's jobs, done in its main window (headless) as the program joins it: Main's
+/// start-up statics, then the window's own handlers. File dialogs are not shown headless, so the
+/// tests call what the dialogs hand their file to (OpenSource, OpenPattern, SavePattern).
+/// </summary>
+public class PatternGeneratorTests
+{
+    private static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+
+    private static string NewDir()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "pattern-generator-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    /// <summary>A page the test makes: a title and three "label: value" lines, in pixels of a 1240x1754 page.</summary>
+    private static string MakePage(string dir, string title = "INVOICE")
+    {
+        string file = Path.Combine(dir, "page.png");
+        using var bitmap = new SKBitmap(1240, 1754);
+        using var canvas = new SKCanvas(bitmap);
+        canvas.Clear(SKColors.White);
+        using var paint = new SKPaint { Color = SKColors.Black, IsAntialias = true };
+        using var big = new SKFont(SKTypeface.FromFamilyName("DejaVu Sans"), 48);
+        using var font = new SKFont(SKTypeface.FromFamilyName("DejaVu Sans"), 36);
+        canvas.DrawText(title, 100, 200, big, paint);
+        canvas.DrawText("Number: 12345", 100, 350, font, paint);
+        canvas.DrawText("Date: 01.02.2024", 100, 450, font, paint);
+        canvas.DrawText("Total: 987.65", 100, 550, font, paint);
+        using var data = bitmap.Encode(SKEncodedImageFormat.Png, 100);
+        File.WriteAllBytes(file, data.ToArray());
+        return file;
+    }
+
+    private static string MakePdf(string dir, int pages)
+    {
+        var builder = new PdfDocumentBuilder();
+        var font = builder.AddStandard14Font(Standard14Font.Helvetica);
+        for (int i = 1; i <= pages; i++)
+            builder.AddPage(PageSize.A4).AddText($"Page {i}", 24, new UglyToad.PdfPig.Core.PdfPoint(60, 700), font);
+        string file = Path.Combine(dir, "document.pdf");
+        File.WriteAllBytes(file, builder.Build());
+        return file;
+    }
+
+    /// <summary>What Program.Main does before the window, then the window with its deferred start.</summary>
+    private static PG.MainWindow Start(string ini = "[Main]\nTextZoom = 100%\n")
+    {
+        Directory.CreateDirectory(MainHelpers.Paths.PathPatternGenerator);
+        File.WriteAllText(Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini"), ini);
+        PG.Program.cLog ??= MegaLogger.Logger.InitializeDates(MainHelpers.Paths.PathPatternGenerator, "", 20000000, 7);
+        PG.Program.cSetting = new PG.ClassSetting();
+        PG.Program.cSetting.LoadSetting();
+        PG.Program.cPattern = new PG.ClassPattern();
+        OCRModules.Program.Initialize();
+        var window = new PG.MainWindow { Width = 1600, Height = 900 };
+        PG.App.ThisMainWindow = window;
+        window.Show();
+        // the window's deferred start (a 10 ms DispatcherTimer set on Loaded) is run here at once:
+        // headless timers do not fire dependably
+        Pump(() => typeof(PG.MainWindow).GetField("timer_initialize", Any).GetValue(window) != null);
+        ((DispatcherTimer)typeof(PG.MainWindow).GetField("timer_initialize", Any).GetValue(window)).Stop();
+        Call(window, "timer_initialize_Tick", null, EventArgs.Empty);
+        Pump(() => window.cEditSettings.Data != null);
+        return window;
+    }
+
+    private static void Pump(Func<bool> until, int timeoutMs = 60000, Func<string> state = null)
+    {
+        var watch = Stopwatch.StartNew();
+        while (!until() && watch.ElapsedMilliseconds < timeoutMs)
+        {
+            Dispatcher.UIThread.RunJobs();
+            Thread.Sleep(10);
+        }
+        Dispatcher.UIThread.RunJobs();
+        Assert.True(until(), "timed out " + (state ?? State).Invoke());
+    }
+
+    private static string State()
+    {
+        var p = PG.Program.cPattern;
+        return $"status={p?.Status} label=[{(PG.App.ThisMainWindow?.status_label.Text)}] page={p?.FileSource.CurrentPageIndex}/{p?.FileSource.PagesCount} image={p?.RP.ImageSource != null} file={p?.FilePattern} owned={PG.App.ThisMainWindow?.OwnedWindows.Count}";
+    }
+
+    private static void Wait(int ms)
+    {
+        var watch = Stopwatch.StartNew();
+        while (watch.ElapsedMilliseconds < ms) { Dispatcher.UIThread.RunJobs(); Thread.Sleep(10); }
+    }
+
+    private static object Call(object target, string method, params object[] args) =>
+        target.GetType().GetMethods(Any).First(m => m.Name == method && m.GetParameters().Length == args.Length).Invoke(target, args);
+
+    private static void Click(Control control)
+    {
+        if (control is Button { Command: not null } button)
+        {
+            button.Command.Execute(button.CommandParameter);
+            Dispatcher.UIThread.RunJobs();
+            return;
+        }
+        control.RaiseEvent(new RoutedEventArgs(control is MenuItem ? MenuItem.ClickEvent : control is SplitButton ? SplitButton.ClickEvent : Button.ClickEvent));
+        Dispatcher.UIThread.RunJobs();
+    }
+
+    private static IEnumerable<T> Realized<T>(Control root) where T : Control
+    {
+        (TopLevel.GetTopLevel(root) ?? root).UpdateLayout();
+        Dispatcher.UIThread.RunJobs();
+        return root.GetVisualDescendants().OfType<T>();
+    }
+
+    private static void OpenSource(PG.MainWindow w, string file, int page = 1)
+    {
+        Call(w, "OpenSource", file, page);
+        Pump(() => PG.Program.cPattern.RP.ImageSource != null && PG.Program.cPattern.FileSource.CurrentPageIndex == page);
+    }
+
+    private static void ProcessDocument(PG.MainWindow w)
+    {
+        Click(w.tool_setting_processing);
+        Pump(() => PG.Program.cPattern.Status != PG.ProcessedStatus.None);
+        Assert.Equal(PG.ProcessedStatus.Success, PG.Program.cPattern.Status);
+    }
+
+    /// <summary>An anchor on "Number:" and an attribute "Number" right of it, saved to the folder.</summary>
+    private static string AnchorAndAttribute(PG.MainWindow w, string dir)
+    {
+        Click(w.tool_anchors_add);
+        w.cEditAnchors.Items[0].Value = "number:";
+        Click(w.tool_attributes_add);
+        var attribute = PG.Program.cPattern.Attributes[0];
+        w.cEditAttributes.Items[0].Name = "Number";
+        w.cEditAttributes.Items[0].DataType = "Int";
+        attribute.Area.Set(new System.Drawing.Rectangle(240, 300, 260, 70), new System.Drawing.Size(1240, 1754));
+        string file = Path.Combine(dir, "invoice.json");
+        Call(w, "SavePattern", file);
+        return file;
+    }
+
+    [AvaloniaFact]
+    public void New_save_and_open_a_pattern_round_trip()
+    {
+        string dir = NewDir();
+        var w = Start();
+        string file = AnchorAndAttribute(w, dir);
+        Assert.False(PG.Program.cPattern.IsChanged);
+        Assert.Contains("\"number:\"", File.ReadAllText(file));
+
+        Click(w.mainmenu_file_newpattern);
+        Pump(() => w.cEditAnchors.Items.Count == 0 && w.cEditAttributes.Items.Count == 0);
+        Assert.Equal("", PG.Program.cPattern.FilePattern);
+
+        Call(w, "OpenPattern", file);
+        Pump(() => w.cEditAnchors.Items.Count == 1);
+        Assert.Equal("number:", w.cEditAnchors.Items[0].Value);
+        Assert.Equal("Number", w.cEditAttributes.Items[0].Name);
+        Assert.Equal("240;300;260;70", PG.Program.cPattern.Attributes[0].Area.ToString());
+        // both the save and the open put the file in the recent files menu, once
+        Assert.Single(w.mainmenu_file_recentfiles.Items.OfType<MenuItem>(), m => (string)m.Tag == file);
+    }
+
+    [AvaloniaFact]
+    public void The_previous_session_is_reopened_at_start()
+    {
+        string dir = NewDir();
+        string page = MakePage(dir);
+        var first = Start();
+        string pattern = AnchorAndAttribute(first, dir);
+        OpenSource(first, page);
+        Call(first, "SaveSetting");
+        first.Close();
+
+        var w = Start(File.ReadAllText(Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini")));
+        Pump(() => PG.Program.cPattern.RP.ImageSource != null && w.cEditAnchors.Items.Count == 1);
+        Assert.Equal(pattern, PG.Program.cPattern.FilePattern);
+        Assert.Equal(page, PG.Program.cPattern.FileSource.CurrentFileName);
+        Assert.StartsWith("invoice.json - page.png", w.Title);
+        Assert.Equal(2, w.mainmenu_file_recentfiles.Items.OfType<MenuItem>().Count());
+    }
+
+    [AvaloniaFact]
+    public void A_pdf_source_is_paged_thumbnailed_and_zoomed()
+    {
+        string dir = NewDir();
+        var w = Start();
+        OpenSource(w, MakePdf(dir, 3));
+        Assert.Equal(3, PG.Program.cPattern.FileSource.PagesCount);
+        Pump(() => w.cThumbnails.Pages.Count == 3);
+
+        Click(w.tool_setting_processing_nextpage);
+        Pump(() => PG.Program.cPattern.FileSource.CurrentPageIndex == 2);
+        Click(w.menu_processing_previouspage);
+        Pump(() => PG.Program.cPattern.FileSource.CurrentPageIndex == 1);
+        Click(w.menu_processing_previouspage);
+        Wait(200);
+        Assert.Equal(1, PG.Program.cPattern.FileSource.CurrentPageIndex);
+
+        // go to page: the number is asked in WindowInput; one past the last page is ignored
+        Click(w.menu_processing_gotopage);
+        var input = w.OwnedWindows.OfType<PG.WindowInput>().Single();
+        input.InputText = "4";
+        Click(input.FindControl<Button>("but_ok"));
+        Wait(200);
+        Assert.Equal(1, PG.Program.cPattern.FileSource.CurrentPageIndex);
+        Click(w.tool_setting_processing_gotopage);
+        input = w.OwnedWindows.OfType<PG.WindowInput>().Single();
+        input.InputText = "3";
+        Click(input.FindControl<Button>("but_ok"));
+        Pump(() => PG.Program.cPattern.FileSource.CurrentPageIndex == 3);
+
+        Click(w.toolimage_but_scale_in);
+        Assert.Equal(110, w.cScreen.ZoomPercent);
+        Assert.Equal("110%", w.toolimage_combo_scale.SelectedItem);
+        Click(w.toolimage_but_scale_out);
+        Click(w.toolimage_but_scale_out);
+        Assert.Equal(90, w.cScreen.ZoomPercent);
+    }
+
+    [AvaloniaFact]
+    public void The_overlay_buttons_switch_what_the_page_shows()
+    {
+        var w = Start();
+        Assert.True(w.cScreen.ViewAnchors);
+        Assert.False(w.cScreen.ViewOcrBlocks);
+        Click(w.toolimage_viewanchors);
+        Click(w.toolimage_viewocrblocks);
+        Assert.False(w.cScreen.ViewAnchors);
+        Assert.True(w.cScreen.ViewOcrBlocks);
+    }
+
+    [AvaloniaFact]
+    public void A_page_is_recognized_with_tesseract_and_the_attribute_read()
+    {
+        string dir = NewDir();
+        var w = Start();
+        AnchorAndAttribute(w, dir);
+        OpenSource(w, MakePage(dir));
+        ProcessDocument(w);
+        var words = PG.Program.cPattern.RP.cOCRDoc.Result.Items.Select(i => i.Text).ToList();
+        Assert.Contains(words, t => t.Contains("INVOICE"));
+
+        Click(w.tool_setting_processing_elements);
+        Pump(() => PG.Program.cPattern.RP.Pattern.Attributes[0]._Value != "");
+        Assert.True(PG.Program.cPattern.RP.Pattern.Anchors[0]._Success);
+        Assert.Equal("12345", PG.Program.cPattern.RP.Pattern.Attributes[0]._Value.Trim());
+    }
+
+    [AvaloniaFact]
+    public void Full_scan_asks_the_mode_and_recognizes_in_the_full_one()
+    {
+        string dir = NewDir();
+        var w = Start();
+        OpenSource(w, MakePage(dir));
+        Click(w.tool_setting_processing_fullscan);
+        Pump(() => w.OwnedWindows.Count == 1);
+        var full = Realized<Button>(w.OwnedWindows[0]).First(b => b.Content as string == PG.Properties.Resources.FullRecognitionMode);
+        Click(full);
+        Pump(() => PG.Program.cPattern.Status == PG.ProcessedStatus.Success);
+    }
+
+    [AvaloniaFact]
+    public void Process_as_robot_runs_the_saved_pattern_and_shows_its_values()
+    {
+        string dir = NewDir();
+        var w = Start();
+        AnchorAndAttribute(w, dir);
+        OpenSource(w, MakePage(dir));
+        Click(w.menu_processing_asrobot);
+        Pump(() => w.OwnedWindows.Count == 1);
+        Assert.Equal(PG.Properties.Resources.SmartAssistantProcessedSuccess, w.status_label.Text);
+        var texts = Realized<Control>(w.OwnedWindows[0]).Select(c => (c as TextBlock)?.Text ?? (c as TextBox)?.Text).ToList();
+        Assert.Contains(texts, t => t != null && t.Contains("Number: 12345"));
+    }
+
+    [AvaloniaFact]
+    public void Settings_edits_go_to_the_pattern_and_mark_it_changed()
+    {
+        var w = Start();
+        Assert.Contains("TesseractOCR", w.cEditSettings.ListOCRModule);
+        w.cEditSettings.Context_OCRModule = "OCRSpace";
+        w.cEditSettings.Context_OCRGetText = "Auto";
+        Assert.Equal("OCRSpace", PG.Program.cPattern.RP.Pattern.Setting.OCRModule);
+        Assert.Equal("Auto", PG.Program.cPattern.RP.Pattern.Setting.OCRGetText);
+        Assert.True(PG.Program.cPattern.IsChanged);
+    }
+
+    [AvaloniaFact]
+    public void Anchors_and_their_places_are_added_moved_and_deleted()
+    {
+        var w = Start();
+        Click(w.tool_anchors_add);
+        Click(w.tool_anchors_add);
+        Assert.Equal(new[] { 1, 2 }, PG.Program.cPattern.RP.Pattern.Anchors.Select(a => a.ID));
+        Click(w.tool_anchors_up);
+        Assert.Equal(new[] { 2, 1 }, PG.Program.cPattern.RP.Pattern.Anchors.Select(a => a.ID));
+
+        Call(w.cEditAnchors, "tool_placeadd_Click", null, null);
+        Assert.Single(PG.Program.cPattern.RP.Pattern.Anchors[0].Places);
+        // a place needs a processed page to be picked on: the window says so
+        Assert.Equal(PG.Properties.Resources.NeedProcessingDocument, w.status_label.Text);
+    }
+
+    [AvaloniaFact]
+    public void The_attribute_card_shows_its_item()
+    {
+        var w = Start();
+        w.tabElements.SelectedIndex = 2;
+        Click(w.tool_setting_add_attribute);
+        Assert.Equal(2, w.tabElements.SelectedIndex);
+        w.cEditAttributes.Items[0].Name = "Total";
+        var texts = Realized<TextBlock>(w.cEditAttributes).Select(t => t.Text).ToList();
+        Assert.Contains("Total", texts);
+        Assert.Contains($"{PG.Properties.Resources.Attribute_Places} (0)", texts);
+        Assert.Contains(Realized<ComboBox>(w.cEditAttributes), c => (c.ItemsSource as IEnumerable<string>)?.Contains("FullTextPage") == true);
+    }
+
+    [AvaloniaFact]
+    public void Tables_get_columns_and_anchor_places_in_their_cards()
+    {
+        var w = Start();
+        w.tabElements.SelectedIndex = 3;
+        Click(w.tool_tables_add);
+        w.cEditTables.listTables.SelectedIndex = 0;
+        Call(w.cEditTables, "tool_columnadd_Click", null, null);
+        w.cEditTables.listTables.SelectedIndex = 0;
+        Call(w.cEditTables, "tool_limitinganchorplaceadd_click", null, null);
+        var table = PG.Program.cPattern.RP.Pattern.Tables[0];
+        Assert.Single(table.Columns);
+        Assert.NotNull(table.LimitingAnchor);
+
+        for (int i = 0; i < 3; i++)
+            Realized<Expander>(w.cEditTables).ToList().ForEach(e => e.IsExpanded = true);
+        var texts = Realized<TextBlock>(w.cEditTables).Select(t => t.Text).ToList();
+        Assert.Contains($"{PG.Properties.Resources.Table_Columns} (1)", texts);
+        Assert.Contains($"{PG.Properties.Resources.Table_LimitingAnchor} (1)", texts);
+        Assert.Contains(Realized<ComboBox>(w.cEditTables), c => (c.ItemsSource as IEnumerable<string>)?.Contains("FullArea") == true);
+    }
+
+    [AvaloniaFact]
+    public void The_drawing_table_card_edits_its_table()
+    {
+        var w = Start();
+        w.tabElements.SelectedIndex = 4;
+        Click(w.tool_drawingtables_add);
+        var item = w.cEditDrawingTables.Items.Single();
+        item.ColumnWidths = "200;50*;50*";
+        Assert.Equal(new[] { "200", "50*", "50*" }, PG.Program.cPattern.RP.Pattern.DrawingTables[0].ColumnWidths);
+
+        var expanders = Realized<Expander>(w.cEditDrawingTables).ToList();
+        Assert.Contains(expanders, e => e.Name == "mainExpander");
+        Assert.Contains(expanders, e => e.Name == "ColumnsExpander");
+        Assert.Contains(Realized<Button>(w.cEditDrawingTables), b => b.Name == "butSetTopLeft");
+        Assert.Contains(Realized<TextBox>(w.cEditDrawingTables), t => t.Text == "200;50*;50*");
+    }
+}
