@@ -41,9 +41,22 @@ static void out_rect(Out *o, int first, int x, int y, int w, int h)
 
 /* ---- image reading ---- */
 
-static PIX *read_gray(const char *file)
+/* The image, with any transparent part laid over white (as a page's background). */
+static PIX *read_image(const char *file)
 {
     PIX *pix = pixRead(file);
+    if (pix && pixGetSpp(pix) == 4)
+    {
+        PIX *blended = pixAlphaBlendUniform(pix, 0xffffff00);
+        pixDestroy(&pix);
+        pix = blended;
+    }
+    return pix;
+}
+
+static PIX *read_gray(const char *file)
+{
+    PIX *pix = read_image(file);
     if (!pix) return NULL;
     PIX *gray = pixConvertTo8(pix, 0);
     pixDestroy(&pix);
@@ -268,13 +281,13 @@ static int cmp_area_desc(const void *a, const void *b)
     return rb->w * rb->h - ra->w * ra->h;
 }
 
-/* Coloured marks of at least 1/20 of the page's shorter side; a "circle" must be about as wide
- * as high. Largest first. */
+/* Coloured marks of at least 1/20 of the page's shorter side, those inside a larger one left out; a
+ * "circle" must be about as wide as high. Largest first. */
 EXPORT int StampDetect(const char *fileImage, const char *colorStamp, const char *typeStamp, char *buffer, int size)
 {
     Out o = { buffer, size, 0 };
     if (size > 0) buffer[0] = 0;
-    PIX *pix0 = pixRead(fileImage);
+    PIX *pix0 = read_image(fileImage);
     if (!pix0) return -1;
     PIX *pix = pixConvertTo32(pix0);
     pixDestroy(&pix0);
@@ -308,6 +321,17 @@ EXPORT int StampDetect(const char *fileImage, const char *colorStamp, const char
         rects[m++] = r;
     }
     qsort(rects, m, sizeof(Rect), cmp_area_desc);
+    /* a ring or text inside a larger mark is part of that stamp */
+    int kept = 0;
+    for (int i = 0; i < m; i++)
+    {
+        int inside = 0;
+        for (int j = 0; j < kept && !inside; j++)
+            inside = rects[i].x >= rects[j].x && rects[i].y >= rects[j].y &&
+                     rects[i].x + rects[i].w <= rects[j].x + rects[j].w && rects[i].y + rects[i].h <= rects[j].y + rects[j].h;
+        if (!inside) rects[kept++] = rects[i];
+    }
+    m = kept;
     out_printf(&o, "{\"CountMatches\":%d,\"CountStamps\":%d,\"Rects\":[", m, m);
     for (int i = 0; i < m; i++) out_rect(&o, i == 0, rects[i].x, rects[i].y, rects[i].w, rects[i].h);
     out_printf(&o, "]}");
@@ -487,7 +511,7 @@ EXPORT int MatchImages(const char *fileBigImage, const char *fileSmallImage, int
  * result in grey. The format follows fileImageResult's extension. 0 on success, -1 otherwise. */
 EXPORT int ModifyImage(const char *fileImage, const char *fileImageResult, double contrast, double brightness, int GRAY)
 {
-    PIX *pix0 = pixRead(fileImage);
+    PIX *pix0 = read_image(fileImage);
     if (!pix0) return -1;
     PIX *pix = pixConvertTo32(pix0);
     pixDestroy(&pix0);
