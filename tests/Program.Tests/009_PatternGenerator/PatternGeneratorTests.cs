@@ -19,8 +19,11 @@ namespace Program.Tests.PatternGenerator;
 /// <summary>
 /// The pattern editor's jobs, done in its main window (headless) as the program joins it: Main's
 /// start-up statics, then the window's own handlers. File dialogs are not shown headless, so the
-/// tests call what the dialogs hand their file to (OpenSource, OpenPattern, SavePattern).
+/// tests call what the dialogs hand their file to (OpenSource, OpenPattern, SavePattern). Its
+/// settings and log go to a data folder of each test's own (DataRoot), so they run in that
+/// collection, alone.
 /// </summary>
+[Collection("MainHelpers.Paths")]
 public class PatternGeneratorTests
 {
     private static readonly BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
@@ -67,7 +70,7 @@ public class PatternGeneratorTests
     {
         Directory.CreateDirectory(MainHelpers.Paths.PathPatternGenerator);
         File.WriteAllText(Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini"), ini);
-        PG.Program.cLog ??= MegaLogger.Logger.InitializeDates(MainHelpers.Paths.PathPatternGenerator, "", 20000000, 7);
+        PG.Program.cLog = MegaLogger.Logger.InitializeDates(MainHelpers.Paths.PathPatternGenerator, "", 20000000, 7);
         PG.Program.cSetting = new PG.ClassSetting();
         PG.Program.cSetting.LoadSetting();
         PG.Program.cPattern = new PG.ClassPattern();
@@ -161,6 +164,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void New_save_and_open_a_pattern_round_trip()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         var w = Start();
         string file = AnchorAndAttribute(w, dir);
@@ -183,6 +187,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void The_previous_session_is_reopened_at_start()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         string page = MakePage(dir);
         var first = Start();
@@ -202,6 +207,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void A_pdf_source_is_paged_thumbnailed_and_zoomed()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         var w = Start();
         OpenSource(w, MakePdf(dir, 3));
@@ -240,6 +246,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void The_overlay_buttons_switch_what_the_page_shows()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         var w = Start();
         Assert.True(w.cScreen.ViewAnchors);
         Assert.False(w.cScreen.ViewOcrBlocks);
@@ -252,6 +259,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void A_page_is_recognized_with_tesseract_and_the_attribute_read()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         var w = Start();
         AnchorAndAttribute(w, dir);
@@ -269,6 +277,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void Full_scan_asks_the_mode_and_recognizes_in_the_full_one()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         var w = Start();
         OpenSource(w, MakePage(dir));
@@ -282,6 +291,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void Process_as_robot_runs_the_saved_pattern_and_shows_its_values()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         var w = Start();
         AnchorAndAttribute(w, dir);
@@ -296,6 +306,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void Settings_edits_go_to_the_pattern_and_mark_it_changed()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         var w = Start();
         Assert.Contains("TesseractOCR", w.cEditSettings.ListOCRModule);
         w.cEditSettings.Context_OCRModule = "OCRSpace";
@@ -308,6 +319,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void Anchors_and_their_places_are_added_moved_and_deleted()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         var w = Start();
         Click(w.tool_anchors_add);
         Click(w.tool_anchors_add);
@@ -324,6 +336,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void The_attribute_card_shows_its_item()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         var w = Start();
         w.tabElements.SelectedIndex = 2;
         Click(w.tool_setting_add_attribute);
@@ -338,6 +351,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void Tables_get_columns_and_anchor_places_in_their_cards()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         var w = Start();
         w.tabElements.SelectedIndex = 3;
         Click(w.tool_tables_add);
@@ -360,6 +374,7 @@ public class PatternGeneratorTests
     [AvaloniaFact]
     public void The_drawing_table_card_edits_its_table()
     {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
         var w = Start();
         w.tabElements.SelectedIndex = 4;
         Click(w.tool_drawingtables_add);
