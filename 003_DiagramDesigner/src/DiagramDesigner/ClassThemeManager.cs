@@ -6,6 +6,8 @@ using System.Drawing;
 using System.Linq;
 using ToolboxDesigner.Core;
 using Color = System.Drawing.Color;
+using Bitmap = Avalonia.Media.Imaging.Bitmap;
+using MainHelpers;
 
 namespace DiagramDesigner
 {
@@ -204,6 +206,13 @@ namespace DiagramDesigner
 				}
 			}
 		}
+
+		/// <summary>
+		/// Icon of the console's watch (variables) button.
+		/// </summary>
+		public Bitmap ImgWatch => ImageHelper.LoadFromResource(new Uri(IsDarkTheme
+			? "avares://diagram-designer/Resources/Images/WatchDark.png"
+			: "avares://diagram-designer/Resources/Images/Watch.png"));
 
 		public Bitmap ImgMyBlocksEdit
 		{

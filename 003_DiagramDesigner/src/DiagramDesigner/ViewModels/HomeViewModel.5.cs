@@ -3,12 +3,11 @@ using Avalonia.LogicalTree;
 using Avalonia.Media;
 using Avalonia.Platform.Storage;
 using Avalonia.Threading;
-using Avalonia.Xaml.Interactivity;
 using DiagramDesigner.Controls;
 using DiagramDesigner.Functionality;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using LightInject;
 using Material.Icons;
 using MsBox.Avalonia.Enums;
@@ -760,7 +759,7 @@ namespace DiagramDesigner.ViewModels
                 await MessageBox.MessageError(ex.Message);
             }
         }
-        public void AddPublishLog(string publishAsLog, string filename)
+        public void AddPublishLog(string publishAsLog, string filename = "")
         {
             try
             {

@@ -2,11 +2,12 @@ using Avalonia;
 using Avalonia.Input;
 using Avalonia.Media;
 using DiagramDesigner.Models;
-using DiagramDesigner.Models.Globals;
+using static DiagramDesigner.Models.Globals;
 using DiagramDesigner.Views;
 using LightInject;
-using Localization.Languages.Properties;
+using Languages.Properties;
 using System;
+using PSHelpers;
 using System.Collections.Specialized;
 using System.IO;
 

@@ -2,12 +2,8 @@ using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 using Avalonia.Threading;
 using DiagramDesigner;
-using DiagramDesigner.Helper;
 using DiagramDesigner.Infrastructure;
 using DiagramDesigner.Models;
-using DiagramDesigner.PlugIns;
-using DiagramDesigner.View;
-using DiagramDesigner.WindowsTaskbar;
 using MainHelpers;
 using Material.Icons;
 using MVVM_Framework;
@@ -21,7 +17,6 @@ using System.IO;
 using System.Linq;
 using System.Net.NetworkInformation;
 using System.Net.WebSockets;
-using System.Reactive;
 using System.Threading.Tasks;
 using System.Web;
 
@@ -61,7 +56,7 @@ namespace DiagramDesigner.ViewModels
                 ListDirection.Add("Out");
                 ListDirection.Add("InOut");
                 // Offers only script variables as choices for argument values.
-                var list = await App.MainModel.GetAllVariables(onlyscripts: true);
+                var list = await App.MainModel.GetAllVariables(onlyCurrentDiagram: true);
                 foreach (var item in list)
                 {
                     ListCurrentVariables.Add(item.Name);
