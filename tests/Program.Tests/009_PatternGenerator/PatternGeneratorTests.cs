@@ -197,10 +197,10 @@ public class PatternGeneratorTests
         first.Close();
 
         var w = Start(File.ReadAllText(Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini")));
-        Pump(() => PG.Program.cPattern.RP.ImageSource != null && w.cEditAnchors.Items.Count == 1);
+        // the title is set once the page's load has ended (FilesChanged), after the image is there
+        Pump(() => w.Title.StartsWith("invoice.json - page.png") && w.cEditAnchors.Items.Count == 1);
         Assert.Equal(pattern, PG.Program.cPattern.FilePattern);
         Assert.Equal(page, PG.Program.cPattern.FileSource.CurrentFileName);
-        Assert.StartsWith("invoice.json - page.png", w.Title);
         Assert.Equal(2, w.mainmenu_file_recentfiles.Items.OfType<MenuItem>().Count());
     }
 
