@@ -38,8 +38,21 @@ public partial class MainWindow : Window
         NewPattern();
     }
     /// <summary>
+    /// Close from the menu is a programmatic close, which MainWindow_Closing lets through
+    /// unprompted, so its prompts are asked here and the settings saved once the window is closed.
+    /// </summary>
+    private async void mainmenu_file_close_Click(object sender, RoutedEventArgs e)
+    {
+        await IsSavePattern();
+        await IsCloseSourceFile();
+        this.Closing -= MainWindow_Closing;
+        this.Closed += MainWindow_Closed;
+        Close();
+    }
+    /// <summary>
     /// The editors are detached before the pattern is closed so they do not hold data from the old
-    /// pattern. FillProperties rebinds them at the end.
+    /// pattern. FillProperties rebinds them at the end; the reload raises FilesChanged, which
+    /// retitles the window for the new pattern.
     /// </summary>
     private async void NewPattern()
 	{
@@ -52,7 +65,7 @@ public partial class MainWindow : Window
 		await IsSavePattern();
 		Program.cPattern.ClosePattern();
 		Program.cPattern.FilePattern = "";
-        await Program.cPattern.OpenFiles();
+        await Program.cPattern.OpenFiles(reloadPattern: true);
 
 		FillProperties();
 	}

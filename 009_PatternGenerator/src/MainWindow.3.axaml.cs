@@ -177,6 +177,8 @@ namespace PatternGenerator
             mainmenu_file_saveas.Click += mainmenu_file_saveas_Click;
             mainmenu_file_recentfiles = Register(new MenuItem { Header = Res.mainmenu_file_recentfiles }, "mainmenu_file_recentfiles");
 
+            var closeItem = new MenuItem { Header = Res.Close };
+            closeItem.Click += mainmenu_file_close_Click;
             var fileMenu = new MenuItem { Header = Res.File };
             AddItems(fileMenu.Items,
                 mainmenu_file_newpattern,
@@ -189,7 +191,7 @@ namespace PatternGenerator
                 new Separator(),
                 mainmenu_file_recentfiles,
                 new Separator(),
-                new MenuItem { Header = Res.Close });
+                closeItem);
 
             menu_processing_document = CreateMenuItem(Res.menu_processing_document, "menu_processing_document", menu_processing_document_Click, "Play_full.png");
             menu_processing_elements = CreateMenuItem(Res.menu_processing_elements, "menu_processing_elements", menu_processing_elements_Click, "Play_elements.png");

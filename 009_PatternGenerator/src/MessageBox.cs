@@ -17,14 +17,14 @@ public static class MessageBox
     public static async Task MessageError(this Window window, string message)
     {
         await MessageBoxManager
-            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.Ok, Icon.Error, WindowStartupLocation.CenterScreen)
+            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.Ok, Icon.Error, windowStartupLocation: WindowStartupLocation.CenterScreen)
             .ShowWindowDialogAsync(window);
     }
 
     public static async Task MessageInformation(this Window window, string message)
     {
         await MessageBoxManager
-            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.Ok, Icon.Info, WindowStartupLocation.CenterScreen)
+            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.Ok, Icon.Info, windowStartupLocation: WindowStartupLocation.CenterScreen)
             .ShowWindowDialogAsync(window);
     }
 
@@ -34,7 +34,7 @@ public static class MessageBox
     public static async Task<ButtonResult> MessageQuestion(this Window window, string message)
     {
         return await MessageBoxManager
-            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.YesNo, Icon.Question, WindowStartupLocation.CenterScreen)
+            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.YesNo, Icon.Question, windowStartupLocation: WindowStartupLocation.CenterScreen)
             .ShowWindowDialogAsync(window);
     }
 
@@ -44,7 +44,7 @@ public static class MessageBox
     public static async Task<ButtonResult> MessageQuestionCancel(this Window window, string message)
     {
         return await MessageBoxManager
-            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.YesNoCancel, Icon.Question, WindowStartupLocation.CenterScreen)
+            .GetMessageBoxStandard("Pattern Generator", message, ButtonEnum.YesNoCancel, Icon.Question, windowStartupLocation: WindowStartupLocation.CenterScreen)
             .ShowWindowDialogAsync(window);
     }
 }

@@ -193,8 +193,10 @@ public class PatternGeneratorTests
         var first = Start();
         string pattern = AnchorAndAttribute(first, dir);
         OpenSource(first, page);
-        Call(first, "SaveSetting");
-        first.Close();
+        // File > Close: the pattern is saved, so no prompt; the session is written once it has closed
+        var fileMenu = (MenuItem)first.mainmenu_file_newpattern.Parent;
+        Click(fileMenu.Items.OfType<MenuItem>().Last());
+        Pump(() => !first.IsVisible);
 
         var w = Start(File.ReadAllText(Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini")));
         // the title is set once the page's load has ended (FilesChanged), after the image is there
@@ -272,6 +274,11 @@ public class PatternGeneratorTests
         Pump(() => PG.Program.cPattern.RP.Pattern.Attributes[0]._Value != "");
         Assert.True(PG.Program.cPattern.RP.Pattern.Anchors[0]._Success);
         Assert.Equal("12345", PG.Program.cPattern.RP.Pattern.Attributes[0]._Value.Trim());
+
+        // a new pattern on the processed page: the window is retitled for it, the page stays
+        Click(w.mainmenu_file_newpattern);
+        Pump(() => w.cEditAnchors.Items.Count == 0);
+        Assert.StartsWith("New pattern - page.png - ", w.Title);
     }
 
     [AvaloniaFact]
@@ -301,6 +308,7 @@ public class PatternGeneratorTests
         Assert.Equal(PG.Properties.Resources.SmartAssistantProcessedSuccess, w.status_label.Text);
         var texts = Realized<Control>(w.OwnedWindows[0]).Select(c => (c as TextBlock)?.Text ?? (c as TextBox)?.Text).ToList();
         Assert.Contains(texts, t => t != null && t.Contains("Number: 12345"));
+        Assert.DoesNotContain("CenterScreen", texts);
     }
 
     [AvaloniaFact]
