@@ -78,11 +78,15 @@ public class PatternGeneratorTests
         var window = new PG.MainWindow { Width = 1600, Height = 900 };
         PG.App.ThisMainWindow = window;
         window.Show();
-        // the window's deferred start (a 10 ms DispatcherTimer set on Loaded) is run here at once:
-        // headless timers do not fire dependably
+        // the window's deferred start (a 10 ms DispatcherTimer set on Loaded) is run here at once,
+        // unless it has just fired (it stops itself): headless timers do not fire dependably
         Pump(() => typeof(PG.MainWindow).GetField("timer_initialize", Any).GetValue(window) != null);
-        ((DispatcherTimer)typeof(PG.MainWindow).GetField("timer_initialize", Any).GetValue(window)).Stop();
-        Call(window, "timer_initialize_Tick", null, EventArgs.Empty);
+        var timer = (DispatcherTimer)typeof(PG.MainWindow).GetField("timer_initialize", Any).GetValue(window);
+        if (timer.IsEnabled)
+        {
+            timer.Stop();
+            Call(window, "timer_initialize_Tick", null, EventArgs.Empty);
+        }
         Pump(() => window.cEditSettings.Data != null);
         return window;
     }
