@@ -1,0 +1,93 @@
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Headless;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input;
+using Avalonia.Threading;
+using Avalonia.Input.Platform;
+using Avalonia.VisualTree;
+using DiagramDesigner.Models;
+using DiagramDesigner.Views;
+using Xunit;
+using static Program.Tests.DiagramDesigner.ProjectTests;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>The bottom panels: the log and the PowerShell console.</summary>
+[Collection("Designer")]
+public class PanelTests
+{
+    /// <summary>Runs the UI loop, its timers too (the log's lines come in on a timer), until done or 5 s.</summary>
+    private static void Pump(Func<bool> done)
+    {
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && watch.ElapsedMilliseconds < 5000)
+        {
+            using var slice = new CancellationTokenSource();
+            DispatcherTimer.RunOnce(slice.Cancel, TimeSpan.FromMilliseconds(20));
+            Dispatcher.UIThread.MainLoop(slice.Token);
+            Designer.Run();
+        }
+    }
+
+    [AvaloniaFact]
+    public void Log_shows_the_lines_copies_the_selected_one_and_clears()
+    {
+        var window = Designer.Open();
+        Ui.Click(Ui.Named<ToggleButton>(window, "butLogViewShow"));
+        var log = Designer.Model.LogViewModel;
+        log.AddLog(new LogItem { Text = "first line", MessageType = "Info" });
+        log.AddLog(new LogItem { Text = "second line", MessageType = "Info" });
+        var grid = ((LogView)log.ThisView).listLog;
+        Pump(() => grid.RowCount == 2);
+        Assert.Equal(2, grid.RowCount);
+
+        // a click on the second line selects it; the copy button copies that line
+        var cell = grid.CalculateRectCell(grid.Rows[1][3]);
+        var at = grid.TranslatePoint(new Avalonia.Point(cell.X + cell.Width / 2, cell.Y + cell.Height / 2), window)!.Value;
+        window.MouseDown(at, MouseButton.Left);
+        window.MouseUp(at, MouseButton.Left);
+        Designer.Run();
+        Ui.Click(Ui.Named<Button>(window, "butCopyToClipboard"));
+        string copied = null;
+        RunUntil(() => (copied = window.Clipboard!.TryGetTextAsync().Result) != null, 50);
+        Assert.Contains("second line", copied);
+        Assert.DoesNotContain("first line", copied);
+
+        Ui.Click(Ui.Named<Button>(window, "butClear"));
+        Assert.Equal(0, grid.RowCount);
+    }
+
+    [AvaloniaFact]
+    public void Console_runs_the_typed_command_in_the_local_PowerShell_and_shows_its_output_and_errors()
+    {
+        var window = Designer.Open();
+        Ui.Click(Ui.Named<ToggleButton>(window, "butConsoleViewShow"));
+        var console = Designer.Model.ConsoleViewModel;
+        var input = Ui.Named<TextBox>(window, "textCommand");
+
+        void Enter(string command, Func<bool> shown)
+        {
+            input.Focus();
+            input.Text = command;
+            Designer.Run();
+            window.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+            RunUntil(shown, 300);
+        }
+        string Shown() => string.Join("\n", console.Items.Select(i => i.Text));
+
+        Enter("$a = 20 + 22; \"a is $a\"", () => console.Items.Any(i => i.Text.Contains("a is 42")));
+        Assert.True(console.Items.Any(i => i.Text.StartsWith(">") && i.Text.Contains("20 + 22")), Shown());
+        Assert.True(console.Items.Any(i => i.Text.Contains("a is 42")), Shown());
+
+        // the runspace keeps the session's variables; an error shows as an error line
+        Enter("$a + 1; Get-NoSuchCommand", () => console.Items.Any(i => i.Text.Contains("Get-NoSuchCommand") && !i.Text.StartsWith(">")));
+        Assert.True(console.Items.Any(i => i.Text.Trim() == "43"), Shown());
+        Assert.True(console.Items.Any(i => i.Text.Contains("Get-NoSuchCommand") && !i.Text.StartsWith(">")), Shown());
+        Assert.Equal("", input.Text);
+
+        Ui.Click(Ui.Named<Button>(window, "butClear"));
+        Assert.Empty(console.Items);
+    }
+}
