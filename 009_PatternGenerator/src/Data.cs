@@ -1,4 +1,5 @@
 using Avalonia.Media;
+using IniParser;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -67,6 +68,11 @@ namespace PatternGenerator
     public class ClassSetting
     {
         public IniParser.Model.IniData Setting;
+        /// <summary>
+        /// Paths.FilePatternGenerator names this program itself (the Designer starts it by that
+        /// name), so the settings file lies in the program's data folder, beside its log.
+        /// </summary>
+        private static string FileSetting => System.IO.Path.Combine(MainHelpers.Paths.PathPatternGenerator, "setting.ini");
         public ClassSetting()
         {          
         }
@@ -76,7 +82,7 @@ namespace PatternGenerator
             IniParser.FileIniDataParser parser = new IniParser.FileIniDataParser();
             // A missing or unreadable file is not reported: it yields empty settings, and the
             // returned Error is always a non-error.
-            try { Setting = parser.ReadFile(MainHelpers.Paths.FilePatternGenerator, Encoding.UTF8); }
+            try { Setting = parser.ReadFile(FileSetting, Encoding.UTF8); }
             catch { Setting = new IniParser.Model.IniData(); }
 
             // ApplySetting writes the file straight back, so loading also creates the file when it
@@ -90,7 +96,7 @@ namespace PatternGenerator
             try
             {
                 IniParser.FileIniDataParser parser = new IniParser.FileIniDataParser();
-                parser.SaveFile(MainHelpers.Paths.FilePatternGenerator, Setting, Encoding.UTF8);
+                parser.SaveFile(FileSetting, Setting, Encoding.UTF8);
             }
             catch {}
         }
@@ -507,6 +513,24 @@ namespace PatternGenerator
         /// Status text defaults to black unless the sender sets another colour.
         /// </summary>
         public Color ForeColor { get; set; } = Colors.Black;
+    }
+
+    /// <summary>
+    /// Where the last recognition of the page stands: not run, failed or done.
+    /// </summary>
+    public enum ProcessedStatus
+    {
+        None,
+        Error,
+        Success
+    }
+
+    /// <summary>
+    /// The editing wrappers (the *Work classes): each shows one stored pattern element as Main.
+    /// </summary>
+    public interface IBaseWork
+    {
+        object _Main { get; }
     }
 
 }
