@@ -75,7 +75,8 @@ public sealed class XWindowElement : IAutomationElement
             try
             {
                 using var process = System.Diagnostics.Process.GetProcessById(ProcessId);
-                return process.ProcessName;
+                // Debian's chromium stands in for Google Chrome, under the name the agent knows
+                return process.ProcessName is "chromium" or "chrome" ? "Google Chrome" : process.ProcessName;
             }
             catch
             {

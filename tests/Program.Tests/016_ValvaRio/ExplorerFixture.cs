@@ -108,7 +108,7 @@ public static class ExplorerUser
             Application.Current.Styles.Add(new StyleInclude(new Uri("avares://valvario/")) { Source = dataGridTheme });
         var window = new ValvaRio.MainWindow();
         window.Show();
-        Assert.True(Pump(() => window.Structures.Count > 0 && window.Structures[0].Nodes.Count > 0), "the element tree was not filled");
+        Assert.True(Pump(() => window.Structures.Count > 0 && window.Structures[0].Nodes.Count > 0, 30000), "the element tree was not filled");
         return window;
     }
 

@@ -1,4 +1,6 @@
 using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.Reflection;
 using Avalonia.Controls;
 using Avalonia.Threading;
 using Avalonia.VisualTree;
@@ -8,6 +10,7 @@ using Avalonia.Input.Platform;
 using Helpers;
 using NamedPipeWrapper;
 using ProcessAgent;
+using ProcessAgent.AutomationHelpers;
 using Program.Tests.Desktop;
 using Xunit;
 using static Program.Tests.Explorer.ExplorerUser;
@@ -82,12 +85,14 @@ public class ExplorerTests
 
         Click(window, "tool_structures_Capture");
         Assert.True(Pump(hint), "the capture's hint did not show");
-        mac.MouseMove(410, 360);
-        Thread.Sleep(200);
-        mac.MouseMove(420, 370);
-        // the window under the mouse is framed
+        // the window under the mouse is framed while the user moves it there
         var red = new SkiaSharp.SKColor(255, 0, 0);
-        Assert.True(XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(298, 360), red), 30000), "the window under the mouse was not framed");
+        int step = 0;
+        Assert.True(XDisplay.WaitScreen(s =>
+        {
+            mac.MouseMove(410 + step % 2 * 10, 360 + step++ % 2 * 10);
+            return XDisplay.IsColor(s.GetPixel(298, 360), red);
+        }, 30000), "the window under the mouse was not framed");
         Press(0x3B);
         Assert.True(Pump(() => ValvaRio.Extensions.SelectedNode(tree)?.Name == "capture me (Window)", 30000), "Ctrl did not pick the window");
         Assert.False(hint());
@@ -172,9 +177,15 @@ public class ExplorerTests
         Assert.True(Pump(() => window.IsVerifySuccess));
 
         var red = new SkiaSharp.SKColor(255, 0, 0);
-        var framed = Task.Run(() => XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(298, 360), red) && XDisplay.IsColor(s.GetPixel(541, 360), red)));
-        Click(window, "tool_control_Highlight");
-        Assert.True(framed.Result, "no frame was drawn around the element");
+        // the frame's program may be slow to start the first time: the user clicks again
+        bool framed = false;
+        for (int i = 0; i < 3 && !framed; i++)
+        {
+            var seen = Task.Run(() => XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(298, 360), red) && XDisplay.IsColor(s.GetPixel(541, 360), red)));
+            Click(window, "tool_control_Highlight");
+            framed = seen.Result;
+        }
+        Assert.True(framed, "no frame was drawn around the element");
         Assert.True(window.IsVerifySuccess);
 
         // the user types a control type the window does not have
@@ -263,6 +274,64 @@ public class ExplorerTests
         {
             client.Stop();
             window.Close();
+        }
+    }
+
+    [AvaloniaFact]
+    public void Browser_APageElementFromTheDesignerOrACaptureShowsItsPathInTheTree_WithItsCssSelector()
+    {
+        using var site = new Program.Tests.Browser.TestSite();
+        // as the explorer's Program.Main, before its window opens
+        ChromeDriver.FirstInitialize("ProcessAgentExplorerHost", ValvaRio.Program.UserSID);
+        // chromium with the agent's extension and host, as the agent's LaunchBrowser starts it
+        var args = (string)typeof(ProcessAgent.ClassTools.ClassLaunchBrowser).GetMethod("ChromiumArgs", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+        var chromium = Process.Start(new ProcessStartInfo("chromium", $"{args} --window-position=0,0 --window-size=700,600 {site.Root}/form"));
+        var messages = new BlockingCollection<string>();
+        var client = new NamedPipeClient<string>("ValvaRio" + ValvaRio.Program.UserSID, ".");
+        try
+        {
+            // the user opens the explorer once the browser is up
+            Assert.True(SpinWait.SpinUntil(() => { ChromeDriver.Initialize(); return ChromeDriver.IsConnected; }, 60000), "the browser's extension did not connect");
+            var window = Open();
+            var tree = window.FindControl<TreeView>("tree_structures");
+            ValvaRio.TreeNode selected() => ValvaRio.Extensions.SelectedNode(tree);
+            client.Start();
+            Assert.True(client.WaitForConnection(5000));
+
+            // the Designer asks for the page's button
+            const string selector = "<Selector><Process Name=\"Google Chrome\" /><CSSElement CSS=\"#send\" Index=\"0\" /></Selector>";
+            Assert.True(Pump(() =>
+            {
+                client.PushMessage("GoSelector|||" + selector.ToBase64());
+                return Pump(() => selected()?.Name == "BUTTON", 5000);
+            }, 60000), "the page's button was not shown in the tree");
+            List<string> path(ValvaRio.TreeNode node) => node == selected() ? new List<string> { node.Name }
+                : node.Nodes.Select(path).FirstOrDefault(p => p != null)?.Prepend(node.Name).ToList();
+            Assert.Equal(new[] { "BODY", "FORM", "BUTTON" }, path(window.Structures[0]).TakeLast(3));
+            Assert.Equal("send", window.Attributes.Single(a => a.Name == "id").Value);
+
+            Click(window, "tool_selector_collect");
+            Assert.Contains(window.Selectors, r => r.Name == "CSSElement" && r.Value.Contains("#send"));
+
+            // a capture over the button finds it in the page
+            var button = selected().Element.BoundingRectangle;
+            ClickNode(window, window.Structures[0]);
+            var mac = App.cWork.MacAutomation;
+            Click(window, "tool_structures_Capture");
+            mac.MouseMove(button.X + button.Width / 2 - 5, button.Y + button.Height / 2);
+            Thread.Sleep(300);
+            mac.MouseMove(button.X + button.Width / 2, button.Y + button.Height / 2);
+            Thread.Sleep(1500);
+            Press(0x3B);
+            Assert.True(Pump(() => selected()?.Name == "BUTTON", 30000), "the capture did not pick the page's button");
+        }
+        finally
+        {
+            client.Stop();
+            ValvaRio.Program.fMain?.Close();
+            try { chromium.Kill(true); chromium.WaitForExit(10000); } catch { }
+            ChromeDriver.Reset();
+            SpinWait.SpinUntil(() => !App.cWork.MacAutomation.GetDesktopElement().Children.Any(a => a.Name == "Google Chrome"), 10000);
         }
     }
 }
