@@ -68,13 +68,6 @@ internal static class X11
     [DllImport(LibXtst)] public static extern int XTestFakeButtonEvent(nint display, uint button, bool isPress, nint delay);
     [DllImport(LibXtst)] public static extern int XTestFakeKeyEvent(nint display, uint keycode, bool isPress, nint delay);
 
-    [UnmanagedFunctionPointer(CallingConvention.Cdecl)] public delegate int XErrorHandler(nint display, nint errorEvent);
-    [DllImport(LibX11)] public static extern nint XSetErrorHandler(XErrorHandler handler);
-
-    // A window that closes while it is read gives an X error; like an accessibility call on a gone
-    // element it fails that call only (Xlib's own handler would end the process).
-    private static readonly XErrorHandler IgnoreErrors = (_, _) => 0;
-
     private static int _threadsInitialized;
 
     /// <summary>Opens the display named by DISPLAY; zero when there is none.</summary>
@@ -82,11 +75,7 @@ internal static class X11
     {
         try
         {
-            if (Interlocked.Exchange(ref _threadsInitialized, 1) == 0)
-            {
-                XInitThreads();
-                XSetErrorHandler(IgnoreErrors);
-            }
+            if (Interlocked.Exchange(ref _threadsInitialized, 1) == 0) XInitThreads();
             return XOpenDisplay(null);
         }
         catch (DllNotFoundException)
