@@ -247,7 +247,7 @@
     GET_previousSibling(d) { const el = byIndex(d.sourceindex); return el ? describe(el.previousElementSibling, false) : null; },
     GET_elementFromPoint(d) {
       const k = (Number(d.Scale) || 1) / (window.devicePixelRatio || 1);
-      return describe(document.elementFromPoint(Number(d.X) * k, Number(d.Y) * k), true);
+      return describe(document.elementFromPoint(Number(d.X) * k, Number(d.Y) * k), !isTrue(d.IgnoreCssSelector));
     },
     GET_cssselector(d) { const el = byIndex(d.sourceindex); return el ? blockOf(el) : ''; },
     GET_AlternateSelectors(d) {

@@ -298,8 +298,22 @@ public class ExplorerTests
             client.Start();
             Assert.True(client.WaitForConnection(5000));
 
-            // the Designer asks for the page's button
+            // a capture over the button finds it in the page: the form's one button
             const string selector = "<Selector><Process Name=\"Google Chrome\" /><CSSElement CSS=\"#send\" Index=\"0\" /></Selector>";
+            var button = App.helpers.FindElement(new BaseUIBlock { ProcessID = MainHelpers.ProcessID.New(), Selector = Serializer.Xml.Deserialize<BlockSelector>(selector), CanUsedFast = true }).BoundingRectangle;
+            var mac = App.cWork.MacAutomation;
+            Click(window, "tool_structures_Capture");
+            mac.MouseMove(button.X + button.Width / 2 - 5, button.Y + button.Height / 2);
+            Thread.Sleep(300);
+            mac.MouseMove(button.X + button.Width / 2, button.Y + button.Height / 2);
+            Thread.Sleep(1500);
+            Press(0x3B);
+            Assert.True(Pump(() => selected()?.Name == "BUTTON", 30000), "the capture did not pick the page's button");
+            ValvaRio.TreeNode parent(ValvaRio.TreeNode node) => node.Nodes.Contains(selected()) ? node : node.Nodes.Select(parent).FirstOrDefault(p => p != null);
+            Assert.Single(parent(window.Structures[0]).Nodes, n => n.Name == "BUTTON");
+
+            // the Designer asks for it
+            ClickNode(window, window.Structures[0]);
             Assert.True(Pump(() =>
             {
                 client.PushMessage("GoSelector|||" + selector.ToBase64());
@@ -312,18 +326,6 @@ public class ExplorerTests
 
             Click(window, "tool_selector_collect");
             Assert.Contains(window.Selectors, r => r.Name == "CSSElement" && r.Value.Contains("#send"));
-
-            // a capture over the button finds it in the page
-            var button = selected().Element.BoundingRectangle;
-            ClickNode(window, window.Structures[0]);
-            var mac = App.cWork.MacAutomation;
-            Click(window, "tool_structures_Capture");
-            mac.MouseMove(button.X + button.Width / 2 - 5, button.Y + button.Height / 2);
-            Thread.Sleep(300);
-            mac.MouseMove(button.X + button.Width / 2, button.Y + button.Height / 2);
-            Thread.Sleep(1500);
-            Press(0x3B);
-            Assert.True(Pump(() => selected()?.Name == "BUTTON", 30000), "the capture did not pick the page's button");
         }
         finally
         {
