@@ -37,6 +37,7 @@ public class PanelTests
         var window = Designer.Open();
         Ui.Click(Ui.Named<ToggleButton>(window, "butLogViewShow"));
         var log = Designer.Model.LogViewModel;
+        log.OnButPanelViewClear();  // what earlier tests logged in this process
         log.AddLog(new LogItem { Text = "first line", MessageType = "Info" });
         log.AddLog(new LogItem { Text = "second line", MessageType = "Info" });
         var grid = ((LogView)log.ThisView).listLog;
