@@ -17,15 +17,18 @@ namespace Program.Tests.DiagramDesigner;
 internal static class Designer
 {
     private static bool started;
+    private static Application styledApplication;
     private static MainWindow window;
     private static Mutex instanceMutex;
 
     private static void Start()
     {
-        if (started)
-            return;
-        started = true;
+        // the styles, resources and view templates go to each test application (a test session
+        // may bring a new one); the Designer's own start runs once
         var current = Application.Current!;
+        if (ReferenceEquals(styledApplication, current))
+            return;
+        styledApplication = current;
         var baseUri = new Uri("avares://diagram-designer/");
         foreach (var source in new[]
                  {
@@ -37,6 +40,7 @@ internal static class Designer
             current.Styles.Add(new StyleInclude(baseUri) { Source = new Uri(source) });
         }
         current.Styles.Add(new MaterialIconStyles(null));
+        current.DataTemplates.Add(new global::DiagramDesigner.ViewLocator());
         current.Resources.MergedDictionaries.Add(new ResourceInclude(baseUri)
         {
             Source = new Uri("avares://diagram-designer/src/DiagramDesigner/Resources/AppResources.axaml")
@@ -47,6 +51,9 @@ internal static class Designer
         var hash = 23;
         foreach (var c in Environment.UserName)
             hash = hash * 31 + c;
+        if (started)
+            return;
+        started = true;
         instanceMutex = new Mutex(true, "DiagramDesigner" + hash, out _);
         new App().Initialize();
         App.ArgOpenFile = "";
@@ -60,8 +67,12 @@ internal static class Designer
     public static MainWindow Open()
     {
         Start();
+        // the window of the test before stays open (its closing asks about unsaved diagrams), out of sight
+        window?.Hide();
         App.DesignersTabControl = null;
         App.ItemPropertyGrid = null;
+        App.windowFindReplace = null;
+        App.modelFindReplace = null;
         window = new MainWindow { Width = 1400, Height = 900 };
         App.ThisMainWindow = window;
         window.Show();

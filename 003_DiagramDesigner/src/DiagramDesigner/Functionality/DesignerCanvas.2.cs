@@ -421,14 +421,15 @@ namespace DiagramDesigner.Functionality
         public bool BlockCenter(DesignerItem block, bool select = true)
         {
             if (block == null) return false;
+            if (select) SelectionService.SelectItem(block);
+            // scrolled to once the view has its size (a diagram not shown yet is only selected in)
             var view = ParentModel?.View;
             var scroll = view?.diagramScroll;
-            if (scroll == null || scroll.Viewport.Width <= 0 || block.Bounds.Width <= 0) return false;
+            if (scroll == null || scroll.Viewport.Width <= 0) return true;
             var zoom = ParentModel.DiagramZoom;
             var center = block.GetCenter();
             view.ScrollToHorizontalOffset(center.X * zoom - scroll.Viewport.Width / 2);
             view.ScrollToVerticalOffset(center.Y * zoom - scroll.Viewport.Height / 2);
-            if (select) SelectionService.SelectItem(block);
             return true;
         }
 
