@@ -17,7 +17,7 @@ namespace Program.Tests.ToolDialogsTests;
 /// The dialogs as the agent opens them (ToolDialogs.Program.ShowWindow*), driven by a user's
 /// input on the window once it is open. The rectangle dialog shows a capture of the X display.
 /// </summary>
-[Collection("X display")]
+[Collection("process-agent")]
 public class DialogsTests
 {
     /// <summary>Runs <paramref name="user"/> on the next window of type T once it has opened.</summary>
@@ -135,17 +135,10 @@ public class DialogsTests
         }
         OnOpened<WindowOCRClickText>(async w =>
         {
-            // The picture is shown, then shown again once recognition has run: with no language
-            // ticked yet that finds nothing. The user ticks English and refreshes.
-            async Task Redrawn(Avalonia.Media.Imaging.Bitmap before)
-            {
-                for (int i = 0; i < 600 && ReferenceEquals(w.MainImage, before); i++) await Task.Delay(50);
-            }
-            await Redrawn(w.MainImage);
-            w.LanguageItems.First(l => l.Name == "English").IsChecked = true;
+            // The picture is shown, then shown again with the words outlined once recognition
+            // (in the default languages) has run.
             var shown = w.MainImage;
-            Click(w, w.FindControl<Button>("but_refresh")!);
-            await Redrawn(shown);
+            for (int i = 0; i < 600 && ReferenceEquals(w.MainImage, shown); i++) await Task.Delay(50);
             // "Settings" starts at about x 120; the click lands 20 px into it
             Click(w, w.FindControl<Image>("picture_image")!, new Point(140, 45));
             Click(w, w.FindControl<Button>("but_finish")!);
