@@ -217,15 +217,17 @@ namespace ToolboxDesigner.Core
         }
 
         /// <summary>
-        /// Writes the values edited in the grid back to the property list.
+        /// Shows the values of the property list in the grid after they were changed in the list
+        /// (the grid's own edits reach the list as they are made).
         /// </summary>
         public void Update()
         {
             if (_dynamicProperties == null) return;
             foreach (var property in Properties)
             {
-                if (_dynamicProperties.ContainsKey(property.Name))
-                    property.Value = ToText(_dynamicProperties[property.Name]);
+                if (_dynamicProperties.ContainsKey(property.Name)
+                    && ToText(_dynamicProperties[property.Name]) != (property.Value ?? ""))
+                    _dynamicProperties[property.Name] = ToValue(property, property.Value);
             }
             OnPropertyChanged(nameof(DynamicProperties));
         }
