@@ -31,6 +31,9 @@ namespace DiagramDesigner
             connectionPath.StrokeLineCap = PenLineCap.Round;
             connectionPath.StrokeJoin = PenLineJoin.Round;
             connectionPath.Bind(Path.DataProperty, new Binding(nameof(Connection.PathGeometry)));
+            // a path draws its geometry from its own top left: it stands where the geometry begins
+            connectionPath.Bind(Canvas.LeftProperty, new Binding("PathGeometry.Bounds.X"));
+            connectionPath.Bind(Canvas.TopProperty, new Binding("PathGeometry.Bounds.Y"));
 
             var hitTestPath = new Path();
             canvas.Children.Add(hitTestPath);
@@ -42,6 +45,9 @@ namespace DiagramDesigner
             hitTestPath.StrokeJoin = PenLineJoin.Round;
             hitTestPath.Bind(Shape.StrokeDashArrayProperty, new Binding("StrokeDashArray"));
             hitTestPath.Bind(Path.DataProperty, new Binding(nameof(Connection.PathGeometry)));
+            // a path draws its geometry from its own top left: it stands where the geometry begins
+            hitTestPath.Bind(Canvas.LeftProperty, new Binding("PathGeometry.Bounds.X"));
+            hitTestPath.Bind(Canvas.TopProperty, new Binding("PathGeometry.Bounds.Y"));
 
             var arrowControl = new LayoutTransformControl();
             canvas.Children.Add(arrowControl);

@@ -1,4 +1,8 @@
+using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Headless;
+using Avalonia.Input;
+using Avalonia.Media;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using DiagramDesigner.Functionality;
@@ -54,6 +58,36 @@ public class DiagramEditingTests
         Assert.Same(start, connection.Source.ParentDesignerItem);
         Assert.Same(assign, connection.Sink.ParentDesignerItem);
         Assert.Equal("In", connection.Sink.Name);
+    }
+
+    [AvaloniaFact]
+    public void Moving_a_connected_block_draws_the_connection_to_its_new_place()
+    {
+        var diagram = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var start = Block(diagram, "Start");
+        var assign = Block(diagram, "Assign");
+        Ui.Drag(ConnectorOf(start, "Next"), ConnectorOf(assign, "In"));
+        var top = TopLevel.GetTopLevel(assign)!;
+        var from = Ui.Center(assign, top);
+        var to = from + new Point(150, 100);
+        var left = Canvas.GetLeft(assign);
+        top.MouseDown(from, MouseButton.Left);
+        top.MouseMove(from + new Point(20, 20), RawInputModifiers.LeftMouseButton);
+        top.MouseMove(to, RawInputModifiers.LeftMouseButton);
+        top.MouseUp(to, MouseButton.Left);
+        Designer.Run();
+
+        Assert.Equal(left + 150, Canvas.GetLeft(assign), 0);
+        var connection = Assert.Single(Connections(diagram));
+        var figure = Assert.Single(connection.PathGeometry.Figures!);
+        var points = ((PolyLineSegment)Assert.Single(figure.Segments!)).Points;
+        Assert.Equal(ConnectorOf(start, "Next").Position, figure.StartPoint);
+        Assert.Equal(ConnectorOf(assign, "In").Position, points[^1]);
+        // the line is drawn where its points are, not from the canvas' corner
+        var line = connection.GetVisualDescendants().OfType<Avalonia.Controls.Shapes.Path>().First(p => p.Name == "PART_ConnectionPath");
+        Assert.Equal(connection.PathGeometry.Bounds.X, Canvas.GetLeft(line));
+        Assert.Equal(connection.PathGeometry.Bounds.Y, Canvas.GetTop(line));
     }
 
     [AvaloniaFact]

@@ -40,23 +40,26 @@ namespace DiagramDesigner.Functionality
             var sourceOrientation = source.Orientation == ConnectorOrientation.None ? ConnectorOrientation.Bottom : source.Orientation;
             var sinkOrientation = sink.Orientation == ConnectorOrientation.None ? ConnectorOrientation.Top : sink.Orientation;
 
-            // a straight run out of a bottom connector into a top one below it (or right into left)
+            // a run out of a bottom connector into a top one below it (or right into left): the
+            // plain four-point route when the two lie nearly in line, else across the middle
             if (sourceOrientation == ConnectorOrientation.Bottom && sinkOrientation == ConnectorOrientation.Top && end.Y > start.Y + margin)
             {
+                if (Math.Abs(end.X - start.X) <= 4)
+                    return PlainRoute(result, start, end, sourceOrientation, sinkOrientation, out wasDesignerModified);
                 double midY = (start.Y + end.Y) / 2;
                 result.Add(new Point(start.X, midY));
                 result.Add(new Point(end.X, midY));
                 result.Add(end);
-                wasDesignerModified = true;
                 return result;
             }
             if (sourceOrientation == ConnectorOrientation.Right && sinkOrientation == ConnectorOrientation.Left && end.X > start.X + margin)
             {
+                if (Math.Abs(end.Y - start.Y) <= 4)
+                    return PlainRoute(result, start, end, sourceOrientation, sinkOrientation, out wasDesignerModified);
                 double midX = (start.X + end.X) / 2;
                 result.Add(new Point(midX, start.Y));
                 result.Add(new Point(midX, end.Y));
                 result.Add(end);
-                wasDesignerModified = true;
                 return result;
             }
 
@@ -99,6 +102,16 @@ namespace DiagramDesigner.Functionality
 
             result.Add(endOut);
             if (showLastLine) result.Add(end);
+            return result;
+        }
+
+        /// <summary>Out of the source, into the sink: the caller may snap the middle straight.</summary>
+        private static List<Point> PlainRoute(List<Point> result, Point start, Point end, ConnectorOrientation sourceOrientation, ConnectorOrientation sinkOrientation, out bool wasDesignerModified)
+        {
+            result.Add(Step(start, sourceOrientation, margin));
+            result.Add(Step(end, sinkOrientation, margin));
+            result.Add(end);
+            wasDesignerModified = true;
             return result;
         }
     }
