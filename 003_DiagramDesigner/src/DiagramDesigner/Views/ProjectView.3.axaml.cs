@@ -104,13 +104,13 @@ namespace DiagramDesigner.Views
             };
             // This is a two-way binding, so an edit committed in the box is written back to the
             // folder's Name.
-            editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("Name") { Mode = BindingMode.TwoWay });
+            editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("DisplayName") { Mode = BindingMode.TwoWay });
             // This is also two-way, so editing can be started from the model and ended from the
             // box, and both sides stay in step.
-            editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditing") { Mode = BindingMode.TwoWay });
+            editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditMode") { Mode = BindingMode.TwoWay });
             // The tooltip only displays the path and never writes it back, so the default one-way
             // mode is enough.
-            editBox.Bind(EditBoxLibrary.ValueToolTipProperty, new Binding("Path"));
+            editBox.Bind(EditBoxLibrary.ValueToolTipProperty, new Binding("ThisPath"));
             Grid.SetColumn(editBox, 1);
             grid.Children.Add(editBox);
 

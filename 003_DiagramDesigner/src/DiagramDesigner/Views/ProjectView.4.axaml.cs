@@ -68,13 +68,13 @@ public partial class ProjectView : UserControl
 
         var editBox = new EditBoxLibrary();
         // Two-way so a finished edit writes the new name back to the item.
-        editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("Name") { Mode = BindingMode.TwoWay });
+        editBox.Bind(EditBoxLibrary.ValueProperty, new Binding("DisplayName") { Mode = BindingMode.TwoWay });
         // Two-way so editing can be started from the item and ended by the box, with both sides
         // kept in agreement.
-        editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditing") { Mode = BindingMode.TwoWay });
-        editBox.Bind(EditBoxLibrary.IsBoldProperty, new Binding("IsMain"));
+        editBox.Bind(EditBoxLibrary.IsEditingProperty, new Binding("IsEditMode") { Mode = BindingMode.TwoWay });
+        editBox.Bind(EditBoxLibrary.IsBoldProperty, new Binding("Main"));
         editBox.Bind(EditBoxLibrary.IsNotInProjectProperty, new Binding("IsNotInProject"));
-        editBox.Bind(EditBoxLibrary.ValueToolTipProperty, new Binding("Path"));
+        editBox.Bind(EditBoxLibrary.ValueToolTipProperty, new Binding("ThisPath"));
         editBox.VerticalAlignment = VerticalAlignment.Center;
         Grid.SetColumn(editBox, 1);
         grid.Children.Add(editBox);

@@ -53,7 +53,7 @@ namespace DiagramDesigner.Views
             var textBlock = CreateItemText();
             // The tooltip shows the Url of the item's data context and the text shows its Name.
             // Both bindings are one-way, so editing the tree entry never writes back.
-            textBlock.Bind(ToolTip.TipProperty, new Binding("Url") { Mode = BindingMode.OneWay });
+            textBlock.Bind(ToolTip.TipProperty, new Binding("UrlLink") { Mode = BindingMode.OneWay });
             textBlock.FontWeight = FontWeight.Thin;
             grid.Children.Add(textBlock);
 
@@ -151,7 +151,7 @@ namespace DiagramDesigner.Views
                 Margin = new Thickness(7, 0, 7, 0),
                 VerticalAlignment = VerticalAlignment.Center
             };
-            textBlock.Bind(TextBlock.TextProperty, new Binding("Name") { Mode = BindingMode.OneWay });
+            textBlock.Bind(TextBlock.TextProperty, new Binding("DisplayName") { Mode = BindingMode.OneWay });
             // A dynamic resource lets the text colour follow theme changes at runtime instead of
             // being fixed when the item is built.
             textBlock.Bind(TextBlock.ForegroundProperty, new DynamicResourceExtension("BlackBrush"));

@@ -47,20 +47,20 @@ public partial class ProjectView : UserControl
 
         var toolBar = new StackPanel { Orientation = Orientation.Horizontal };
         Grid.SetRow(toolBar, 0);
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFileAsMain, "SetAsMainCommand", MaterialIconKind.Home));
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFileAddProject, "AddProjectCommand", MaterialIconKind.PlusBox));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFileAsMain, "FileSetMainCommand", MaterialIconKind.Home));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFileAddProject, "FileAddProjectCommand", MaterialIconKind.PlusBox));
         toolBar.Children.Add(CreateVerticalSeparator());
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectMenuFolderAddNew, "AddNewItemCommand", MaterialIconKind.NotePlus));
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectMenuFolderNewFolder, "NewFolderCommand", MaterialIconKind.FolderPlus));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectMenuFolderAddNew, "FolderAddNewCommand", MaterialIconKind.NotePlus));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectMenuFolderNewFolder, "FolderNewFolderCommand", MaterialIconKind.FolderPlus));
         toolBar.Children.Add(CreateVerticalSeparator());
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderCut, "CutCommand", MaterialIconKind.ContentCut));
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderCopy, "CopyCommand", MaterialIconKind.ContentCopy));
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderPaste, "PasteCommand", MaterialIconKind.ContentPaste));
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderDelete, "DeleteCommand", MaterialIconKind.Delete));
-        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderRename, "RenameCommand", MaterialIconKind.RenameBox));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderCut, "ItemCutCommand", MaterialIconKind.ContentCut));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderCopy, "ItemCopyCommand", MaterialIconKind.ContentCopy));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderPaste, "ItemPasteCommand", MaterialIconKind.ContentPaste));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderDelete, "ItemDeleteCommand", MaterialIconKind.Delete));
+        toolBar.Children.Add(CreateToolBarButton(tree, Strings.ProjectContextFolderRename, "ItemRenameCommand", MaterialIconKind.RenameBox));
         grid.Children.Add(toolBar);
 
-        tree.Bind(ItemsControl.ItemsSourceProperty, new Binding("Items"));
+        tree.Bind(ItemsControl.ItemsSourceProperty, new Binding("Children"));
         DragDrop.SetAllowDrop(tree, true);
         tree.DoubleTapped += TreeView_DoubleTapped;
         ScrollViewer.SetAllowAutoHide(tree, false);
