@@ -16,6 +16,12 @@ internal static class Ui
 
     public static void Click(Visual c)
     {
+        // a control scrolled out of sight (the ribbon's far end) is brought into view first
+        if (c is Control control)
+        {
+            control.BringIntoView();
+            Designer.Run();
+        }
         var top = Top(c);
         var p = Center(c, top);
         top.MouseDown(p, MouseButton.Left);
