@@ -254,6 +254,8 @@ namespace DiagramDesigner
                     case "ArgOpenFile":
                         {
                             ToForeground();
+                            // the file the second start was given opens here
+                            MainModel.OpenFromFileName(par2);
                             break;
                         }
                     case "ArgBlocksFile":
