@@ -78,7 +78,13 @@ namespace EditMyBlocks
         public override bool CanResetValue(object component) => basePropertyDescriptor.CanResetValue(component);
         public override object GetValue(object component) => basePropertyDescriptor.GetValue(component);
         public override void ResetValue(object component) => basePropertyDescriptor.ResetValue(component);
-        public override void SetValue(object component, object value) => basePropertyDescriptor.SetValue(component, value);
+        public override void SetValue(object component, object value)
+        {
+            basePropertyDescriptor.SetValue(component, value);
+            // an edit in the grid is told to the block's owner (the editor window counts it as a change)
+            if (component is ClassAttributes attributes) attributes.RaisePropertyChanged(Name);
+            else if (component is ClassProperty property) property.RaisePropertyChanged(Name);
+        }
         public override bool ShouldSerializeValue(object component) => basePropertyDescriptor.ShouldSerializeValue(component);
     }
 

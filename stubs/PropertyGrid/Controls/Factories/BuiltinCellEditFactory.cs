@@ -67,7 +67,8 @@ namespace Avalonia.PropertyGrid.Controls.Factories
                 var integral = type != typeof(float) && type != typeof(double) && type != typeof(decimal);
                 var number = new NumericUpDown
                 {
-                    Value = value == null ? null : Convert.ToDecimal(value),
+                    // a double the decimal box can't hold (NaN for "not set", infinities) shows empty
+                    Value = value == null || (Convert.ToDouble(value) is var d && (double.IsNaN(d) || Math.Abs(d) >= 7.9e28)) ? null : Convert.ToDecimal(value),
                     Increment = 1,
                     FormatString = integral ? "0" : "",
                     HorizontalAlignment = HorizontalAlignment.Stretch
