@@ -230,8 +230,8 @@ public partial class DiagramView : UserControl
         diagramScroll.Content = layoutTransform;
 
         var zoomTransform = new ScaleTransform();
-        zoomTransform.Bind(ScaleTransform.ScaleXProperty, new Binding("Zoom"), layoutTransform);
-        zoomTransform.Bind(ScaleTransform.ScaleYProperty, new Binding("Zoom"), layoutTransform);
+        zoomTransform.Bind(ScaleTransform.ScaleXProperty, new Binding("DiagramZoom"), layoutTransform);
+        zoomTransform.Bind(ScaleTransform.ScaleYProperty, new Binding("DiagramZoom"), layoutTransform);
         layoutTransform.LayoutTransform = zoomTransform;
 
         var grid = new Grid();

@@ -565,12 +565,14 @@ namespace DiagramDesigner.Views
 
         private void Categories_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            textHelp.IsVisible = true;
             // Clearing FilterCategories raises its TextChanged event. The flag stops that handler
             // from filtering a second time, and finally clears it even if filtering throws.
             blockFilterCategories = true;
             try
             {
+                // the list's first selection comes while the view is still loading, before its
+                // named parts are set
+                textHelp.IsVisible = true;
                 FilterCategories.Text = "";
                 ViewModel?.FilterCurrentElements(this.Categories.SelectedItem, FilterCategories.Text);
             }
