@@ -31,6 +31,8 @@ public partial class DiagramView : UserControl
         // the parts below bind to the block itself
         root.Bind(DataContextProperty, new Binding(nameof(StyledElement.TemplatedParent)) { RelativeSource = new RelativeSource(RelativeSourceMode.Self) });
         root.Bind(OpacityProperty, new Binding(nameof(DesignerItem.IsEnabled)) { Converter = new FuncValueConverter<bool, double>(on => on ? 1 : 0.4) });
+        // the block's own menu (breakpoint, cut, copy, delete, description, enabled...)
+        root.ContextMenu = (ContextMenu)this.FindResource("DesignerItemContextMenu");
 
         var selection = new Rectangle
         {
