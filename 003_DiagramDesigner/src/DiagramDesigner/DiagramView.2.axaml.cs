@@ -63,6 +63,15 @@ public partial class DiagramView : UserControl
             }
         });
 
+        // the block's resize edges and corners are grabbed the same way
+        Styles.Add(new Style(x => x.OfType<ResizeThumb>())
+        {
+            Setters =
+            {
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<ResizeThumb>((_, _) => BuildTransparentRectangle()))
+            }
+        });
+
         Styles.Add(new Style(x => x.OfType<Connector>())
         {
             Setters =
