@@ -17,17 +17,18 @@ namespace Program.Tests.DiagramDesigner;
 internal static class Designer
 {
     private static bool started;
+    private static Application styledApplication;
     private static MainWindow window;
     private static Mutex instanceMutex;
 
-    private static Application styled;
-
     private static void Start()
     {
-        if (started && styled == Application.Current)
+        // the styles, resources and view templates go to each test application (a test session
+        // may bring a new one); the Designer's own start runs once
+        var current = Application.Current!;
+        if (ReferenceEquals(styledApplication, current))
             return;
-        // a test session of its own has an application of its own: the styles go there too
-        var current = styled = Application.Current!;
+        styledApplication = current;
         var baseUri = new Uri("avares://diagram-designer/");
         foreach (var source in new[]
                  {
@@ -39,19 +40,20 @@ internal static class Designer
             current.Styles.Add(new StyleInclude(baseUri) { Source = new Uri(source) });
         }
         current.Styles.Add(new MaterialIconStyles(null));
+        current.DataTemplates.Add(new global::DiagramDesigner.ViewLocator());
         current.Resources.MergedDictionaries.Add(new ResourceInclude(baseUri)
         {
             Source = new Uri("avares://diagram-designer/src/DiagramDesigner/Resources/AppResources.axaml")
         });
-        if (started)
-            return;
-        started = true;
         // The Designer's instance mutex is taken first, so this Designer starts as a second
         // instance without its pipe server: the pipe stays free for the tests that stand in for
         // the Designer on it (001's "add as block").
         var hash = 23;
         foreach (var c in Environment.UserName)
             hash = hash * 31 + c;
+        if (started)
+            return;
+        started = true;
         instanceMutex = new Mutex(true, "DiagramDesigner" + hash, out _);
         new App().Initialize();
         App.ArgOpenFile = "";
@@ -65,8 +67,12 @@ internal static class Designer
     public static MainWindow Open()
     {
         Start();
+        // the window of the test before stays open (its closing asks about unsaved diagrams), out of sight
+        window?.Hide();
         App.DesignersTabControl = null;
         App.ItemPropertyGrid = null;
+        App.windowFindReplace = null;
+        App.modelFindReplace = null;
         window = new MainWindow { Width = 1400, Height = 900 };
         App.ThisMainWindow = window;
         window.Show();
