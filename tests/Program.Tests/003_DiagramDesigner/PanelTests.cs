@@ -19,7 +19,7 @@ namespace Program.Tests.DiagramDesigner;
 public class PanelTests
 {
     /// <summary>Runs the UI loop, its timers too (the log's lines come in on a timer), until done or 5 s.</summary>
-    private static void Pump(Func<bool> done)
+    internal static void Pump(Func<bool> done)
     {
         var watch = System.Diagnostics.Stopwatch.StartNew();
         while (!done() && watch.ElapsedMilliseconds < 5000)
