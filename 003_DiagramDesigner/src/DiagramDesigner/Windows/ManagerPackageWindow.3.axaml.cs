@@ -158,7 +158,7 @@ public partial class ManagerPackageWindow : Window
         var refreshTools = CreateToolbar(true, tool_localpackages_refresh);
 
         // Single selection keeps the selected row a single package.
-        data_localpackages = CreateDataGrid("data_localpackages", DataGridSelectionMode.Single, "LocalPackages",
+        data_localpackages = CreateDataGrid("data_localpackages", DataGridSelectionMode.Single, "DataLocalPackages",
             CreateColumn(Res.ManPack_FileName, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("FileName")),
             CreateColumn(Res.ManPack_Caption, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Caption")),
             CreateColumn(Res.ManPack_Version, new DataGridLength(1, DataGridLengthUnitType.Star), CreateTextCell("Version")));
@@ -183,9 +183,9 @@ public partial class ManagerPackageWindow : Window
 
         // Extended selection lets several blocks be selected at once. The package and version
         // grids allow only one row.
-        data_blockslocalpackages = CreateDataGrid("data_blockslocalpackages", DataGridSelectionMode.Extended, "BlocksLocalPackages",
-            CreateColumn(Res.ManPack_Name, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Name")),
-            CreateColumn(Res.ManPack_Tooltip, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Tooltip")),
+        data_blockslocalpackages = CreateDataGrid("data_blockslocalpackages", DataGridSelectionMode.Extended, "DataBlocksLocalPackages",
+            CreateColumn(Res.ManPack_Name, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("DisplayName")),
+            CreateColumn(Res.ManPack_Tooltip, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("FriendlyName")),
             CreateColumn(Res.ManPack_Version, new DataGridLength(1, DataGridLengthUnitType.Star), CreateTextCell("Version")));
         data_blockslocalpackages.DoubleTapped += data_blockslocalpackages_MouseDoubleClick;
 
@@ -265,11 +265,11 @@ public partial class ManagerPackageWindow : Window
         ToolTip.SetTip(publishLabel, Res.ManPack_PublishSelectedPackage);
         var publishTools = CreateToolbar(true, tool_packages_publish);
 
-        data_packages = CreateDataGrid("data_packages", DataGridSelectionMode.Single, "Packages",
-            CreateColumn("", new DataGridLength(30), CreateStatusCell()),
+        data_packages = CreateDataGrid("data_packages", DataGridSelectionMode.Single, "DataPackages",
+            CreateColumn("", new DataGridLength(30), new FuncDataTemplate<object>((_, _) => BuildCellTextWithTip("TextStatus", "ToolTip"))),
             CreateColumn(Res.ManPack_Name, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Name")),
             CreateColumn(Res.ManPack_Description, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Description")),
-            CreateColumn(Res.ManPack_CurrentVersion, new DataGridLength(1, DataGridLengthUnitType.Star), CreateTextCell("CurrentVersion")));
+            CreateColumn(Res.ManPack_CurrentVersion, new DataGridLength(1, DataGridLengthUnitType.Star), CreateTextCell("CurrentVersion_Name")));
         // PointerReleased is raised for any pointer button released over the grid, not only after
         // a row changes.
         data_packages.PointerReleased += data_packages_MouseUp;
@@ -287,7 +287,7 @@ public partial class ManagerPackageWindow : Window
         tool_versions_setcurrent = CreateToolButton("tool_versions_setcurrent", MaterialIconKind.ApplicationImport, Res.ManPack_SetCurrent, tool_versions_setcurrent_Click);
         var setCurrentTools = CreateToolbar(true, tool_versions_setcurrent);
 
-        data_versions = CreateDataGrid("data_versions", DataGridSelectionMode.Single, "Versions",
+        data_versions = CreateDataGrid("data_versions", DataGridSelectionMode.Single, "DataVersions",
             CreateColumn(Res.ManPack_Name, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Name")),
             CreateColumn(Res.ManPack_Description, new DataGridLength(2, DataGridLengthUnitType.Star), CreateTextCell("Description")),
             CreateColumn(Res.ManPack_Created, new DataGridLength(1, DataGridLengthUnitType.Star), CreateTextCell("Created")));
