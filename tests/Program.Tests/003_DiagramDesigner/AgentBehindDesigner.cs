@@ -32,6 +32,8 @@ internal sealed class AgentBehindDesigner : IDisposable
     public AgentBehindDesigner(AgentFixture agent)
     {
         this.agent = agent;
+        // what the agent sent in earlier tests is not for this Designer
+        while (agent.Designer.WaitFor(_ => true, 200) != null) { }
         var server = TcpServer.Instance;
         var process = (Process)typeof(TcpServer).GetField("clientApp", Flags)!.GetValue(server)!;
         (agentProgram, agentArguments) = (process.StartInfo.FileName, process.StartInfo.Arguments);
