@@ -46,4 +46,33 @@ public class CompanionToolsTests
                     try { Process.GetProcessById(id).Kill(); } catch (ArgumentException) { }
         }
     }
+
+    [AvaloniaFact]
+    public void Blocks_request_constructor_sends_over_the_pipe_are_added_after_the_last_block()
+    {
+        var diagram = Designer.NewDiagram();
+        var start = diagram.Blocks.Single();
+        // the message as request-constructor's "Add as block" writes it on the Designer's pipe
+        // (handed to the pipe server's handler here: the pipe itself is the 001 tests' to stand in on)
+        var block = new Request_Constructor.Block
+        {
+            ID = Guid.NewGuid().ToString(), InternalName = "RestClient", Url = "\"http://127.0.0.1:1/api\"", TypeRequest = "Post",
+            ListHeaders = "@{\"X-Token\" = \"t1\"}", ContentType = "\"application/json\"", Timeout = 30,
+        };
+        string Base64(string text) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+        var xml = "<blocks>" + FenroVio.Xml.Serialize(block).Replace("Block>", "block>") + "</blocks>";
+        typeof(global::DiagramDesigner.App).GetMethod("InstancePipeServer_ClientMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!
+            .Invoke(null, new object[] { null, Base64("AddBlocks") + "|" + Base64(xml) });
+        RunUntil(() => diagram.Blocks.Count() == 2);
+
+        var added = diagram.Blocks.Single(b => b != start);
+        var settings = (ToolboxDesigner.Core.ToolboxItemSettings)added.Content;
+        Assert.Equal("RestClient", settings.InternalName);
+        Assert.Equal(block.ID, added.ID.ToString());
+        Assert.Equal("\"http://127.0.0.1:1/api\"", $"{settings.DynamicProperties["Url"]}");
+        Assert.Equal("Post", $"{settings.DynamicProperties["TypeRequest"]}");
+        Assert.Equal("@{\"X-Token\" = \"t1\"}", $"{settings.DynamicProperties["ListHeaders"]}");
+        // joined after the Start block
+        Assert.Contains(diagram.Connections, c => c.Source.ParentDesignerItem == start && c.Sink.ParentDesignerItem == added);
+    }
 }
