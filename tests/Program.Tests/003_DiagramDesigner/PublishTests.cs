@@ -11,7 +11,7 @@ namespace Program.Tests.DiagramDesigner;
 
 /// <summary>
 /// Publishing from the ribbon's Additional tab: the project built into its robot file beside the
-/// project, copied into My Robots, published as a robot block in My Blocks' palette, and uploaded
+/// project, copied into My Robots and onto the desktop, published as a robot block in My Blocks' palette, and uploaded
 /// as a version of a process on the orchestrator (its stand-in on 127.0.0.1).
 /// </summary>
 [Collection("Designer")]
@@ -41,6 +41,21 @@ public class PublishTests
         finally
         {
             if (Directory.Exists(myRobots)) Directory.Delete(myRobots, true);
+        }
+
+        // the desktop, made when the user has none
+        var desktop = Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.DoNotVerify);
+        var hadDesktop = Directory.Exists(desktop);
+        try
+        {
+            Ui.Click(RibbonButton("butPublishAsDesktop"));
+            RunUntil(() => File.Exists(Path.Combine(desktop, name + ".robot")), 300);
+            Assert.True(File.Exists(Path.Combine(desktop, name + ".robot")), desktop);
+        }
+        finally
+        {
+            File.Delete(Path.Combine(desktop, name + ".robot"));
+            if (!hadDesktop && Directory.Exists(desktop)) Directory.Delete(desktop);
         }
 
         var blocks = Path.Combine(Paths.PathMyBlocks, "RobotBlocks.xaml");

@@ -863,7 +863,7 @@ namespace DiagramDesigner.ViewModels
         }
         private void PublishAsDesktop()
         {
-            string path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.Desktop, Environment.SpecialFolderOption.Create);
             PublishToPath(path);
             if (Project.ProjectRobot != null)
             {
