@@ -24,12 +24,12 @@ public class CompanionToolsTests
     }
 
     [AvaloniaFact]
-    public void Ribbon_starts_valvario_sherpa_regex_and_request_constructor()
+    public void Ribbon_starts_valvario_sherpa_regex_request_constructor_and_pattern_generator()
     {
         var window = Designer.Open();
         var ribbon = Ui.Named<TabControl>(window, "ribbon");
         Ui.Click(ribbon.GetVisualDescendants().OfType<TabItem>().ElementAt(1));
-        var tools = new[] { ("butStartValvaRio", "valvario"), ("butStartSherpaRegex", "sherpa-regex"), ("butStartRequestConstructor", "request-constructor") };
+        var tools = new[] { ("butStartValvaRio", "valvario"), ("butStartSherpaRegex", "sherpa-regex"), ("butStartRequestConstructor", "request-constructor"), ("butExtractByTemplate", "pattern-generator") };
         try
         {
             foreach (var (button, program) in tools)

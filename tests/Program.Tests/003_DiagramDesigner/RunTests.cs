@@ -72,4 +72,37 @@ public class RunTests
         Assert.Equal(CurrentRunMode.CR_IDLE, Globals.Variables.CurrentRunMode);
         Assert.True(Designer.Model.CanRunCommand);
     }
+
+    [AvaloniaFact]
+    public void Capture_OCR_starts_the_agent_in_its_selector_mode_with_the_capture_of_that_block()
+    {
+        ProjectWithLogBlock("Capture", "capture");
+        var ribbon = Ui.Named<TabControl>(Designer.Window, "ribbon");
+        Ui.Click(Avalonia.VisualTree.VisualExtensions.GetVisualDescendants(ribbon).OfType<Avalonia.Controls.TabItem>().ElementAt(1));
+        var since = DateTime.Now;
+        var self = Environment.ProcessId.ToString();
+        System.Diagnostics.Process[] Agents() => System.Diagnostics.Process.GetProcessesByName("process-agent").Where(p =>
+        {
+            try { return File.ReadAllText($"/proc/{p.Id}/stat").Split(") ")[1].Split(' ')[1] == self && File.ReadAllText($"/proc/{p.Id}/cmdline").Contains("-selector"); }
+            catch (IOException) { return false; }
+        }).ToArray();
+        // what the agent logs on taking the Designer's capture command
+        bool Taken() => Directory.GetFiles(MainHelpers.Paths.PathLog, "*.log", SearchOption.AllDirectories)
+            .Where(f => File.GetLastWriteTime(f) >= since.AddSeconds(-1))
+            .Any(f => { try { return File.ReadAllText(f).Contains("[Capture] Command_STARTCAPTURE: Block=ClickOCRText"); } catch (IOException) { return false; } });
+        try
+        {
+            Ui.Click(RibbonButton("butCaptureOcr"));
+            RunUntil(() => TcpServerSelector.Instance.ActiveClient && Taken(), 1500);
+            Assert.True(TcpServerSelector.Instance.ActiveClient);
+            Assert.NotEmpty(Agents());
+            Assert.True(Taken());
+        }
+        finally
+        {
+            foreach (var agent in Agents())
+                try { agent.Kill(); } catch (InvalidOperationException) { }
+            RunUntil(() => !TcpServerSelector.Instance.ActiveClient, 250);
+        }
+    }
 }
