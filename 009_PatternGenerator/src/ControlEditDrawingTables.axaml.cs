@@ -81,8 +81,8 @@ public partial class ControlEditDrawingTables : UserControl, System.ComponentMod
         AddTableField(grid, row++, Strings.DrawingTable_OffsetForRows, Strings.DrawingTable_OffsetForRows_Description, BoundTextBox("OffsetForRows"));
         AddTableField(grid, row++, Strings.DrawingTable_CriterionForRows, Strings.DrawingTable_CriterionForRows_Description, BoundTextBox("CriterionForRows"));
         AddTableField(grid, row++, Strings.DrawingTable_StretchTable, Strings.DrawingTable_StretchTable_Description, BoundCheckBox("StretchTable"));
-        AddTableField(grid, row++, Strings.DrawingTable_UpperTableConstraint, Strings.DrawingTable_UpperTableConstraint_Description, BoundTextBox("UpperTableConstraint"));
-        AddTableField(grid, row++, Strings.DrawingTable_LowerTableConstraint, Strings.DrawingTable_LowerTableConstraint_Description, BoundTextBox("LowerTableConstraint"));
+        AddTableField(grid, row++, Strings.DrawingTable_UpperTableConstraint, Strings.DrawingTable_UpperTableConstraint_Description, ConstraintEditor("Upper", Strings.SelectUpperTableConstraint));
+        AddTableField(grid, row++, Strings.DrawingTable_LowerTableConstraint, Strings.DrawingTable_LowerTableConstraint_Description, ConstraintEditor("Lower", Strings.SelectLowerTableConstraint));
 
         // Column places: their own list, each entry built by BuildPlacementItem in its own scope.
         var columnsExpander = new Expander
@@ -185,6 +185,47 @@ public partial class ControlEditDrawingTables : UserControl, System.ComponentMod
         AddTableField(fields, 6, Strings.AnchorPlace_OffsetY, Strings.AnchorPlace_OffsetY_Description, BoundTextBox("OffsetY"));
         expander.Content = fields;
         return expander;
+    }
+
+    /// <summary>
+    /// A table limit's text box with the butSet{Upper|Lower} button beside it, which picks the limit
+    /// on the page.
+    /// </summary>
+    private Control ConstraintEditor(string side, string tip)
+    {
+        var panel = new Grid { ColumnDefinitions = new ColumnDefinitions("*,Auto") };
+        panel.Children.Add(BoundTextBox(side + "TableConstraint"));
+        var selectButton = new Button
+        {
+            Name = "butSet" + side,
+            Content = new MaterialIcon { Kind = MaterialIconKind.Crosshairs, Width = 20, Height = 20 }
+        };
+        selectButton.Classes.Add("ToolBarIconMini");
+        Grid.SetColumn(selectButton, 1);
+        ToolTip.SetTip(selectButton, tip);
+        selectButton.Click += but_TableConstraint_Click;
+        panel.Children.Add(selectButton);
+        return panel;
+    }
+
+    /// <summary>
+    /// Starts the screen's table limit selector: the clicked height, in page pixels, becomes the
+    /// upper limit (from the top) or the lower one (from the bottom, as recognition reads it).
+    /// </summary>
+    private void but_TableConstraint_Click(object sender, RoutedEventArgs e)
+    {
+        if ((sender as Control)?.DataContext is not DrawingTableWorkItem item)
+            return;
+        if (Program.cPattern.Status != ProcessedStatus.Success)
+        {
+            Program.cPattern.OnNotification(Strings.NeedProcessingDocument, Colors.Red);
+            return;
+        }
+        var screen = App.ThisMainWindow.cScreen;
+        if (((Control)sender).Name == "butSetUpper")
+            screen.StartUpperTableConstraintSelector(item, () => item.UpperTableConstraint = $"{(int)screen.UpperTableConstraintSelectorValue.Y}");
+        else
+            screen.StartLowerTableConstraintSelector(item, () => item.LowerTableConstraint = $"{Program.cPattern.RP.ImageSource.Height - (int)screen.LowerTableConstraintSelectorValue.Y}");
     }
 
     private static void AddTableField(Grid grid, int row, string caption, string tip, Control editor)

@@ -2,7 +2,9 @@ using System.Diagnostics;
 using System.Reflection;
 using Avalonia;
 using Avalonia.Controls;
+using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
+using Avalonia.Input;
 using Avalonia.Interactivity;
 using Avalonia.LogicalTree;
 using Avalonia.Threading;
@@ -35,8 +37,9 @@ public class PatternGeneratorTests
         return dir;
     }
 
-    /// <summary>A page the test makes: a title and three "label: value" lines, in pixels of a 1240x1754 page.</summary>
-    private static string MakePage(string dir, string title = "INVOICE")
+    /// <summary>A page the test makes: a title and three "label: value" lines, in pixels of a 1240x1754 page;
+    /// ruled, a table below them (x 100..1100, y 650..1050: 3 columns, a caption and 3 rows).</summary>
+    private static string MakePage(string dir, string title = "INVOICE", bool ruled = false)
     {
         string file = Path.Combine(dir, "page.png");
         using var bitmap = new SKBitmap(1240, 1754);
@@ -49,6 +52,17 @@ public class PatternGeneratorTests
         canvas.DrawText("Number: 12345", 100, 350, font, paint);
         canvas.DrawText("Date: 01.02.2024", 100, 450, font, paint);
         canvas.DrawText("Total: 987.65", 100, 550, font, paint);
+        if (ruled)
+        {
+            using var pen = new SKPaint { Color = SKColors.Black, StrokeWidth = 3, Style = SKPaintStyle.Stroke };
+            canvas.DrawRect(100, 650, 1000, 400, pen);
+            for (int i = 1; i < 4; i++) canvas.DrawLine(100, 650 + i * 100, 1100, 650 + i * 100, pen);
+            canvas.DrawLine(400, 650, 400, 1050, pen);
+            canvas.DrawLine(700, 650, 700, 1050, pen);
+            string[] cells = { "Item", "Qty", "Price", "Apple", "3", "1.50", "Pear", "5", "2.25", "Plum", "7", "0.80" };
+            for (int i = 0; i < cells.Length; i++)
+                canvas.DrawText(cells[i], 130 + i % 3 * 300, 715 + i / 3 * 100, font, paint);
+        }
         using var data = bitmap.Encode(SKEncodedImageFormat.Png, 100);
         File.WriteAllBytes(file, data.ToArray());
         return file;
@@ -127,6 +141,30 @@ public class PatternGeneratorTests
             return;
         }
         control.RaiseEvent(new RoutedEventArgs(control is MenuItem ? MenuItem.ClickEvent : control is SplitButton ? SplitButton.ClickEvent : Button.ClickEvent));
+        Dispatcher.UIThread.RunJobs();
+    }
+
+    /// <summary>Where a point of the page (in image pixels) lies in the window: the screen's own
+    /// mapping of the pointer (page position, scroll offsets, zoom), turned round.</summary>
+    private static Point OnPage(PG.MainWindow w, double x, double y)
+    {
+        object Get(object o, string name) => o.GetType().GetField(name, Any).GetValue(o);
+        var s = w.cScreen;
+        var page = (MyShapes.MyRect)Get(Get(s, "Page"), "Rect");
+        object h = Get(s, "cHScroll"), v = Get(s, "cVScroll");
+        double left = page.X - ((int)Get(h, "Value") - (int)Get(h, "Maximum") / 2);
+        var p = new Point(left + x * s.ZoomPercentRaw, y * s.ZoomPercentRaw - (int)Get(v, "Value"));
+        return s.TranslatePoint(p, w).Value;
+    }
+
+    /// <summary>A left-button press, moves and release on the page, from one page point to another.</summary>
+    private static void DragOnPage(PG.MainWindow w, double x1, double y1, double x2, double y2)
+    {
+        w.MouseMove(OnPage(w, x1, y1));
+        w.MouseDown(OnPage(w, x1, y1), MouseButton.Left);
+        w.MouseMove(OnPage(w, (x1 + x2) / 2, (y1 + y2) / 2), RawInputModifiers.LeftMouseButton);
+        w.MouseMove(OnPage(w, x2, y2), RawInputModifiers.LeftMouseButton);
+        w.MouseUp(OnPage(w, x2, y2), MouseButton.Left);
         Dispatcher.UIThread.RunJobs();
     }
 
@@ -399,5 +437,90 @@ public class PatternGeneratorTests
         Assert.Contains(expanders, e => e.Name == "ColumnsExpander");
         Assert.Contains(Realized<Button>(w.cEditDrawingTables), b => b.Name == "butSetTopLeft");
         Assert.Contains(Realized<TextBox>(w.cEditDrawingTables), t => t.Text == "200;50*;50*");
+    }
+
+    [AvaloniaFact]
+    public void The_anchor_value_is_picked_from_a_word_on_the_page()
+    {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
+        string dir = NewDir();
+        var w = Start("[Main]\nTextZoom = 50%\n");
+        OpenSource(w, MakePage(dir));
+        ProcessDocument(w);
+        // on a processed page a new anchor starts its value selector: a click on "Number:" gives it
+        Click(w.tool_anchors_add);
+        Assert.Equal(PG.Properties.Resources.SelectOCRBlock, w.status_label.Text);
+        DragOnPage(w, 150, 335, 150, 335);
+        Assert.Equal("number:", w.cEditAnchors.Items[0].Value);
+    }
+
+    [AvaloniaFact]
+    public void The_attribute_area_is_drawn_on_the_page_and_read()
+    {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
+        string dir = NewDir();
+        var w = Start("[Main]\nTextZoom = 50%\n");
+        OpenSource(w, MakePage(dir));
+        ProcessDocument(w);
+        Click(w.tool_setting_add_attribute);
+        w.cEditAttributes.Items[0].DataType = "Int";
+        DragOnPage(w, 240, 300, 500, 370);
+        var area = PG.Program.cPattern.Attributes[0].Area;
+        Assert.InRange(area.X, 236, 244);
+        Assert.InRange(area.Width, 256, 264);
+        Assert.Equal("12345", PG.Program.cPattern.RP.Pattern.Attributes[0]._Value.Trim());
+    }
+
+    [AvaloniaFact]
+    public void The_tables_of_a_ruled_page_are_imported_into_the_pattern()
+    {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
+        string dir = NewDir();
+        var w = Start();
+        Call(w, "SavePattern", Path.Combine(dir, "tables.json"));
+        OpenSource(w, MakePage(dir, ruled: true));
+        Click(w.toolimage_viewocrtables);
+        ProcessDocument(w);
+        Assert.Single(PG.Program.cPattern.RP.tableOCR.Tables);
+
+        w.tabElements.SelectedIndex = 3;
+        Click(w.tool_tables_importalltables);
+        Pump(() => w.OwnedWindows.Count == 1);
+        Click(Realized<Button>(w.OwnedWindows[0]).First(b => b.Content as string == "Yes"));
+        // the pattern's new table is recognized on the page at once: 3 columns, the caption and 3 rows
+        var table = PG.Program.cPattern.RP.Pattern.Tables;
+        Pump(() => table.Count == 1 && table[0]._TableItem != null);
+        Assert.Equal(3, table[0].Columns.Count);
+        Assert.Equal(4, table[0]._TableItem.Rows.Count);
+    }
+
+    [AvaloniaFact]
+    public void A_drawing_tables_limits_and_column_width_are_set_by_clicks_on_the_page()
+    {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
+        string dir = NewDir();
+        var w = Start("[Main]\nTextZoom = 50%\n");
+        OpenSource(w, MakePage(dir, ruled: true));
+        ProcessDocument(w);
+        w.tabElements.SelectedIndex = 4;
+        Click(w.tool_drawingtables_add);
+        var item = w.cEditDrawingTables.Items.Single();
+        // the table runs between its limits, picked on the ruled table's top and bottom lines
+        Click(Realized<Button>(w.cEditDrawingTables).First(b => b.Name == "butSetUpper"));
+        DragOnPage(w, 600, 650, 600, 650);
+        Click(Realized<Button>(w.cEditDrawingTables).First(b => b.Name == "butSetLower"));
+        DragOnPage(w, 600, 1050, 600, 1050);
+        Assert.InRange(int.Parse(item.UpperTableConstraint), 646, 654);
+        Assert.InRange(int.Parse(item.LowerTableConstraint), 700, 708);
+        var table = PG.Program.cPattern.RP.Pattern.DrawingTables[0];
+        Assert.InRange(table._CurrentPolygon.BottomLeft.Y, 1046, 1054);
+
+        w.cEditDrawingTables.listTables.SelectedIndex = 0;
+        Click(w.tool_drawingtables_setwidthcolumn);
+        DragOnPage(w, 400, 800, 400, 800);
+        // the first column ends where the click was: a share of the width ("31.9*" or so), drawn there
+        Assert.EndsWith("*", Assert.Single(table.ColumnWidths));
+        Assert.InRange(Assert.Single(table._Columns).P1.X, 396, 404);
+        Assert.Contains(table.ColumnWidths[0], item.ColumnWidths);
     }
 }
