@@ -63,6 +63,15 @@ public partial class DiagramView : UserControl
             }
         });
 
+        // the block's resize edges and corners are grabbed the same way
+        Styles.Add(new Style(x => x.OfType<ResizeThumb>())
+        {
+            Setters =
+            {
+                new Setter(TemplatedControl.TemplateProperty, new FuncControlTemplate<ResizeThumb>((_, _) => BuildTransparentRectangle()))
+            }
+        });
+
         Styles.Add(new Style(x => x.OfType<Connector>())
         {
             Setters =
@@ -230,8 +239,8 @@ public partial class DiagramView : UserControl
         diagramScroll.Content = layoutTransform;
 
         var zoomTransform = new ScaleTransform();
-        zoomTransform.Bind(ScaleTransform.ScaleXProperty, new Binding("Zoom"), layoutTransform);
-        zoomTransform.Bind(ScaleTransform.ScaleYProperty, new Binding("Zoom"), layoutTransform);
+        zoomTransform.Bind(ScaleTransform.ScaleXProperty, new Binding("DiagramZoom"), layoutTransform);
+        zoomTransform.Bind(ScaleTransform.ScaleYProperty, new Binding("DiagramZoom"), layoutTransform);
         layoutTransform.LayoutTransform = zoomTransform;
 
         var grid = new Grid();
