@@ -440,11 +440,12 @@ public class PatternGeneratorTests
     }
 
     [AvaloniaFact]
-    public void The_anchor_value_is_picked_from_a_word_on_the_page()
+    public void The_anchor_value_and_an_attributes_anchor_are_picked_on_the_page()
     {
         using var root = new Program.Tests.MainHelpersTests.DataRoot();
         string dir = NewDir();
         var w = Start("[Main]\nTextZoom = 50%\n");
+        Call(w, "SavePattern", Path.Combine(dir, "anchors.json"));
         OpenSource(w, MakePage(dir));
         ProcessDocument(w);
         // on a processed page a new anchor starts its value selector: a click on "Number:" gives it
@@ -452,6 +453,15 @@ public class PatternGeneratorTests
         Assert.Equal(PG.Properties.Resources.SelectOCRBlock, w.status_label.Text);
         DragOnPage(w, 150, 335, 150, 335);
         Assert.Equal("number:", w.cEditAnchors.Items[0].Value);
+
+        // once found, the anchor is picked on the page as the place of an attribute
+        Click(w.tool_setting_processing_elements);
+        Pump(() => PG.Program.cPattern.RP.Pattern.Anchors[0]._Success);
+        Click(w.tool_setting_add_attribute);
+        Call(w.cEditAttributes, "tool_placeadd_Click", null, null);
+        Assert.Equal(PG.Properties.Resources.SelectAnchor, w.status_label.Text);
+        DragOnPage(w, 150, 335, 150, 335);
+        Assert.Equal(1, PG.Program.cPattern.RP.Pattern.Attributes[0].Places.Single().ID);
     }
 
     [AvaloniaFact]
