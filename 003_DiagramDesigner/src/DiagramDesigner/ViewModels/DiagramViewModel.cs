@@ -1,4 +1,4 @@
-using Avalonia;
+﻿using Avalonia;
 using Avalonia.Media;
 using DiagramDesigner.AutoPlacement;
 using DiagramDesigner.Functionality;
@@ -1925,10 +1925,11 @@ namespace DiagramDesigner.ViewModels
                 // A backup is taken before the file is overwritten.
                 this.OwnerProject?.SaveBackup(fileName, Globals.Variables.DiagramExtension, IsNotInProject);
                 SaveToFile(fileName);
-                // Saving under another path moves the project's file item to that path.
+                // Saving under another path moves the project's file item to that path (a diagram
+                // outside the project goes to the project that holds its item).
                 if (this.FileItem != null && ThisPath.FullName != fileName)
                 {
-                    this.OwnerProject?.MoveFileItem(FileItem, fileName);
+                    (this.OwnerProject ?? App.MainModel?.GetSelectedProjectContext(true))?.MoveFileItem(FileItem, fileName);
                 }
 
 

@@ -1,0 +1,55 @@
+using System.Reflection;
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Controls.Platform;
+using Avalonia.Platform.Storage;
+
+namespace Program.Tests.DiagramDesigner;
+
+/// <summary>
+/// The file picker a user answers: the headless platform has none, so the windows get this one.
+/// A save picker is answered by the path <see cref="Answer"/> gives for its title (none: cancelled).
+/// </summary>
+internal class Picker : DispatchProxy, IStorageProviderFactory
+{
+    public static Func<string, string> Answer;
+    private string path;
+
+    public static void Install()
+    {
+        // the locator's registration is not public in Avalonia 12
+        const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
+        var locator = typeof(AvaloniaLocator).GetProperty("CurrentMutable", all)!.GetValue(null)!;
+        var bind = locator.GetType().GetMethod("Bind", all)!.MakeGenericMethod(typeof(IStorageProviderFactory)).Invoke(locator, null)!;
+        bind.GetType().GetMethod("ToConstant", all)!.MakeGenericMethod(typeof(IStorageProviderFactory)).Invoke(bind, new object[] { new Picker() });
+    }
+
+    public IStorageProvider CreateProvider(TopLevel topLevel) => Create<IStorageProvider, Picker>();
+
+    protected override object Invoke(MethodInfo method, object[] args)
+    {
+        switch (method.Name)
+        {
+            case "get_CanSave":
+            case "get_CanOpen":
+                return true;
+            case "SaveFilePickerAsync":
+                var answer = Answer?.Invoke(((FilePickerSaveOptions)args[0]).Title);
+                if (answer == null)
+                    return Task.FromResult<IStorageFile>(null);
+                var file = Create<IStorageFile, Picker>();
+                ((Picker)(object)file).path = answer;
+                return Task.FromResult(file);
+            case "OpenFilePickerAsync":
+                return Task.FromResult<IReadOnlyList<IStorageFile>>(Array.Empty<IStorageFile>());
+            case "OpenFolderPickerAsync":
+                return Task.FromResult<IReadOnlyList<IStorageFolder>>(Array.Empty<IStorageFolder>());
+            case "get_Path":
+                return new Uri(path);
+            case "get_Name":
+                return Path.GetFileName(path);
+            default:
+                return method.ReturnType.IsValueType ? Activator.CreateInstance(method.ReturnType) : null;
+        }
+    }
+}
