@@ -8,7 +8,7 @@ namespace Program.Tests.DiagramDesigner;
 
 /// <summary>
 /// The file picker a user answers: the headless platform has none, so the windows get this one.
-/// A save picker is answered by the path <see cref="Answer"/> gives for its title (none: cancelled).
+/// A picker is answered by the path <see cref="Answer"/> gives for its title (none: cancelled).
 /// </summary>
 internal class Picker : DispatchProxy, IStorageProviderFactory
 {
@@ -26,6 +26,16 @@ internal class Picker : DispatchProxy, IStorageProviderFactory
 
     public IStorageProvider CreateProvider(TopLevel topLevel) => Create<IStorageProvider, Picker>();
 
+    private static IStorageFile File(string title)
+    {
+        var answer = Answer?.Invoke(title);
+        if (answer == null)
+            return null;
+        var file = Create<IStorageFile, Picker>();
+        ((Picker)(object)file).path = answer;
+        return file;
+    }
+
     protected override object Invoke(MethodInfo method, object[] args)
     {
         switch (method.Name)
@@ -34,14 +44,10 @@ internal class Picker : DispatchProxy, IStorageProviderFactory
             case "get_CanOpen":
                 return true;
             case "SaveFilePickerAsync":
-                var answer = Answer?.Invoke(((FilePickerSaveOptions)args[0]).Title);
-                if (answer == null)
-                    return Task.FromResult<IStorageFile>(null);
-                var file = Create<IStorageFile, Picker>();
-                ((Picker)(object)file).path = answer;
-                return Task.FromResult(file);
+                return Task.FromResult(File(((FilePickerSaveOptions)args[0]).Title));
             case "OpenFilePickerAsync":
-                return Task.FromResult<IReadOnlyList<IStorageFile>>(Array.Empty<IStorageFile>());
+                var file = File(((FilePickerOpenOptions)args[0]).Title);
+                return Task.FromResult<IReadOnlyList<IStorageFile>>(file == null ? Array.Empty<IStorageFile>() : new[] { file });
             case "OpenFolderPickerAsync":
                 return Task.FromResult<IReadOnlyList<IStorageFolder>>(Array.Empty<IStorageFolder>());
             case "get_Path":

@@ -188,6 +188,8 @@ namespace DiagramDesigner.ViewModels
         internal void OnItemPaste(object? obj)
         {
             if (obj is ProjectFolderItem folderItem) OnFolderPaste(folderItem.ThisPath.FullName);
+            // the solution tree hands a project's node on as the path of its folder
+            if (obj is string path) OnFolderPaste(path);
         }
         public void OnItemDelete(object? obj)
         {

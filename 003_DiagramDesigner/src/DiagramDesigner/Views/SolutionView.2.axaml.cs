@@ -27,12 +27,12 @@ namespace DiagramDesigner.Views
             Resources.Add("BoolToFontWeightConverter", CreateBoolToFontWeightConverter());
             Resources.Add("ActiveProjectFontWeightConverter", CreateActiveProjectFontWeightConverter());
             Resources.Add("ActiveProjectMatchConverter", CreateActiveProjectMatchConverter());
-            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.SolutionRootItem>((_, _) => BuildSolutionHeader(), item => item.Children.Cast<object>()));
-            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.SolutionProjectItem>((_, _) => BuildProjectItemTemplate(), item => item.Children.Cast<object>()));
-            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.ProjectFolderItem>((_, _) => BuildFolderItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new ChildrenTemplate<ViewModels.SolutionRootItem>(BuildSolutionHeader));
+            DataTemplates.Add(new ChildrenTemplate<ViewModels.SolutionProjectItem>(BuildProjectItemTemplate));
+            DataTemplates.Add(new ChildrenTemplate<ViewModels.ProjectFolderItem>(BuildFolderItemTemplate));
             DataTemplates.Add(new FuncDataTemplate<ViewModels.ProjectFileItem>((_, _) => CreateProjectItem()));
             DataTemplates.Add(new FuncDataTemplate<ViewModels.ProjectLinkItem>((_, _) => CreateProjectItem()));
-            DataTemplates.Add(new FuncTreeDataTemplate<ViewModels.ReferencesFolder>((_, _) => BuildReferencesItemTemplate(), item => item.Children.Cast<object>()));
+            DataTemplates.Add(new ChildrenTemplate<ViewModels.ReferencesFolder>(BuildReferencesItemTemplate));
             DataTemplates.Add(new FuncDataTemplate<ViewModels.ReferencesItem>((_, _) => BuildReferenceItem()));
 
             var tree = new TreeView
@@ -82,6 +82,16 @@ namespace DiagramDesigner.Views
             var nameScope = new NameScope();
             nameScope.Register(TreeSolutionStructureName, tree);
             NameScope.SetNameScope(this, nameScope);
+        }
+        /// <summary>
+        /// A tree template whose children follow the item's Children binding, so an item pasted or
+        /// added into a folder shows when the project tells of a change.
+        /// </summary>
+        private sealed class ChildrenTemplate<T> : FuncDataTemplate<T>, ITreeDataTemplate
+        {
+            public ChildrenTemplate(Func<Control> build) : base((_, _) => build()) { }
+            public IDisposable BindChildren(AvaloniaObject target, AvaloniaProperty targetProperty, object item) =>
+                target.Bind(targetProperty, new Binding("Children") { Source = item });
         }
         private static Button CreateToolBarButton(TreeView tree, string toolTip, string commandName, MaterialIconKind iconKind)
         {
