@@ -97,6 +97,21 @@ public class RunTests
             Assert.True(TcpServerSelector.Instance.ActiveClient);
             Assert.NotEmpty(Agents());
             Assert.True(Taken());
+
+            // the block the agent hands back on the capture dialog's Finish joins the diagram
+            var captured = new ProcessAgent.BaseUIBlock
+            {
+                ID = Guid.NewGuid().ToString(), InternalName = "ClickOCRText", Action = "Click",
+                OCRTextX = 1105, OCRTextY = 423, OCRTextWidth = 135, OCRTextHeight = 35, OCRTextFindText = "\"Total\"",
+            };
+            var diagram = Designer.Diagram;
+            var reply = System.Xml.Linq.XElement.Parse(Serializer.Xml.Serialize(captured));
+            Designer.Model.ProcessBlock((Block)global::DiagramDesigner.Infrastructure.XmlExtensions.FromXElement(reply));
+            RunUntil(() => diagram.Blocks.Any(b => b.ID.ToString() == captured.ID));
+            var settings = (ToolboxDesigner.Core.ToolboxItemSettings)diagram.Blocks.Single(b => b.ID.ToString() == captured.ID).Content;
+            Assert.Equal("ClickOCRText", settings.InternalName);
+            Assert.Equal("\"Total\"", $"{settings.DynamicProperties["OCRTextFindText"]}");
+            Assert.Equal("135", $"{settings.DynamicProperties["OCRTextWidth"]}");
         }
         finally
         {
