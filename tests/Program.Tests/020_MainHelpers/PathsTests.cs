@@ -13,6 +13,7 @@ public class PathsTests
         using var root = new DataRoot();
         Assert.Equal(Path.Combine(root.Folder, "sherpa-rpa-data"), Paths.PathRoot);
         Assert.True(Directory.Exists(Paths.PathWorkData));
+        Assert.True(Directory.Exists(Paths.PathMyBlocks));
         string setting = Paths.FileRobotSetting;
 
         Paths.ReInitialize("BelvaDor");
