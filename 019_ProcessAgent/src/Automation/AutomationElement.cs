@@ -701,7 +701,7 @@ namespace ProcessAgent.Automation
                     return process;
 
                 var p = Process.GetProcessById(NativeElement.CurrentProcessId);
-                process.Name = p.ProcessName;
+                process.Name = SystemInformation.GetProcessName(p.Id);
 
                 // The executable path is read only when IncludeFullPath is set. MainModule can
                 // throw for processes this agent cannot access, and the catch below then keeps the

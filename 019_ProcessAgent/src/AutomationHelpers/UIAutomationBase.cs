@@ -622,6 +622,7 @@ namespace ProcessAgent.AutomationHelpers
                             AutomationElement automationElement = new Automation.AutomationElement(new ChromeNativeElement(document, null)
                             {
                                 InternalType = InternalTypeEnum.Chrome,
+                                CurrentProcessId = procId,
                             });
 
                             App.cCache.ChromeInternetElements[key] = automationElement;
@@ -656,6 +657,7 @@ namespace ProcessAgent.AutomationHelpers
                             AutomationElement automationElement = new Automation.AutomationElement(new ChromeNativeElement(document, null)
                             {
                                 InternalType = InternalTypeEnum.Opera,
+                                CurrentProcessId = procId,
                             });
 
                             App.cCache.ChromeInternetElements[key] = automationElement;
@@ -690,6 +692,7 @@ namespace ProcessAgent.AutomationHelpers
                             AutomationElement automationElement = new Automation.AutomationElement(new ChromeNativeElement(document, null)
                             {
                                 InternalType = InternalTypeEnum.Yandex,
+                                CurrentProcessId = procId,
                             });
 
                             App.cCache.ChromeInternetElements[key] = automationElement;

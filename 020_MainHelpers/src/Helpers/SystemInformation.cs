@@ -175,12 +175,14 @@ namespace Helpers
             return processes.Length > 0 ? processes.OrderBy(p => p.Id).First().Id : 0;
         }
 
-        /// <summary>The name of process <paramref name="processId"/>, or "".</summary>
+        /// <summary>The name of process <paramref name="processId"/>, or ""; this machine's
+        /// Chromium is named "Google Chrome", as <see cref="GetProcessesByName"/> finds it.</summary>
         public static string GetProcessName(int processId)
         {
             try
             {
-                return Process.GetProcessById(processId).ProcessName;
+                string name = Process.GetProcessById(processId).ProcessName;
+                return Aliases("Google Chrome").Contains(name, StringComparer.OrdinalIgnoreCase) ? "Google Chrome" : name;
             }
             catch
             {

@@ -326,6 +326,8 @@ public class ExplorerTests
 
             Click(window, "tool_selector_collect");
             Assert.Contains(window.Selectors, r => r.Name == "CSSElement" && r.Value.Contains("#send"));
+            // the browser's process by the name the agent takes for a browser
+            Assert.Contains(window.Selectors, r => r.Name == "Process" && r.Value.Contains("\"Google Chrome\""));
         }
         finally
         {
