@@ -147,6 +147,8 @@ public class DesktopBlocksTests
         using var process = System.Diagnostics.Process.GetProcessById(pid);
         try
         {
+            // the name past 15 characters is read from the command line, which a process just started may not have yet
+            SpinWait.SpinUntil(() => { process.Refresh(); return process.ProcessName != "show-text-overl"; }, 3000);
             Assert.Equal("show-text-overlay", process.ProcessName);
         }
         finally
