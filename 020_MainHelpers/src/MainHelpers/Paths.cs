@@ -125,7 +125,7 @@ namespace MainHelpers
             FileAssistant = Program(pathBin, "assistant");
             FileLibOCRhelpers = Path.Combine(pathBin, OperatingSystem.IsWindows() ? "OCRhelpers.dll" : OperatingSystem.IsMacOS() ? "libOCRhelpers.dylib" : "libOCRhelpers.so");
 
-            foreach (var dir in new[] { PathRoot, PathLog, PathWorkData, PathTempData, PathSettingDesigner, PathSettingRobot, PathMyBlocks })
+            foreach (var dir in new[] { PathRoot, PathLog, PathWorkData, PathTempData, PathSettingDesigner, PathSettingRobot, PathMyBlocks, PathPackages })
             {
                 try { Directory.CreateDirectory(dir); } catch { }
             }

@@ -55,8 +55,6 @@ public class PackageManagerTests
     [AvaloniaFact]
     public void Added_My_Blocks_package_is_listed_and_removed()
     {
-        // the package folder (Paths does not make it yet: asked of 020)
-        Directory.CreateDirectory(Paths.PathMyBlocks);
         var manager = OpenManager();
         var before = Directory.GetFiles(Paths.PathMyBlocks, "*.xaml");
         PanelTests.Pump(() => Rows<ClassCategory>(manager, "data_localpackages").Count == before.Length);
@@ -87,8 +85,6 @@ public class PackageManagerTests
         listener.Stop();
         await using var server = new OrchestratorServer.Orchestrator(port, data);
         await server.StartAsync();
-        Directory.CreateDirectory(Paths.PathMyBlocks);
-        Directory.CreateDirectory(Paths.PathPackages);
         var myBlocks = Path.Combine(Paths.PathMyBlocks, "MyBlocksTest" + Guid.NewGuid().ToString("N")[..8] + ".xaml");
         using (var template = typeof(App).Assembly.GetManifestResourceStream("DiagramDesigner.Resources.MyBlocksTemplate.xaml")!)
             File.WriteAllText(myBlocks, new StreamReader(template).ReadToEnd().Replace("[[NAME]]", "Shared").Replace("[[GUID]]", Guid.NewGuid().ToString("N")));

@@ -14,6 +14,7 @@ public class PathsTests
         Assert.Equal(Path.Combine(root.Folder, "sherpa-rpa-data"), Paths.PathRoot);
         Assert.True(Directory.Exists(Paths.PathWorkData));
         Assert.True(Directory.Exists(Paths.PathMyBlocks));
+        Assert.True(Directory.Exists(Paths.PathPackages));
         string setting = Paths.FileRobotSetting;
 
         Paths.ReInitialize("BelvaDor");
