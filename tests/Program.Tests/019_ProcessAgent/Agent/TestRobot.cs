@@ -12,7 +12,8 @@ public static class TestRobot
 {
     private const string Ns = "clr-namespace:ToolboxDesigner.Core;assembly=DiagramDesigner";
 
-    public record Block(string InternalName, string Name, string Code)
+    /// <param name="Properties">the block's Property elements, as the Designer saves its properties</param>
+    public record Block(string InternalName, string Name, string Code, string Properties = "")
     {
         public string Id { get; } = Guid.NewGuid().ToString();
     }
@@ -38,7 +39,7 @@ public static class TestRobot
         string items = string.Concat(blocks.Select(b =>
         {
             string content = $"<ToolboxItemSettings xmlns=\"{Ns}\" DisplayName=\"{SecurityElement.Escape(b.Name)}\" InternalName=\"{b.InternalName}\" Code=\"{SecurityElement.Escape(b.Code).Replace("\n", "&#10;")}\">"
-                + "<ToolboxItemSettings.Properties><PropertiesCollection /></ToolboxItemSettings.Properties>"
+                + $"<ToolboxItemSettings.Properties><PropertiesCollection>{b.Properties}</PropertiesCollection></ToolboxItemSettings.Properties>"
                 + "<ToolboxItemSettings.ConnectorsSettings><ConnectorsSettingsCollection><ConnectorSettings Name=\"Next\" Orientation=\"Bottom\" /></ConnectorsSettingsCollection></ToolboxItemSettings.ConnectorsSettings></ToolboxItemSettings>";
             return $"<DesignerItem><ID>{b.Id}</ID><IsGroup>False</IsGroup><IsEnabled>True</IsEnabled><Content>{SecurityElement.Escape(content)}</Content></DesignerItem>";
         }));

@@ -58,6 +58,36 @@ public class DesktopBlocksTests
     }
 
     [Fact]
+    public void Robot_ClickUIBlock_FindsTheWindowItsSelectorNames()
+    {
+        // The selector as a block property of the saved robot, the window named by its title (its
+        // '&' escaped in the file): the generated script passes each attribute value through the
+        // runtime's _shield.
+        using var window = new XTestWindow("Tom & Jerry", 300, 200, 200, 100);
+        var captured = SelectorOf(window);
+        captured.UIElement.Last().Name = "Tom & Jerry";
+        var selector = System.Xml.Linq.XElement.Parse(Serializer.Xml.Serialize(captured)).ToString(System.Xml.Linq.SaveOptions.DisableFormatting);
+        var dir = Directory.CreateTempSubdirectory("robots").FullName;
+        try
+        {
+            foreach (var version in new[] { "1.25", "1.00" })
+            {
+                var click = new TestRobot.Block("ClickUI", "Click", "function ClickUI{{{block_id}}} {\n $x = [xml](__Block \"<block><ID>{{{block_id}}}</ID><InternalName>ClickUI</InternalName>{{{Selector}}}<Action>Click</Action></block>\");\n"
+                    + " if ($x.PSResult.IsError -eq \"true\") { throw $x.PSResult.ErrorMessage };\n return \"{{{connectorBottom}}}\";\n}",
+                    $"<Property Name=\"Selector\" Type=\"Selector\" Value=\"{System.Security.SecurityElement.Escape(selector)}\" />");
+                agent.RunPastTheGate(TestRobot.Build(dir, "selector" + version, version, TestRobot.Start(), click, TestRobot.End()), RunModeEnum.CR_RUN);
+                Assert.True(agent.WaitRunEnded(30000));
+                Assert.Equal("click 1 at 100,50", window.Next());
+                Assert.StartsWith("release 1", window.Next());
+            }
+        }
+        finally
+        {
+            Directory.Delete(dir, true);
+        }
+    }
+
+    [Fact]
     public void ClickUI_MouseWheelScrollsOverTheWindow()
     {
         using var window = new XTestWindow("wheel", 300, 200, 200, 100);
