@@ -112,6 +112,19 @@ public class RunTests
             Assert.Equal("ClickOCRText", settings.InternalName);
             Assert.Equal("\"Total\"", $"{settings.DynamicProperties["OCRTextFindText"]}");
             Assert.Equal("135", $"{settings.DynamicProperties["OCRTextWidth"]}");
+
+            // a ribbon "Capture" (ClickUI) block brings its selector, which becomes the block's Selector property
+            var clicked = new ProcessAgent.BaseUIBlock
+            {
+                ID = Guid.NewGuid().ToString(), InternalName = "ClickUI", Action = "Click", OffsetX = 105, OffsetY = 62,
+                Selector = new ProcessAgent.BlockSelector { Process = new ProcessAgent.BlockProcess { Name = "python3" }, UIElement = [new ProcessAgent.BlockUIElement { ControlType = "Window", Name = "Tom & Jerry" }] },
+            };
+            Designer.Model.ProcessBlock((Block)global::DiagramDesigner.Infrastructure.XmlExtensions.FromXElement(System.Xml.Linq.XElement.Parse(Serializer.Xml.Serialize(clicked))));
+            RunUntil(() => diagram.Blocks.Any(b => b.ID.ToString() == clicked.ID));
+            settings = (ToolboxDesigner.Core.ToolboxItemSettings)diagram.Blocks.Single(b => b.ID.ToString() == clicked.ID).Content;
+            Assert.Equal("ClickUI", settings.InternalName);
+            Assert.Equal("<Selector><Process Name=\"python3\" /><UIElement Name=\"Tom &amp; Jerry\" ControlType=\"Window\" /></Selector>", $"{settings.DynamicProperties["Selector"]}");
+            Assert.Equal("105", $"{settings.DynamicProperties["OffsetX"]}");
         }
         finally
         {
