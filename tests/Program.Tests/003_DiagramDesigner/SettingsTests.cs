@@ -1,5 +1,7 @@
+using System.Globalization;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
 using DiagramDesigner;
 using DiagramDesigner.Infrastructure;
 using Xunit;
@@ -37,6 +39,36 @@ public class SettingsTests
         finally
         {
             Settings.Instance.RunRemotePortRobot = old;
+            Settings.Instance.Save();
+        }
+    }
+
+    [AvaloniaFact]
+    public void Language_chosen_on_the_ribbon_is_kept_for_the_next_start()
+    {
+        var window = Designer.Open();
+        var old = Settings.Instance.Language;
+        try
+        {
+            var ribbon = Ui.Named<TabControl>(window, "ribbon");
+            Ui.Click(ribbon.GetVisualDescendants().OfType<TabItem>().ElementAt(1));
+            var combo = Ui.Named<ComboBox>(window, "comboLanguage");
+            Assert.Equal(new[] { "en-US", "pt-PT", "ru-RU" }, combo.Items.Cast<CultureInfo>().Select(c => c.Name));
+            var language = old == "pt-PT" ? "ru-RU" : "pt-PT";
+            combo.SelectedItem = combo.Items.Cast<CultureInfo>().First(c => c.Name == language);
+            Designer.Run();
+
+            // the restart is offered; without it the choice waits in the settings for the next start
+            Window box = null;
+            RunUntil(() => (box = window.OwnedWindows.FirstOrDefault(w => w.GetVisualDescendants().OfType<Button>().Any(b => b.Content as string == "No"))) != null);
+            Ui.Click(box!.GetVisualDescendants().OfType<Button>().First(b => b.Content as string == "No"));
+            RunUntil(() => Settings.Instance.Language == language);
+            Assert.Equal(language, Settings.Instance.Language);
+            Assert.Contains($"\"Language\": \"{language}\"", File.ReadAllText(MainHelpers.Paths.FileDesignerSetting));
+        }
+        finally
+        {
+            Settings.Instance.Language = old;
             Settings.Instance.Save();
         }
     }
