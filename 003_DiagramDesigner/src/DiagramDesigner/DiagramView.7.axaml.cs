@@ -122,7 +122,8 @@ public partial class DiagramView : UserControl
         buttons.Children.Add(collapsedText);
         root.Children.Add(buttons);
 
-        var resize = new ContentControl { Name = "PART_ResizeDecorator", Template = this.FindResource("ResizeDecoratorTemplate") as IControlTemplate };
+        // its edges and corners lie just outside the block, where a clip would leave them ungrabbable
+        var resize = new ContentControl { Name = "PART_ResizeDecorator", ClipToBounds = false, Template = this.FindResource("ResizeDecoratorTemplate") as IControlTemplate };
         resize.Bind(IsVisibleProperty, new Binding(nameof(DesignerItem.IsSelected)));
         scope.Register(resize.Name, resize);
         root.Children.Add(resize);

@@ -61,6 +61,34 @@ public class DiagramEditingTests
     }
 
     [AvaloniaFact]
+    public void Edges_and_corners_of_a_selected_block_resize_it()
+    {
+        var diagram = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var assign = Block(diagram, "Assign");
+        Ui.Click(assign);
+        var (width, height) = (assign.Bounds.Width, assign.Bounds.Height);
+        var top = TopLevel.GetTopLevel(assign)!;
+        void Pull(Avalonia.Layout.HorizontalAlignment h, Avalonia.Layout.VerticalAlignment v, Vector by)
+        {
+            // the handles lie just outside the block: pressed where a user sees them
+            var thumb = assign.GetVisualDescendants().OfType<global::DiagramDesigner.Controls.ResizeThumb>().First(t => t.HorizontalAlignment == h && t.VerticalAlignment == v);
+            var from = Ui.Center(thumb, top);
+            top.MouseDown(from, MouseButton.Left);
+            top.MouseMove(from + by / 2, RawInputModifiers.LeftMouseButton);
+            top.MouseMove(from + by, RawInputModifiers.LeftMouseButton);
+            top.MouseUp(from + by, MouseButton.Left);
+            Designer.Run();
+        }
+
+        Pull(Avalonia.Layout.HorizontalAlignment.Right, Avalonia.Layout.VerticalAlignment.Stretch, new Vector(40, 0));
+        Assert.Equal(width + 40, assign.Width);
+        Pull(Avalonia.Layout.HorizontalAlignment.Left, Avalonia.Layout.VerticalAlignment.Bottom, new Vector(-20, 30));
+        Assert.Equal(width + 60, assign.Width);
+        Assert.Equal(height + 30, assign.Height);
+    }
+
+    [AvaloniaFact]
     public void Moving_a_connected_block_draws_the_connection_to_its_new_place()
     {
         var diagram = Designer.NewDiagram();
