@@ -270,7 +270,8 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
             SelectionMode = DataGridSelectionMode.Single
         }, "SelectorDataGrid");
         SelectorDataGrid.Loaded += SelectorDataGrid_Loaded;
-        SelectorDataGrid.Bind(DataGrid.ItemsSourceProperty, new Binding("Table.Rows"));
+        // the rows as DataRowView, which the cells (their Row) and the row buttons (SelectedItem) read
+        SelectorDataGrid.Bind(DataGrid.ItemsSourceProperty, new Binding("Table.DefaultView"));
         Grid.SetRow(SelectorDataGrid, 1);
         ScrollViewer.SetVerticalScrollBarVisibility(SelectorDataGrid, ScrollBarVisibility.Auto);
         ScrollViewer.SetHorizontalScrollBarVisibility(SelectorDataGrid, ScrollBarVisibility.Disabled);
