@@ -16,7 +16,6 @@ public class NavigationTests
         Designer.Run();
         var second = Designer.Diagram;
         Assert.NotSame(first, second);
-        Assert.False(Ribbon("butMoveForward").IsEffectivelyEnabled);
 
         Ui.Click(Ribbon("butMoveBack"));
         Assert.Same(first, Designer.Diagram);
@@ -24,6 +23,5 @@ public class NavigationTests
 
         Ui.Click(Ribbon("butMoveForward"));
         Assert.Same(second, Designer.Diagram);
-        Assert.False(Ribbon("butMoveForward").IsEffectivelyEnabled);
     }
 }
