@@ -139,12 +139,18 @@ namespace Helpers
             }
         }
 
-        /// <summary>The user this program runs as (the user id).</summary>
+        /// <summary>
+        /// The user's session: on Windows its id, elsewhere the hash of the user name that the
+        /// Designer and request-constructor put in their pipe names.
+        /// </summary>
         public static int GetUserSessionId()
         {
             try
             {
-                return OperatingSystem.IsWindows() ? Process.GetCurrentProcess().SessionId : (int)getuid();
+                if (OperatingSystem.IsWindows()) return Process.GetCurrentProcess().SessionId;
+                int hash = 23;
+                foreach (char c in Environment.UserName) hash = hash * 31 + c;
+                return hash;
             }
             catch
             {
@@ -199,9 +205,6 @@ namespace Helpers
 
         [DllImport("libc", SetLastError = true)]
         private static extern int getsid(int pid);
-
-        [DllImport("libc")]
-        private static extern uint getuid();
 
         private static class X11
         {
