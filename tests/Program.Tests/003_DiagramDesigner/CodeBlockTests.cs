@@ -28,6 +28,11 @@ public class CodeBlockTests
         Directory.CreateDirectory(folder);
         CreateSolution(folder, blockName);
         Ui.DoubleClick(PaletteBlock(blockName));
+        return Editor<T>(blockName, button);
+    }
+
+    private static T Editor<T>(string blockName, MaterialIconKind button) where T : Window
+    {
         var block = Block(Designer.Diagram, blockName);
         Ui.Click(block);
         Ui.Click(block.GetVisualDescendants().OfType<Button>().First(b => b.IsEffectivelyVisible && (b.Content as MaterialIcon)?.Kind == button));
@@ -81,5 +86,30 @@ public class CodeBlockTests
         editor.Close();
         Designer.Run();
         Ui.Click(RibbonButton("butSaveAll"));
+    }
+
+    [AvaloniaFact]
+    public void Python_and_JavaScript_blocks_keep_the_code_for_the_next_edit()
+    {
+        var python = OpenEditor<WindowEditorPython>("InvokePythonCode", MaterialIconKind.LanguagePython);
+        Ui.Named<AvaloniaEdit.TextEditor>(python, "codeEditor").Text = "print('hello')";
+        python.Close();
+        Designer.Run();
+        python = Editor<WindowEditorPython>("InvokePythonCode", MaterialIconKind.LanguagePython);
+        Assert.Equal("print('hello')", Ui.Named<AvaloniaEdit.TextEditor>(python, "codeEditor").Text);
+        python.Close();
+        Designer.Run();
+
+        var palette = PaletteBlock("InvokeJavaScriptCode");
+        palette.BringIntoView();
+        Designer.Run();
+        Ui.DoubleClick(palette);
+        var script = Editor<WindowEditorJavaScript>("InvokeJavaScriptCode", MaterialIconKind.LanguageJavascript);
+        Ui.Named<AvaloniaEdit.TextEditor>(script, "codeEditor").Text = "var a = \"b\";";
+        script.Close();
+        Designer.Run();
+        Ui.Click(RibbonButton("butSaveAll"));
+        RunUntil(() => File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName).Contains("var a ="), 200);
+        Assert.Contains("var a =", File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName));
     }
 }
