@@ -95,8 +95,8 @@ public class ArgumentWindowsTests
     public void Selector_window_asks_the_element_explorer_over_its_pipe_and_takes_the_selector_it_sends()
     {
         var (_, block) = OpenBlock();
-        // the element explorer's side of its pipe
-        var explorer = new NamedPipeWrapper.NamedPipeServer<string>("ValvaRio" + App.UserSID);
+        // the element explorer's side of its pipe, named as valvario names it
+        var explorer = new NamedPipeWrapper.NamedPipeServer<string>("ValvaRio" + Helpers.SystemInformation.GetUserSessionId());
         string asked = null;
         explorer.ClientMessage += (_, message) => asked = message;
         explorer.Start();

@@ -2022,7 +2022,7 @@ namespace DiagramDesigner.ViewModels
             var ext = Globals.Variables.DiagramExtension;
             var sf = new FilePickerSaveOptions();
             sf.Title = Resources.SaveDiagramAs;
-            sf.DefaultExtension = "*." + ext;
+            sf.DefaultExtension = "." + ext;
             sf.SuggestedFileName = ShortDisplayName;
             List<FilePickerFileType> types = new List<FilePickerFileType>();
             types.Add(new FilePickerFileType(Resources.DiagramFiles)

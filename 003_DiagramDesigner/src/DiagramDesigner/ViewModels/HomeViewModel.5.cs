@@ -763,7 +763,7 @@ namespace DiagramDesigner.ViewModels
                     string extensionName = Globals.Variables.CompiledProjectExtension;
                     FilePickerSaveOptions saveFilePickerOptions = new FilePickerSaveOptions();
                     saveFilePickerOptions.Title = Languages.Properties.Resources.SaveProjectAs;
-                    saveFilePickerOptions.DefaultExtension = "*." + extensionName;
+                    saveFilePickerOptions.DefaultExtension = "." + extensionName;
                     saveFilePickerOptions.SuggestedFileName = Project.ProjectRobot!.Name;
                     List<FilePickerFileType> pickerTypes = new List<FilePickerFileType>
                         {

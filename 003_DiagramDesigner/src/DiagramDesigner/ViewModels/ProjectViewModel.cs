@@ -1228,7 +1228,7 @@ namespace DiagramDesigner.ViewModels
             var saveFileDialog = new Avalonia.Platform.Storage.FilePickerSaveOptions
             {
                 Title = Languages.Properties.Resources.SaveProjectAs,
-                DefaultExtension = "*." + _ext,
+                DefaultExtension = "." + _ext,
                 SuggestedFileName = Header
             };
             var fileTypes = new List<Avalonia.Platform.Storage.FilePickerFileType>();
