@@ -109,7 +109,7 @@ public partial class MainWindow : Window
             FilePickerSaveOptions options = new FilePickerSaveOptions()
             {
                 Title = "Save pattern",
-                DefaultExtension = "*.json"
+                DefaultExtension = ".json"
             };
             if (Program.cPattern.FilePattern.Length > 0)
                 options.SuggestedFileName = Program.cPattern.FilePattern;

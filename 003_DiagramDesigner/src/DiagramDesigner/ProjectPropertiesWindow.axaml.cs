@@ -322,7 +322,7 @@ namespace DiagramDesigner
             {
                 var options = new Avalonia.Platform.Storage.FilePickerSaveOptions
                 {
-                    DefaultExtension = "*.json",
+                    DefaultExtension = ".json",
                     SuggestedFileName = "arguments",
                     FileTypeChoices = new List<Avalonia.Platform.Storage.FilePickerFileType>
                 {

@@ -578,7 +578,7 @@ namespace DiagramDesigner
                 string ext = DiagramDesigner.Models.Globals.Variables.CompiledProjectExtension;
                 var saveOptions = new FilePickerSaveOptions()
                 {
-                    DefaultExtension = "*." + ext,
+                    DefaultExtension = "." + ext,
                     SuggestedFileName = FileName,
                     FileTypeChoices = new FilePickerFileType[]
                     {

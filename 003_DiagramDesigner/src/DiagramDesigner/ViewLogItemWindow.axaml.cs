@@ -298,7 +298,7 @@ namespace DiagramDesigner
                 var folderOptions = new Avalonia.Platform.Storage.FilePickerSaveOptions
                 {
                     Title = Languages.Properties.Resources.SaveAll,
-                    DefaultExtension = "*.txt",
+                    DefaultExtension = ".txt",
                     FileTypeChoices = new List<Avalonia.Platform.Storage.FilePickerFileType> {
                                 new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.TextFiles){ Patterns = ["*.txt"],MimeTypes=["*/*"] },
                                 new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.AllFiles){ Patterns = ["*.*"],MimeTypes=["*/*"] },
@@ -320,7 +320,7 @@ namespace DiagramDesigner
                 var folderOptions = new Avalonia.Platform.Storage.FilePickerSaveOptions
                 {
                     Title = Languages.Properties.Resources.SaveAll,
-                    DefaultExtension = "*.xlsx",
+                    DefaultExtension = ".xlsx",
                     FileTypeChoices = new List<Avalonia.Platform.Storage.FilePickerFileType> {
                                 new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.DataTableXlsxFiles){ Patterns = ["*.xlsx"],MimeTypes=["*/*"] },
                                 new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.DataTableCsvFiles){ Patterns = ["*.csv"],MimeTypes=["*/*"] },

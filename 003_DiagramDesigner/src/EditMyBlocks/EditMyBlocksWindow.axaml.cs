@@ -326,7 +326,7 @@ namespace EditMyBlocks
             if (Program.cData.Data == null) return;
 
             Avalonia.Platform.Storage.FilePickerSaveOptions saveOptions = new Avalonia.Platform.Storage.FilePickerSaveOptions();
-            saveOptions.DefaultExtension = "*.xaml";
+            saveOptions.DefaultExtension = ".xaml";
             List<Avalonia.Platform.Storage.FilePickerFileType> patterns = new List<Avalonia.Platform.Storage.FilePickerFileType>();
             patterns.Add(new Avalonia.Platform.Storage.FilePickerFileType("Toolbox (*.xaml)") { Patterns = new[] { "*.xaml" }, MimeTypes = new[] { "*/*" } });
             patterns.Add(new Avalonia.Platform.Storage.FilePickerFileType(Languages.Properties.Resources.AllFiles) { Patterns = new[] { "*.*" }, MimeTypes = new[] { "*/*" } });

@@ -323,7 +323,7 @@ namespace DiagramDesigner.ViewModels
                      new FilePickerSaveOptions()
                      {
                          Title = Resources.Save,
-                         DefaultExtension = "*.json",
+                         DefaultExtension = ".json",
                          SuggestedStartLocation = Settings.Instance.PreviousDirectory.ToStorage(),
                          FileTypeChoices =
                          [

@@ -197,7 +197,7 @@ namespace DiagramDesigner.ViewModels
                 var filePickerSaveOptions = new FilePickerSaveOptions
                 {
                     Title = Resources.Save,
-                    DefaultExtension = "*.json",
+                    DefaultExtension = ".json",
                     SuggestedStartLocation = Settings.Instance.PreviousDirectory.ToStorage(),
                     FileTypeChoices = [
                         new FilePickerFileType("Json files (*.json)"){ Patterns = ["*.json"], MimeTypes = ["*/*"] },

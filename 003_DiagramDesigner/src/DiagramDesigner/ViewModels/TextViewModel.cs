@@ -151,7 +151,7 @@ namespace DiagramDesigner.ViewModels
                 var filePickerSaveOptions = new FilePickerSaveOptions
                 {
                     Title = Resources.Save,
-                    DefaultExtension = "*.txt",
+                    DefaultExtension = ".txt",
                     SuggestedStartLocation = Settings.Instance.PreviousDirectory.ToStorage(),
                     FileTypeChoices = [
                         new FilePickerFileType("Text files (*.txt)"){ Patterns = ["*.txt"], MimeTypes = ["*/*"] },

@@ -343,7 +343,7 @@ public partial class LogView : UserControl, ILogViewCommand
     {
         try
         {
-            var options = new FilePickerSaveOptions() { DefaultExtension = "*.txt",
+            var options = new FilePickerSaveOptions() { DefaultExtension = ".txt",
                                                         FileTypeChoices = [
                                                             new FilePickerFileType(Languages.Properties.Resources.TextFiles) { Patterns = ["*.txt"], MimeTypes = ["*/*"] },
                                                             new FilePickerFileType(Languages.Properties.Resources.AllFiles) { Patterns = ["*.*"] , MimeTypes = ["*/*"]} ],

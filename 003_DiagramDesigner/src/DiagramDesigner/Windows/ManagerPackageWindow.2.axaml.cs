@@ -498,7 +498,7 @@ namespace DiagramDesigner.Windows
                 // because version names come from the server.
                 fn = fn.RemoveInvalidFilenameCharacters();
                 var opt = new FilePickerSaveOptions();
-                opt.DefaultExtension = "*.xaml";
+                opt.DefaultExtension = ".xaml";
                 opt.SuggestedFileName = fn;
                 var lst = new List<FilePickerFileType>();
                 lst.Add(new FilePickerFileType("Toolbox (*.xaml)") { Patterns = new[] { "*.xaml" }, MimeTypes = new[] { "*/*" } });

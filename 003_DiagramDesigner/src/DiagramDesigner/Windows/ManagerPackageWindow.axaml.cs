@@ -508,7 +508,7 @@ namespace DiagramDesigner.Windows
 					return;
 				}
 				FilePickerSaveOptions saveFileOptions = new FilePickerSaveOptions();
-				saveFileOptions.DefaultExtension = "*.xaml";
+				saveFileOptions.DefaultExtension = ".xaml";
 				List<FilePickerFileType> filetypes = new List<FilePickerFileType>();
 				filetypes.Add(new FilePickerFileType("Toolbox (*.xaml)")
 				{
@@ -660,7 +660,7 @@ namespace DiagramDesigner.Windows
 				ClassCategory? category = temp.GetCategory();
 				category.AddToolbox(toolboxs);
 				FilePickerSaveOptions saveFileOptions = new FilePickerSaveOptions();
-				saveFileOptions.DefaultExtension = "*.xaml";
+				saveFileOptions.DefaultExtension = ".xaml";
 				List<FilePickerFileType> filetypes = new List<FilePickerFileType>();
 				filetypes.Add(new FilePickerFileType("Toolbox (*.xaml)")
 				{
