@@ -35,7 +35,15 @@ public sealed class ExplorerFixture : IDisposable
         XDisplay.Require();
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Folder);
         Helpers.ClassSetting.Current = null;
-        ProcessAgent.App.MainValvaRio();
+        // The agent opens its X display connection once, at its start; right after another collection's
+        // programs end, a new connection can be refused for a moment, which leaves it without a desktop.
+        Assert.True(SpinWait.SpinUntil(() =>
+        {
+            ProcessAgent.App.MainValvaRio();
+            if (ProcessAgent.App.cWork.MacAutomation.IsAccessibilityTrusted) return true;
+            Thread.Sleep(200);
+            return false;
+        }, 15000), "the explorer's agent could not open the X display");
         ValvaRio.Program.UserSID = Helpers.SystemInformation.GetUserSessionId();
         ValvaRio.Program.m_appName = "ValvaRio test";
         ValvaRio.Program.cSetting = new Helpers.ClassSetting();
