@@ -29,7 +29,10 @@ internal abstract class XPollingHook : IDisposable
 
     private void Loop()
     {
-        nint display = X11.Open();
+        // A new connection can be refused for a moment (many clients connecting at once): the hook
+        // tries again while it runs, as an event tap once started does not miss a later key.
+        nint display;
+        while ((display = X11.Open()) == 0 && _run) Thread.Sleep(100);
         if (display == 0) { _run = false; return; }
         try
         {
