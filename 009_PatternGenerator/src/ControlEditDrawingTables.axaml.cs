@@ -52,37 +52,37 @@ public partial class ControlEditDrawingTables : UserControl, System.ComponentMod
         mainExpander.Content = new ScrollViewer { Content = grid };
 
         int row = 0;
-        AddTableField(grid, row++, Strings.DrawingTable_Description, Strings.DrawingTable_Description_Description, BoundTextBox("Description"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_Description, Strings.DrawingTable_Description_Description, BoundTextBox("Description"));
         grid.Children.Add(BuildCornerPlace(row++, "TopLeft", Strings.DrawingTable_TopLeft_Description));
         grid.Children.Add(BuildCornerPlace(row++, "TopRight", Strings.DrawingTable_TopRight_Description));
         grid.Children.Add(BuildCornerPlace(row++, "BottomRight", Strings.DrawingTable_BottomRight_Description));
         grid.Children.Add(BuildCornerPlace(row++, "BottomLeft", Strings.DrawingTable_BottomLeft_Description));
-        AddTableField(grid, row++, Strings.DrawingTable_WidthColumns, Strings.DrawingTable_WidthColumns_Description, BoundTextBox("ColumnWidths"));
-        AddTableField(grid, row++, Strings.DrawingTable_ColumnsFilter, Strings.DrawingTable_ColumnsFilter_Description, BoundCheckBox("ColumnsFilter"));
-        AddTableField(grid, row++, Strings.DrawingTable_RowsFilter, Strings.DrawingTable_RowsFilter_Description, BoundCheckBox("RowsFilter"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_WidthColumns, Strings.DrawingTable_WidthColumns_Description, BoundTextBox("ColumnWidths"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_ColumnsFilter, Strings.DrawingTable_ColumnsFilter_Description, BoundCheckBox("ColumnsFilter"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_RowsFilter, Strings.DrawingTable_RowsFilter_Description, BoundCheckBox("RowsFilter"));
 
         var frames = new StackPanel { Orientation = Orientation.Horizontal };
         frames.Children.Add(BoundCheckBox("FramesLeft", Strings.DrawingTable_FramesLeft));
         frames.Children.Add(BoundCheckBox("FramesTop", Strings.DrawingTable_FramesTop));
         frames.Children.Add(BoundCheckBox("FramesRight", Strings.DrawingTable_FramesRight));
         frames.Children.Add(BoundCheckBox("FramesBottom", Strings.DrawingTable_FramesBottom));
-        AddTableField(grid, row++, Strings.DrawingTable_Frames, Strings.DrawingTable_Frames_Description, frames);
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_Frames, Strings.DrawingTable_Frames_Description, frames);
 
-        AddTableField(grid, row++, Strings.DrawingTable_FrameThickness, Strings.DrawingTable_FrameThickness_Description, BoundTextBox("FrameThickness"));
-        AddTableField(grid, row++, Strings.DrawingTable_FrameColor, Strings.DrawingTable_FrameColor_Description, BoundTextBox("FrameColor"));
-        AddTableField(grid, row++, Strings.DrawingTable_DrawColumns, Strings.DrawingTable_DrawColumns_Description, BoundCheckBox("DrawColumns"));
-        AddTableField(grid, row++, Strings.DrawingTable_DrawRows, Strings.DrawingTable_DrawRows_Description, BoundCheckBox("DrawRows"));
-        AddTableField(grid, row++, Strings.DrawingTable_DrawCaption, Strings.DrawingTable_DrawCaption_Description, BoundCheckBox("DrawCaption"));
-        AddTableField(grid, row++, Strings.DrawingTable_ColumnForRows, Strings.DrawingTable_ColumnForRows_Description, BoundTextBox("ColumnForRows"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_FrameThickness, Strings.DrawingTable_FrameThickness_Description, BoundTextBox("FrameThickness"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_FrameColor, Strings.DrawingTable_FrameColor_Description, BoundTextBox("FrameColor"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_DrawColumns, Strings.DrawingTable_DrawColumns_Description, BoundCheckBox("DrawColumns"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_DrawRows, Strings.DrawingTable_DrawRows_Description, BoundCheckBox("DrawRows"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_DrawCaption, Strings.DrawingTable_DrawCaption_Description, BoundCheckBox("DrawCaption"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_ColumnForRows, Strings.DrawingTable_ColumnForRows_Description, BoundTextBox("ColumnForRows"));
         var bindingForRows = new ComboBox();
         bindingForRows.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListBindingForRows"));
         bindingForRows.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("BindingForRows"));
-        AddTableField(grid, row++, Strings.DrawingTable_BindingForRows, Strings.DrawingTable_BindingForRows_Description, bindingForRows);
-        AddTableField(grid, row++, Strings.DrawingTable_OffsetForRows, Strings.DrawingTable_OffsetForRows_Description, BoundTextBox("OffsetForRows"));
-        AddTableField(grid, row++, Strings.DrawingTable_CriterionForRows, Strings.DrawingTable_CriterionForRows_Description, BoundTextBox("CriterionForRows"));
-        AddTableField(grid, row++, Strings.DrawingTable_StretchTable, Strings.DrawingTable_StretchTable_Description, BoundCheckBox("StretchTable"));
-        AddTableField(grid, row++, Strings.DrawingTable_UpperTableConstraint, Strings.DrawingTable_UpperTableConstraint_Description, ConstraintEditor("Upper", Strings.SelectUpperTableConstraint));
-        AddTableField(grid, row++, Strings.DrawingTable_LowerTableConstraint, Strings.DrawingTable_LowerTableConstraint_Description, ConstraintEditor("Lower", Strings.SelectLowerTableConstraint));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_BindingForRows, Strings.DrawingTable_BindingForRows_Description, bindingForRows);
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_OffsetForRows, Strings.DrawingTable_OffsetForRows_Description, BoundTextBox("OffsetForRows"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_CriterionForRows, Strings.DrawingTable_CriterionForRows_Description, BoundTextBox("CriterionForRows"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_StretchTable, Strings.DrawingTable_StretchTable_Description, BoundCheckBox("StretchTable"));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_UpperTableConstraint, Strings.DrawingTable_UpperTableConstraint_Description, ConstraintEditor("Upper", Strings.SelectUpperTableConstraint));
+        ControlEditTables.AddColumnField(grid, row++, Strings.DrawingTable_LowerTableConstraint, Strings.DrawingTable_LowerTableConstraint_Description, ConstraintEditor("Lower", Strings.SelectLowerTableConstraint));
 
         // Column places: their own list, each entry built by BuildPlacementItem in its own scope.
         var columnsExpander = new Expander
@@ -170,19 +170,19 @@ public partial class ControlEditDrawingTables : UserControl, System.ComponentMod
 
         var fields = new Grid { ColumnDefinitions = new ColumnDefinitions("*,*"), RowDefinitions = new RowDefinitions("Auto,Auto,Auto,Auto,Auto,Auto,Auto") };
         fields.Bind(DataContextProperty, new Binding(corner));
-        AddTableField(fields, 0, Strings.AnchorPlace_ID, Strings.AnchorPlace_ID_Description, BoundTextBox("ID"));
+        ControlEditTables.AddColumnField(fields, 0, Strings.AnchorPlace_ID, Strings.AnchorPlace_ID_Description, BoundTextBox("ID"));
         var binding = new ComboBox();
         binding.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListBinding"));
         binding.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("BindingValue"));
-        AddTableField(fields, 1, Strings.AnchorPlace_Binding, Strings.AnchorPlace_Binding_Description, binding);
+        ControlEditTables.AddColumnField(fields, 1, Strings.AnchorPlace_Binding, Strings.AnchorPlace_Binding_Description, binding);
         var bindingPoint = new ComboBox();
         bindingPoint.Bind(ItemsControl.ItemsSourceProperty, new Binding("ListBindingPoint"));
         bindingPoint.Bind(SelectingItemsControl.SelectedItemProperty, new Binding("BindingPoint"));
-        AddTableField(fields, 2, Strings.AnchorPlace_BindingPoint, Strings.AnchorPlace_BindingPoint_Description, bindingPoint);
-        AddTableField(fields, 3, Strings.AnchorPlace_Forced, Strings.AnchorPlace_Forced_Description, BoundCheckBox("Forced"));
-        AddTableField(fields, 4, Strings.AnchorPlace_Necessarily, Strings.AnchorPlace_Necessarily_Description, BoundCheckBox("Necessarily"));
-        AddTableField(fields, 5, Strings.AnchorPlace_OffsetX, Strings.AnchorPlace_OffsetX_Description, BoundTextBox("OffsetX"));
-        AddTableField(fields, 6, Strings.AnchorPlace_OffsetY, Strings.AnchorPlace_OffsetY_Description, BoundTextBox("OffsetY"));
+        ControlEditTables.AddColumnField(fields, 2, Strings.AnchorPlace_BindingPoint, Strings.AnchorPlace_BindingPoint_Description, bindingPoint);
+        ControlEditTables.AddColumnField(fields, 3, Strings.AnchorPlace_Forced, Strings.AnchorPlace_Forced_Description, BoundCheckBox("Forced"));
+        ControlEditTables.AddColumnField(fields, 4, Strings.AnchorPlace_Necessarily, Strings.AnchorPlace_Necessarily_Description, BoundCheckBox("Necessarily"));
+        ControlEditTables.AddColumnField(fields, 5, Strings.AnchorPlace_OffsetX, Strings.AnchorPlace_OffsetX_Description, BoundTextBox("OffsetX"));
+        ControlEditTables.AddColumnField(fields, 6, Strings.AnchorPlace_OffsetY, Strings.AnchorPlace_OffsetY_Description, BoundTextBox("OffsetY"));
         expander.Content = fields;
         return expander;
     }
@@ -226,25 +226,6 @@ public partial class ControlEditDrawingTables : UserControl, System.ComponentMod
             screen.StartUpperTableConstraintSelector(item, () => item.UpperTableConstraint = $"{(int)screen.UpperTableConstraintSelectorValue.Y}");
         else
             screen.StartLowerTableConstraintSelector(item, () => item.LowerTableConstraint = $"{Program.cPattern.RP.ImageSource.Height - (int)screen.LowerTableConstraintSelectorValue.Y}");
-    }
-
-    private static void AddTableField(Grid grid, int row, string caption, string tip, Control editor)
-    {
-        var label = new TextBlock
-        {
-            Text = caption,
-            VerticalAlignment = VerticalAlignment.Center,
-            Margin = new Thickness(10, 0, 10, 0),
-            TextWrapping = TextWrapping.WrapWithOverflow
-        };
-        ToolTip.SetTip(label, tip);
-        Grid.SetRow(label, row);
-        grid.Children.Add(label);
-        editor.HorizontalAlignment = HorizontalAlignment.Stretch;
-        editor.Margin = new Thickness(5, 5, 10, 5);
-        Grid.SetRow(editor, row);
-        Grid.SetColumn(editor, 1);
-        grid.Children.Add(editor);
     }
 
     private static TextBox BoundTextBox(string path)

@@ -140,7 +140,7 @@ namespace PatternGenerator
         /// Puts a caption label in column 0 and the editor in column 1 of the given row. The
         /// description is shown as the label's tooltip, not as visible text.
         /// </summary>
-        private static void AddColumnField(Grid grid, int row, string caption, string description, Control editor)
+        internal static void AddColumnField(Grid grid, int row, string caption, string description, Control editor)
         {
             var label = new TextBlock
             {
