@@ -68,8 +68,9 @@ public partial class DiagramView : UserControl
         // them up by these exact names; renaming one here means renaming its lookup too.
         nameScope.Register("Connector", connectorGrid);
         // The point starts hidden and stays so until something outside this template shows it; the
-        // caption below starts hidden in the same way.
-        connectorGrid.IsVisible = false;
+        // caption below starts hidden in the same way. Both are set at template priority so the
+        // view's styles (pointer over the block, a connection dragged over it) can show them.
+        connectorGrid.SetValue(IsVisibleProperty, false, BindingPriority.Template);
         connectorGrid.Width = 8;
         connectorGrid.Height = 8;
         Canvas.SetTop(connectorGrid, 0);
@@ -102,7 +103,7 @@ public partial class DiagramView : UserControl
         connectorCaption.Name = "ConnectorCaption";
         nameScope.Register("ConnectorCaption", connectorCaption);
         connectorCaption.Bind(TextBlock.TextProperty, new TemplateBinding(Connector.CaptionProperty));
-        connectorCaption.IsVisible = false;
+        connectorCaption.SetValue(IsVisibleProperty, false, BindingPriority.Template);
         connectorCaption.VerticalAlignment = VerticalAlignment.Bottom;
         connectorCaption.HorizontalAlignment = HorizontalAlignment.Left;
 

@@ -51,8 +51,16 @@ public class DiagramEditingTests
         var start = Block(diagram, "Start");
         var assign = Block(diagram, "Assign");
         Assert.True(diagram.IsChanged);
+        // the line drawn by the double-click is deleted, so the drag below draws its own
+        Ui.Click(Ui.Named<Avalonia.Controls.Shapes.Path>(Assert.Single(Connections(diagram)), "PART_ConnectionPath"));
+        Ui.Click(Ribbon("butDelete"));
+        Assert.Empty(Connections(diagram));
+        var startTop = Canvas.GetTop(start);
 
         Ui.Drag(ConnectorOf(start, "Next"), ConnectorOf(assign, "In"));
+
+        // the press on the connector draws a line; it does not move the block
+        Assert.Equal(startTop, Canvas.GetTop(start));
 
         var connection = Assert.Single(Connections(diagram));
         Assert.Same(start, connection.Source.ParentDesignerItem);

@@ -3,6 +3,7 @@ using Avalonia.Controls;
 using Avalonia.Headless;
 using Avalonia.Input;
 using Avalonia.VisualTree;
+using DiagramDesigner.Functionality;
 
 namespace Program.Tests.DiagramDesigner;
 
@@ -40,12 +41,18 @@ internal static class Ui
         Designer.Run();
     }
 
-    /// <summary>Presses on one control, moves to the other and lets go there.</summary>
+    /// <summary>
+    /// Hovers the block of one connector, presses on the connector where its point shows, moves to
+    /// the other and lets go there.
+    /// </summary>
     public static void Drag(Visual from, Visual to)
     {
         var top = Top(from);
         var a = Center(from, top);
         var b = Center(to, top);
+        top.MouseMove(Center(from.FindAncestorOfType<DesignerItem>()!, top));
+        top.MouseMove(a);
+        Designer.Run();
         top.MouseDown(a, MouseButton.Left);
         top.MouseMove(new Point((a.X + b.X) / 2, (a.Y + b.Y) / 2), RawInputModifiers.LeftMouseButton);
         top.MouseMove(b, RawInputModifiers.LeftMouseButton);
