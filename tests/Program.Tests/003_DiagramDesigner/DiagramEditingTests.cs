@@ -2,6 +2,7 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless;
 using Avalonia.Input;
+using Avalonia.Input.Raw;
 using Avalonia.Media;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
@@ -51,20 +52,23 @@ public class DiagramEditingTests
         var start = Block(diagram, "Start");
         var assign = Block(diagram, "Assign");
         Assert.True(diagram.IsChanged);
-        // the line drawn by the double-click is deleted, so the drag below draws its own
-        Ui.Click(Ui.Named<Avalonia.Controls.Shapes.Path>(Assert.Single(Connections(diagram)), "PART_ConnectionPath"));
-        Ui.Click(Ribbon("butDelete"));
-        Assert.Empty(Connections(diagram));
-        var startTop = Canvas.GetTop(start);
+        Assert.Same(start, Assert.Single(Connections(diagram)).Source.ParentDesignerItem);
+        // a block dropped from the palette away from the others comes unconnected (the headless
+        // platform has no drag source, so the drop arrives as the platform delivers it)
+        var top = TopLevel.GetTopLevel(assign)!;
+        var dropped = new DragObject { Data = ((ToolboxDesigner.Core.ToolboxItemSettings)PaletteBlock("WriteLog").Content).DeepClone() };
+        foreach (var type in new[] { RawDragEventType.DragEnter, RawDragEventType.DragOver, RawDragEventType.Drop })
+            top.DragDrop(Ui.Center(assign, top) + new Point(-200, 200), type, dropped, DragDropEffects.Copy);
+        Designer.Run();
+        var log = Block(diagram, "WriteLog");
+        var assignTop = Canvas.GetTop(assign);
 
-        Ui.Drag(ConnectorOf(start, "Next"), ConnectorOf(assign, "In"));
+        Ui.Drag(ConnectorOf(assign, "Next"), ConnectorOf(log, "In"));
 
         // the press on the connector draws a line; it does not move the block
-        Assert.Equal(startTop, Canvas.GetTop(start));
-
-        var connection = Assert.Single(Connections(diagram));
-        Assert.Same(start, connection.Source.ParentDesignerItem);
-        Assert.Same(assign, connection.Sink.ParentDesignerItem);
+        Assert.Equal(assignTop, Canvas.GetTop(assign));
+        var connection = Assert.Single(Connections(diagram), c => c.Sink.ParentDesignerItem == log);
+        Assert.Same(assign, connection.Source.ParentDesignerItem);
         Assert.Equal("In", connection.Sink.Name);
     }
 

@@ -714,6 +714,7 @@ namespace DiagramDesigner.Functionality
                         {
                             connectorDecoratorChild.Children.Clear();
                             connectorDecoratorChild.Children.Add(connectorDecorator_Template);
+                            Connectors = null;
                         }
                     }
                 }
@@ -1198,8 +1199,8 @@ namespace DiagramDesigner.Functionality
 
         internal List<Connector> GetConnectors()
         {
-            // The connector list is built once, from the template, and cached. Connectors added to
-            // the decorator later are not seen. If the decorator part is missing, the call throws.
+            // The connector list is built from the template and cached until Loaded refills the
+            // decorator. If the decorator part is missing, the call throws.
             if (Connectors is null)
             {
                 Connectors = new List<Connector>();
