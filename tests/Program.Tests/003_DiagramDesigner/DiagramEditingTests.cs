@@ -128,17 +128,25 @@ public class DiagramEditingTests
         Ui.Click(assign);
         Assert.Same(assign, diagram.DesignerCanvas.SelectedItem);
         var grid = Designer.Window.FindControl<PropertyGrid>("ItemPropertyGrid")!;
-        var boxes = grid.GetVisualDescendants().OfType<TextBox>().Where(t => t.IsEffectivelyVisible).ToList();
-        Assert.True(boxes.Count >= 2);
-        Ui.Type(boxes[0], "$total");
-        Ui.Type(boxes[1], "2 + 3");
+        // several edits in a row, each ended with Enter as a user does
+        void Enter(int box, string text)
+        {
+            var boxes = grid.GetVisualDescendants().OfType<TextBox>().Where(t => t.IsEffectivelyVisible).ToList();
+            Ui.Click(boxes[box]);
+            boxes[box].SelectAll();
+            Designer.Window.KeyTextInput(text);
+            Designer.Window.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+            Designer.Window.KeyRelease(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+            Designer.Run();
+        }
+        Enter(0, "first");
+        Enter(1, "\"hello\"");
+        Enter(0, "second");
 
-        var settings = assign.ToolboxItemSettings;
-        settings.Update();
-        Assert.Equal("$total", settings.Properties.First(p => p.Name == "Variable").Value);
-        Assert.Equal("2 + 3", settings.Properties.First(p => p.Name == "Value").Value);
         // the block as the diagram stores it for the robot agent
-        Assert.Contains("2 + 3", settings.SaveXmlProcess());
+        var saved = ToolboxDesigner.Core.ToolboxItemSettings.ParseXmlProcess(assign.ToolboxItemSettings.SaveXmlProcess())!;
+        Assert.Equal("second", saved.Properties.First(p => p.Name == "Variable").Value);
+        Assert.Equal("\"hello\"", saved.Properties.First(p => p.Name == "Value").Value);
     }
 
     [AvaloniaFact]

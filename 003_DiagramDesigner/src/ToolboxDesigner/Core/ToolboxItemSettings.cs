@@ -145,14 +145,15 @@ namespace ToolboxDesigner.Core
         };
 
         /// <summary>
-        /// (Re)builds <see cref="DynamicProperties"/> from the property list.
+        /// (Re)builds <see cref="DynamicProperties"/> from the property list; an object already made
+        /// is kept, as the property grid and the editor windows hold it.
         /// </summary>
         public void InitValues()
         {
             if (_dynamicProperties != null)
                 _dynamicProperties.PropertyChanged -= DynamicProperties_PropertyChanged;
 
-            var dynamicProperties = new DynamicProperties<string, object>
+            var dynamicProperties = _dynamicProperties ?? new DynamicProperties<string, object>
             {
                 Caption = DisplayName,
                 Name = InternalName,
