@@ -1,5 +1,7 @@
 using Avalonia.Controls;
+using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
+using Avalonia.Input;
 using Avalonia.VisualTree;
 using DiagramDesigner;
 using DiagramDesigner.ViewModels;
@@ -80,6 +82,17 @@ public class LibraryTests
             Ui.Click(Tool(Strings.InsertIntoDiagram));
             RunUntil(() => target.Blocks.Count() == 2);
             Assert.Contains(target.Blocks, b => b.ToolboxItemSettings.InternalName == "Assign");
+
+            // renamed in place: the new name typed in its edit box, Enter, the file on disk takes it
+            Ui.Click(Tool(Strings.Rename));
+            var box = tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible);
+            Designer.Run();
+            var top = TopLevel.GetTopLevel(box)!;
+            top.KeyTextInput("Renamed");
+            top.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+            RunUntil(() => File.Exists(Path.Combine(libraryPath, "Renamed.process")));
+            Assert.True(File.Exists(Path.Combine(libraryPath, "Renamed.process")));
+            Assert.False(File.Exists(template));
         }
         finally
         {

@@ -2,7 +2,6 @@ using Avalonia.Controls;
 using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
-using Avalonia.Interactivity;
 using Avalonia.VisualTree;
 using DiagramDesigner.ViewModels;
 using DiagramDesigner.Views;
@@ -34,8 +33,12 @@ public class SolutionTreeTests
         Designer.Run();
         IEnumerable<object> items = target.ContextMenu!.Items;
         if (submenu != null)
-            items = items.OfType<MenuItem>().First(i => (i.Header as string) == submenu).Items;
-        items.OfType<MenuItem>().First(i => (i.Header as string) == header).RaiseEvent(new RoutedEventArgs(MenuItem.ClickEvent));
+        {
+            var parent = items.OfType<MenuItem>().First(i => (i.Header as string) == submenu);
+            Ui.Click(parent);
+            items = parent.Items;
+        }
+        Ui.Click(items.OfType<MenuItem>().First(i => (i.Header as string) == header));
         target.ContextMenu.Close();
         Designer.Run();
     }
@@ -52,17 +55,16 @@ public class SolutionTreeTests
         Ui.Click(tab);
         var view = Designer.Window.GetVisualDescendants().OfType<SolutionView>().First();
         var tree = view.GetVisualDescendants().OfType<TreeView>().First();
-        Button Tool(string tip) => view.GetVisualDescendants().OfType<Button>().First(b => ToolTip.GetTip(b) as string == tip);
         var projectNode = Row(tree, d => d is SolutionProjectItem);
 
-        // the diagram copied, pasted on the project's node: a copy beside it, shown in the tree
-        tree.SelectedItem = diagram;
-        Designer.Run();
-        Ui.Click(Tool(Strings.ProjectContextFolderCopy));
-        tree.SelectedItem = projectNode.DataContext;
-        Designer.Run();
-        Ui.Click(Tool(Strings.ProjectContextFolderPaste));
-        var copy = Path.Combine(Path.GetDirectoryName(projectFile)!, Path.GetFileNameWithoutExtension(diagram.DisplayName) + "1.process");
+        // a new folder from the project's menu; the diagram copied from its row's menu, pasted
+        // from the folder's menu: a copy in the folder, shown in the tree
+        Choose(projectNode, Strings.ProjectContextFolderNewFolder, Strings.ProjectContextFolderAdd);
+        RunUntil(() => Row(tree, d => d is ProjectFolderItem f && f != project.Instance) != null);
+        var sub = (ProjectFolderItem)Row(tree, d => d is ProjectFolderItem f && f != project.Instance).DataContext;
+        Choose(Row(tree, d => d == diagram), Strings.ProjectContextFolderCopy);
+        Choose(Row(tree, d => d == sub), Strings.ProjectContextFolderPaste);
+        var copy = Path.Combine(sub.ThisPath.FullName, Path.GetFileNameWithoutExtension(diagram.DisplayName) + "1.process");
         RunUntil(() => Row(tree, d => d is ProjectFileItem f && f.ThisPath.FullName == copy) != null);
         Assert.True(File.Exists(copy));
         Assert.NotNull(Row(tree, d => d is ProjectFileItem f && f.ThisPath.FullName == copy));

@@ -141,6 +141,23 @@ public class EditBoxLibrary: UserControl
 
     private void TextBox_KeyDown(object? sender, KeyEventArgs e)
     {
+        // Enter writes the typed name to Value (bound two way to the item's DisplayName), Escape
+        // puts the stored name back; both leave edit mode. The project trees handle these keys
+        // themselves before they reach the box.
+        if (e.Key == Key.Enter)
+        {
+            Value = textBox.Text;
+        }
+        else if (e.Key == Key.Escape)
+        {
+            textBox.Text = Value;
+        }
+        else
+        {
+            return;
+        }
+        IsEditing = false;
+        e.Handled = true;
 	}
 
     #region generated code

@@ -122,14 +122,16 @@ namespace DiagramDesigner.Views
         private static MenuItem CreateCommandMenuItem(string header, string commandPath, MaterialIconKind iconKind)
         {
             var item = new MenuItem { Header = header };
-            // Commands are found by walking up to the enclosing SolutionView, so every path here
-            // must be a command on the view's DataContext. A path with no match leaves the item
-            // with no command.
+            // Commands are found by walking up the logical tree (the menu's popup is outside the
+            // view's visual tree) to the enclosing SolutionView, so every path here must be a
+            // command on the view's DataContext. A path with no match leaves the item with no
+            // command.
             item.Bind(MenuItem.CommandProperty, new Binding(commandPath)
             {
                 RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor)
                 {
-                    AncestorType = typeof(SolutionView)
+                    AncestorType = typeof(SolutionView),
+                    Tree = TreeType.Logical
                 }
             });
             // An empty binding passes the row's own data context, the folder item, as the command

@@ -93,11 +93,11 @@ public partial class SolutionView : UserControl
             Header = header,
             Icon = CreateMenuIcon(iconKind)
         };
-        // The menu opens in a popup, so the command is located by walking up to the SolutionView
-        // ancestor rather than through the row's DataContext.
+        // The menu opens in a popup outside the view's visual tree, so the command is located by
+        // walking up the logical tree (menu, row, tree) to the SolutionView ancestor.
         item.Bind(MenuItem.CommandProperty, new Binding(commandPath)
         {
-            RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor) { AncestorType = typeof(SolutionView) }
+            RelativeSource = new RelativeSource(RelativeSourceMode.FindAncestor) { AncestorType = typeof(SolutionView), Tree = TreeType.Logical }
         });
         // An empty binding passes the item's own DataContext, the clicked file row, as the
         // parameter, while the command itself comes from the view's DataContext.
