@@ -1,4 +1,5 @@
 using Avalonia.Controls;
+using Avalonia.Input.Platform;
 using Avalonia.Interactivity;
 using Avalonia.Platform.Storage;
 using MainHelpers;
@@ -434,6 +435,13 @@ public partial class WindowSettings : Window
 
     private void link_SerialKeyCopy_Click(object? sender, RoutedEventArgs args)
     {
+        try
+        {
+            this.Clipboard?.SetTextAsync(text_SerialKey.Text);
+        }
+        catch
+        {
+        }
     }
 
     private async void but_AdditionalPathLog_Click(object? sender, RoutedEventArgs args)

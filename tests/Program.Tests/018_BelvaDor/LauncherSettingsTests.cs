@@ -2,6 +2,7 @@ using System.Net;
 using System.Net.Sockets;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.Input.Platform;
 using BelvaDor;
 using BelvaDor.Properties;
 using MainHelpers;
@@ -137,6 +138,8 @@ public class LauncherSettingsTests
         Assert.False(w.link_removeactivation.IsVisible);
 
         w.text_SerialKey.Text = "ABCD-EFGH-IJKL-MNOP-1234";
+        Click(w.link_SerialKeyCopy);
+        Assert.True(await Until(() => w.Clipboard.TryGetTextAsync().Result == "ABCD-EFGH-IJKL-MNOP-1234"), "the key was not copied");
         Click(w.but_Activate);
         Assert.Contains(Resources.register_ERROR_NOT_FOUND, await Answer(w));
         Assert.True(ClassRegister.IsNotRegistered);
