@@ -1,3 +1,7 @@
+using Avalonia.Controls;
+using Avalonia.Input.Platform;
+using Avalonia.Threading;
+
 using MainHelpers;
 
 using ProcessAgent.Automation;
@@ -80,14 +84,16 @@ namespace ProcessAgent.ClassTools
 
         private void ClipboardCopy(AutomationElement element, string type)
         {
-            element.GetText(type);
+            var value = element.GetText(type);
+            // the clipboard of the agent's Avalonia UI (ToolDialogs), through a window made for it
+            Dispatcher.UIThread.InvokeAsync(async () => { var window = new Window(); await window.Clipboard.SetTextAsync(value); window.Close(); }).Wait();
         }
 
         private void ClipboardPaste(AutomationElement element, string type)
         {
             try
             {
-                var value = "not implemented";
+                var value = Dispatcher.UIThread.InvokeAsync(async () => { var window = new Window(); var text = await window.Clipboard.TryGetTextAsync(); window.Close(); return text; }).Result;
                 element.SetText(value, type);
             }
             catch { }

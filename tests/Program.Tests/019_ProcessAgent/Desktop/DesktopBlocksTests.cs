@@ -1,4 +1,7 @@
 using System.Drawing;
+using Avalonia.Headless;
+using Avalonia.Headless.XUnit;
+using Avalonia.Input.Platform;
 using MainHelpers;
 using ProcessAgent;
 using Program.Tests.Agent;
@@ -158,14 +161,49 @@ public class DesktopBlocksTests
         Assert.Equal("release 1 at screen 700,450", from.Next(5000));
     }
 
-    [Fact]
-    public void ProcessClipboard_FindsItsElement()
+    [AvaloniaFact]
+    public async Task ProcessClipboard_FindsItsElement_AndCopiesItsName()
     {
         using var window = new XTestWindow("clipboard", 300, 200, 200, 100);
         var selector = SelectorOf(window);
-        Ok(Run(new BaseUIBlock { InternalName = "ProcessClipboard", Selector = selector, ClipboardType = "Copy", UITextType = "Name" }));
+        // the block runs on the script's thread, as in a robot
+        Ok(await Task.Run(() => Run(new BaseUIBlock { InternalName = "ProcessClipboard", Selector = selector, ClipboardType = "Copy", UITextType = "Name" })));
+        Assert.Equal("clipboard", await new Avalonia.Controls.Window().Clipboard.TryGetTextAsync());
         window.Dispose();
         Assert.StartsWith("ERRORCONST_ELEMENTNOTFOUND", Run(new BaseUIBlock { InternalName = "ProcessClipboard", Selector = selector, ClipboardType = "Copy", UITextType = "Name" }).ErrorMessage);
+    }
+
+    [AvaloniaFact]
+    public async Task ClickImageScreen_Capture_TakesItsThumbnailAroundThePickedRectangle()
+    {
+        using var target = new XTestWindow("picked", 1000, 800, 120, 80, 0x30A030);
+        var folder = Directory.CreateTempSubdirectory("capture").FullName;
+        IDisposable opened = null;
+        opened = Avalonia.Controls.Window.WindowOpenedEvent.AddClassHandler<ToolDialogs.WindowSelectRect>((w, _) =>
+        {
+            opened.Dispose();
+            Avalonia.Threading.DispatcherTimer.RunOnce(() =>
+            {
+                w.MouseDown(new Avalonia.Point(990, 790), Avalonia.Input.MouseButton.Left);
+                w.MouseMove(new Avalonia.Point(1060, 840));
+                w.CaptureRenderedFrame()?.Dispose();
+                w.MouseMove(new Avalonia.Point(1130, 890));
+                w.CaptureRenderedFrame()?.Dispose();
+                w.MouseUp(new Avalonia.Point(1130, 890), Avalonia.Input.MouseButton.Left);
+            }, TimeSpan.FromMilliseconds(50));
+        });
+        agent.Designer.Send($"<Command CurrentRunMode=\"101\" BlockInternalName=\"ClickImageScreen\" CommandString=\"{folder}\" />");
+        // the user takes the whole screen with Ctrl, then drags the rectangle round the window
+        await Task.Delay(1000);
+        App.cWork.MacAutomation.KeyDown(0x3B);
+        await Task.Delay(200);
+        App.cWork.MacAutomation.KeyUp(0x3B);
+        var reply = await Task.Run(() => agent.Designer.WaitFor(m => m.Contains("<ThumbImage>")));
+        Assert.NotNull(reply);
+        var thumb = System.Xml.Linq.XElement.Parse(reply).Element("ThumbImage").Value;
+        using var image = SKBitmap.Decode(Path.Combine(folder, "Images", thumb + ".png"));
+        Assert.True(image.Pixels.Count(p => XDisplay.IsColor(p, new SKColor(0x30, 0xA0, 0x30))) > 5000);
+        Directory.Delete(folder, true);
     }
 
     [Fact]
