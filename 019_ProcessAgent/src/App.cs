@@ -315,6 +315,11 @@ namespace ProcessAgent
                 //Must be executed after App.cWork.Start()
                 ToolDialogs.Program.AvaloniaInitialize();
             }
+            else
+            {
+                // a robot's clipboard block uses the clipboard of this UI; its loop runs beside the work
+                new Thread(() => { try { ToolDialogs.Program.AvaloniaInitialize(); } catch (Exception ex) { App.cLog.WriteProcessLog(ex.Message); } }) { IsBackground = true }.Start();
+            }
         }
 
         /// <summary>
@@ -374,7 +379,8 @@ namespace ProcessAgent
         {
             try
             {
-                ToolDialogs.Program.AvaloniaDispose();
+                // outside selector mode the UI's loop runs on a background thread and ends with the process
+                if (ClassStartMode.IsServerModeSelector) ToolDialogs.Program.AvaloniaDispose();
                 App.StopGlobalHook();
 
                 App.SpyAgentLocator.Close();
