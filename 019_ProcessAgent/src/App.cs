@@ -315,11 +315,6 @@ namespace ProcessAgent
                 //Must be executed after App.cWork.Start()
                 ToolDialogs.Program.AvaloniaInitialize();
             }
-            else
-            {
-                // a robot's clipboard block uses the clipboard of this UI; its loop runs beside the work
-                new Thread(() => { try { ToolDialogs.Program.AvaloniaInitialize(); } catch (Exception ex) { App.cLog.WriteProcessLog(ex.Message); } }) { IsBackground = true }.Start();
-            }
         }
 
         /// <summary>
@@ -379,7 +374,7 @@ namespace ProcessAgent
         {
             try
             {
-                // outside selector mode the UI's loop runs on a background thread and ends with the process
+                // outside selector mode the UI's loop (a robot's clipboard block starts it) runs on a background thread and ends with the process
                 if (ClassStartMode.IsServerModeSelector) ToolDialogs.Program.AvaloniaDispose();
                 App.StopGlobalHook();
 

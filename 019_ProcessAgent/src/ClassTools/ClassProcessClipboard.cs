@@ -82,10 +82,23 @@ namespace ProcessAgent.ClassTools
             catch (Exception ex) { block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message); }
         }
 
+        /// <summary>
+        /// The agent's Avalonia UI (ToolDialogs) runs in selector mode only; a robot's run starts it
+        /// here, its loop on a background thread, for the clipboard it gives.
+        /// </summary>
+        private static void StartUI()
+        {
+            if (Avalonia.Application.Current == null)
+                new Thread(() => { try { ToolDialogs.Program.AvaloniaInitialize(); } catch (Exception ex) { App.cLog.WriteProcessLog(ex.Message); } }) { IsBackground = true }.Start();
+            if (!SpinWait.SpinUntil(() => Avalonia.Application.Current != null, 10000))
+                throw new InvalidOperationException("the clipboard's UI did not start");
+        }
+
         private void ClipboardCopy(AutomationElement element, string type)
         {
             var value = element.GetText(type);
             // the clipboard of the agent's Avalonia UI (ToolDialogs), through a window made for it
+            StartUI();
             Dispatcher.UIThread.InvokeAsync(async () => { var window = new Window(); await window.Clipboard.SetTextAsync(value); window.Close(); }).Wait();
         }
 
@@ -93,6 +106,7 @@ namespace ProcessAgent.ClassTools
         {
             try
             {
+                StartUI();
                 var value = Dispatcher.UIThread.InvokeAsync(async () => { var window = new Window(); var text = await window.Clipboard.TryGetTextAsync(); window.Close(); return text; }).Result;
                 element.SetText(value, type);
             }
