@@ -2,6 +2,7 @@ using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using DiagramDesigner;
+using DiagramDesigner.Controls;
 using Xunit;
 using static Program.Tests.DiagramDesigner.DiagramEditingTests;
 
@@ -56,9 +57,10 @@ public class ProjectTests
     }
 
     [AvaloniaFact]
-    public void New_solution_creates_the_project_and_its_diagram_on_disk()
+    public void New_solution_creates_the_project_and_its_diagram_on_disk_then_save_as_asks_where()
     {
         var folder = NewFolder();
+        Picker.Install();
         var project = CreateSolution(folder, "Demo");
 
         Assert.True(File.Exists(project), project);
@@ -67,12 +69,28 @@ public class ProjectTests
         var diagram = Assert.Single(diagrams);
         Assert.Contains("Start", File.ReadAllText(diagram));
         Assert.Equal(project, Designer.Model.Project.ProjectFile.FullName);
+
+        // "Save diagram as" right after: the picker asks, the diagram goes where it was told
+        var chosen = Path.Combine(Path.GetDirectoryName(project)!, "Chosen.process");
+        Picker.Answer = _ => chosen;
+        try
+        {
+            Ui.Click(Ribbon("butSaveAsDiagram"));
+            RunUntil(() => File.Exists(chosen));
+        }
+        finally
+        {
+            Picker.Answer = null;
+        }
+        Assert.True(File.Exists(chosen));
+        Assert.Equal(chosen, Designer.Diagram.ThisPath.FullName);
     }
 
     [AvaloniaFact]
     public void Diagram_saved_in_the_project_opens_again_with_its_blocks_and_connection()
     {
         var folder = NewFolder();
+        Picker.Install();
         var project = CreateSolution(folder, "Saved");
         var diagram = Designer.Diagram;
         Assert.NotNull(diagram.FileItem);
@@ -90,6 +108,24 @@ public class ProjectTests
         var text = File.ReadAllText(file);
         Assert.Contains("Assign", text);
         Assert.Contains("<Connection>", text);
+
+        // its tab closed by its cross, then opened again from the ribbon: the diagram shows again
+        var tabs = Ui.Named<TabControlEx>(Designer.Window, "DesignersTabControl");
+        Ui.Click(tabs.GetVisualDescendants().OfType<Button>().First(b => b.Name == "butClose" && (b.DataContext as global::DiagramDesigner.Models.TabItem)?.Content == diagram));
+        RunUntil(() => Designer.Model.TabItemList.All(t => t.Content != diagram));
+        Assert.DoesNotContain(Designer.Model.TabItemList, t => t.Content == diagram);
+        Picker.Answer = _ => file;
+        try
+        {
+            Ui.Click(Ribbon("butOpen"));
+            RunUntil(() => TopLevel.GetTopLevel(diagram.View) == Designer.Window && diagram.View.IsEffectivelyVisible);
+        }
+        finally
+        {
+            Picker.Answer = null;
+        }
+        Assert.Same(diagram, Designer.Diagram);
+        Assert.True(TopLevel.GetTopLevel(diagram.View) == Designer.Window && diagram.View.IsEffectivelyVisible);
 
         // a new window, as at the next start, opens the project from its file
         Designer.Open();

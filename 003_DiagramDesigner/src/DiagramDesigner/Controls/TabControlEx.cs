@@ -49,6 +49,8 @@ namespace DiagramDesigner.Controls
             foreach (var key in presenters.Keys.Where(k => !items.Contains(k)).ToList())
             {
                 itemsHolder.Children.Remove(presenters[key]);
+                // the closed tab lets go of its diagram's view, which a reopened tab shows again
+                presenters[key].Content = null;
                 presenters.Remove(key);
             }
             foreach (var item in items)

@@ -592,6 +592,8 @@ internal partial class HomeViewModel : MVVM_Framework.ViewModelBase
     }
     public void OpenProject(object path)
     {
+        // No path (the ribbon's button) opens the file picker instead.
+        if ($"{path}".IsEmpty()) { OpenFiles(); return; }
         // Opening is queued at background priority on the UI thread, and the path is turned into a
         // string with interpolation.
         Avalonia.Threading.Dispatcher.UIThread.InvokeAsync(() => 

@@ -524,7 +524,7 @@ private async Task AddExistingProjectToSolution()
                 var mainDiagramItem = projectModel.AddFileItem(null, defaultPath);
 
                 // These are stored before saving so the paths of the project being created and its
-                // main diagram are available while the project is saved.
+                // main diagram are available while the project is saved, and cleared after it.
                 CreateProject_FullPathProject = fullPathProject;
                 CreateProject_FullPathDiagram = defaultPath;
 
@@ -532,7 +532,9 @@ private async Task AddExistingProjectToSolution()
 
                 // The project is registered in the solution only after it saves as a non-empty
                 // project.
-                if (!await SaveProject(projectModel))
+                var saved = await SaveProject(projectModel);
+                CreateProject_FullPathProject = CreateProject_FullPathDiagram = "";
+                if (!saved)
                     return;
 
                 EnsureProjectInSolution(projectModel, fullPathProject, Solution?.SolutionFile?.FullName);

@@ -250,10 +250,11 @@ namespace DiagramDesigner.ViewModels
             await AddTabItem(pfi.Diagram, pfi.Pinned);
 
             // SaveAll runs later and these two paths record what was just created; they must be
-            // set before the save call.
+            // set before the save call and are cleared after it, so a later save asks for its path.
             CreateProject_FullPathProject = fullPathProject;
             CreateProject_FullPathDiagram = diagramPath;
             var sr = await SaveAll();
+            CreateProject_FullPathProject = CreateProject_FullPathDiagram = "";
 
             // The project is added to the solution only after a successful save, because the
             // solution entry refers to a project file on disk. The solution path is cleared
