@@ -85,11 +85,7 @@ public class LibraryTests
 
             // renamed in place: the new name typed in its edit box, Enter, the file on disk takes it
             Ui.Click(Tool(Strings.Rename));
-            var box = tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible);
-            Designer.Run();
-            var top = TopLevel.GetTopLevel(box)!;
-            top.KeyTextInput("Renamed");
-            top.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+            Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), "Renamed");
             RunUntil(() => File.Exists(Path.Combine(libraryPath, "Renamed.process")));
             Assert.True(File.Exists(Path.Combine(libraryPath, "Renamed.process")));
             Assert.False(File.Exists(template));

@@ -48,11 +48,7 @@ public class ProjectTreeTests
         RunUntil(() => (added = project.Diagrams.FirstOrDefault(d => d.IsEditMode)) != null);
         Assert.NotNull(added);
         Assert.True(File.Exists(added.ThisPath.FullName));
-        var box = tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible);
-        Designer.Run();
-        var top = TopLevel.GetTopLevel(box)!;
-        top.KeyTextInput("Orders");
-        top.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+        Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), "Orders");
         RunUntil(() => File.Exists(Path.Combine(projectFolder, "Orders.process")));
         Assert.True(File.Exists(Path.Combine(projectFolder, "Orders.process")));
         var orders = project.Diagrams.Single(d => d.ThisPath.Name == "Orders.process");

@@ -72,6 +72,15 @@ internal static class Ui
         Designer.Run();
     }
 
+    /// <summary>Types into an edit box that has the focus, then ends the edit with Enter.</summary>
+    public static void TypeAndEnter(TextBox box, string text)
+    {
+        Designer.Run();
+        var top = Top(box);
+        top.KeyTextInput(text);
+        top.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+    }
+
     public static T Named<T>(Visual root, string name) where T : Control =>
         root.GetVisualDescendants().OfType<T>().First(c => c.Name == name);
 }
