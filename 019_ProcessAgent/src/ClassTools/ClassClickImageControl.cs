@@ -51,7 +51,7 @@ namespace ProcessAgent.ClassTools
                     blockdata.ImageName = System.IO.Path.GetFileNameWithoutExtension(blockdata.ImageName);
                     blockdata.ImagePointX = resultdr.SelectPoint.X;
                     blockdata.ImagePointY = resultdr.SelectPoint.Y;
-                    cThumbImage.Capture(resultdr.RealSelectPoint);
+                    cThumbImage.Capture(ClassSystem.Center(resultdr.ClipRect));
                     GenerateToolsSuccess(blockdata);
                 }
                 else

@@ -34,7 +34,7 @@ namespace ProcessAgent.ClassTools
                 string imageName = App.helpers.SaveImage(resultdr.ClipImage);
                 if (imageName.Length > 0)
                 {
-                    cThumbImage.Capture(resultdr.RealSelectPoint);
+                    cThumbImage.Capture(ClassSystem.Center(resultdr.ClipRect));
                     BaseUIBlock block = new BaseUIBlock();
                     block.ID = BlockID;
                     block.InternalName = CurrentInternalName;

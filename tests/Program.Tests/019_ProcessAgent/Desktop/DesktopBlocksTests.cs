@@ -173,8 +173,12 @@ public class DesktopBlocksTests
         Assert.StartsWith("ERRORCONST_ELEMENTNOTFOUND", Run(new BaseUIBlock { InternalName = "ProcessClipboard", Selector = selector, ClipboardType = "Copy", UITextType = "Name" }).ErrorMessage);
     }
 
-    [AvaloniaFact]
-    public async Task ClickImageScreen_Capture_TakesItsThumbnailAroundThePickedRectangle()
+    [AvaloniaTheory]
+    [InlineData("ClickImageScreen")]
+    [InlineData("FindImageScreen")]
+    [InlineData("FindImageControl")]
+    [InlineData("ClickImageControl")]
+    public async Task ImageCapture_TakesItsThumbnailAroundThePickedRectangle(string block)
     {
         using var target = new XTestWindow("picked", 1000, 800, 120, 80, 0x30A030);
         var folder = Directory.CreateTempSubdirectory("capture").FullName;
@@ -192,17 +196,32 @@ public class DesktopBlocksTests
                 w.MouseUp(new Avalonia.Point(1130, 890), Avalonia.Input.MouseButton.Left);
             }, TimeSpan.FromMilliseconds(50));
         });
-        agent.Designer.Send($"<Command CurrentRunMode=\"101\" BlockInternalName=\"ClickImageScreen\" CommandString=\"{folder}\" />");
-        // the user takes the whole screen with Ctrl, then drags the rectangle round the window
-        await Task.Delay(1000);
-        App.cWork.MacAutomation.KeyDown(0x3B);
-        await Task.Delay(200);
-        App.cWork.MacAutomation.KeyUp(0x3B);
-        var reply = await Task.Run(() => agent.Designer.WaitFor(m => m.Contains("<ThumbImage>")));
-        Assert.NotNull(reply);
-        var thumb = System.Xml.Linq.XElement.Parse(reply).Element("ThumbImage").Value;
-        using var image = SKBitmap.Decode(Path.Combine(folder, "Images", thumb + ".png"));
-        Assert.True(image.Pixels.Count(p => XDisplay.IsColor(p, new SKColor(0x30, 0xA0, 0x30))) > 5000);
+        // the control blocks pick the element under the pointer, a window of another program (WaitCV's box at 300..480, 300..340)
+        var other = block.EndsWith("Control") ? XDisplay.Start("WaitCV", "300", "300", "180", "40") : null;
+        try
+        {
+            if (other != null)
+            {
+                Assert.True(SpinWait.SpinUntil(() => App.cWork.MacAutomation.GetElementFromPoint(390, 320)?.ProcessId == other.Id, 20000));
+                App.cWork.MacAutomation.MouseMove(390, 320);
+            }
+            agent.Designer.Send($"<Command CurrentRunMode=\"101\" BlockInternalName=\"{block}\" CommandString=\"{folder}\" />");
+            // the user presses Ctrl once the highlight listens to the keys (its handler on App.HookKeyUp), then drags the rectangle round the window
+            var keyUp = typeof(App).GetField("HookKeyUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.True(SpinWait.SpinUntil(() => keyUp.GetValue(null) != null, 20000));
+            App.cWork.MacAutomation.KeyDown(0x3B);
+            await Task.Delay(200);
+            App.cWork.MacAutomation.KeyUp(0x3B);
+            var reply = await Task.Run(() => agent.Designer.WaitFor(m => m.Contains("<ThumbImage>")));
+            Assert.NotNull(reply);
+            var thumb = System.Xml.Linq.XElement.Parse(reply).Element("ThumbImage").Value;
+            using var image = SKBitmap.Decode(Path.Combine(folder, "Images", thumb + ".png"));
+            Assert.True(image.Pixels.Count(p => XDisplay.IsColor(p, new SKColor(0x30, 0xA0, 0x30))) > 5000);
+        }
+        finally
+        {
+            if (other != null) XDisplay.Stop(other);
+        }
         Directory.Delete(folder, true);
     }
 
