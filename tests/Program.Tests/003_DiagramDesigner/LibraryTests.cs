@@ -89,11 +89,25 @@ public class LibraryTests
             RunUntil(() => File.Exists(Path.Combine(libraryPath, "Renamed.process")));
             Assert.True(File.Exists(Path.Combine(libraryPath, "Renamed.process")));
             Assert.False(File.Exists(template));
+
+            // the folder renamed the same way: its template, found again under it, is inserted from the new place
+            tree.SelectedItem = folderItem;
+            Designer.Run();
+            Ui.Click(Tool(Strings.Rename));
+            Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), libraryFolder + "-renamed");
+            RunUntil(() => Directory.Exists(libraryPath + "-renamed"));
+            Assert.True(Directory.Exists(libraryPath + "-renamed"));
+            tree.SelectedItem = folderItem.Folders.OfType<FileViewModel>().First();
+            Designer.Run();
+            Ui.Click(Tool(Strings.InsertIntoDiagram));
+            RunUntil(() => target.Blocks.Count() == 3);
+            Assert.Equal(3, target.Blocks.Count());
         }
         finally
         {
-            if (Directory.Exists(libraryPath))
-                Directory.Delete(libraryPath, true);
+            foreach (var path in new[] { libraryPath, libraryPath + "-renamed" })
+                if (Directory.Exists(path))
+                    Directory.Delete(path, true);
         }
     }
 }

@@ -89,6 +89,7 @@ namespace DiagramDesigner.ViewModels
 			{
 				string filename = Path.Combine(Folder.Parent.FullName, DisplayName);
 				Folder.MoveTo(filename);
+				RefreshFolder();
 			}
 			catch (Exception ex)
 			{
