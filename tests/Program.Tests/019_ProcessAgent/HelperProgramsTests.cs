@@ -69,7 +69,7 @@ public class HelperProgramsTests : IDisposable
             client.PushMessage("Hide");
             Assert.True(XDisplay.WaitScreen(s => !XDisplay.IsColor(s.GetPixel(98, 160), red)));
 
-            client.PushMessage("Show|||400|||300|||50|||50|||700");
+            client.PushMessage("Show|||400|||300|||50|||50|||5000");
             Assert.True(XDisplay.WaitScreen(s => XDisplay.IsColor(s.GetPixel(398, 320), red)));
             Assert.True(XDisplay.WaitScreen(s => !XDisplay.IsColor(s.GetPixel(398, 320), red)));
         }
