@@ -22,10 +22,18 @@ public class SolutionTreeTests
     private static TreeViewItem Row(TreeView tree, Func<object, bool> match) =>
         tree.GetVisualDescendants().OfType<TreeViewItem>().FirstOrDefault(t => t.DataContext != null && match(t.DataContext));
 
-    /// <summary>Right button on the row, then the menu's entry (under the submenu, if given).</summary>
-    private static void Choose(TreeViewItem row, string header, string submenu = null)
+    /// <summary>
+    /// Right button on the row of the item <paramref name="match"/> finds, then the menu's entry (under
+    /// the submenu, if given). The row is looked up once the jobs in hand have run, as the tree shows
+    /// it then: the rows under a project are built anew whenever the project changes, so one found
+    /// before may be gone.
+    /// </summary>
+    private static void Choose(TreeView tree, Func<object, bool> match, string header, string submenu = null)
     {
-        var target = row.GetVisualDescendants().OfType<Control>().First(c => c.ContextMenu != null);
+        TreeViewItem row = null;
+        Designer.Run();
+        RunUntil(() => Ui.Shown(row = Row(tree, match)));
+        var target = row!.GetVisualDescendants().OfType<Control>().First(c => c.ContextMenu != null);
         var top = TopLevel.GetTopLevel(target)!;
         var p = Ui.Center(target, top);
         top.MouseDown(p, MouseButton.Right);
@@ -55,15 +63,14 @@ public class SolutionTreeTests
         Ui.Click(tab);
         var view = Designer.Window.GetVisualDescendants().OfType<SolutionView>().First();
         var tree = view.GetVisualDescendants().OfType<TreeView>().First();
-        var projectNode = Row(tree, d => d is SolutionProjectItem);
 
         // a new folder from the project's menu; the diagram copied from its row's menu, pasted
         // from the folder's menu: a copy in the folder, shown in the tree
-        Choose(projectNode, Strings.ProjectContextFolderNewFolder, Strings.ProjectContextFolderAdd);
+        Choose(tree, d => d is SolutionProjectItem, Strings.ProjectContextFolderNewFolder, Strings.ProjectContextFolderAdd);
         RunUntil(() => Row(tree, d => d is ProjectFolderItem f && f != project.Instance) != null);
         var sub = (ProjectFolderItem)Row(tree, d => d is ProjectFolderItem f && f != project.Instance).DataContext;
-        Choose(Row(tree, d => d == diagram), Strings.ProjectContextFolderCopy);
-        Choose(Row(tree, d => d == sub), Strings.ProjectContextFolderPaste);
+        Choose(tree, d => d == diagram, Strings.ProjectContextFolderCopy);
+        Choose(tree, d => d == sub, Strings.ProjectContextFolderPaste);
         var copy = Path.Combine(sub.ThisPath.FullName, Path.GetFileNameWithoutExtension(diagram.DisplayName) + "1.process");
         RunUntil(() => Row(tree, d => d is ProjectFileItem f && f.ThisPath.FullName == copy) != null);
         Assert.True(File.Exists(copy));
@@ -76,7 +83,7 @@ public class SolutionTreeTests
         Picker.Answer = _ => outside;
         try
         {
-            Choose(projectNode, Strings.ProjectContextFolderAddLinkExists, Strings.ProjectContextFolderAdd);
+            Choose(tree, d => d is SolutionProjectItem, Strings.ProjectContextFolderAddLinkExists, Strings.ProjectContextFolderAdd);
             RunUntil(() => Row(tree, d => d is ProjectLinkItem) != null);
         }
         finally
@@ -86,7 +93,7 @@ public class SolutionTreeTests
         Assert.Equal(outside, ((ProjectLinkItem)Row(tree, d => d is ProjectLinkItem).DataContext).ThisPath.FullName);
 
         // a reference, from the references' menu and its window
-        Choose(Row(tree, d => d is ReferencesFolder), Strings.AddReference);
+        Choose(tree, d => d is ReferencesFolder, Strings.AddReference);
         AddReferenceWindow window = null;
         RunUntil(() => (window = Designer.Window.OwnedWindows.OfType<AddReferenceWindow>().FirstOrDefault()) != null);
         Ui.Type(Ui.Named<TextBox>(window!, "textName"), "System.Numerics");

@@ -15,9 +15,15 @@ internal static class Ui
 
     private static TopLevel Top(Visual c) => TopLevel.GetTopLevel(c)!;
 
+    /// <summary>Whether the control is in a window, visible and laid out with a size, so it can be pressed.</summary>
+    public static bool Shown(Visual c) =>
+        c != null && TopLevel.GetTopLevel(c) != null && c.IsEffectivelyVisible && c.Bounds.Width > 0 && c.Bounds.Height > 0;
+
     public static void Click(Visual c)
     {
-        // a control scrolled out of sight (the ribbon's far end) is brought into view first
+        // a control that shows only once the jobs in hand have run (a menu's entry as its popup
+        // opens) is waited for; one scrolled out of sight (the ribbon's far end) is brought into view
+        ProjectTests.RunUntil(() => Shown(c));
         if (c is Control control)
         {
             control.BringIntoView();
