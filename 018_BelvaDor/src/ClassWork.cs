@@ -109,11 +109,13 @@ namespace BelvaDor
         {
             try
             {
-                // Robots started outside this app are found by process name. They get an empty
-                // file name, so their Name falls back to the pipe name.
+                // Robots started outside this app are found by process name, those of this
+                // session only (another session's robots are its own launcher's). They get an
+                // empty file name, so their Name falls back to the pipe name.
                 Process[] prs = Process.GetProcessesByName(System.IO.Path.GetFileNameWithoutExtension(Paths.FileRobot));
                 foreach (Process pr in prs)
                 {
+                    if (Helpers.SystemInformation.GetProcSID(pr.Id) != Program.ThisSID) continue;
                     RobotItem item = new RobotItem(pr, "", "");
                     // Contains relies on RobotItem.Equals, which compares pipe names, i.e. PID
                     // plus user session. A process found twice is added only once.

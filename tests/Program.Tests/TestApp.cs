@@ -13,4 +13,15 @@ public class TestApp : Application
 
     public static AppBuilder BuildAvaloniaApp() =>
         AppBuilder.Configure<TestApp>().UseSkia().UseHeadless(new AvaloniaHeadlessPlatformOptions { UseHeadlessDrawing = false });
+
+    /// <summary>
+    /// The test run is a session of its own, as a user's login is, so the programs it starts
+    /// (the agent, the launcher) meet only each other at their one-per-session locks and as the
+    /// launcher's robots of this session, not the programs the user runs in the shell's session.
+    /// </summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void OwnSession() => setsid();
+
+    [System.Runtime.InteropServices.DllImport("libc")]
+    private static extern int setsid();
 }

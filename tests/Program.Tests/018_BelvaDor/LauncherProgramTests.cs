@@ -79,6 +79,10 @@ public sealed class LauncherProgramTests : IDisposable
         string other = RobotFile.Greeter(home, "Other");
         Directory.CreateDirectory(Path.Combine(DataRoot, "setting", "robot"));
         File.WriteAllText(Path.Combine(DataRoot, "setting", "robot", "setting.ini"), "[Main]\nStartupRobots = Greeter\n");
+        // a robot running in another session (another user's) is not waited for: it is its launcher's
+        string foreign = Path.Combine(home, "process-agent");
+        File.Copy("/bin/sleep", foreign);
+        started.Add(Process.Start("setsid", [foreign, "120"]));
 
         Start("-autorun");
         Assert.True(LogShows(Path.Combine(DataRoot, "log"), "Start robot: " + startup), "the startup robot was not launched");
