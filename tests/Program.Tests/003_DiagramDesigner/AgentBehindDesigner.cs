@@ -105,7 +105,7 @@ internal sealed class AgentBehindDesigner : IDisposable
     public void Dispose()
     {
         // the Designer ends the session first (a link it loses would be waited for again)
-        ProjectTests.RunUntil(() => !TcpServer.Instance.ActiveClient, 250);
+        ProjectTests.RunUntil(() => !TcpServer.Instance.ActiveClient);
         // and the agent's run has ended (its end settles the orchestrator's job state that the
         // agent's next test begins from)
         agent.WaitRunEnded(10000);

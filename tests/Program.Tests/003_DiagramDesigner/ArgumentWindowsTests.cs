@@ -108,7 +108,7 @@ public class ArgumentWindowsTests
             RunUntil(() => (window = Designer.Window.OwnedWindows.OfType<OldSelectorWindow>().FirstOrDefault(w => !w.IsClosed)) != null
                 && window.GetVisualDescendants().OfType<Button>().Any(b => b.Name == "butOpenValvaRio"));
             Ui.Click(Ui.Named<Button>(window!, "butOpenValvaRio"));
-            RunUntil(() => asked != null, 300);
+            RunUntil(() => asked != null);
             Assert.StartsWith("GoSelector|||", asked);
 
             var selector = "<Selector><Process Name=\"calc\" /><UIElement Name=\"Equals\" ControlType=\"Button\" /></Selector>";

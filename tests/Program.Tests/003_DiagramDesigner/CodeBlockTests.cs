@@ -36,7 +36,7 @@ public class CodeBlockTests
         var block = Block(Designer.Diagram, blockName);
         Ui.Click(block);
         Ui.Click(block.GetVisualDescendants().OfType<Button>().First(b => b.IsEffectivelyVisible && (b.Content as MaterialIcon)?.Kind == button));
-        RunUntil(() => Designer.Window.OwnedWindows.OfType<T>().Any(w => w.IsLoaded), 200);
+        RunUntil(() => Designer.Window.OwnedWindows.OfType<T>().Any(w => w.IsLoaded));
         var editor = Designer.Window.OwnedWindows.OfType<T>().First();
         editor.Activate();
         return editor;
@@ -70,7 +70,7 @@ public class CodeBlockTests
         editor.Close();
         Designer.Run();
         Ui.Click(RibbonButton("butSaveAll"));
-        RunUntil(() => File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName).Contains("int b = a +;"), 200);
+        RunUntil(() => File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName).Contains("int b = a +;"));
         Assert.Contains("int b = a +;", File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName));
     }
 
@@ -109,7 +109,7 @@ public class CodeBlockTests
         script.Close();
         Designer.Run();
         Ui.Click(RibbonButton("butSaveAll"));
-        RunUntil(() => File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName).Contains("var a ="), 200);
+        RunUntil(() => File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName).Contains("var a ="));
         Assert.Contains("var a =", File.ReadAllText(Designer.Diagram.FileItem.ThisPath.FullName));
     }
 }

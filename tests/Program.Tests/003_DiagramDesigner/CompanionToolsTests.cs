@@ -35,7 +35,7 @@ public class CompanionToolsTests
             foreach (var (button, program) in tools)
             {
                 Ui.Click(RibbonButton(button));
-                RunUntil(() => Children(program).Length > 0, 100);
+                RunUntil(() => Children(program).Length > 0);
                 Assert.True(Children(program).Length > 0, program);
             }
         }

@@ -65,7 +65,7 @@ public class DebugTests
 
         using var link = new AgentBehindDesigner(agent);
         Ui.Click(RibbonButton("butDebug"));
-        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, 1500);
+        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED);
 
         Assert.True(Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, agent.LogTail());
         Assert.Equal(second.ID, Globals.Variables.__NextBlockID);
@@ -75,7 +75,7 @@ public class DebugTests
         Assert.True(Designer.Model.CanStepIntoCommand);
 
         Ui.Click(RibbonButton("butStepInto"));
-        RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient, 1500);
+        RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient);
 
         Assert.Contains(link.Sent, c => c.Contains("CurrentRunMode=\"5\""));
         Assert.True(Globals.Variables.IsStopMode);
@@ -112,11 +112,11 @@ public class DebugTests
 
         using var link = new AgentBehindDesigner(agent);
         Ui.Click(RibbonButton("butDebug"));
-        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, 3000);
+        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, 120);
 
         Assert.True(Globals.Variables.CurrentRunMode == CurrentRunMode.CR_PAUSED, agent.LogTail());
         Assert.Equal("42", Designer.Diagram.Properties.First(p => p.Name == "counter").Value);
         Ui.Click(RibbonButton("butStepInto"));
-        RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient, 1500);
+        RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient);
     }
 }

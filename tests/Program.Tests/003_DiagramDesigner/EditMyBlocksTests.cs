@@ -55,8 +55,7 @@ public class EditMyBlocksTests
                 .GetField("ListEdits", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(Designer.Model.Toolbox)!;
             var editor = edits[file].fEditMyBlocks;
             // the editor reads its file on a timer a moment after it shows: the UI loop runs meanwhile
-            for (var i = 0; i < 50 && !(editor.IsVisible && Ui.Named<ListBox>(editor, "listToolbox").ItemCount > 0); i++)
-                Avalonia.Threading.Dispatcher.UIThread.MainLoop(new CancellationTokenSource(50).Token);
+            PanelTests.Pump(() => editor.IsVisible && Ui.Named<ListBox>(editor, "listToolbox").ItemCount > 0);
             Assert.Equal(1, Ui.Named<ListBox>(editor, "listToolbox").ItemCount);
 
             var name = Ui.Named<Avalonia.PropertyGrid.Controls.PropertyGrid>(editor, "propertyAttributes")

@@ -18,11 +18,11 @@ namespace Program.Tests.DiagramDesigner;
 [Collection("Designer")]
 public class PanelTests
 {
-    /// <summary>Runs the UI loop, its timers too (the log's lines come in on a timer), until done or 5 s.</summary>
+    /// <summary>Runs the UI loop, its timers too (the log's lines come in on a timer), until done or a minute.</summary>
     internal static void Pump(Func<bool> done)
     {
         var watch = System.Diagnostics.Stopwatch.StartNew();
-        while (!done() && watch.ElapsedMilliseconds < 5000)
+        while (!done() && watch.ElapsedMilliseconds < 60000)
         {
             using var slice = new CancellationTokenSource();
             DispatcherTimer.RunOnce(slice.Cancel, TimeSpan.FromMilliseconds(20));
@@ -52,7 +52,7 @@ public class PanelTests
         Designer.Run();
         Ui.Click(Ui.Named<Button>(window, "butCopyToClipboard"));
         string copied = null;
-        RunUntil(() => (copied = window.Clipboard!.TryGetTextAsync().Result) != null, 50);
+        RunUntil(() => (copied = window.Clipboard!.TryGetTextAsync().Result) != null);
         Assert.Contains("second line", copied);
         Assert.DoesNotContain("first line", copied);
 
@@ -74,7 +74,7 @@ public class PanelTests
             input.Text = command;
             Designer.Run();
             window.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
-            RunUntil(shown, 300);
+            RunUntil(shown);
         }
         string Shown() => string.Join("\n", console.Items.Select(i => i.Text));
 

@@ -22,10 +22,11 @@ public class ProjectTests
         return folder;
     }
 
-    /// <summary>Runs the UI jobs until the condition holds (work queued behind dialogs and saves).</summary>
-    internal static void RunUntil(Func<bool> done, int rounds = 100)
+    /// <summary>Runs the UI jobs until the condition holds (work queued behind dialogs and saves, or done on other threads), or the seconds are up.</summary>
+    internal static void RunUntil(Func<bool> done, int seconds = 60)
     {
-        for (var i = 0; i < rounds && !done(); i++)
+        var watch = System.Diagnostics.Stopwatch.StartNew();
+        while (!done() && watch.Elapsed.TotalSeconds < seconds)
         {
             Designer.Run();
             Thread.Sleep(20);

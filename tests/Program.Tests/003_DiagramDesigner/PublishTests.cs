@@ -28,14 +28,14 @@ public class PublishTests
         Ui.Click(ribbon.GetVisualDescendants().OfType<TabItem>().ElementAt(1));
 
         Ui.Click(RibbonButton("butPublishAsProject"));
-        RunUntil(() => File.Exists(robot), 300);
+        RunUntil(() => File.Exists(robot));
         Assert.True(File.Exists(robot), robot);
 
         var myRobots = Path.Combine(Paths.PathMyRobots, name);
         try
         {
             Ui.Click(RibbonButton("butPublishAsMyRobots"));
-            RunUntil(() => File.Exists(Path.Combine(myRobots, name + ".robot")), 300);
+            RunUntil(() => File.Exists(Path.Combine(myRobots, name + ".robot")));
             Assert.True(File.Exists(Path.Combine(myRobots, name + ".robot")), myRobots);
         }
         finally
@@ -49,7 +49,7 @@ public class PublishTests
         try
         {
             Ui.Click(RibbonButton("butPublishAsDesktop"));
-            RunUntil(() => File.Exists(Path.Combine(desktop, name + ".robot")), 300);
+            RunUntil(() => File.Exists(Path.Combine(desktop, name + ".robot")));
             Assert.True(File.Exists(Path.Combine(desktop, name + ".robot")), desktop);
         }
         finally
@@ -64,7 +64,7 @@ public class PublishTests
         {
             project.Properties.Description = "a published robot";
             Ui.Click(RibbonButton("butPublishAsRobotBlock"));
-            RunUntil(() => File.Exists(blocks) && File.ReadAllText(blocks).Contains(name), 300);
+            RunUntil(() => File.Exists(blocks) && File.ReadAllText(blocks).Contains(name));
             Assert.True(File.Exists(blocks) && File.ReadAllText(blocks).Contains(name), blocks);
         }
         finally
@@ -96,9 +96,9 @@ public class PublishTests
             Ui.Click(RibbonButton("butPublishAsOrkestr"));
             global::DiagramDesigner.PublishAsOrkestrWindow publish = null;
             RunUntil(() => (publish = Designer.Window.OwnedWindows.OfType<global::DiagramDesigner.PublishAsOrkestrWindow>().FirstOrDefault()) != null);
-            // the orchestrator's address and sign-in in its settings window (opened by itself while none are set)
+            // the orchestrator's address and sign-in in its settings window (opened by itself while none are set: a second is given for that)
             global::DiagramDesigner.OrkestrSettingWindow setting = null;
-            RunUntil(() => (setting = publish.OwnedWindows.OfType<global::DiagramDesigner.OrkestrSettingWindow>().FirstOrDefault()) != null, 50);
+            RunUntil(() => (setting = publish.OwnedWindows.OfType<global::DiagramDesigner.OrkestrSettingWindow>().FirstOrDefault()) != null, 1);
             if (setting == null)
             {
                 Ui.Click(Ui.Named<Button>(publish, "mainmenu_edit_setting"));
@@ -113,20 +113,20 @@ public class PublishTests
             if (validity.IsChecked == true) Ui.Click(validity);
             Ui.Click(Ui.Named<Button>(setting, "but_ok"));
             var processes = Ui.Named<DataGrid>(publish, "data_processes");
-            RunUntil(() => processes.ItemsSource?.Cast<object>().Any() == true, 300);
+            RunUntil(() => processes.ItemsSource?.Cast<object>().Any() == true);
             processes.SelectedIndex = 0;
             Designer.Run();
 
             Ui.Click(Ui.Named<Button>(publish, "tool_processes_publish"));
             global::DiagramDesigner.InputBoxWindow input = null;
-            RunUntil(() => (input = publish.OwnedWindows.OfType<global::DiagramDesigner.InputBoxWindow>().FirstOrDefault()) != null, 300);
+            RunUntil(() => (input = publish.OwnedWindows.OfType<global::DiagramDesigner.InputBoxWindow>().FirstOrDefault()) != null);
             Assert.NotNull(input);
             input.Activate();
             Ui.Type(Ui.Named<TextBox>(input, "text_name"), "first version");
             Ui.Click(Ui.Named<Button>(input, "but_ok"));
 
             var versions = Path.Combine(data, "processVersions.json");
-            RunUntil(() => File.Exists(versions) && File.ReadAllText(versions).Contains("first version"), 300);
+            RunUntil(() => File.Exists(versions) && File.ReadAllText(versions).Contains("first version"));
             Assert.True(File.Exists(versions), versions);
             var version = System.Text.Json.Nodes.JsonNode.Parse(File.ReadAllText(versions))!.AsArray().Single()!;
             Assert.Equal("1", (string)version["process_id"]);

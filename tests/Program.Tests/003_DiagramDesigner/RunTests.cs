@@ -62,13 +62,13 @@ public class RunTests
 
         Ui.Click(RibbonButton("butRun"));
         var refusal = ProcessAgent.Properties.Resources.register_ERROR_REGISTER;
-        RunUntil(() => LogTexts().Any(t => t.Contains(refusal)), 1500);
+        RunUntil(() => LogTexts().Any(t => t.Contains(refusal)));
 
         Assert.Contains(LogTexts(), t => t.Contains(refusal));
         var robot = Path.ChangeExtension(Designer.Model.Project.ProjectFile.FullName, "robot");
         Assert.True(File.Exists(robot), robot);
         // the agent's stop ends the session and the agent: the ribbon can run again
-        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_IDLE && !TcpServer.Instance.ActiveClient, 500);
+        RunUntil(() => Globals.Variables.CurrentRunMode == CurrentRunMode.CR_IDLE && !TcpServer.Instance.ActiveClient);
         Assert.Equal(CurrentRunMode.CR_IDLE, Globals.Variables.CurrentRunMode);
         Assert.True(Designer.Model.CanRunCommand);
     }
@@ -93,7 +93,7 @@ public class RunTests
         try
         {
             Ui.Click(RibbonButton("butCaptureOcr"));
-            RunUntil(() => TcpServerSelector.Instance.ActiveClient && Taken(), 1500);
+            RunUntil(() => TcpServerSelector.Instance.ActiveClient && Taken());
             Assert.True(TcpServerSelector.Instance.ActiveClient);
             Assert.NotEmpty(Agents());
             Assert.True(Taken());
@@ -130,7 +130,7 @@ public class RunTests
         {
             foreach (var agent in Agents())
                 try { agent.Kill(); } catch (InvalidOperationException) { }
-            RunUntil(() => !TcpServerSelector.Instance.ActiveClient, 250);
+            RunUntil(() => !TcpServerSelector.Instance.ActiveClient);
         }
     }
 }

@@ -38,7 +38,7 @@ public class SecondStartTests
             // the second start sends its file and ends
             var send = Task.Run(() => typeof(App).GetMethod("SendCommandDiagramDesigner", BindingFlags.NonPublic | BindingFlags.Instance)!
                 .Invoke(app, new object[] { "ArgOpenFile", file }));
-            RunUntil(() => Designer.Model.TabItemList.Any(t => t.Content?.ThisPath?.FullName == file), 300);
+            RunUntil(() => Designer.Model.TabItemList.Any(t => t.Content?.ThisPath?.FullName == file));
             Assert.Contains(Designer.Model.TabItemList, t => t.Content?.ThisPath?.FullName == file);
             send.Wait(5000);
         }

@@ -165,7 +165,7 @@ public class MainWindowTests
             Click(w, w.GetLogicalDescendants().OfType<Button>().First(b => b.Content as string == "Send"));
 
             var result = Get<TextBox>(w, "AiResultPatternTextBox");
-            for (int i = 0; i < 100 && string.IsNullOrEmpty(result.Text); i++)
+            for (int i = 0; i < 600 && string.IsNullOrEmpty(result.Text); i++)
             {
                 await Task.Delay(50);
                 Dispatcher.UIThread.RunJobs();

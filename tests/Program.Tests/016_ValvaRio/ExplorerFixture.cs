@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Globalization;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using Avalonia;
 using Avalonia.Controls;
@@ -107,9 +108,11 @@ public static class ExplorerUser
     /// <summary>Opens the main window as the program does and waits for the first tree.</summary>
     public static ValvaRio.MainWindow Open()
     {
-        // one explorer at a time: a window an earlier test left open lets its pipe go first
-        ValvaRio.Program.fMain?.Close();
-        Pump(() => false, 300);
+        // one explorer at a time: the window an earlier test opened lets its pipe go first (its server stops on a worker task)
+        var last = ValvaRio.Program.fMain;
+        last?.Close();
+        var server = last == null ? null : typeof(ValvaRio.MainWindow).GetField("InstancePipeServer", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(last);
+        Assert.True(Pump(() => server == null || ((ManualResetEventSlim)server.GetType().GetField("_stopped", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(server)!).IsSet), "the last explorer's pipe did not stop");
         // the program's App.axaml brings the DataGrid's theme
         var dataGridTheme = new Uri("avares://Avalonia.Controls.DataGrid/Themes/Fluent.xaml");
         if (!Application.Current.Styles.OfType<StyleInclude>().Any(s => s.Source == dataGridTheme))

@@ -303,10 +303,13 @@ public class ExplorerTests
             var button = App.helpers.FindElement(new BaseUIBlock { ProcessID = MainHelpers.ProcessID.New(), Selector = Serializer.Xml.Deserialize<BlockSelector>(selector), CanUsedFast = true }).BoundingRectangle;
             var mac = App.cWork.MacAutomation;
             Click(window, "tool_structures_Capture");
-            mac.MouseMove(button.X + button.Width / 2 - 5, button.Y + button.Height / 2);
-            Thread.Sleep(300);
-            mac.MouseMove(button.X + button.Width / 2, button.Y + button.Height / 2);
-            Thread.Sleep(1500);
+            // the button under the mouse is framed while the user moves it there
+            int step = 0;
+            Assert.True(XDisplay.WaitScreen(s =>
+            {
+                mac.MouseMove(button.X + button.Width / 2 - 5 + step++ % 2 * 5, button.Y + button.Height / 2);
+                return XDisplay.IsColor(s.GetPixel(button.X - 2, button.Y + button.Height / 2), new SkiaSharp.SKColor(255, 0, 0));
+            }, 30000), "the page's button under the mouse was not framed");
             Press(0x3B);
             Assert.True(Pump(() => selected()?.Name == "BUTTON", 30000), "the capture did not pick the page's button");
             ValvaRio.TreeNode parent(ValvaRio.TreeNode node) => node.Nodes.Contains(selected()) ? node : node.Nodes.Select(parent).FirstOrDefault(p => p != null);

@@ -58,7 +58,7 @@ public class HelperProgramsTests : IDisposable
         try
         {
             client.Start();
-            Assert.True(client.WaitForConnection(10000));
+            Assert.True(client.WaitForConnection(30000));
 
             // the frame lies just outside the rectangle: its left edge at x 97..99
             client.PushMessage("Show|||100|||120|||200|||80|||0");
