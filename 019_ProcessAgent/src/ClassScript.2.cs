@@ -40,6 +40,10 @@ namespace ProcessAgent
         /// </summary>
         private List<string> InvokeCodes = new List<string>();
         private string CurrentBlockNativeId = "";
+        /// <summary>
+        /// The run mode as the answer to the script's last state poll left it.
+        /// </summary>
+        private string PolledRunMode;
 
         /// <summary>
         /// свойство состояния запуска робота
@@ -1243,7 +1247,7 @@ namespace ProcessAgent
                 {
                     return Serializer.Xml.SerializePS(new ScriptState
                     {
-                        CurrentRunMode = CurrentState.CurrentRunMode,
+                        CurrentRunMode = PolledRunMode = CurrentState.CurrentRunMode,
                         CommandString = CurrentState.CommandString,
                         NeedInvokeCode = InvokeCodes.Count > 0 ? "1" : "0"
                     });
@@ -1255,7 +1259,7 @@ namespace ProcessAgent
                 {
                     ScriptState st = new ScriptState
                     {
-                        CurrentRunMode = CurrentState.CurrentRunMode,
+                        CurrentRunMode = PolledRunMode = CurrentState.CurrentRunMode,
                         DebugFromBlockID = ToBlockFunction(CurrentState.DebugFromBlockID),
                         CommandString = ""
                     };
@@ -1284,6 +1288,7 @@ namespace ProcessAgent
                 {
                     RunMode = RunModeEnum.CR_RUNDEBUG;
                 }
+                PolledRunMode = CurrentState.CurrentRunMode;
 
                 return Serializer.Xml.SerializePS(new ScriptState
                 {
@@ -1450,6 +1455,10 @@ namespace ProcessAgent
             try
             {
                 ScriptState state = Serializer.Xml.Deserialize<ScriptState>(message);
+                // A command taken since the script's last poll (a console command, a resume or a
+                // stop that comes while the script goes into its pause) stands over the mode the
+                // script reports, and is the mode the designer is told.
+                if (state.CurrentRunMode != null && CurrentState.CurrentRunMode != PolledRunMode) { state.CurrentRunMode = CurrentState.CurrentRunMode; }
                 // Null fields keep their previous values, so partial updates do not clear the
                 // state.
                 if (state.CurrentRunMode != null) { CurrentState.CurrentRunMode = state.CurrentRunMode; }
