@@ -64,8 +64,12 @@ public sealed class AgentFixture : IDisposable
         thread.Start(code);
     }
 
-    /// <summary>True once the run's script thread has ended.</summary>
-    public bool WaitRunEnded(int ms) => SpinWait.SpinUntil(() => App.cScript.GetStatusForRunScript() != "{wait}", ms);
+    /// <summary>
+    /// True once the run's script thread has ended and closed its runspace (ClassScript.ThreadScriptFinally
+    /// lets the run count as ended before that, and a run started then has its runspace closed by it).
+    /// </summary>
+    public bool WaitRunEnded(int ms) => SpinWait.SpinUntil(() => App.cScript.GetStatusForRunScript() != "{wait}"
+        && typeof(ClassScript).GetField("ThisRunspace", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(App.cScript) == null, ms);
 
     /// <summary>The end of the agent's newest log, for failure messages.</summary>
     public string LogTail(string without = null)

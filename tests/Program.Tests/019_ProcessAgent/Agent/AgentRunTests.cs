@@ -86,7 +86,8 @@ public class AgentRunTests : IDisposable
         var one = TestRobot.Step("one", 1);
         var robot = TestRobot.Build(dir, "console", "1.25", TestRobot.Start(), one, TestRobot.Step("two", 10), TestRobot.End());
         agent.RunPastTheGate(robot, RunModeEnum.CR_RUNDEBUG, Guid(one));
-        Assert.NotNull(agent.Designer.WaitFor(m => IsState(m, "2")));
+        // this run's pause before block one, not a pause an earlier test left in the queue
+        Assert.NotNull(agent.Designer.WaitFor(m => IsState(m, "2") && XElement.Parse(m).Attribute("NextBlockID")?.Value == Guid(one)));
 
         agent.Designer.Send("<Command CurrentRunMode=\"200\" CommandString=\"$script:counter + 41\" />");
         Assert.NotNull(agent.Designer.WaitFor(m => IsInfo(m, "InvokePSCommand", "41")));
