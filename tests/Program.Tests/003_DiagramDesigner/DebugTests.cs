@@ -5,15 +5,19 @@ using Xunit;
 using static Program.Tests.DiagramDesigner.DiagramEditingTests;
 using static Program.Tests.DiagramDesigner.ProjectTests;
 using static Program.Tests.DiagramDesigner.RunTests;
+using Avalonia.Controls;
+using Avalonia.Controls.Primitives;
+using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
+using Avalonia.Input;
 using DiagramDesigner.Functionality;
 
 namespace Program.Tests.DiagramDesigner;
 
 /// <summary>
 /// Debugging from the ribbon with the agent of this process behind the Designer's TCP server, its
-/// runs begun past the licence check: the pause at a breakpoint with the block shown, the steps
-/// and the stop, as the Designer sends and shows them.
+/// runs begun past the licence check: the pause at a breakpoint with the block shown, a console
+/// command run in the paused run, the steps and the stop, as the Designer sends and shows them.
 /// </summary>
 [Collection("process-agent")]
 public class DebugTests
@@ -56,7 +60,7 @@ public class DebugTests
     }
 
     [AvaloniaFact]
-    public void Debug_pauses_at_the_breakpoint_with_the_variables_steps_into_the_block_and_the_run_ends()
+    public void Debug_pauses_at_the_breakpoint_with_the_variables_runs_a_console_command_steps_into_the_block_and_the_run_ends()
     {
         var (_, second) = ProjectCountingTwice("Debugged");
         Ui.Click(second);
@@ -73,6 +77,21 @@ public class DebugTests
         var counter = Designer.Diagram.Properties.First(p => p.Name == "counter");
         Assert.Equal("42", counter.Value);
         Assert.True(Designer.Model.CanStepIntoCommand);
+
+        // a command typed into the console runs in the paused run, its output shown in the console
+        var window = Designer.Window;
+        Ui.Click(Ui.Named<ToggleButton>(window, "butConsoleViewShow"));
+        var console = Designer.Model.ConsoleViewModel;
+        Assert.True(console.IsRemote);
+        var input = Ui.Named<TextBox>(window, "textCommand");
+        input.Focus();
+        input.Text = "$counter + 1000";
+        Designer.Run();
+        window.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+        RunUntil(() => console.Items.Any(i => i.Text == "1042"));
+        Assert.True(console.Items.Any(i => i.Text == "1042"), string.Join("\n", console.Items.Select(i => i.Text)) + "\n" + agent.LogTail());
+        Assert.Contains(link.Sent, c => c.Contains("CurrentRunMode=\"200\""));
+        Assert.Equal(CurrentRunMode.CR_PAUSED, Globals.Variables.CurrentRunMode);
 
         Ui.Click(RibbonButton("butStepInto"));
         RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient);

@@ -89,8 +89,10 @@ public class AgentRunTests : IDisposable
         // this run's pause before block one, not a pause an earlier test left in the queue
         Assert.NotNull(agent.Designer.WaitFor(m => IsState(m, "2") && XElement.Parse(m).Attribute("NextBlockID")?.Value == Guid(one)));
 
-        agent.Designer.Send("<Command CurrentRunMode=\"200\" CommandString=\"$script:counter + 41\" />");
-        Assert.NotNull(agent.Designer.WaitFor(m => IsInfo(m, "InvokePSCommand", "41")));
+        // as the Designer's console sends it (Base64 of the UTF-8 text) and reads its answer
+        agent.Designer.Send("<Command CurrentRunMode=\"200\" CommandString=\"" + Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("$script:counter + 41")) + "\" />");
+        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<info") && XElement.Parse(m).Element("InternalName")?.Value == "ExecuteResult"
+            && XElement.Parse(m).Elements("PSResult").Any(r => (string)r.Attribute("IsType") == "Info" && System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)r.Attribute("Value"))) == "41")));
 
         // Back to the run: blocks one and two run to the end.
         agent.Designer.Send("<Command CurrentRunMode=\"4\" />");
