@@ -61,8 +61,9 @@ namespace ProcessAgent
                 var xnames = new HashSet<string>(StringComparer.Ordinal);
                 xnames.Add(Path.GetFileNameWithoutExtension(MainHelpers.Paths.FileSpyAgentLocator));
                 xnames.Add(xprocessname);
-                // Also kills stray instances found by both the configured file name and the
-                // started name. The set removes the duplicate when they match.
+                // Also kills stray instances of this session found by both the configured file name
+                // and the started name (another session's locator is its own agent's). The set
+                // removes the duplicate when they match.
                 foreach (var xname in xnames)
                 {
                     if (string.IsNullOrWhiteSpace(xname)) continue;
@@ -70,6 +71,7 @@ namespace ProcessAgent
                     {
                         foreach (var xproc in Process.GetProcessesByName(xname))
                         {
+                            if (global::Helpers.SystemInformation.GetProcSID(xproc.Id) != global::Helpers.SystemInformation.GetProcSessionId()) { xproc.Dispose(); continue; }
                             using (xproc) { xsuccess = StopAndWait(xproc) && xsuccess; }
                         }
                     }
