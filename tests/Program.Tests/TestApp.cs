@@ -22,6 +22,14 @@ public class TestApp : Application
     [System.Runtime.CompilerServices.ModuleInitializer]
     internal static void OwnSession() => setsid();
 
+    /// <summary>
+    /// The test run's settings and data (ApplicationData: XDG_CONFIG_HOME) are its own, in its temp
+    /// folder, as a new user's are: another run on the machine saving the Designer's settings file
+    /// between a test's save and its read does not change what the test reads back.
+    /// </summary>
+    [System.Runtime.CompilerServices.ModuleInitializer]
+    internal static void OwnData() => Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateTempSubdirectory("config").FullName);
+
     [System.Runtime.InteropServices.DllImport("libc")]
     private static extern int setsid();
 }

@@ -132,7 +132,7 @@ public class LauncherRobotsTests
         using var launcher = new Launcher();
         string robotFile = launcher.LocalRobot("Looping", 200);
         agent.RunPastTheGate(robotFile, RunModeEnum.CR_RUN);
-        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID")));
+        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID") && agent.OfTheRun(m)));
         try
         {
             // the agent of this robot is this process: its pipe is PipeProcessAgent{pid}{uid}

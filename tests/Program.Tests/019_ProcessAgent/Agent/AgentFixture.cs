@@ -20,6 +20,7 @@ public sealed class AgentFixture : IDisposable
     private readonly string _oldDirectory = Environment.CurrentDirectory;
     public string Folder { get; } = Directory.CreateTempSubdirectory("agent").FullName;
     public TestDesigner Designer { get; } = new TestDesigner();
+    private ClassFileRobotBase runRobot;
 
     public AgentFixture()
     {
@@ -49,7 +50,7 @@ public sealed class AgentFixture : IDisposable
         };
         App.cData.ThisCommand = command;
         script.SetBreakpoints(command);
-        var robot = ClassFileRobotBase.GeneratePS(robotFile, false);
+        var robot = runRobot = ClassFileRobotBase.GeneratePS(robotFile, false);
         Assert.False(robot.PSFileName.StartsWith("ERROR"), robot.PSFileName);
         type.GetField("cRobot", flags).SetValue(script, robot);
         var args = new object[] { File.ReadAllText(robot.PSFileName) };
@@ -63,6 +64,13 @@ public sealed class AgentFixture : IDisposable
         type.GetField("ThreadScript", flags).SetValue(script, thread);
         thread.Start(code);
     }
+
+    /// <summary>
+    /// True for a message naming a block of the robot RunPastTheGate began last. What the runs of
+    /// earlier tests sent waits on the link before the messages of this run: a test's first wait on
+    /// its run skips them by this, and its later waits come after that.
+    /// </summary>
+    public bool OfTheRun(string message) => runRobot.Diagrams.SelectMany(d => d.Blocks).Any(b => message.Contains(b.block_native_id) || message.Contains(b.block_id));
 
     /// <summary>
     /// True once the run's script thread has ended and closed its runspace (ClassScript.ThreadScriptFinally

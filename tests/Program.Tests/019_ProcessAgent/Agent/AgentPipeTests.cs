@@ -36,7 +36,7 @@ public class AgentPipeTests : IDisposable
     {
         var robot = TestRobot.Build(dir, "piped", "1.25", TestRobot.Start(), TestRobot.Loop(200), TestRobot.End());
         agent.RunPastTheGate(robot, RunModeEnum.CR_RUN);
-        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID")));
+        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID") && agent.OfTheRun(m)));
 
         var answers = new BlockingCollection<string>();
         var client = new NamedPipeClient<string>(App.UniquePipeServerName);
@@ -70,7 +70,7 @@ public class AgentPipeTests : IDisposable
     {
         var robot = TestRobot.Build(dir, "background", "1.25", TestRobot.Start(), TestRobot.Loop(200), TestRobot.End());
         agent.RunPastTheGate(robot, RunModeEnum.CR_RUN);
-        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID")));
+        Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("CurrentBlockID") && agent.OfTheRun(m)));
         Assert.Equal("{wait}", App.cScript.GetStatusForRunScript());
 
         App.helpers.StopBackgroundRobot(App.ThisPID);

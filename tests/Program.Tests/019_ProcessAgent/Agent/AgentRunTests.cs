@@ -36,7 +36,8 @@ public class AgentRunTests : IDisposable
     {
         var robot = TestRobot.Build(dir, "refused", "1.25", TestRobot.Start(), TestRobot.Step("one", 1), TestRobot.End());
         agent.Designer.Send($"<Command CurrentRunMode=\"1\" CommandString=\"{robot}\" />");
-        var state = agent.Designer.WaitFor(m => m.StartsWith("<State") && m.Contains("<Log>"));
+        // the refusal reports the idle mode with its log, unlike a log line an earlier run left
+        var state = agent.Designer.WaitFor(m => IsState(m, "0") && m.Contains("<Log>"));
         Assert.NotNull(state);
         Assert.Equal(ProcessAgent.Properties.Resources.register_ERROR_REGISTER, XElement.Parse(state).Element("Log").Value);
         Assert.True(agent.WaitRunEnded(5000));
@@ -47,7 +48,7 @@ public class AgentRunTests : IDisposable
     {
         var robot = TestRobot.Build(dir, "run125", "1.25", TestRobot.Start(), TestRobot.Step("one", 1), TestRobot.Step("two", 10), TestRobot.End());
         agent.RunPastTheGate(robot, RunModeEnum.CR_RUN);
-        Assert.NotNull(agent.Designer.WaitFor(m => IsInfo(m, "Log", "one 1")));
+        Assert.NotNull(agent.Designer.WaitFor(m => IsInfo(m, "Log", "one 1") && agent.OfTheRun(m)));
         Assert.NotNull(agent.Designer.WaitFor(m => IsInfo(m, "Log", "two 11")));
         Assert.NotNull(agent.Designer.WaitFor(m => IsState(m, "3")));
         Assert.True(agent.WaitRunEnded(10000));
@@ -62,7 +63,7 @@ public class AgentRunTests : IDisposable
         var robot = TestRobot.Build(dir, "debug100", "1.00", TestRobot.Start(), TestRobot.Step("one", 1), two, end);
         agent.RunPastTheGate(robot, RunModeEnum.CR_RUNDEBUG, Guid(two));
 
-        var paused = agent.Designer.WaitFor(m => IsState(m, "2"));
+        var paused = agent.Designer.WaitFor(m => IsState(m, "2") && agent.OfTheRun(m));
         Assert.NotNull(paused);
         var state = XElement.Parse(paused);
         Assert.Equal(Guid(two), state.Attribute("NextBlockID")?.Value);

@@ -202,7 +202,7 @@ public class BrowserBlocksTests : IDisposable
         {
             var robot = TestRobot.Build(dir, "browser", "1.25", TestRobot.Start(), new TestRobot.Block("MyBrowser", "Browser", code), TestRobot.End());
             agent.RunPastTheGate(robot, RunModeEnum.CR_RUN);
-            Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<info") && m.Contains("<InternalValue>Order"), 60000));
+            Assert.NotNull(agent.Designer.WaitFor(m => m.StartsWith("<info") && m.Contains("<InternalValue>Order") && agent.OfTheRun(m), 60000));
             Assert.True(agent.WaitRunEnded(10000));
         }
         finally

@@ -214,6 +214,8 @@ public class DesktopBlocksTests
             App.cWork.MacAutomation.KeyUp(0x3B);
             var reply = await Task.Run(() => agent.Designer.WaitFor(m => m.Contains("<ThumbImage>")));
             Assert.NotNull(reply);
+            // the state the agent sends 200 ms after it (ClassWork.SendState) is not left for the next test's run
+            Assert.NotNull(await Task.Run(() => agent.Designer.WaitFor(m => m.StartsWith("<State"))));
             var thumb = System.Xml.Linq.XElement.Parse(reply).Element("ThumbImage").Value;
             using var image = SKBitmap.Decode(Path.Combine(folder, "Images", thumb + ".png"));
             Assert.True(image.Pixels.Count(p => XDisplay.IsColor(p, new SKColor(0x30, 0xA0, 0x30))) > 5000);
