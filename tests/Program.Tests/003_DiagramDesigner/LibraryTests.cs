@@ -50,6 +50,13 @@ public class LibraryTests
             var view = Designer.Window.GetVisualDescendants().OfType<LibraryView>().First();
             var tree = Ui.Named<TreeView>(view, "TreeFilesStructure");
             Button Tool(string tip) => view.GetVisualDescendants().OfType<Button>().First(b => ToolTip.GetTip(b) as string == tip);
+            // the edit box of the item Rename was pressed on, once the tree shows it
+            TextBox EditBox()
+            {
+                TextBox box = null;
+                RunUntil(() => (box = tree.GetVisualDescendants().OfType<TextBox>().FirstOrDefault(t => t.Name == "textBox" && Ui.Shown(t))) != null);
+                return box!;
+            }
 
             // a folder in the library's root
             tree.SelectedItem = null;
@@ -85,7 +92,7 @@ public class LibraryTests
 
             // renamed in place: the new name typed in its edit box, Enter, the file on disk takes it
             Ui.Click(Tool(Strings.Rename));
-            Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), "Renamed");
+            Ui.TypeAndEnter(EditBox(), "Renamed");
             RunUntil(() => File.Exists(Path.Combine(libraryPath, "Renamed.process")));
             Assert.True(File.Exists(Path.Combine(libraryPath, "Renamed.process")));
             Assert.False(File.Exists(template));
@@ -94,7 +101,7 @@ public class LibraryTests
             tree.SelectedItem = folderItem;
             Designer.Run();
             Ui.Click(Tool(Strings.Rename));
-            Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), libraryFolder + "-renamed");
+            Ui.TypeAndEnter(EditBox(), libraryFolder + "-renamed");
             RunUntil(() => Directory.Exists(libraryPath + "-renamed"));
             Assert.True(Directory.Exists(libraryPath + "-renamed"));
             tree.SelectedItem = folderItem.Folders.OfType<FileViewModel>().First();

@@ -24,30 +24,52 @@ public class SolutionTreeTests
 
     /// <summary>
     /// Right button on the row of the item <paramref name="match"/> finds, then the menu's entry (under
-    /// the submenu, if given). The row is looked up once the jobs in hand have run, as the tree shows
-    /// it then: the rows under a project are built anew whenever the project changes, so one found
-    /// before may be gone.
+    /// the submenu, if given). The rows under a project are built anew whenever the project changes,
+    /// also once a menu is open (the jobs a paste or an import left end then), and the menu closes
+    /// with its row: the row is then found again as the tree shows it, and its menu opened again.
     /// </summary>
     private static void Choose(TreeView tree, Func<object, bool> match, string header, string submenu = null)
     {
-        TreeViewItem row = null;
-        Designer.Run();
-        RunUntil(() => Ui.Shown(row = Row(tree, match)));
-        var target = row!.GetVisualDescendants().OfType<Control>().First(c => c.ContextMenu != null);
-        var top = TopLevel.GetTopLevel(target)!;
-        var p = Ui.Center(target, top);
-        top.MouseDown(p, MouseButton.Right);
-        top.MouseUp(p, MouseButton.Right);
-        Designer.Run();
-        IEnumerable<object> items = target.ContextMenu!.Items;
-        if (submenu != null)
+        Control target = null;
+        MenuItem parent = null, entry = null;
+        RunUntil(() =>
         {
-            var parent = items.OfType<MenuItem>().First(i => (i.Header as string) == submenu);
-            Ui.Click(parent);
-            items = parent.Items;
-        }
-        Ui.Click(items.OfType<MenuItem>().First(i => (i.Header as string) == header));
-        target.ContextMenu.Close();
+            if (target == null || !target.ContextMenu!.IsOpen || !Ui.Shown(target))
+            {
+                target?.ContextMenu!.Close();
+                parent = null;
+                Designer.Run();
+                var row = Row(tree, match);
+                if (!Ui.Shown(row)) return false;
+                target = row.GetVisualDescendants().OfType<Control>().First(c => c.ContextMenu != null);
+                Press(target, MouseButton.Right);
+                return false;
+            }
+            IEnumerable<object> items = target.ContextMenu.Items;
+            if (submenu != null)
+            {
+                if (parent == null || !parent.IsSubMenuOpen)
+                {
+                    parent = items.OfType<MenuItem>().First(i => (i.Header as string) == submenu);
+                    if (Ui.Shown(parent)) Press(parent, MouseButton.Left);
+                    return false;
+                }
+                items = parent.Items;
+            }
+            entry = items.OfType<MenuItem>().First(i => (i.Header as string) == header);
+            return Ui.Shown(entry);
+        });
+        Press(entry!, MouseButton.Left);
+        target.ContextMenu!.Close();
+        Designer.Run();
+    }
+
+    private static void Press(Control control, MouseButton button)
+    {
+        var top = TopLevel.GetTopLevel(control)!;
+        var p = Ui.Center(control, top);
+        top.MouseDown(p, button);
+        top.MouseUp(p, button);
         Designer.Run();
     }
 
