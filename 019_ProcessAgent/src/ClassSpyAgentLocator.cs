@@ -71,8 +71,11 @@ namespace ProcessAgent
                     {
                         foreach (var xproc in Process.GetProcessesByName(xname))
                         {
-                            if (global::Helpers.SystemInformation.GetProcSID(xproc.Id) != global::Helpers.SystemInformation.GetProcSessionId()) { xproc.Dispose(); continue; }
-                            using (xproc) { xsuccess = StopAndWait(xproc) && xsuccess; }
+                            using (xproc)
+                            {
+                                if (global::Helpers.SystemInformation.GetProcSID(xproc.Id) == global::Helpers.SystemInformation.GetProcSessionId())
+                                    xsuccess = StopAndWait(xproc) && xsuccess;
+                            }
                         }
                     }
                     catch (Exception ex) { xsuccess = false; Log($"Cannot enumerate locator '{xname}': {ex}"); }
