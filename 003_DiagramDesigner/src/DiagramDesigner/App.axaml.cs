@@ -447,7 +447,10 @@ namespace DiagramDesigner
 
         public static void ToForegroundAsNotSet()
         {
-            ToForeground();
+            // A window already in front is left as it is, so the control being typed in (the
+            // console's box or its completion list at a pause) keeps the focus.
+            if (ThisMainWindow?.IsActive != true)
+                ToForeground();
         }
         public static void ToForeground()
         {

@@ -11,13 +11,15 @@ using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
 using DiagramDesigner.Functionality;
+using DiagramDesigner.Views;
 
 namespace Program.Tests.DiagramDesigner;
 
 /// <summary>
 /// Debugging from the ribbon with the agent of this process behind the Designer's TCP server, its
 /// runs begun past the licence check: the pause at a breakpoint with the block shown, a console
-/// command run in the paused run, the steps and the stop, as the Designer sends and shows them.
+/// command and a completion list run in the paused run, the steps and the stop, as the Designer
+/// sends and shows them.
 /// </summary>
 [Collection("process-agent")]
 public class DebugTests
@@ -92,6 +94,18 @@ public class DebugTests
         Assert.True(console.Items.Any(i => i.Text == "1042"), string.Join("\n", console.Items.Select(i => i.Text)) + "\n" + agent.LogTail());
         Assert.Contains(link.Sent, c => c.Contains("CurrentRunMode=\"200\""));
         Assert.Equal(CurrentRunMode.CR_PAUSED, Globals.Variables.CurrentRunMode);
+
+        // Ctrl+Space after "$counter." lists the members of the paused run's value
+        var view = (ConsoleView)console.ThisView;
+        input.Text = "$counter.";
+        input.CaretIndex = input.Text.Length;
+        Designer.Run();
+        window.KeyPress(Key.Space, RawInputModifiers.Control, PhysicalKey.Space, " ");
+        RunUntil(() => view.popupLinqMethods.IsOpen);
+        Assert.Contains(view.lstMethodsSelection.Items.Cast<ConsoleIntellisenseItem>(), i => i.Text == "CompareTo");
+        window.KeyPress(Key.Escape, RawInputModifiers.None, PhysicalKey.Escape, "");
+        Designer.Run();
+        Assert.False(view.popupLinqMethods.IsOpen);
 
         Ui.Click(RibbonButton("butStepInto"));
         RunUntil(() => Globals.Variables.IsStopMode && !TcpServer.Instance.ActiveClient);

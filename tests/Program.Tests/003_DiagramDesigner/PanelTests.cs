@@ -91,4 +91,31 @@ public class PanelTests
         Ui.Click(Ui.Named<Button>(window, "butClear"));
         Assert.Empty(console.Items);
     }
+
+    [AvaloniaFact]
+    public void Console_completion_lists_the_members_of_the_typed_expression_and_Down_Enter_inserts_the_chosen_one()
+    {
+        var window = Designer.Open();
+        Ui.Click(Ui.Named<ToggleButton>(window, "butConsoleViewShow"));
+        var console = Designer.Model.ConsoleViewModel;
+        var view = (ConsoleView)console.ThisView;
+        var input = Ui.Named<TextBox>(window, "textCommand");
+        input.Focus();
+        input.Text = "\"abc\".";
+        input.CaretIndex = input.Text.Length;
+        Designer.Run();
+        window.KeyPress(Key.Space, RawInputModifiers.Control, PhysicalKey.Space, " ");
+        RunUntil(() => view.popupLinqMethods.IsOpen);
+        var names = view.lstMethodsSelection.Items.Cast<ConsoleIntellisenseItem>().Select(i => i.Text).ToList();
+        Assert.Equal(new[] { "Chars", "Length" }, names.Take(2));
+        Assert.Contains("Substring", names);
+
+        // the keys go to the open list: Down chooses the second name, Enter puts it after the dot
+        window.KeyPress(Key.Down, RawInputModifiers.None, PhysicalKey.ArrowDown, "");
+        window.KeyPress(Key.Enter, RawInputModifiers.None, PhysicalKey.Enter, "\r");
+        Designer.Run();
+        Assert.False(view.popupLinqMethods.IsOpen);
+        Assert.Equal("\"abc\".Length", input.Text);
+        Assert.DoesNotContain(console.Items, i => i.Text.Contains("abc"));
+    }
 }

@@ -12,6 +12,9 @@ using Avalonia.Layout;
 using Avalonia.Media;
 using Avalonia.Controls.Shapes;
 using Avalonia.Data;
+using Avalonia.Interactivity;
+using Avalonia.Controls.Presenters;
+using Avalonia.VisualTree;
 
 namespace DiagramDesigner.Views;
 
@@ -30,6 +33,8 @@ public partial class ConsoleView : UserControl
             return;
 
         Loaded += ConsoleView_Loaded;
+        // The list handles Enter itself, so its key handler also takes the handled keys.
+        lstMethodsSelection.AddHandler(KeyDownEvent, lstMethodsSelection_KeyDown, RoutingStrategies.Bubble, true);
     }
 
     private void ConsoleView_Loaded(object? sender, Avalonia.Interactivity.RoutedEventArgs e)
@@ -106,7 +111,10 @@ public partial class ConsoleView : UserControl
             if (icons.Count == 0)
                 return;
 
-                    var rTarget = MyRect.Empty;
+                    // The popup opens at the caret: the presenter's caret rectangle, in the text box's coordinates.
+                    var presenter = textCommand.FindDescendantOfType<TextPresenter>();
+                    var caretAt = presenter?.TranslatePoint(presenter.CursorRectangle.Position, textCommand);
+                    var rTarget = caretAt == null ? MyRect.Empty : (MyRect)new Rect(caretAt.Value, presenter.CursorRectangle.Size);
             if (rTarget.IsEmpty)
             return;
 
@@ -116,8 +124,8 @@ public partial class ConsoleView : UserControl
                     lstMethodsSelection.ItemsSource = icons;
                     lstMethodsSelection.SelectedIndex = 0;
             lstMethodsSelection.Focus();
-            // The container can be null if the first item has not been realized yet. Focus then
-            // stays on the list itself.
+            // The list itself takes no focus: its first item does, once a layout pass has realized it.
+            lstMethodsSelection.UpdateLayout();
             var item = (lstMethodsSelection.ContainerFromIndex(0) as ListBoxItem);
             if (item != null)
             {
