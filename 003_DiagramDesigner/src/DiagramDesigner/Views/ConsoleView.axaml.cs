@@ -111,7 +111,8 @@ public partial class ConsoleView : UserControl
             if (icons.Count == 0)
                 return;
 
-                    // The popup opens at the caret: the presenter's caret rectangle, in the text box's coordinates.
+                    // The popup opens at the caret: the presenter's caret rectangle, in the text box's
+                    // coordinates.
                     var presenter = textCommand.FindDescendantOfType<TextPresenter>();
                     var caretAt = presenter?.TranslatePoint(presenter.CursorRectangle.Position, textCommand);
                     var rTarget = caretAt == null ? MyRect.Empty : (MyRect)new Rect(caretAt.Value, presenter.CursorRectangle.Size);
