@@ -145,7 +145,16 @@ namespace Request_Constructor.Views
             if (files.Count > 0)
             {
                 string sfile = files[0].Path.LocalPath;
-                var nrParam = LoadConfiguration(sfile);
+                ProgramSetting nrParam;
+                try
+                {
+                    nrParam = LoadConfiguration(sfile);
+                }
+                catch (Exception ex)
+                {
+                    ShowError(ex.Message);
+                    return;
+                }
                 if (nrParam != null)
                 {
                     pSetting = nrParam;
