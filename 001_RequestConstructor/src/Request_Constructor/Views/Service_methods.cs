@@ -120,7 +120,15 @@ namespace Request_Constructor.Views
             destTxt = destTxt.Trim();
             var arrStr = destTxt.Split(new string[] { "\r\n", "\r", "\n" }, StringSplitOptions.None);
 
-            // The table is emptied before any line is validated.
+            // Every line is validated before the table is emptied.
+            foreach (var item in arrStr)
+            {
+                var checkLine = ValidateParam(item.Trim());
+                if (!string.IsNullOrEmpty(checkLine))
+                {
+                    return checkLine;
+                }
+            }
             data.Clear();
             foreach (var item in arrStr)
             {
@@ -139,8 +147,8 @@ namespace Request_Constructor.Views
                     }
                     else
                     {
-                        // Replace strips every "//" in the line, not just the leading marker.
-                        var arrPrm = CorrectSplit(str.Replace("//", ""));
+                        // Only the leading "//" marker is stripped from the line.
+                        var arrPrm = CorrectSplit(str.Substring(2));
                         data.Add(new MyData() { Switch = false, Key = arrPrm[0].Trim(), Value = arrPrm.Length > 1 ? arrPrm[1].Trim() : "" });
                     }
                 }
