@@ -919,7 +919,10 @@ namespace ControlDataGrid
                 Columns[fitindex].Width -= difw;
                 for (int i = fitindex; i < ColumnCount; i++)
                 {
-                    ColumnsX[i + 1] -= difw;
+                    if (ColumnsX[i + 1] != 0)
+                    {
+                        ColumnsX[i + 1] -= difw;
+                    }
                 }
             }
             catch
@@ -1195,7 +1198,7 @@ namespace ControlDataGrid
             MyPointF loc = (MyPointF)e.GetPosition(this);
             if (ResizeColumnIndex >= 0)
             {
-                hScrollBar.Focus(NavigationMethod.Unspecified);
+                hScrollBar?.Focus(NavigationMethod.Unspecified);
                 Columns[ResizeColumnIndex].Width += (float)loc.X - MouseDownPoint.X;
                 Columns[ResizeColumnIndex].ResizeWidth = Columns[ResizeColumnIndex].Width;
                 MouseDownPoint = loc;
@@ -1477,6 +1480,7 @@ namespace ControlDataGrid
         /// </summary>
         private void ControlDataGrid_MouseUp(object sender, Avalonia.Input.PointerReleasedEventArgs e)
         {
+            ResizeColumnIndex = -1;
             if (IsMouseDoubleClick)
             {
                 IsMouseDoubleClick = false;
@@ -1523,12 +1527,13 @@ namespace ControlDataGrid
         /// </summary>
         public void ScrollBottom(bool onlyupdate = false)
         {
+            this.ReCalculateWidth = true;
+            UpdateData();
             if (!onlyupdate)
             {
                 vScrollBar.Value = vScrollBar.Maximum;
+                UpdateOutImage();
             }
-            this.ReCalculateWidth = true;
-            UpdateData();
         }
     }
 }
