@@ -261,6 +261,8 @@ namespace DiagramDesigner
                     case "ArgBlocksFile":
                         {
                             ToForeground();
+                            // par2 is the blocks file's path, not the blocks themselves
+                            MainModel.AddBlocks(File.ReadAllText(par2));
                             break;
                         }
                     case "AddBlocks":
@@ -553,9 +555,8 @@ namespace DiagramDesigner
                     {
                         string fileData = listArg[0];
                         listArg.RemoveAt(0);
-                        // The blocks file name is lowercased, which alters the path on
-                        // case-sensitive file systems.
-                        ArgBlocksFile = fileData.ToLower().Trim();
+                        // A full path, as the running instance reads it from its own folder.
+                        ArgBlocksFile = Path.GetFullPath(fileData.Trim());
                     }
                     else
                     {
