@@ -260,7 +260,7 @@ namespace DiagramDesigner.AutoPlacement
             {
                 // Only placed sinks discovered after this block belong to its subtree, so a link
                 // back up to an earlier block is not followed.
-                if(child.Sink.IsProcessed && mainBlock.Index < child.Sink.Index)
+                if(child.Sink.IsProcessed && mainBlock.Index < child.Sink.Index && !blocks.Contains(child.Sink))
                 {
                     blocks.Add(child.Sink);
                     GetChildBlocks(child.Sink, ref blocks);    
