@@ -427,19 +427,19 @@ namespace DiagramDesigner
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             sb.Append("<cssselector>");
             if (Index != null)
-                sb.Append($"<index>{Index}</index>");
+                sb.Append($"<index>{System.Security.SecurityElement.Escape(Index)}</index>");
             if (CSS != null)
-                sb.Append($"<css>{CSS}</css>");
+                sb.Append($"<css>{System.Security.SecurityElement.Escape(CSS)}</css>");
             if (Attribute != null)
-                sb.Append($"<attribute>{Attribute}</attribute>");
+                sb.Append($"<attribute>{System.Security.SecurityElement.Escape(Attribute)}</attribute>");
             if (Text != null)
-                sb.Append($"<text>{Text}</text>");
+                sb.Append($"<text>{System.Security.SecurityElement.Escape(Text)}</text>");
             if (ParentIndent != null)
-                sb.Append($"<parentindent>{ParentIndent}</parentindent>");
+                sb.Append($"<parentindent>{System.Security.SecurityElement.Escape(ParentIndent)}</parentindent>");
             if (RawParentCSS != null)
-                sb.Append($"<rawparentcss>{RawParentCSS}</rawparentcss>");
+                sb.Append($"<rawparentcss>{System.Security.SecurityElement.Escape(RawParentCSS)}</rawparentcss>");
             if (PoorScore != null)
-                sb.Append($"<poorscore>{PoorScore}</poorscore>");
+                sb.Append($"<poorscore>{System.Security.SecurityElement.Escape(PoorScore)}</poorscore>");
 			sb.Append("</cssselector>");
             return sb.ToString();
         }
