@@ -87,7 +87,7 @@ namespace DiagramDesigner
                     sw.Close();
                 }
             }
-            catch { }
+            catch { throw; }
         }
         #endregion
 
@@ -106,8 +106,9 @@ namespace DiagramDesigner
                 }
                 var ws = pck.Workbook.Worksheets.First();
                 DataTable tbl = new DataTable();
-                foreach (var firstRowCell in ws.Cells[1, 1, 1, ws.Dimension.End.Column])
+                for (int col = 1; col <= ws.Dimension.End.Column; col++)
                 {
+                    var firstRowCell = ws.Cells[1, col];
                     string name = hasHeader ? firstRowCell.Text : string.Format("Column {0}", firstRowCell.Start.Column);
                     while (tbl.Columns.Contains(name))
                     {
@@ -136,12 +137,10 @@ namespace DiagramDesigner
             {
                 if (dataTable == null) { return; }
 
-                // The old file is deleted so the package starts an empty workbook instead of
-                // adding a sheet to the existing one.
-                if(File.Exists(filename)) { File.Delete(filename); }
-
+                // The package starts an empty workbook in memory and replaces the old file only
+                // once it is complete, instead of adding a sheet to the existing one.
                 string SheetName = Path.GetFileNameWithoutExtension(filename);
-                using (var pck = new ExcelPackage(new FileInfo(filename)))
+                using (var pck = new ExcelPackage())
                 {
                     var ws = pck.Workbook.Worksheets.Add(SheetName);
                     int irow = 1;
@@ -172,10 +171,12 @@ namespace DiagramDesigner
                         }
                         irow++;
                     }
-                    pck.Save();
+                    byte[] data = pck.GetAsByteArray();
+                    if(File.Exists(filename)) { File.Delete(filename); }
+                    File.WriteAllBytes(filename, data);
                 }
             }
-            catch { }
+            catch { throw; }
         }
         #endregion
     }
