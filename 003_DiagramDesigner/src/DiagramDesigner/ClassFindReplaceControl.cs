@@ -643,14 +643,14 @@ namespace DiagramDesigner
             return false;
         }
         /// <summary>
-        /// True if str2 occurs in str1, ignoring case, with no letter, digit or '_' directly on
+        /// True if str2 occurs in str1 with no letter, digit or '_' directly on
         /// either side. Example: "id" matches in "my id" and "a.id" but not in "my_id" or "idx".
         /// </summary>
         private bool IsMatchWholeWord(string str1, string str2)
         {
             try
             {
-                int position = str1.IndexOf(str2, 0, StringComparison.InvariantCultureIgnoreCase);
+                int position = str1.IndexOf(str2, 0, StringComparison.Ordinal);
                 while (position != -1)
                 {
                     int posLeft = position - 1;
@@ -678,7 +678,7 @@ namespace DiagramDesigner
                     }
                     // Moves one character forward rather than past the match, so overlapping
                     // candidates are also checked; the guard stops at the end of the string.
-                    position = position + 1 < str1.Length ? str1.IndexOf(str2, position + 1, StringComparison.InvariantCultureIgnoreCase) : -1;
+                    position = position + 1 < str1.Length ? str1.IndexOf(str2, position + 1, StringComparison.Ordinal) : -1;
                 }
                 return false;
             }
