@@ -137,13 +137,13 @@ namespace DiagramDesigner
                 {
                     powerShellInstance.Runspace = this.ThisRunspace;
                     powerShellInstance.AddCommand("Add-Type").AddParameter("AssemblyName", "System.Web").Invoke();
-                    powerShellInstance.AddCommand("Add-Type").AddParameter("AssemblyName", "System.Text.Encoding").Invoke();
+                    powerShellInstance.Commands.Clear(); powerShellInstance.AddCommand("Add-Type").AddParameter("AssemblyName", "System.Text.Encoding").Invoke();
                     // Helper DLLs are loaded only outside debug mode, from the robot folder.
                     if (!App.IsDebugMode)
                     {
-                        powerShellInstance.AddCommand("Add-Type").AddParameter("Path", Path.Combine(Paths.PathRobot, "Helpers.dll")).Invoke();
-                        powerShellInstance.AddCommand("Add-Type").AddParameter("Path", Path.Combine(Paths.PathRobot, "PSHelpers.dll")).Invoke();
-                        powerShellInstance.AddCommand("Add-Type").AddParameter("Path", Path.Combine(Paths.PathRobot, "OCRModules.dll")).Invoke();
+                        powerShellInstance.Commands.Clear(); powerShellInstance.AddCommand("Add-Type").AddParameter("Path", Path.Combine(Paths.PathRobot, "Helpers.dll")).Invoke();
+                        powerShellInstance.Commands.Clear(); powerShellInstance.AddCommand("Add-Type").AddParameter("Path", Path.Combine(Paths.PathRobot, "PSHelpers.dll")).Invoke();
+                        powerShellInstance.Commands.Clear(); powerShellInstance.AddCommand("Add-Type").AddParameter("Path", Path.Combine(Paths.PathRobot, "OCRModules.dll")).Invoke();
                     }
                 }
             }
@@ -307,7 +307,7 @@ namespace DiagramDesigner
                 {
                     // Ticks make the function name unique per call, so checks do not overwrite
                     // each other's definitions.
-                    textCommand = "function lorrotix" + (DateTime.Now.Ticks.ToString() + "" + "{") + textCommand + "}";
+                    textCommand = "function lorrotix" + (DateTime.Now.Ticks.ToString() + "" + "{") + textCommand + Environment.NewLine + "}";
                     PowerShellInstanceAbort = false;
                     using (PowerShell powerShellInstance = PowerShell.Create())
                     {
