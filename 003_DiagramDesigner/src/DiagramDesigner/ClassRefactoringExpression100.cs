@@ -27,8 +27,8 @@ namespace DiagramDesigner
             string expr = "";
             try
             {
-                // Each counter only goes between 0 and 1, so one kind of quote found inside the
-                // other kind also ends that string. Example: "a 'b" toggles both counters.
+                // Each counter only goes between 0 and 1. A single quote inside a double quoted
+                // string is kept as text. Example: "a 'b" toggles only the double quote counter.
                 int doubleQuote = 0;
                 int single1Quote = 0;
                 for (int i = 0; i < value.Length; i++)
@@ -54,7 +54,7 @@ namespace DiagramDesigner
                             result += value[i];
                         }
                     }
-                    else if (value[i] is '\'')
+                    else if (value[i] is '\'' && doubleQuote == 0)
                     {
                         if (single1Quote == 0)
                         {
