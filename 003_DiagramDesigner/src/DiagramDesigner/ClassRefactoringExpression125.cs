@@ -159,7 +159,7 @@ namespace DiagramDesigner
                             result += value[i];
                         }
                     }
-                    else if (value[i] is '\'')
+                    else if (value[i] is '\'' && doubleQuote == 0)
                     {
                         if (single1Quote == 0)
                         {
