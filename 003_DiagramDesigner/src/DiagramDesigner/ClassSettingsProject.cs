@@ -404,7 +404,7 @@ namespace DiagramDesigner
                 File.WriteAllText(fn, json, Encoding.UTF8);
 
             }
-            catch { }
+            catch { throw; }
         }
 
         // Save the remote settings
