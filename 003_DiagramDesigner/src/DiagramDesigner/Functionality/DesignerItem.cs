@@ -292,7 +292,7 @@ namespace DiagramDesigner.Functionality
 
         public static readonly StyledProperty<Guid> ParentIDProperty =
             AvaloniaProperty.Register<DesignerItem, Guid>
-                (nameof(IsGroup), defaultBindingMode: BindingMode.OneWay);
+                (nameof(ParentID), defaultBindingMode: BindingMode.OneWay);
 
         public Guid ParentID
         {
