@@ -110,7 +110,7 @@ class RobotFile
 
         // The template is overwritten in place. For "Main" and "1.25" it becomes <app start="Main"
         // version="1.25"/>, and later calls on this instance keep those values.
-        appXml = string.Format(appXml, MainDiagramName, Version);
+        appXml = string.Format(appXml, System.Security.SecurityElement.Escape(MainDiagramName), Version);
         zip.AddEntry("__app.process", appXml, Encoding.UTF8);
         zip.AddEntry("__references.dat", References.GetCompiledList(), Encoding.UTF8);
 
