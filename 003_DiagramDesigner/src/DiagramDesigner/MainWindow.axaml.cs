@@ -191,12 +191,19 @@ public partial class MainWindow : Window
             // the close proceeds.
             if (model.IsNeedClosing)
                 return;
-            // Width and Height are truncated to whole units for storage.
-            Settings.Instance.WindowPosition =new System.Drawing.Rectangle(Position.X, Position.Y, (int)Width, (int)Height);
-            Settings.Instance.MainColumnDefinitions = maingrid.ColumnDefinitions.toString();
-            Settings.Instance.WindowState = this.WindowState;
-            Settings.Instance.LastTenProjects = model.LastTenProjects.ToArray();
-            Settings.Instance.Save();
+            try
+            {
+                // Width and Height are truncated to whole units for storage.
+                Settings.Instance.WindowPosition =new System.Drawing.Rectangle(Position.X, Position.Y, (int)Width, (int)Height);
+                Settings.Instance.MainColumnDefinitions = maingrid.ColumnDefinitions.toString();
+                Settings.Instance.WindowState = this.WindowState;
+                Settings.Instance.LastTenProjects = model.LastTenProjects.ToArray();
+                Settings.Instance.Save();
+            }
+            catch (Exception exSave)
+            {
+                App.cLog.Write(exSave);
+            }
             // The first close request is always cancelled here and handed to the model, which can
             // save open work before the window closes.
             if (!model.IsNeedClosing)
