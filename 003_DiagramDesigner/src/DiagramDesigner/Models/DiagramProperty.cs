@@ -345,8 +345,9 @@ namespace DiagramDesigner.Models
             }
 
             _inEdit = false;
-            // Restores through the setters, so validation and notifications run; Type and IsGlobal
-            // are not restored.
+            // Restores through the setters, so validation and notifications run; IsGlobal
+            // is not restored.
+            Type = _backupCopy.Type;
             Name = _backupCopy.Name;
             Value = _backupCopy.Value;
             DefaultValue = _backupCopy.DefaultValue;
