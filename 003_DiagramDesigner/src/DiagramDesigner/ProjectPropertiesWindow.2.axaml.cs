@@ -379,7 +379,7 @@ namespace DiagramDesigner
             // literal.
             var createFileArgsButton = Register(nameScope, "but_createfileargs", new Button
             {
-                IsDefault = true,
+                IsDefault = false,
                 MinWidth = 75,
                 Content = Strings.CreateFileArgs,
                 Margin = new Thickness(10, 5, 10, 5)
