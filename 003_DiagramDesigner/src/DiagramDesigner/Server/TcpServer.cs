@@ -336,6 +336,8 @@ public class TcpServer
             // One read may hold part of a message or several messages, so bytes are collected in
             // completeMessage and IsXML takes out whole messages one at a time.
             var bytes = new byte[96000];
+            var decoder = Encoding.UTF8.GetDecoder();
+            var chars = new char[Encoding.UTF8.GetMaxCharCount(bytes.Length)];
             var completeMessage = new StringBuilder();
                            
             NetworkStream stream = tcpClient!.GetStream();
@@ -344,9 +346,10 @@ public class TcpServer
                 int length;
                 while ((length = stream.Read(bytes, 0, bytes.Length)) != 0)
                 {
-                    // A multi-byte UTF-8 character split across two reads decodes wrongly here,
-                    // since each chunk is decoded on its own.
-                    xml = Encoding.UTF8.GetString(bytes, 0, length);
+                    // A multi-byte UTF-8 character split across two reads is kept by the decoder
+                    // until its remaining bytes arrive with the next chunk.
+                    var charCount = decoder.GetChars(bytes, 0, length, chars, 0);
+                    xml = new string(chars, 0, charCount);
                     completeMessage.Append(xml);
 
                     while (completeMessage.IsXML(out var message))
