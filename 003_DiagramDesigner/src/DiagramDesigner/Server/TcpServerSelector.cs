@@ -303,11 +303,14 @@ public class TcpServerSelector
 				var stream = client.GetStream();
 				var bytes = new byte[96000];
 				var completeMessage = new StringBuilder();
+				var decoder = Encoding.UTF8.GetDecoder();
+				var chars = new char[Encoding.UTF8.GetMaxCharCount(bytes.Length)];
 
 				int length;
 				while ((length = await stream.ReadAsync(bytes.AsMemory(), token)) != 0)
 				{
-					completeMessage.Append(Encoding.UTF8.GetString(bytes, 0, length));
+					var charCount = decoder.GetChars(bytes, 0, length, chars, 0);
+					completeMessage.Append(chars, 0, charCount);
 					while (completeMessage.IsXML(out var xml))
 						await Dispatcher.UIThread.InvokeAsync(
 							() =>
