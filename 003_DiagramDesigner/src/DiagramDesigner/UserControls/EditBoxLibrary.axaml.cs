@@ -25,16 +25,19 @@ public class EditBoxLibrary: UserControl
 	internal UserControl editBox;
 	internal TextBox textBox;
 
-	public EditBoxLibrary()
+	static EditBoxLibrary()
 	{
-		InitializeComponent();
 		if (Design.IsDesignMode)
 		{
 			return;
 		}
-		// Registered per instance on a class-level event, so every created control adds another
-		// handler.
-		IsEditingProperty.Changed.AddClassHandler<EditBoxLibrary>(IsEditingChanged);
+		// Registered once on the class-level event and dispatched to the control whose value changed.
+		IsEditingProperty.Changed.AddClassHandler<EditBoxLibrary>((library, args) => library.IsEditingChanged(library, args));
+	}
+
+	public EditBoxLibrary()
+	{
+		InitializeComponent();
 	}
 
 	/// <summary>
