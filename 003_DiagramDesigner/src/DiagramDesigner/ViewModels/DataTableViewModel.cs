@@ -218,6 +218,16 @@ namespace DiagramDesigner.ViewModels
                     // An external change replaces the table entirely; unsaved edits in the grid
                     // are lost.
                     var dt = property.DeserializeTo<DataTable>();
+                    if (IsReadOnly && dt == null)
+                    {
+                        string json = property.DeserializeTo<string>();
+                        if (json.IsNotEmpty())
+                        {
+                            dt = new DataTable();
+                            dt.Columns.Add("Information");
+                            dt.Rows.Add(json);
+                        }
+                    }
                     DataTable = dt ?? new DataTable();
                 }
             }
@@ -361,7 +371,7 @@ namespace DiagramDesigner.ViewModels
                 // column; invalid JSON is swallowed and the table stays as it was.
                 var dt = JsonConvert.DeserializeObject<DataTable>(jsonvalue);
                 DataTable = null;
-                DataTable = dt;
+                DataTable = dt ?? new DataTable();
             }
             catch { }
         }
