@@ -1060,6 +1060,7 @@ namespace DiagramDesigner.ViewModels
                 try
                 {
                     var newFile = new FileInfo(name);
+                    if (newFile.Exists) newFile.Attributes = FileAttributes.Normal;
                     SaveToFile(newFile.FullName);
                     newFile.Attributes = FileAttributes.Hidden;
                 }
@@ -1075,8 +1076,7 @@ namespace DiagramDesigner.ViewModels
         }
 
         /// <summary>
-        /// Writes the serialized diagram as UTF-8 text; write failures are swallowed, so callers do
-        /// not learn about a failed save.
+        /// Writes the serialized diagram as UTF-8 text; write failures are passed on to the caller.
         /// </summary>
         private void SaveToFile(string fileName)
         {
@@ -1096,7 +1096,7 @@ namespace DiagramDesigner.ViewModels
             }
             catch
             {
-
+                throw;
             }
         }
 
@@ -1277,7 +1277,7 @@ namespace DiagramDesigner.ViewModels
 
         /// <summary>
         /// Replaces all variables and the canvas content with the XML; throws when no block
-        /// results, and in that case push stays disabled because EnablePush is skipped.
+        /// results, after push has been enabled again.
         /// </summary>
         public void ImportFromXml(XElement xml, bool generateNewId)
         {
@@ -1304,6 +1304,7 @@ namespace DiagramDesigner.ViewModels
 
             if (Blocks.Count() == 0)
             {
+                UndoList.EnablePush();
                 throw new Exception(Resources.ErrorLoadDiagramWrongVersion);
             }
 
@@ -2422,8 +2423,8 @@ namespace DiagramDesigner.ViewModels
                 }
 
                 this.UndoList.DisablePush();
-                StartUpdateBlocks(isForced);
-                this.UndoList.EnablePush();
+                try { StartUpdateBlocks(isForced); }
+                finally { this.UndoList.EnablePush(); }
                 this.PushToUndoList();
             }
             catch
