@@ -196,6 +196,7 @@ namespace DiagramDesigner.ViewModels
                 if (targetDiagram == null) return;
                 var fileName = targetDiagram.GetPath();
                 string json = ToJson();
+                if (string.IsNullOrEmpty(json)) return;
                 File.WriteAllText(fileName, json, Encoding.UTF8);
             }
             catch { }
