@@ -296,6 +296,8 @@ namespace DiagramDesigner.ViewModels
 				// Elements are replaced every time, so a reload with a different scope updates the
 				// existing category in place.
 				existCategory.Elements = elements.ToArray();
+				OnPropertyChanged(nameof(Categories));
+				NeedUpdate?.Invoke(this, EventArgs.Empty);
 			}
 			catch
 			{
@@ -305,7 +307,7 @@ namespace DiagramDesigner.ViewModels
 
 		/// <summary>
 		/// Widens the scope to all diagrams and drops the cache. The reload is async, so Categories
-		/// and NeedUpdate are raised before the new elements may have arrived.
+		/// and NeedUpdate are raised again once the new elements have arrived.
 		/// </summary>
 		public void ReAddQuickInsertVariables()
 		{
@@ -660,7 +662,7 @@ namespace DiagramDesigner.ViewModels
 					if (c == '[')
 					{
 						blackets++;
-						if (blackets != 0)
+						if (blackets <= 0)
 						{
 							continue;
 						}
