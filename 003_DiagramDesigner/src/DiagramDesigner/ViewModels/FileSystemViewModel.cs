@@ -139,7 +139,7 @@ namespace DiagramDesigner.ViewModels
 				}
 				if (newFileSystem == null)
 				{
-					foreach (FileInfo file in Folder.GetFiles())
+					foreach (FileInfo file in Folder.EnumerateDiagramFiles().Select(f => f.File))
 					{
 						index++;
 						if (!Folders.OfType<FileViewModel>().Any(f => f.File.FullName == file.FullName))
