@@ -195,6 +195,7 @@ namespace DiagramDesigner.ViewModels
                 if (targetDiagram == null) return;
                 var fileName = targetDiagram.GetPath();
                 string json = ToJson();
+                if (json == null) return;
                 File.WriteAllText(fileName, json, Encoding.UTF8);
             }
             catch { }
@@ -228,13 +229,13 @@ namespace DiagramDesigner.ViewModels
                 var j = new Hashtable();
                 foreach (var pair in Hashtable)
                 {
-                    // Null or duplicate keys throw here, and ToJson then returns an empty string
-                    // that SaveToFile still writes.
+                    // Null or duplicate keys throw here, and ToJson then returns null so that
+                    // SaveToFile writes nothing.
                     j.Add(pair.Key, pair.Value);
                 }
                 return JsonConvert.SerializeObject(j);
             }
-            catch { return ""; }
+            catch { return null; }
         }
         //hashtable below
         internal void AddRow()
