@@ -443,7 +443,10 @@ internal partial class HomeViewModel : MVVM_Framework.ViewModelBase
                     // aborts with false so callers stop closing further tabs.
                     case ButtonResult.No: break;
                     case ButtonResult.Yes:
-                        await SaveDiagram(designer);
+                        if (!await SaveDiagram(designer))
+                        {
+                            return false;
+                        }
                         break;
                     default:
                         return false;
