@@ -326,7 +326,7 @@ namespace DiagramDesigner.ViewModels
                 {
                     FindBlock(info.ID, false, out outDiagram, out outBlock);
                     msg = info.InternalValue ?? "";
-                    var varItem = info.Var.FirstOrDefault();
+                    var varItem = info.Var?.FirstOrDefault();
                     if (varItem != null)
                     {
                         item.MessageType = varItem.IsType ?? "";
