@@ -136,17 +136,18 @@ namespace DiagramDesigner.ViewModels
         /// <summary>
         /// Manager package
         /// </summary>
-        private void OnManagerPackage()
+        private async void OnManagerPackage()
         {
             // Any failure while opening the package manager is swallowed silently, including a
             // failure to reload the toolbox.
             try
             {
                 ManagerPackageWindow window = new ManagerPackageWindow();
-                // ShowDialog is not awaited, so the IsChangedLocalPackages check below can run
-                // before the user has closed the window.
-                window.ShowDialog(App.ThisMainWindow);
+                // The dialog is awaited, so the IsChangedLocalPackages check below runs only
+                // after the user has closed the window.
+                var dialogTask = window.ShowDialog(App.ThisMainWindow);
                 window.Activate();
+                await dialogTask;
 
                 //при любых изменениях перегружаем Toolbox
                 if (window.IsChangedLocalPackages)
