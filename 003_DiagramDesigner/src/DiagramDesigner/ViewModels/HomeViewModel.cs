@@ -228,6 +228,8 @@ namespace DiagramDesigner.ViewModels
 
         private async void CreateProjectAndSave(string fullPathProject)
         {
+            try
+            {
             if (fullPathProject.IsEmpty()) return;
             string dirSource = Path.GetDirectoryName(fullPathProject);
             if (dirSource.IsEmpty()) return;
@@ -264,6 +266,8 @@ namespace DiagramDesigner.ViewModels
                 EnsureProjectInSolution(createdProject, fullPathProject, CreateSolution_FullPathSolution);
                 CreateSolution_FullPathSolution = "";
             }
+            }
+            catch { }
         }
 
         private async Task<bool> SaveAll(bool isAutoIncVersion = false)
@@ -443,7 +447,7 @@ namespace DiagramDesigner.ViewModels
             }
             catch { }
         }
-        public void SendBreakpoints()
+        public async void SendBreakpoints()
         {
             try
             {
@@ -457,7 +461,7 @@ namespace DiagramDesigner.ViewModels
                     if (executionProject == null) return;
 
                     var executionMainDiagram = GetExecutionMainDiagramOverride(executionProject, true);
-                    IsProjectPublished(false, Settings.Instance.ModeDebugRemote,
+                    await IsProjectPublished(false, Settings.Instance.ModeDebugRemote,
                         executionProject, executionMainDiagram);
 
                     SendCommand(executionProject.ProjectRobot?.FullName,
@@ -484,7 +488,7 @@ namespace DiagramDesigner.ViewModels
             catch { }
             return null;
         }
-        private void SendCommand(string commandString = null, string blockId = null, int? CurrentRunMode = null,
+        private async void SendCommand(string commandString = null, string blockId = null, int? CurrentRunMode = null,
             string blockInternalName = null, string currentBlockID = null, string blockInternalType = null)
         {
             try
@@ -504,7 +508,7 @@ namespace DiagramDesigner.ViewModels
                 if (Variables.IsLastModeInDebugModes && executionProject.CheckNeedRebuild())
                 {
                     var executionMainDiagram = GetExecutionMainDiagramOverride(executionProject, true);
-                    IsProjectPublished(false, Settings.Instance.ModeDebugRemote,
+                    await IsProjectPublished(false, Settings.Instance.ModeDebugRemote,
                         executionProject, executionMainDiagram);
                     commandString = executionProject.ProjectRobot?.FullName;
                     isGeneratedFile = true;
