@@ -36,6 +36,7 @@ namespace DiagramDesigner.ViewModels
         private FileInfo _imageFile;
         private DirectoryInfo _imageDirectory;
         private ImageType _imageType;
+        private string _clearedFile;
 
         public FileInfo ImageFile
         {
@@ -150,16 +151,15 @@ namespace DiagramDesigner.ViewModels
                 if (ImageFile is not null)
                 {
                     // Only a file already inside the images folder belongs to the step, so only
-                    // that file is deleted and its id reset. A file picked from elsewhere is only
-                    // unselected.
+                    // that file is marked for deletion on OK and its id reset. A file picked from
+                    // elsewhere is only unselected.
                     if (_imageDirectory.FullName.Equals(ImageFile.DirectoryName))
                     {
                         var filename = ImageFile.FullName;
-                        // Cleared before the delete, so the view drops the file before it is
-                        // removed from disk.
+                        // Cleared here; the file is removed from disk only when OK is pressed.
                         ImageFile = null;
 
-                        File.Delete(filename);
+                        _clearedFile = filename;
                         ImageType.Id = Guid.Empty;
                     }
                     else
@@ -226,7 +226,8 @@ namespace DiagramDesigner.ViewModels
                             // Removes any file already at the target name so the following Move or
                             // Copy does not fail. Errors are ignored, for example when there is no
                             // such file.
-                            File.Delete(path);
+                            if (path != ImageFile.FullName)
+                                File.Delete(path);
                         }
                         catch
                         {
@@ -234,7 +235,8 @@ namespace DiagramDesigner.ViewModels
                         }
                         // A file already in the images folder is renamed in place. Files from
                         // elsewhere are copied in the branch below, so the source stays untouched.
-                        File.Move(ImageFile.FullName, path);
+                        if (path != ImageFile.FullName)
+                            File.Move(ImageFile.FullName, path);
                     }
                     else
                     {
@@ -268,6 +270,11 @@ namespace DiagramDesigner.ViewModels
                 if (ImageFile is null)
                 {
                     ImageType.Id = Guid.Empty;
+                }
+
+                if (_clearedFile is not null)
+                {
+                    File.Delete(_clearedFile);
                 }
             }
             catch (Exception ex)
