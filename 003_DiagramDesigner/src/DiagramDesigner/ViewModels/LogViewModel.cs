@@ -14,7 +14,7 @@ namespace DiagramDesigner.ViewModels
     /// Buffers log items from any thread and passes them to the view on the UI thread in 50 ms
     /// batches.
     /// </summary>
-    public class LogViewModel
+    public class LogViewModel : ReactiveObject
     {
         private DispatcherTimer ListLogTimer;
         private SynchronizedCollection<LogItem> ListLogItems = new();
@@ -134,6 +134,8 @@ namespace DiagramDesigner.ViewModels
 
                     ThisView.AddLog(item);
                 }
+
+                this.RaisePropertyChanged(nameof(IsLogExists));
             }
             catch (Exception ex)
             {
@@ -175,6 +177,7 @@ namespace DiagramDesigner.ViewModels
                     return;
 
                 ThisView.LogClear();
+                this.RaisePropertyChanged(nameof(IsLogExists));
 
             }
             catch
