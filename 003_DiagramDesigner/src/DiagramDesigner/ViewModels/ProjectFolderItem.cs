@@ -424,7 +424,7 @@ namespace DiagramDesigner.ViewModels {
 				string[] p = fullPath.Substring(startPath.Length).Split(new string[] { $"{Path.DirectorySeparatorChar}" }, StringSplitOptions.RemoveEmptyEntries);
 				ProjectFolderItem currentItem = this;
 				for (int i = 0; i < p.Length - 1; i++) {
-					currentItem = GetOrCreateFolder(Path.Combine(currentItem.ThisPath.FullName, p[i]));
+					currentItem = currentItem.GetOrCreateFolder(Path.Combine(currentItem.ThisPath.FullName, p[i]));
 				}
 				return currentItem;
 			}
