@@ -24,7 +24,19 @@ namespace DiagramDesigner.ViewModels
         {
             return DisplayName;
         }
-        public ProjectViewModel OwnerProject { get; internal set; } = null;
+        private ProjectViewModel _ownerProject = null;
+        public ProjectViewModel OwnerProject
+        {
+            get { return _ownerProject; }
+            internal set
+            {
+                _ownerProject = value;
+                if (IsExternal)
+                {
+                    CheckPath();
+                }
+            }
+        }
         public string ItemValue { get { return _itemValue; } }
         public bool IsExternal { get { return _isexternal; } }
 
