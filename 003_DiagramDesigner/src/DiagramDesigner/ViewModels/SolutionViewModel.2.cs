@@ -391,6 +391,8 @@ namespace DiagramDesigner.ViewModels
                 await DeleteSelectedFiles(selectedFiles);
                 return;
             }
+            if (selectedFiles.Count == 1)
+                item = selectedFiles[0];
 
             // Deleting a project node removes it from the solution rather than deleting files.
             if (item is SolutionProjectItem solutionProjectItem)
