@@ -200,7 +200,7 @@ public partial class DataTableView : UserControl
                 {
                     // Each converter instance serves one grid column, so RowIndex is shared by
                     // every row in that column. It ends up holding the row of the latest Convert
-                    // call, and ConvertBack writes to that row.
+                    // call; ConvertBack takes the row from the grid's selected item instead.
                     RowIndex = row.Table.Rows.IndexOf(row);
                     return $"{row[column]}";
                 }
@@ -210,6 +210,8 @@ public partial class DataTableView : UserControl
         }
         public object ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture)
         {
+            if (_window?.MainDataGrid.SelectedItem is DataRowView editedView)
+                RowIndex = editedView.Row.Table.Rows.IndexOf(editedView.Row);
             if (RowIndex >= 0)
             {
                 try
