@@ -131,6 +131,11 @@ namespace DiagramDesigner.Views
             }
             else if (e.Key == Key.Delete)
             {
+                var selectedItem = this.TreeProjectStructure.SelectedItem;
+                if ((selectedItem as ProjectFolderItem)?.IsEditMode == true || (selectedItem as ProjectFileItem)?.IsEditMode == true || (selectedItem as ProjectLinkItem)?.IsEditMode == true)
+                {
+                    return;
+                }
                 // Delete is passed on even when nothing is selected; the view model receives a
                 // null item in that case.
                 this.ThisModel.OnItemDelete(this.TreeProjectStructure.SelectedItem);
