@@ -173,7 +173,7 @@ namespace DiagramDesigner.Views
         /// </summary>
         public void ReferenceShowCommand_Click(Object sender, RoutedEventArgs e)
         {
-            var imgBtn = (Button)e.Source!;
+            var imgBtn = (Control)e.Source!;
             var selRef = (Reference)imgBtn.DataContext!;
 
             try
@@ -208,7 +208,7 @@ namespace DiagramDesigner.Views
         {
             // The sender is ignored; the Reference is taken from the DataContext of the element
             // that raised the event, which is the item the template was built for.
-            var imgBtn = (Button)e.Source!;
+            var imgBtn = (Control)e.Source!;
             var selRef = (Reference)imgBtn.DataContext!;
 
             _ = MessageBoxManager
