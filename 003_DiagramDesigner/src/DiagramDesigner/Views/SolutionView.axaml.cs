@@ -31,8 +31,8 @@ public partial class SolutionView : UserControl
 		}
 		this.Loaded += SolutionView_Loaded;
 		this.Unloaded += SolutionView_Unloaded;
-		// Added as a tunnel handler so the tree sees Enter, Escape and Delete before the inline
-		// rename TextBox consumes them.
+		// Added as a tunnel handler so the tree sees Enter and Escape before the inline
+		// rename TextBox consumes them; Delete is left to the TextBox while it is being typed in.
 		TreeSolutionStructure.AddHandler(InputElement.KeyDownEvent, TreeSolutionStructure_KeyDown, RoutingStrategies.Tunnel);
 	}
 
@@ -42,6 +42,10 @@ public partial class SolutionView : UserControl
 		// selection run only once.
 		if (!IsFirstLoaded)
 		{
+			if (ThisModel != null)
+			{
+				ThisModel.PropertyChanged += ThisModel_PropertyChanged;
+			}
 			return;
 		}
 		ThisModel = DataContext as SolutionViewModel;
@@ -56,8 +60,8 @@ public partial class SolutionView : UserControl
 	}
 
 	/// <summary>
-	/// Unhooks the model so it does not keep this view alive. Loaded does not rehook after the
-	/// first time, so a view that comes back stops following model selection.
+	/// Unhooks the model so it does not keep this view alive. Loaded rehooks it when the view
+	/// comes back.
 	/// </summary>
 	private void SolutionView_Unloaded(object sender, RoutedEventArgs e)
 	{
@@ -113,7 +117,7 @@ public partial class SolutionView : UserControl
 			}
 			e.Handled = true;
 		}
-		else if (e.Key == Key.Delete)
+		else if (e.Key == Key.Delete && e.Source is not TextBox)
 		{
 			ThisModel?.ItemDeleteCommand.Execute(GetDeleteCommandParameter());
 			e.Handled = true;
