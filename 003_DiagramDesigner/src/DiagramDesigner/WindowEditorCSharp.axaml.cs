@@ -103,6 +103,7 @@ namespace DiagramDesigner
                 codeEditor.SyntaxHighlighting = AvaloniaEdit.Highlighting.HighlightingManager.Instance.GetDefinition("C#");
                 codeEditor.Text = Data.Code;
 
+                Variables.Clear();
                 foreach (CSVariable p in Data.Variables)
                 {
                     InvokeCodeVariableWork work = new InvokeCodeVariableWork();
