@@ -112,9 +112,10 @@ namespace DiagramDesigner
     {
       // Data is written back before IsClosed is raised, so a caller polling IsClosed sees the
       // edited values.
+      base.OnClosing(e);
+      if (e.Cancel) return;
       SaveData();
       IsClosed = true;
-      base.OnClosed(e);
     }
     private void SaveData()
     {
