@@ -150,7 +150,7 @@ public partial class WindowEditorVB : Window, INotifyPropertyChanged
         SaveData();
 
         IsClosed = true;
-        base.OnClosed(e);
+        base.OnClosing(e);
     }
     private void SaveData()
     {
