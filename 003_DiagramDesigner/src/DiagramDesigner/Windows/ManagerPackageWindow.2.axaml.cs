@@ -293,10 +293,14 @@ namespace DiagramDesigner.Windows
                         this.UseWaitCursor(false);
                         SetStatus(error_message);
                     }
+                    if (!string.IsNullOrEmpty(error_message))
+                    {
+                        return;
+                    }
                 }
                 // The payload is stored as base64 and written back as raw bytes. If
-                // LoadProcessFile above returned an error, ProcessFile may still be empty at this
-                // point.
+                // LoadProcessFile above returned an error, the install stops there and nothing is
+                // written.
                 File.WriteAllBytes(fn, Convert.FromBase64String(tmp.ProcessFile));
                 var newfn = System.IO.Path.ChangeExtension(fn, ".json");
                 // ProcessFile is cleared before serializing so the ".json" file holds only the
@@ -491,6 +495,10 @@ namespace DiagramDesigner.Windows
                     {
                         this.UseWaitCursor(false);
                         SetStatus(error_message);
+                    }
+                    if (!string.IsNullOrEmpty(error_message))
+                    {
+                        return;
                     }
                 }
                 var fn = selItem.GetNameForFile();
