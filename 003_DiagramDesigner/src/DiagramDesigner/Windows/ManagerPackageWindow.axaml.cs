@@ -567,7 +567,7 @@ namespace DiagramDesigner.Windows
 							break;
 						}
 					}
-					if (filename_my.IsNotEmpty())
+					if (filename_my.IsNotEmpty() && !string.Equals(Path.GetFullPath(filename_my), Path.GetFullPath(filename), StringComparison.OrdinalIgnoreCase))
 					{
 						File.Delete(filename_my);
 						File.Copy(filename, filename_my);
