@@ -321,7 +321,7 @@ namespace EditMyBlocks
         }
 
         /// <summary>
-        /// Write errors are swallowed, so a failed save leaves no trace for the caller.
+        /// Write errors are passed on to the caller.
         /// </summary>
         public void SaveFile(string fileName)
         {
@@ -331,7 +331,7 @@ namespace EditMyBlocks
 
                 File.WriteAllBytes(fileName, fileData);
             }
-            catch { }
+            catch { throw; }
         }
 
         /// <summary>
