@@ -29,6 +29,13 @@ namespace EditMyBlocks
             this.Toolbox = toolbox;
         }
 
+        /// <summary>
+        /// Конструктор для XML-сериализации
+        /// </summary>
+        private ClassProperty()
+        {
+        }
+
 
         #region Отображение свойств XAML.Property 
 
@@ -187,7 +194,6 @@ namespace EditMyBlocks
             Property.Visible = "True";
         }
 
-        [XmlIgnore]
         public XAML.Property Property;
 
         [XmlIgnore]
@@ -206,7 +212,7 @@ namespace EditMyBlocks
         internal string Serialize()
         {
             // Serializes only public members not marked XmlIgnore; the wrapped Property field is
-            // excluded.
+            // what carries the values.
             var data = Serializer.Serialize(this);
             data = ClassSystem.RemoveBOM(data, data.Length);
             string s = Encoding.UTF8.GetString(data);
@@ -224,8 +230,7 @@ namespace EditMyBlocks
                 return null;
             try
             {
-                // ClassProperty has no parameterless constructor, so this fails and is caught,
-                // returning null.
+                // Any deserialization error is caught and results in null.
                 return Serializer.Deserialize<ClassProperty>(data);
             }
             catch
