@@ -31,7 +31,7 @@ namespace EditMyBlocks
                 try { Setting = parser.ReadFile(Program.FileSetting, Encoding.UTF8); }
                 catch { Setting = parser.ReadFile(Program.FileSetting, Encoding.Default); }
             }
-            catch { Setting = new IniData(); }
+            catch { Setting = new IniData(); return; }
 
             // Saves straight away, so a file read with the fallback encoding is rewritten as
             // UTF-8.
