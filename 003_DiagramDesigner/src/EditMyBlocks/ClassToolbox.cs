@@ -126,7 +126,7 @@ namespace EditMyBlocks
             {
                 StringBuilder sb = new StringBuilder();
 
-                foreach (ClassProperty property in Properties)
+                foreach (ClassProperty property in GetProperties())
                 {
                     // Параметры, которые на входе
                     if ((property.CatalogName == CatalogNameEnum.MainProperties ||
@@ -153,7 +153,7 @@ namespace EditMyBlocks
                 // OutputZone.
                 sb.Clear();
 
-                foreach (ClassProperty property in Properties)
+                foreach (ClassProperty property in GetProperties())
                 {
                     // Параметры на выходе
                     if (property.CatalogName == CatalogNameEnum.Output)
