@@ -220,6 +220,8 @@ namespace EditMyBlocks
 
         private void listToolbox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+            if (e.RemovedItems.Count > 0 && e.RemovedItems[0] is ClassToolbox previous && !previous.InternalName.StartsWith("RobotBlock") && previous.CodeZone != editCode.Text)
+                previous.CodeZone = editCode.Text;
             ClassToolbox toolbox = listToolbox.SelectedItem as ClassToolbox;
             if (toolbox == null) return;
             FillData(toolbox);
@@ -309,7 +311,7 @@ namespace EditMyBlocks
             ClassToolbox toolbox = listToolbox.SelectedItem as ClassToolbox;
             if (toolbox == null) return;
 
-            toolbox.CodeZone = editCode.Text;
+            if (!toolbox.InternalName.StartsWith("RobotBlock")) toolbox.CodeZone = editCode.Text;
             toolbox.Attributes.Version++;
             propertyAttributes.DataContext = null;
             propertyAttributes.DataContext = toolbox.GetAttributes();
