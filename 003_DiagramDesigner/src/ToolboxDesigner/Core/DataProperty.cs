@@ -341,10 +341,10 @@ namespace ToolboxDesigner.Core
             var tbl = new System.Data.DataTable();
 
             // Tbl.Columns.Add throws on a duplicate name, so an element attribute literally named
-            // "Type" would collide with this column; the per-row dictionary likewise keeps the
+            // "Type" is left out of the attribute columns; the per-row dictionary likewise keeps the
             // element name under "Type" and skips such an attribute.
             tbl.Columns.Add("Type");
-            tbl.Columns.AddRange(attributesList.Select(h => new System.Data.DataColumn(h)).ToArray());
+            tbl.Columns.AddRange(attributesList.Where(h => h != "Type").Select(h => new System.Data.DataColumn(h)).ToArray());
 
             // Index and Text columns always exist, even when no element carries them, so consumers
             // can read those columns without checking for them first.
