@@ -39,7 +39,7 @@ public class DynamicProperties<TKey, TValue> : PropertyModels.ComponentModel.Rea
         )
     {
         this.propertyValueDictionary = propertyValueDictionary;
-        this.propertyAttributeDictionary = propertyAttributeDictionary;
+        this.propertyAttributeDictionary = propertyAttributeDictionary ?? new Dictionary<TKey, PropertyAttributes>();
     }
 
     public DynamicProperties()
@@ -114,7 +114,8 @@ public class DynamicProperties<TKey, TValue> : PropertyModels.ComponentModel.Rea
                     propertyValueDictionary,
                     attributes,
                     propertyAttributeDictionary,
-                    propertyAttributeDictionary[item.Key].Attributes.ToArray());
+                    (propertyAttributeDictionary.TryGetValue(item.Key, out var itemAttributes)
+                        ? itemAttributes?.Attributes.ToArray() : null) ?? new Attribute[0]);
             newProperty.PropertyChanged += NewProperty_PropertyChanged;
             newProperty.ShowEditorEvent += NewProperty_ShowEditorEvent;
             properties.Add(newProperty);
