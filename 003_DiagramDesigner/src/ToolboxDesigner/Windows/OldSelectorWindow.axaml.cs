@@ -40,6 +40,7 @@ namespace ToolboxDesigner.Windows
 
         Avalonia.PixelPoint newPosition;
         NamedPipeWrapper.NamedPipeClient<string> InstancePipeClient;
+        IDisposable valueChangedHandler;
         string internalName;
         string internalType;
         DiagramDesigner.Functionality.DesignerItem selectedBlock;
@@ -206,7 +207,7 @@ namespace ToolboxDesigner.Windows
 
             // AddClassHandler registers a class-level handler. Each new window registers another
             // one, and a handler runs for every OldSelectorWindow instance.
-            ValueProperty.Changed.AddClassHandler<OldSelectorWindow>(ValueChanged);
+            valueChangedHandler = ValueProperty.Changed.AddClassHandler<OldSelectorWindow>(ValueChanged);
 
 
             Width = 1180;
@@ -319,9 +320,10 @@ namespace ToolboxDesigner.Windows
                 // Ok or DeleteAll. The change handler is removed first, so writing Value back does
                 // not trigger a reload into this window. The write is then recorded for undo and
                 // the designer item is refreshed.
+                StopPipeClient();
+                ThisProperties.PropertyChanged -= ThisProperties_PropertyChanged;
                 if (IsDialogResult)
                 {
-                    ThisProperties.PropertyChanged -= ThisProperties_PropertyChanged;
                     ThisProperties[ThisPropertyName] = Value;
 
                     var tab = App.DesignersTabControl.SelectedContent as DiagramDesigner.Models.TabItem;
@@ -333,6 +335,7 @@ namespace ToolboxDesigner.Windows
             {
             }
 
+            valueChangedHandler?.Dispose();
             App.ThisMainWindow?.Activate();
 
             base.OnClosed(e);
@@ -660,14 +663,14 @@ namespace ToolboxDesigner.Windows
                     return;
                 }
                 // The value is appended to the cell under the grid's current column in the
-                // selected row. The column index is assumed to match the DataTable column order.
+                // selected row. The column name is read from the grid column header.
                 var selCell = GetCurrentCell();
                 if (selCell == null)
                 {
                     return;
                 }
                 var colIndex = selCell.GetColumnIndex();
-                var colName = Table.Columns[colIndex].ColumnName;
+                var colName = $"{SelectorDataGrid.Columns[colIndex].Header}";
 
                 var selItem = SelectorDataGrid.SelectedItem as DataRowView;
                 if (selItem == null)
@@ -704,7 +707,7 @@ namespace ToolboxDesigner.Windows
                     return;
                 }
                 var colIndex = selCell.GetColumnIndex();
-                var colName = Table.Columns[colIndex].ColumnName;
+                var colName = $"{SelectorDataGrid.Columns[colIndex].Header}";
 
                 var selItem = SelectorDataGrid.SelectedItem as DataRowView;
                 if (selItem == null)
@@ -757,7 +760,7 @@ namespace ToolboxDesigner.Windows
                 return;
             }
             var colIndex = selCell.GetColumnIndex();
-            var colName = Table.Columns[colIndex].ColumnName;
+            var colName = $"{SelectorDataGrid.Columns[colIndex].Header}";
 
             string strNewText = $"{btn.Content}";
             string strText = $"{selItem.Row[colName]}";
@@ -788,7 +791,7 @@ namespace ToolboxDesigner.Windows
                     return;
                 }
                 var colIndex = selCell.GetColumnIndex();
-                var colName = Table.Columns[colIndex].ColumnName;
+                var colName = $"{SelectorDataGrid.Columns[colIndex].Header}";
 
                 var selItem = SelectorDataGrid.SelectedItem as DataRowView;
                 if (selItem == null)
@@ -837,7 +840,7 @@ namespace ToolboxDesigner.Windows
                     return;
                 }
                 var colIndex = selCell.GetColumnIndex();
-                var colName = Table.Columns[colIndex].ColumnName;
+                var colName = $"{SelectorDataGrid.Columns[colIndex].Header}";
 
                 var selItem = SelectorDataGrid.SelectedItem as DataRowView;
                 if (selItem == null)
@@ -881,7 +884,7 @@ namespace ToolboxDesigner.Windows
                     return;
                 }
                 var colIndex = selCell.GetColumnIndex();
-                var colName = Table.Columns[colIndex].ColumnName;
+                var colName = $"{SelectorDataGrid.Columns[colIndex].Header}";
 
                 var selItem = SelectorDataGrid.SelectedItem as DataRowView;
                 if (selItem == null)
@@ -951,8 +954,9 @@ namespace ToolboxDesigner.Windows
                 // The pipe name includes the user SID, so each user's designer talks only to that
                 // user's explorer instance.
                 var pipeServerName = "ValvaRio" + App.UserSID.ToString();
-                // A new client is created on every reconnect attempt. The previous client and its
-                // handler subscription are not stopped here.
+                // A new client is created on every reconnect attempt. The previous client is
+                // stopped and its handler subscription removed first.
+                StopPipeClient();
                 InstancePipeClient = new NamedPipeWrapper.NamedPipeClient<string>(pipeServerName, ".");
                 InstancePipeClient.ServerMessage += InstancePipeClient_ServerMessage;
                 InstancePipeClient.AutoReconnect = true;
@@ -964,6 +968,17 @@ namespace ToolboxDesigner.Windows
             }
             catch {
             }
+        }
+
+        private void StopPipeClient()
+        {
+            if (InstancePipeClient == null)
+            {
+                return;
+            }
+            InstancePipeClient.ServerMessage -= InstancePipeClient_ServerMessage;
+            InstancePipeClient.Stop();
+            InstancePipeClient = null;
         }
 
         private void InstancePipeClient_ServerMessage(NamedPipeWrapper.NamedPipeConnection<string, string> connection, string message)
