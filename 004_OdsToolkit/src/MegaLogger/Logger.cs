@@ -396,9 +396,10 @@ public class Logger
                 {
                     var directory = directories[i];
                     System.IO.DirectoryInfo system_DirectoryInfo = new System.IO.DirectoryInfo(directory);
+                    if (!System.DateTime.TryParseExact(system_DirectoryInfo.Name, "yyyy_MM_dd", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out _)) continue;
                     // Compares the calendar day of each folder's creation time, not its name. With
-                    // 7 days, a folder created on the 1st is removed from the 8th on. Every
-                    // subfolder of MainPath is checked.
+                    // 7 days, a folder created on the 1st is removed from the 8th on. Only
+                    // subfolders of MainPath named like yyyy_MM_dd are checked.
                     System.DateTime createDateTime = new System.DateTime(system_DirectoryInfo.CreationTime.Year, system_DirectoryInfo.CreationTime.Month, system_DirectoryInfo.CreationTime.Day);
                     var quantityDays = (actualDateTime - createDateTime).TotalDays;
                     if (quantityDays >= AutoDeleteLogsDays)
