@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.IO.Compression;
+using System.Xml;
 using System.Xml.Linq;
 using OdsToolkit.Styles;
 
@@ -98,9 +99,9 @@ public static class OdsReader
                     // That value sends the cell down the ParseCell path below.
                     var repeat = CellParseRepeatCount(cellElement.Attribute(OdsXml.Table + "number-columns-repeated")?.Value);
 
-                    // Any cell that carries a positive repeat count is added as that many empty
-                    // cells, and its value, style and formula are dropped. For example,
-                    // repeated="3" on a cell holding 5 adds three empty cells.
+                    // Any cell that carries a positive repeat count is added as that many copies
+                    // of the cell, each with its value, style and formula. For example,
+                    // repeated="3" on a cell holding 5 adds three cells holding 5.
                     if (repeat > 0)
                     {
                         // Caps the padding so a row never grows past MaxColumnCount cells. If the
@@ -108,7 +109,7 @@ public static class OdsReader
                         var count = Math.Min(repeat, Math.Max(0, MaxColumnCount - row.Cells.Count));
                         for (var repeatIndex = 0; repeatIndex < count; repeatIndex++)
                         {
-                            row.Cells.Add(new OdsCell());
+                            row.Cells.Add(ParseCell(cellElement));
                         }
 
                         continue;
@@ -143,12 +144,13 @@ public static class OdsReader
             .Select(link => link.Attribute(OdsXml.XLink + "href")?.Value)
             .FirstOrDefault(value => !string.IsNullOrWhiteSpace(value));
 
-        // Only the first text:p is read for strings, so the later paragraphs of a multi-paragraph
-        // cell are lost. A missing value attribute falls back to 0, false or DateTime.MinValue.
+        // All text:p paragraphs of a string cell are read and joined with line breaks. A missing
+        // value attribute falls back to 0, false or DateTime.MinValue.
         var cell = valueType switch
         {
-            "string" => OdsCell.FromString(cellElement.Element(OdsXml.Text + "p")?.Value ?? string.Empty, styleName),
-            "float" => OdsCell.FromNumber(double.Parse(cellElement.Attribute(OdsXml.Office + "value")?.Value ?? "0", CultureInfo.InvariantCulture), styleName, formula),
+            "string" => OdsCell.FromString(string.Join("\n", cellElement.Elements(OdsXml.Text + "p").Select(paragraph => paragraph.Value)), styleName),
+            "float" or "currency" or "percentage" => OdsCell.FromNumber(double.Parse(cellElement.Attribute(OdsXml.Office + "value")?.Value ?? "0", CultureInfo.InvariantCulture), styleName, formula),
+            "time" => OdsCell.FromNumber(XmlConvert.ToTimeSpan(cellElement.Attribute(OdsXml.Office + "time-value")?.Value ?? "PT0S").TotalDays, styleName, formula),
             "boolean" => OdsCell.FromBoolean(bool.Parse(cellElement.Attribute(OdsXml.Office + "boolean-value")?.Value ?? "false"), styleName),
             "date" => OdsCell.FromDate(DateTime.Parse(cellElement.Attribute(OdsXml.Office + "date-value")?.Value ?? DateTime.MinValue.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture), styleName),
             _ => OdsCell.Empty(),
