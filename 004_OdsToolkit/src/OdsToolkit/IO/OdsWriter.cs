@@ -172,6 +172,10 @@ public static class OdsWriter
             // Every shared style is a table-cell style; optional properties are only written when
             // non-blank.
             writer.WriteAttributeString("style", "family", "urn:oasis:names:tc:opendocument:xmlns:style:1.0", "table-cell");
+            if (!string.IsNullOrWhiteSpace(style.NumberFormat))
+            {
+                writer.WriteAttributeString("style", "data-style-name", "urn:oasis:names:tc:opendocument:xmlns:style:1.0", style.NumberFormat);
+            }
 
             writer.WriteStartElement("style", "table-cell-properties", "urn:oasis:names:tc:opendocument:xmlns:style:1.0");
             if (!string.IsNullOrWhiteSpace(style.BackgroundColor))
@@ -184,19 +188,9 @@ public static class OdsWriter
                 writer.WriteAttributeString("fo", "border", "urn:oasis:names:tc:opendocument:xmlns:xsl-fo-compatible:1.0", style.Border);
             }
 
-            if (!string.IsNullOrWhiteSpace(style.NumberFormat))
-            {
-                writer.WriteAttributeString("style", "data-style-name", "urn:oasis:names:tc:opendocument:xmlns:style:1.0", style.NumberFormat);
-            }
-
             if (!string.IsNullOrWhiteSpace(style.TextRotation))
             {
                 writer.WriteAttributeString("style", "rotation-angle", "urn:oasis:names:tc:opendocument:xmlns:style:1.0", style.TextRotation);
-            }
-
-            if (!string.IsNullOrWhiteSpace(style.HorizontalAlignment))
-            {
-                writer.WriteAttributeString("fo", "text-align", "urn:oasis:names:tc:opendocument:xmlns:xsl-fo-compatible:1.0", style.HorizontalAlignment);
             }
 
             if (!string.IsNullOrWhiteSpace(style.VerticalAlignment))
@@ -204,6 +198,13 @@ public static class OdsWriter
                 writer.WriteAttributeString("style", "vertical-align", "urn:oasis:names:tc:opendocument:xmlns:style:1.0", style.VerticalAlignment);
             }
             writer.WriteEndElement();
+
+            if (!string.IsNullOrWhiteSpace(style.HorizontalAlignment))
+            {
+                writer.WriteStartElement("style", "paragraph-properties", "urn:oasis:names:tc:opendocument:xmlns:style:1.0");
+                writer.WriteAttributeString("fo", "text-align", "urn:oasis:names:tc:opendocument:xmlns:xsl-fo-compatible:1.0", style.HorizontalAlignment);
+                writer.WriteEndElement();
+            }
 
             // The text-properties element is always written, even when empty.
             writer.WriteStartElement("style", "text-properties", "urn:oasis:names:tc:opendocument:xmlns:style:1.0");
@@ -265,6 +266,11 @@ public static class OdsWriter
 
         foreach (OdsPackageResource resource in resources)
         {
+            if (resource.Path.StartsWith("Object ", StringComparison.Ordinal) && resource.Path.EndsWith("/content.xml", StringComparison.Ordinal))
+            {
+                WriteManifestEntry(writer, resource.Path.Substring(0, resource.Path.Length - "content.xml".Length), "application/vnd.oasis.opendocument.chart");
+            }
+
             WriteManifestEntry(writer, resource.Path, resource.MediaType);
         }
 
@@ -569,7 +575,7 @@ public static class OdsWriter
             OmitXmlDeclaration = false
         };
 
-        using StringWriter stringWriter = new();
+        using StringWriter stringWriter = new Utf8StringWriter();
         using XmlWriter writer = XmlWriter.Create(stringWriter, settings);
 
         writer.WriteStartDocument();
@@ -694,6 +700,11 @@ public static class OdsWriter
 
             return false;
         }
+    }
+
+    private sealed class Utf8StringWriter : StringWriter
+    {
+        public override System.Text.Encoding Encoding => System.Text.Encoding.UTF8;
     }
 
     private sealed class AutomaticStyle
