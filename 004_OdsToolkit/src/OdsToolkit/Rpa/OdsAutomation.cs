@@ -429,9 +429,9 @@ namespace OdsToolkit.Rpa
                 return range;
             }
 
-            // Start and row bounds are shifted by one to turn 0-based sheet bounds into 1-based A1
-            // numbers; the end column is not shifted before conversion.
-            var start = sheet.StartColumn + 1;
+            // Row bounds are shifted by one to turn 0-based sheet bounds into 1-based A1 numbers;
+            // column bounds stay 0-based, as ToColumnName takes them.
+            var start = sheet.StartColumn;
             var end = sheet.EndColumn;
             var rowStart = sheet.StartRow + 1;
             var rowEnd = sheet.EndRow + 1;
