@@ -62,7 +62,15 @@ public sealed class OdsRangeAddress
 		}
 
 		// A single address such as "B3" becomes a one-cell range with start equal to end.
-		OdsCellAddress start = OdsCellAddress.Parse(segments[0]);
+		// A column-only start such as "C" in "C:*" begins at the first row of that column.
+		string startText = segments[0];
+		if (segments.Length > 1 && string.Equals(segments[1], "*", System.StringComparison.Ordinal)
+			&& startText.IndexOfAny("0123456789".ToCharArray()) < 0)
+		{
+			startText += "1";
+		}
+
+		OdsCellAddress start = OdsCellAddress.Parse(startText);
 		if (segments.Length == 1)
 		{
 			return new OdsRangeAddress(start, start, false);
