@@ -166,10 +166,18 @@ namespace OdsToolkit.Rpa
             // again.
             EnsureSize(targetSheet, targetStart.row + rowCount, targetStart.column + columnCount);
 
-            for (int row = 0; row < rowCount; row++)
+            // Within one sheet, walk backwards along a dimension where the target lies after the
+            // source, so overlapping source cells are read before they are overwritten.
+            bool sameSheet = ReferenceEquals(sourceSheet, targetSheet);
+            bool reverseRows = sameSheet && targetStart.row > sourceStart.row;
+            bool reverseColumns = sameSheet && targetStart.column > sourceStart.column;
+
+            for (int rowStep = 0; rowStep < rowCount; rowStep++)
             {
-                for (int column = 0; column < columnCount; column++)
+                int row = reverseRows ? rowCount - 1 - rowStep : rowStep;
+                for (int columnStep = 0; columnStep < columnCount; columnStep++)
                 {
+                    int column = reverseColumns ? columnCount - 1 - columnStep : columnStep;
                     // Source cells come through GetCell, so a range past the source edge also
                     // enlarges the source sheet.
                     OdsCell sourceCell = GetCell(sourceSheet, sourceStart.row + row, sourceStart.column + column);
