@@ -94,14 +94,13 @@ public static class Extensions
 
     public static string ToColumnName(this int index) { return ColumnName(index); }
     /// <summary>
-    /// Zero-based and not the inverse of ToColumnIndex: 0 gives "A", 25 "Z", but 26 gives "BA"
-    /// because the recursive quotient is also zero-based.
+    /// Zero-based and not the inverse of ToColumnIndex: 0 gives "A", 25 "Z", 26 "AA".
     /// </summary>
     private static string ColumnName(int index)
     {
         int quotient = index / 26;
 
-        if (quotient > 0) return ColumnName(quotient) + chars[index % 26];
+        if (quotient > 0) return ColumnName(quotient - 1) + chars[index % 26];
         else return chars[index % 26].ToString();
     }
 
