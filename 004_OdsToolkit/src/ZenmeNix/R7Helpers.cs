@@ -61,14 +61,14 @@ else
         }
         else if (rangeArr[1].startsWith(""*""))
         {
-            rangeArr[1] = rangeArr[1][1];
+            rangeArr[1] = rangeArr[1].substring(1);
             range = rangeArr[0];
             range += "":"";
             range += intToColumnName(EndColumn) + rangeArr[1];   
         }
         else if (rangeArr[1].endsWith(""*""))
         {
-            rangeArr[1] = rangeArr[1][0];
+            rangeArr[1] = rangeArr[1].slice(0, -1);
             range = rangeArr[0];
             range += "":"";
             range += rangeArr[1] + EndRow.toString();
