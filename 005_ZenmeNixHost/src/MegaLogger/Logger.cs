@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 
 namespace MegaLogger 
@@ -374,13 +375,14 @@ namespace MegaLogger
                 // Only the date part is compared. With 7 days, a folder created 7 or more calendar
                 // days before today is deleted with all its contents.
                 DateTime dt1 = new DateTime(DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day);
-                // Every subfolder of MainPath is a candidate, not only the yyyy_MM_dd folders this
-                // class creates.
+                // Only subfolders of MainPath named like the yyyy_MM_dd folders this class creates
+                // are candidates.
                 string[] dirs = Directory.GetDirectories(pathLog);
 
                 foreach (string s in dirs)
                 {
                     DirectoryInfo dir = new DirectoryInfo(s);
+                    if (!DateTime.TryParseExact(dir.Name, "yyyy_MM_dd", CultureInfo.InvariantCulture, DateTimeStyles.None, out _)) { continue; }
                     DateTime dt2 = new DateTime(dir.CreationTime.Year, dir.CreationTime.Month, dir.CreationTime.Day);
 
                     if ((dt1 - dt2).TotalDays >= AutoDeleteLogsDays)
