@@ -129,7 +129,7 @@ namespace ZenmeNixHost
         }
 
         /// <summary>
-        /// Any other process with this name counts, in any session, and exceptions count as no
+        /// Any other process with this name in the current session counts, and exceptions count as no
         /// other instance.
         /// </summary>
         private static bool IsOtherInstance()
@@ -142,7 +142,7 @@ namespace ZenmeNixHost
                 {
                     try
                     {
-                        if (process.Id == currentId) { continue; }
+                        if (process.Id == currentId || Extensions.GetProcSID(process) != CurrentSID) { continue; }
                         return true;
                     }
                     catch
