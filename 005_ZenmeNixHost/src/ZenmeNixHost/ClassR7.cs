@@ -117,9 +117,10 @@ namespace ZenmeNixHost
 
                     int[] editorsAfter = GetAllEditors();
 
-                    // Polls once per second with no time limit until the number of editors in this
-                    // session changes.
-                    while (editorsBefore.Length == editorsAfter.Length)
+                    // Polls once per second, for up to ten seconds, until the number of editors in
+                    // this session changes.
+                    var waitTimer = Stopwatch.StartNew();
+                    while (editorsBefore.Length == editorsAfter.Length && waitTimer.ElapsedMilliseconds < 10000)
                     {
                         Thread.Sleep(1000);
                         editorsAfter = GetAllEditors();
