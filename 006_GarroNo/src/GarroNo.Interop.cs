@@ -696,13 +696,17 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            // This count is separate from __AddrefCallsCount. It counts references taken by native
-            // code through the vtable's AddRef, not by managed lookups.
-            var result = ++__target.__ExternalReferencesCount;
-            // The first external reference pins this instance in the hard map. Native code holds
-            // only a raw pointer, so without a strong reference the garbage collector could
-            // collect the object while native code still calls into it.
-            if (result == 1) NativeToManagedHardMap[__instance] = __target;
+            uint result;
+            lock (__target)
+            {
+                // This count is separate from __AddrefCallsCount. It counts references taken by native
+                // code through the vtable's AddRef, not by managed lookups.
+                result = ++__target.__ExternalReferencesCount;
+                // The first external reference pins this instance in the hard map. Native code holds
+                // only a raw pointer, so without a strong reference the garbage collector could
+                // collect the object while native code still calls into it.
+                if (result == 1) NativeToManagedHardMap[__instance] = __target;
+            }
             return result;
         }
 
@@ -713,11 +717,15 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var result = --__target.__ExternalReferencesCount;
-            // When the last external reference is released, the object leaves the hard map. From
-            // then on only the weak map tracks it, and the object can be collected once managed
-            // code drops it.
-            if (result == 0) NativeToManagedHardMap.TryRemove(__instance, out var _);
+            uint result;
+            lock (__target)
+            {
+                result = --__target.__ExternalReferencesCount;
+                // When the last external reference is released, the object leaves the hard map. From
+                // then on only the weak map tracks it, and the object can be collected once managed
+                // code drops it.
+                if (result == 0) NativeToManagedHardMap.TryRemove(__instance, out var _);
+            }
             return result;
         }
 
@@ -966,13 +974,21 @@ namespace GarroNo
             return result;
         }
 
+        private static readonly System.Guid _iUnknownId = new System.Guid("00000000-0000-0000-C000-000000000046");
+
         private static int _QueryInterfaceDelegateHook(global::System.IntPtr __instance, [MarshalAs(UnmanagedType.LPStruct)] System.Guid riid, global::System.IntPtr obj)
         {
-            // A null out pointer gets E_POINTER. Every other request clears the out pointer and
-            // reports E_NOINTERFACE.
+            // A null out pointer gets E_POINTER. IUnknown returns this instance after an AddRef.
+            // Every other request clears the out pointer and reports E_NOINTERFACE.
             if (obj == global::System.IntPtr.Zero)
             {
                 return unchecked((int)0x80004003);
+            }
+            else if (riid == _iUnknownId)
+            {
+                _AddRefDelegateHook(__instance);
+                Marshal.WriteIntPtr(obj, __instance);
+                return 0;
             }
             else
             {
