@@ -238,9 +238,13 @@ namespace GarroNo
             var managed = IExternalDictionary.__GetInstance(__instance);
             // The first native reference pins the wrapper in the hard map. For example, two AddRef
             // calls give 1 and then 2, and only the first of them stores the entry.
-            uint result = ++managed.__ExternalReferencesCount;
-            if (result == 1)
-                NativeToManagedHardMap[__instance] = managed;
+            uint result;
+            lock (managed)
+            {
+                result = ++managed.__ExternalReferencesCount;
+                if (result == 1)
+                    NativeToManagedHardMap[__instance] = managed;
+            }
             return result;
         }
         static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
@@ -248,11 +252,15 @@ namespace GarroNo
             var managed = IExternalDictionary.__GetInstance(__instance);
             // When the count drops back to 0, the strong entry is removed and the wrapper is again
             // reachable only through the weak map.
-            uint result = --managed.__ExternalReferencesCount;
-            if (result == 0)
-            { 
-                IExternalDictionary tagged;
-                NativeToManagedHardMap.TryRemove(__instance, out tagged);
+            uint result;
+            lock (managed)
+            {
+                result = --managed.__ExternalReferencesCount;
+                if (result == 0)
+                { 
+                    IExternalDictionary tagged;
+                    NativeToManagedHardMap.TryRemove(__instance, out tagged);
+                }
             }
             return result;
         }
