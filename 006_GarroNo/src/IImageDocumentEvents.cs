@@ -167,10 +167,14 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            // Volatile increment without interlocking; concurrent AddRef calls can lose updates.
-            var result = ++__target.__ExternalReferencesCount;
-            if (result == 1)
-                NativeToManagedHardMap[__instance] = __target;
+            // Incremented under a lock on the wrapper so concurrent AddRef calls are not lost.
+            uint result;
+            lock (__target)
+            {
+                result = ++__target.__ExternalReferencesCount;
+                if (result == 1)
+                    NativeToManagedHardMap[__instance] = __target;
+            }
             return result;
         }
 
@@ -182,13 +186,17 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var result = --__target.__ExternalReferencesCount;
-            // The count is unsigned, so <= 0 only matches 0. A Release without a matching AddRef
-            // wraps to a large value and leaves the pin in place.
-            if (result <= 0)
+            uint result;
+            lock (__target)
             {
-                IImageDocumentEvents _;
-                NativeToManagedHardMap.TryRemove(__instance, out _);
+                result = --__target.__ExternalReferencesCount;
+                // The count is unsigned, so <= 0 only matches 0. A Release without a matching AddRef
+                // wraps to a large value and leaves the pin in place.
+                if (result <= 0)
+                {
+                    IImageDocumentEvents _;
+                    NativeToManagedHardMap.TryRemove(__instance, out _);
+                }
             }
             return result;
         }
