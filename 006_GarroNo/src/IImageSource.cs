@@ -124,8 +124,9 @@ namespace GarroNo
                 managed = __CreateInstanceFromHook(native);
             else
                 managed = __CreateInstanceNoHook(native);
-            // A new wrapper always starts with one counted reference, whichever path created it.
-            managed.__AddrefCallsCount++;
+            // A new wrapper starts with one counted reference only when a managed-side lookup created it.
+            if (!calledFromHook)
+                managed.__AddrefCallsCount++;
             GarroNo.IImageSource.__RegisterManagedInstance(native, managed);
             return managed;
         }
