@@ -69,8 +69,9 @@ namespace GarroNo
                 managed = __CreateInstanceFromHook(native, skipVTables: false);
             else
                 managed = __CreateInstanceNoHook(native, skipVTables: false);
-            // New wrappers start their count at one whichever path created them.
-            managed.__AddrefCallsCount++;
+            // New wrappers start their count at one unless created from a hook.
+            if (!calledFromHook)
+                managed.__AddrefCallsCount++;
             __RegisterManagedInstance(native, managed);
             return managed;
         }
