@@ -121,26 +121,29 @@ namespace GarroNo
             // A map entry can outlive its wrapper. When the weak target has been collected, the
             // code falls through and builds a new wrapper, and registration then overwrites the
             // stale entry.
-            if (NativeToManagedMap.TryGetValue(native, out var w) && w.TryGetTarget(out var result))
+            lock (NativeToManagedMap)
             {
-                // A lookup from a callback does not count a reference, but a new wrapper always
-                // gets one, even when it is created from a callback.
-                if (!calledFromHook)
-                    result.__AddrefCallsCount++;
-        
+                if (NativeToManagedMap.TryGetValue(native, out var w) && w.TryGetTarget(out var result))
+                {
+                    // A lookup from a callback does not count a reference, but a new wrapper always
+                    // gets one, even when it is created from a callback.
+                    if (!calledFromHook)
+                        result.__AddrefCallsCount++;
+            
+                    return result;
+                }
+
+                if (calledFromHook)
+                    result = __CreateInstanceFromHook(native);
+                else
+                    result = __CreateInstanceNoHook(native);
+                    
+                // Count the reference before registering, so any other thread that finds the wrapper
+                // in the map sees it already counted.
+                result.__AddrefCallsCount++;
+                __RegisterManagedInstance(native, result);
                 return result;
             }
-
-            if (calledFromHook)
-                result = __CreateInstanceFromHook(native);
-            else
-                result = __CreateInstanceNoHook(native);
-                
-            // Count the reference before registering, so any other thread that finds the wrapper
-            // in the map sees it already counted.
-            result.__AddrefCallsCount++;
-            __RegisterManagedInstance(native, result);
-            return result;
         }
         
         internal static void __RegisterManagedInstance(global::System.IntPtr native, IPagePreprocessingParams managed)
