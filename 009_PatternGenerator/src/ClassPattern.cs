@@ -756,6 +756,7 @@ namespace PatternGenerator
                 {
                     OnNotification(Properties.Resources.LoadImage);
                     UpdateThumbnails?.Invoke(this, EventArgs.Empty);
+                    bool loadFailed = false;
                     try
                     {
                         // A new source image forces reloadPattern true so FilesChanged is raised
@@ -772,16 +773,20 @@ namespace PatternGenerator
                         if (result.YesError)
                         {
                             OnNotification(result.Value, Colors.Red);
-                            // Early return still passes through both finally blocks, clearing the
-                            // notification and raising FilesChanged.
+                            loadFailed = true;
+                            // Early return still passes through both finally blocks, keeping the
+                            // error message and raising FilesChanged.
                             return;
                         }
                     }
                     finally
                     {
-                        // Clears the "loading" text, which also erases an error message shown just
-                        // before when loading failed.
-                        OnNotification("");
+                        // Clears the "loading" text; an error message shown when loading failed
+                        // is kept.
+                        if (!loadFailed)
+                        {
+                            OnNotification("");
+                        }
                     }
                 }
             }
