@@ -76,12 +76,12 @@ namespace PatternGenerator
 
         public static string GetPath(this IStorageFolder storage)
         {
-            return HttpUtility.UrlDecode(storage.Path.AbsolutePath).Replace('/', Path.DirectorySeparatorChar);
+            return storage.Path.LocalPath.Replace('/', Path.DirectorySeparatorChar);
         }
 
         public static string GetPath(this IStorageFile storage)
         {
-            return HttpUtility.UrlDecode(storage.Path.AbsolutePath).Replace('/', Path.DirectorySeparatorChar);
+            return storage.Path.LocalPath.Replace('/', Path.DirectorySeparatorChar);
         }
 
         static string CurrentAutopilotPythonPath = null;
@@ -350,7 +350,7 @@ namespace PatternGenerator
                 if (!string.IsNullOrEmpty(CurrentAutopilotPythonPath))
                     return CurrentAutopilotPythonPath;
                 CurrentAutopilotPythonPath = Path.Combine(MainHelpers.Paths.PathRoot, "Autopilot", "Python");
-                var files = Directory.GetFiles(CurrentAutopilotPythonPath, "python*.dll", SearchOption.AllDirectories);
+                var files = Directory.Exists(CurrentAutopilotPythonPath) ? Directory.GetFiles(CurrentAutopilotPythonPath, "python*.dll", SearchOption.AllDirectories) : null;
                 if (files != null && files.Length > 0)
                     return CurrentAutopilotPythonPath;
 
@@ -365,6 +365,7 @@ namespace PatternGenerator
             }
             catch
             {
+                CurrentAutopilotPythonPath = null;
                 return defValue;
             }
         }
@@ -1125,7 +1126,8 @@ namespace PatternGenerator
         {
             var buffer = new byte[maxcount];
             int readlen = (value.Length < maxcount ? value.Length : maxcount);
-            Encoding.Default.GetBytes(value, 0, readlen, buffer, 0);
+            var bytes = Encoding.Default.GetBytes(value.Substring(0, readlen));
+            Array.Copy(bytes, buffer, Math.Min(bytes.Length, maxcount));
             return buffer;
         }
 
@@ -1700,6 +1702,8 @@ namespace PatternGenerator
                     text = text.Insert(i, v2.ToString());
                     i += 2;
                 }
+                else
+                    i++;
             }
             return text;
         }
