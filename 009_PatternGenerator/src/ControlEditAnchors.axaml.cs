@@ -95,21 +95,33 @@ namespace PatternGenerator
                 Data = data;
             }
 
+            private void Place_UpdateData(object sender, EventArgs e)
+            {
+                UpdateData();
+            }
+
+            internal void ReleasePlaces()
+            {
+                foreach (AnchorPlaceWorkItem place in Places)
+                {
+                    place.Data.UpdateData -= Place_UpdateData;
+                }
+            }
+
             /// <summary>
             /// Requires Data to be set and the binding lists to be filled already. Place rows
             /// created earlier are discarded, not reused.
             /// </summary>
             public void FillPlaces()
             {
+                ReleasePlaces();
                 Places.Clear();
 
                 foreach (AnchorPlaceWork item in Data.Places)
                 {
-                    // Each lambda is a new delegate, so this removal never matches the one added
-                    // before it. Every call to FillPlaces therefore adds one more handler to the
-                    // same AnchorPlaceWork.
-                    item.UpdateData -= (sender, e) => { UpdateData(); };
-                    item.UpdateData += (sender, e) => { UpdateData(); };
+                    // Removing first keeps a single handler of this row on the same AnchorPlaceWork.
+                    item.UpdateData -= Place_UpdateData;
+                    item.UpdateData += Place_UpdateData;
 
                     AnchorPlaceWorkItem coi = new AnchorPlaceWorkItem(item);
 
@@ -578,6 +590,13 @@ namespace PatternGenerator
             get => _data;
             set
             {
+                if (_data != null)
+                {
+                    foreach (AnchorWork old in _data)
+                    {
+                        old.UpdateData -= Item_UpdateData;
+                    }
+                }
                 _data = value;
                 UpdateData();
             }
@@ -594,6 +613,10 @@ namespace PatternGenerator
             {
                 FillAllList();
                 //
+                foreach (AnchorWorkItem old in Items)
+                {
+                    old.ReleasePlaces();
+                }
                 Items.Clear();
 
                 //If incorrect package, release
@@ -604,10 +627,9 @@ namespace PatternGenerator
 
                 foreach (AnchorWork item in Data)
                 {
-                    // Has no effect, because a fresh lambda never equals the earlier one. Handlers
-                    // pile up on every rebuild.
-                    item.UpdateData -= (sender, e) => { UpdateDataItems(); };
-                    item.UpdateData += (sender, e) => { UpdateDataItems(); };
+                    // Removing first keeps a single handler of this control on each AnchorWork.
+                    item.UpdateData -= Item_UpdateData;
+                    item.UpdateData += Item_UpdateData;
                     //
                     AnchorWorkItem coi = new AnchorWorkItem(item);
 
@@ -639,6 +661,11 @@ namespace PatternGenerator
             {
                 item.UpdateData();
             }
+        }
+
+        private void Item_UpdateData(object sender, EventArgs e)
+        {
+            UpdateDataItems();
         }
 
         private AnchorWorkCollection _data;
@@ -866,7 +893,12 @@ namespace PatternGenerator
                             //
                             listAnchors.ScrollIntoView(item);
                             //
-                            Avalonia.Controls.ListBox listAnchorsPlaces = forScroll.FindChild<Avalonia.Controls.ListBox>("listAnchorPlaces", true);
+                            Avalonia.Controls.ListBox listAnchorsPlaces = forScroll?.FindChild<Avalonia.Controls.ListBox>("listAnchorPlaces", true);
+                            //
+                            if (listAnchorsPlaces == null)
+                            {
+                                return;
+                            }
                             //
                             foreach (AnchorPlaceWorkItem itemPlace in item.Places)
                             {
