@@ -61,9 +61,12 @@ namespace PatternGenerator
             public ObservableCollection<string> ListBinding { get; set; } = new ObservableCollection<string>();
             public ObservableCollection<string> ListBindingPoint { get; set; } = new ObservableCollection<string>();
 
+            internal readonly EventHandler PlacesUpdateHandler;
+
             public AttributeWorkItem(AttributeWork data)
             {
                 Data = data;
+                PlacesUpdateHandler = (object sender, EventArgs e) => { UpdateData(); };
             }
 
             public void FillPlaces()
@@ -71,8 +74,8 @@ namespace PatternGenerator
                 Places.Clear();
                 foreach (AnchorPlaceWork o in Data.Places)
                 {
-                    o.UpdateData -= (object sender, EventArgs e) => { UpdateData(); };
-                    o.UpdateData += (object sender, EventArgs e) => { UpdateData(); };
+                    o.UpdateData -= PlacesUpdateHandler;
+                    o.UpdateData += PlacesUpdateHandler;
                     ControlEditAnchors.AnchorPlaceWorkItem item = new ControlEditAnchors.AnchorPlaceWorkItem(o);
                     // Changes inside a place are forwarded through this item's ContextChanged so
                     // they reach the panel.
@@ -88,8 +91,8 @@ namespace PatternGenerator
                 AreaPlaces.Clear();
                 if (Data.AreaAnchorPlace != null)
                 {
-                    Data.AreaAnchorPlace.UpdateData -= (object sender, EventArgs e) => { UpdateData(); };
-                    Data.AreaAnchorPlace.UpdateData += (object sender, EventArgs e) => { UpdateData(); };
+                    Data.AreaAnchorPlace.UpdateData -= PlacesUpdateHandler;
+                    Data.AreaAnchorPlace.UpdateData += PlacesUpdateHandler;
                     ControlEditAnchors.AnchorPlaceWorkItem item = new ControlEditAnchors.AnchorPlaceWorkItem(Data.AreaAnchorPlace);
                     item.ContextChanged += (object? sender, PropertyChangedEventArgs e) => { ContextChanged.Invoke(sender, e); };
 
@@ -246,6 +249,10 @@ namespace PatternGenerator
 
                 // Items is cleared before the null check, so assigning a null Data leaves the
                 // panel empty rather than stale.
+                foreach (AttributeWorkItem old in Items)
+                {
+                    foreach (ControlEditAnchors.AnchorPlaceWorkItem p in old.Places.Concat(old.AreaPlaces)) { p.Data.UpdateData -= old.PlacesUpdateHandler; }
+                }
                 Items.Clear();
                 if (Data == null) { return; }
                 foreach (AttributeWork o in Data)
