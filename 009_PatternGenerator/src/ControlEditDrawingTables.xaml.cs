@@ -266,7 +266,7 @@ namespace PatternGenerator
                                 expander.IsExpanded = true;
                             listTables.ScrollIntoView(item);
 
-                            ListBox listColumn = element.FindChild<ListBox>("listColumns");
+                            ListBox listColumn = element?.FindChild<ListBox>("listColumns");
                             foreach (var column in item.Columns)
                             {
                                 if (column.Main == anchorplace)
@@ -275,7 +275,8 @@ namespace PatternGenerator
                                     if (expanderColumns != null)
                                         expanderColumns.IsExpanded = true;
 
-                                    listColumn.SelectedItem = column;
+                                    if (listColumn != null)
+                                        listColumn.SelectedItem = column;
                                     // Returning here stops at the first column whose Main matches.
                                     return;
                                 }
