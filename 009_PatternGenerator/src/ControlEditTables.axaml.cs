@@ -95,7 +95,7 @@ namespace PatternGenerator
                     var mi = new TableWorkItem(item);
                     // Item context changes are forwarded from this control with the item as
                     // sender, so listeners can tell which table changed.
-                    mi.ContextChanged += (object? sender, PropertyChangedEventArgs e) => { ContextChanged.Invoke(sender, e); };
+                    mi.ContextChanged += (object? sender, PropertyChangedEventArgs e) => { ContextChanged?.Invoke(sender, e); };
 
                     // Each item gets its own copy of the enum names. Filling the control's lists
                     // later does not reach items that already exist.
