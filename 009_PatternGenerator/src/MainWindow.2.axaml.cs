@@ -62,7 +62,17 @@ public partial class MainWindow : Window
 		cEditTables.Data = null;
 		cEditDrawingTables.Data = null;
 
-		await IsSavePattern();
+		if (Program.cPattern.IsChanged)
+		{
+			var result = await MessageBox.MessageQuestionCancel(this, Resources.PatternNotSaved);
+			if (result == ButtonResult.Cancel)
+			{
+				FillProperties();
+				return;
+			}
+			else if (result == ButtonResult.Yes)
+				await SavePattern();
+		}
 		Program.cPattern.ClosePattern();
 		Program.cPattern.FilePattern = "";
         await Program.cPattern.OpenFiles(reloadPattern: true);
@@ -1021,11 +1031,21 @@ public partial class MainWindow : Window
 				// The split column keeps the part to the left of the click, and the inserted
 				// column gets the rest of its old percentage. The two values together keep the
 				// original share, apart from rounding to one decimal.
-				double oldp = ClassSystem.ToDouble(item.ColumnWidths[column].Trim().TrimEnd('*'));
-				double newp = (((pos - posstart) * 100d) / tablewidth);
-				item.ColumnWidths[column] = Math.Round(newp, 1).ToString() + "*";
-				oldp -= newp;
-				item.ColumnWidths.Insert(column + 1, Math.Round(oldp, 1).ToString() + "*");
+				var cw = item.ColumnWidths[column].Trim();
+				if (!cw.Contains("*"))
+				{
+					int oldw = ClassSystem.ToInt32(cw);
+					item.ColumnWidths[column] = (pos - posstart).ToString();
+					item.ColumnWidths.Insert(column + 1, (oldw - (pos - posstart)).ToString());
+				}
+				else
+				{
+					double oldp = ClassSystem.ToDouble(cw.TrimEnd('*'));
+					double newp = (((pos - posstart) * 100d) / tablewidth);
+					item.ColumnWidths[column] = Math.Round(newp, 1).ToString() + "*";
+					oldp -= newp;
+					item.ColumnWidths.Insert(column + 1, Math.Round(oldp, 1).ToString() + "*");
+				}
 			}
 			// The grid is rebuilt before selection, so the row is selected again by its Main
 			// object.
