@@ -235,14 +235,22 @@ namespace PatternGenerator
 		/// Any failure while restoring the last session is swallowed so startup still finishes with
 		/// an empty pattern.
 		/// </summary>
-		private void LoadPrevious()
+		private async void LoadPrevious()
 		{
 			try
 			{
 				string fileName = Program.cSetting.GetString( "PreviousFilePattern" );
 				if( File.Exists( fileName ) )
 				{
-					OpenPattern( fileName );
+					RecentPattern.Add( fileName );
+					FillRecentFiles();
+					try
+					{
+						await Program.cPattern.OpenFiles( null, fileName );
+					}
+					catch
+					{
+					}
 				}
 				fileName = Program.cSetting.GetString( "PreviousFileSource" );
 				if( File.Exists( fileName ) )
@@ -532,9 +540,18 @@ namespace PatternGenerator
 		{
 			Program.cPattern.Status = ProcessedStatus.None;
 			cScreen.SetOffScreen();
-			await IsSavePattern();
-			await Program.cPattern.OpenFiles( null, null, indexPage );
-			cScreen.SetOnScreen();
+			try
+			{
+				await IsSavePattern();
+				await Program.cPattern.OpenFiles( null, null, indexPage );
+			}
+			catch
+			{
+			}
+			finally
+			{
+				cScreen.SetOnScreen();
+			}
 		}
 		public void SetStatusPage( Avalonia.Size? size )
 		{
