@@ -11,7 +11,7 @@ namespace PatternGenerator
     {
         public static void SaveFile(DataTable dataTable, string filename)
         {
-            // Any failure is swallowed, so the caller cannot tell whether the file was written.
+            // Any failure is passed on to the caller, so it can tell whether the file was written.
             try
             {
                 // Ensure the file doesn't already exist
@@ -61,6 +61,7 @@ namespace PatternGenerator
             }
             catch
             {
+                throw;
             }
         }
 
