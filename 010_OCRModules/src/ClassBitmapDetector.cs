@@ -22,9 +22,8 @@ namespace OCRModules
         {
             try
             {
-                // Only height is checked here; a template wider than the source is not rejected
-                // before the scan.
-                if (smallBmp.Height > bigBmp.Height)
+                // A template taller or wider than the source is rejected before the scan.
+                if (smallBmp.Height > bigBmp.Height || smallBmp.Width > bigBmp.Width)
                     return null;
                 if (maxtime < 0)
                     maxtime = 0;
@@ -143,12 +142,12 @@ namespace OCRModules
                     {
                         byte* row = bu + by * stBig;
                         // Gray value uses the 299/587/114 luma weights on bytes read as B, G, R at
-                        // 3 bytes per pixel.
+                        // the bitmap's bytes per pixel.
                         for (int bx = 0; bx < bigW; bx++)
                             bigGray[by * bigW + bx] = (byte)(
-                                (row[bx * 3 + 2] * 299 +
-                                 row[bx * 3 + 1] * 587 +
-                                 row[bx * 3]     * 114) / 1000);
+                                (row[bx * bigBmp.BytesPerPixel + 2] * 299 +
+                                 row[bx * bigBmp.BytesPerPixel + 1] * 587 +
+                                 row[bx * bigBmp.BytesPerPixel]     * 114) / 1000);
                     }
 
                     byte* su = pSmall;
@@ -160,9 +159,9 @@ namespace OCRModules
                             // The offset is stored in big-image coordinates, so adding a window's
                             // top-left offset addresses the matching big pixel directly.
                             selIdx.Add(sy * bigW + sx);
-                            selVal.Add((row[sx * 3 + 2] * 299 +
-                                        row[sx * 3 + 1] * 587 +
-                                        row[sx * 3]     * 114) / 1000.0);
+                            selVal.Add((row[sx * smallBmp.BytesPerPixel + 2] * 299 +
+                                        row[sx * smallBmp.BytesPerPixel + 1] * 587 +
+                                        row[sx * smallBmp.BytesPerPixel]     * 114) / 1000.0);
                         }
                     }
                 }
@@ -254,7 +253,8 @@ namespace OCRModules
                         bool find = true;
                         for (int imgy = 0; imgy < countY; imgy++)
                         {
-                            for (int imgx = 0; imgx < bigW; imgx++)
+                            bigptr = pBig + imgy * stBig;
+                            for (int imgx = 0; imgx <= bigW - smallBmp.Width; imgx++)
                             {
                                 byte* backBigPtr = bigptr;
                                 byte* backSmallPtr = smallptr;
@@ -343,7 +343,8 @@ namespace OCRModules
                         bool find = true;
                         for (int imgy = 0; imgy < countY; imgy++)
                         {
-                            for (int imgx = 0; imgx < bigW; imgx++)
+                            bigptr = pBig + imgy * stBig;
+                            for (int imgx = 0; imgx <= bigW - smallBmp.Width; imgx++)
                             {
                                 byte* backBigPtr = bigptr;
                                 byte* backSmallPtr = smallptr;
