@@ -268,7 +268,7 @@ public class ClassFileSource
                             using (var b = new SkiaSharp.SKCanvas(bitmapb))
                             {
                                 b.Clear(SkiaSharp.SKColors.White);
-                                var bitmap = new Patagames.Pdf.Net.PdfBitmap((int)sizeb.Width, (int)sizeb.Height, true);
+                                using var bitmap = new Patagames.Pdf.Net.PdfBitmap((int)sizeb.Width, (int)sizeb.Height, true);
                                 var flags = RenderFlags.FPDF_NO_CATCH | RenderFlags.FPDF_LCD_TEXT;
                                 var pageRotate = (int)page.Rotation - (int)page.OriginalRotation;
                                 if (pageRotate < 0)
@@ -276,8 +276,11 @@ public class ClassFileSource
                                     pageRotate = 4 + pageRotate;
                                 }
                                 page.Render(bitmap, 0, 0, (int)sizeb.Width, (int)sizeb.Height, (PageRotate)pageRotate, flags);
-                                b.DrawImage(SkiaSharp.SKImage.FromBitmap(bitmap.Image), 0, 0);
-                                bitmap.Dispose();
+                                using (var sk = bitmap.Image)
+                                using (var skImage = SkiaSharp.SKImage.FromBitmap(sk))
+                                {
+                                    b.DrawImage(skImage, 0, 0);
+                                }
                             }
                             l.Add(bitmapb);
                         }
