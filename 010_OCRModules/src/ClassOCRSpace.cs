@@ -50,12 +50,11 @@ public class ClassOCRSpace : ClassOCRBase
             using var resizedImage = ScaleBitmap(image);
             resizedImage.SaveJpeg(tempfile, quality);
             // Quality drops by 20 on each pass (100, 80, 60, …) until the file is under the cap.
-            // Nothing stops the quality at zero or below, so a file that never gets small enough
-            // keeps looping.
+            // The loop stops once quality reaches zero, even if the file is still over the cap.
             while (true)
             {
                 FileInfo fi = new(tempfile);
-                if (fi.Length < fsize) break;
+                if (fi.Length < fsize || quality <= 0) break;
                 quality -= 20;
                 resizedImage.SaveJpeg(tempfile, quality);
             }
