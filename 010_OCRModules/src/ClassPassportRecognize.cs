@@ -447,6 +447,8 @@ namespace OCRModules
             {
                 foreach (var item in Anchors)
                     item.ThisRect = Rectangle.Empty;
+                SeriesValue = "";
+                NumberValue = "";
                 foreach (var item in Attributes)
                 {
                     item.ThisRect = Rectangle.Empty;
@@ -561,7 +563,7 @@ namespace OCRModules
                 }
                 // The strip runs from the right edge of the rightmost zone to the image edge,
                 // between the top and bottom of all zones.
-                SeriesNumberRect = new Rectangle(maxx2, miny2, imageSize.Width - maxx2, maxy2 - miny2);
+                SeriesNumberRect = new Rectangle(maxx2 + (int)minx, miny2 + (int)miny, imageSize.Width - (maxx2 + (int)minx), maxy2 - miny2);
                 //
                 #endregion
                 return (minx, miny);
