@@ -101,7 +101,7 @@ namespace OCRModules
                             // Base64 holds no braces, so filling in the content first cannot
                             // create a placeholder for the later replacements.
                             json = json.Replace("{{content}}", cn);
-                            json = json.Replace("{{mimeType}}", GetMimeType(fileName));
+                            json = json.Replace("{{mimeType}}", mi);
                             json = json.Replace("{{languageCodes}}", lang);
                             json = json.Replace("{{model}}", Model);
                             if (yaToken.IsJwt)
