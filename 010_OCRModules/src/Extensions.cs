@@ -529,8 +529,8 @@ public static partial class Extensions
         }
     }
     /// <summary>
-    /// Mirrors CorrectListRectY with Y set to 0. It still sorts with SortY, which on equal Y orders
-    /// by width. Touching boxes merge by union, and the final pass orders them left to right.
+    /// Mirrors CorrectListRectY with Y set to 0. It sorts by X, so touching boxes sit next to each
+    /// other. Touching boxes merge by union, and the final pass orders them left to right.
     /// </summary>
     public static void CorrectListRectX(this List<Rectangle> list, double criterionOffset)
     {
@@ -544,7 +544,7 @@ public static partial class Extensions
             list[i] = new Rectangle(list[i].X, 0, list[i].Width, list[i].Height);
         }
 
-        list.Sort(SortY);
+        list.Sort((a, b) => a.X.CompareTo(b.X));
 
         for (int i = 0; i < list.Count; i++)
         {
