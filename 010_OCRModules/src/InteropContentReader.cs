@@ -127,10 +127,13 @@ namespace OCRModules
                     // On any failure the partly loaded engine is released in the same order as in
                     // Dispose, collection first, then the library.
                     Program.AddLog(e);
+                    bool engineCreated = engine != null;
                     engine = null;
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
                     GC.Collect();
+                    if (engineCreated)
+                        deinitializeEngine();
                     FreeLibrary(dllHandle);
                     dllHandle = IntPtr.Zero;
                     initializeEngine = null;
@@ -503,6 +506,7 @@ namespace OCRModules
                         AddLine();
                     ThisLine.words.Add(new Word(startPosition, endWordIndex, Text));
                 }
+                ThisLine = null;
             }
 
             private void AddLine()
