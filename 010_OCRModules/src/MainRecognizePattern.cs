@@ -974,7 +974,7 @@ namespace OCRModules
                         }
                     }
 
-                    if (cOCRDoc != null)
+                    if (cOCRDoc != null && cOCRDoc.Result != null)
                     {
                         cOCRDoc.Result.RemoveItems(Pattern.Setting.RemoveBlockGreaterSize);
 
@@ -2135,6 +2135,8 @@ namespace OCRModules
                             else
                             {
                                 ncolumn = "Column" + ci;
+                                if (!table._Value.Columns.Contains(ncolumn))
+                                    table._Value.Columns.Add(ncolumn, AddTableConfidence ? typeof(object) : typeof(string));
                             }
 
                             // The DataTable grows lazily, one empty row per grid row that has at
@@ -4316,10 +4318,9 @@ namespace OCRModules
                     if (points.Length >= 2)
                     {
                         var straight = new Straight(points[0].X, points[0].Y, points[1].X, points[1].Y);
-                        // Straight.GetY is called with Y values for the vertical edges, as the
-                        // method is written.
-                        v1 = straight.GetY(poly.TopLeft.Y);
-                        v2 = straight.GetY(poly.BottomLeft.Y);
+                        // For the vertical edges, X is taken on the line at each corner's Y.
+                        v1 = GetXOnLine(points[0], points[1], poly.TopLeft.Y, center.X);
+                        v2 = GetXOnLine(points[0], points[1], poly.BottomLeft.Y, center.X);
                     }
 
 
@@ -4397,8 +4398,8 @@ namespace OCRModules
                     if (points.Length >= 2)
                     {
                         var straight = new Straight(points[0].X, points[0].Y, points[1].X, points[1].Y);
-                        v1 = straight.GetY(poly.TopRight.Y);
-                        v2 = straight.GetY(poly.BottomRight.Y);
+                        v1 = GetXOnLine(points[0], points[1], poly.TopRight.Y, center.X);
+                        v2 = GetXOnLine(points[0], points[1], poly.BottomRight.Y, center.X);
                     }
 
 
@@ -4477,6 +4478,13 @@ namespace OCRModules
             {
                 poly.LastBindingPoint = place._BindingPoint;
             }
+        }
+
+        private static int GetXOnLine(Point a, Point b, int y, int fallback)
+        {
+            if (a.Y == b.Y)
+                return fallback;
+            return (int)(a.X + (y - a.Y) * (double)(b.X - a.X) / (b.Y - a.Y));
         }
 
         /// <summary>
