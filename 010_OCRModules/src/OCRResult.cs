@@ -192,17 +192,15 @@ namespace OCRModules
                                                 // widths and is compared with countSymbols.
                                                 var leftspaceHorV = (double)(rect.Width > rect.Height? rect.Left - helpRect.Right : rect.Bottom - helpRect.Top) / dd;
 
-                                                // The separator is appended to the current word, so
-                                                // it lands between that word and the next one, not
-                                                // in the gap that was just measured.
+                                                // The separator is appended to the previous word, so
+                                                // it lands in the gap that was just measured.
                                                 if (leftspaceHorV > countSymbols)
-                                                    ret.Text += insertSymbol;
+                                                    Items[Items.Count - 2].Text += insertSymbol;
                                             }
 
                                             helpRect = rect;
-                                            // defWidth takes the length after any separator was
-                                            // appended, so the next dd divides by one extra
-                                            // character. If a word has empty text, defWidth
+                                            // defWidth takes the length of the current word.
+                                            // If a word has empty text, defWidth
                                             // becomes 0 and the next dd is infinite, which makes
                                             // the gap 0 and suppresses the separator.
                                             defWidth = ret.Text.Length;
@@ -326,7 +324,7 @@ namespace OCRModules
                                                                         var leftspaceHorV = (double)(rect.Width > rect.Height ? rect.Left - helpRect.Right : rect.Bottom - helpRect.Top) / dd;
 
                                                                         if (leftspaceHorV > countSymbols)
-                                                                            res.Text += insertSymbol;
+                                                                            Items[Items.Count - 2].Text += insertSymbol;
                                                                     }
 
                                                                     helpRect = rect;
@@ -436,7 +434,7 @@ namespace OCRModules
                                                 var leftspaceHorV = (double)(rect.Width > rect.Height ? rect.Left - helpRect.Right : rect.Bottom - helpRect.Top) / dd;
 
                                                 if (leftspaceHorV > countSymbols)
-                                                    res.Text += insertSymbol;
+                                                    Items[Items.Count - 2].Text += insertSymbol;
                                             }
 
                                             helpRect = rect;
@@ -771,7 +769,7 @@ namespace OCRModules
             }
             var fullText = res.ToString().Trim();
             var split = new List<string>();
-            split.AddRange(fullText.Split(Environment.NewLine.ToCharArray()));
+            split.AddRange(fullText.Split(new[] { Environment.NewLine }, StringSplitOptions.None));
             split = split.Select(x => x.Trim()).ToList();
             return string.Join(Environment.NewLine, split.ToArray());
         }
