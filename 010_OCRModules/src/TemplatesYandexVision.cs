@@ -38,10 +38,14 @@ namespace OCRModules
                             string middleName = "";
                             string lastName = "";
                             JsonYandexVision.RootObject rootObject = Newtonsoft.Json.JsonConvert.DeserializeObject<JsonYandexVision.RootObject>(response);
-                            // This continue skips the page-advance step at the bottom, so the same
-                            // page is requested again.
+                            // A page without results is skipped and the next page, if any, is
+                            // requested.
                             if (rootObject.results == null)
-                                continue;
+                            {
+                                if (templateFile.IsPdf && templateFile.AddPageIndex())
+                                    continue;
+                                break;
+                            }
                             foreach (JsonYandexVision.Result results in rootObject.results)
                             {
                                 if (results.results == null)
