@@ -305,14 +305,15 @@ internal static partial class TableDetector
         var blockGroups = new List<List<Rectangle>>();
         foreach (var block in lightBlocks.OrderBy(block => block.Top))
         {
-            // A stripe joins the first group whose last stripe ends at most 2 pixels above it and
-            // shares at least 80 pixels horizontally; otherwise it starts a new group.
+            // A stripe joins the first group whose last stripe ends no further above it than the
+            // two stripe heights combined and shares at least 80 pixels horizontally; otherwise it
+            // starts a new group.
             var group = blockGroups.FirstOrDefault(candidateGroup =>
             {
                 var last = candidateGroup[^1];
                 var gap = block.Top - last.Bottom;
                 var overlap = Math.Min(last.Right, block.Right) - Math.Max(last.Left, block.Left);
-                return gap <= 2 && overlap >= 80;
+                return gap <= last.Height + block.Height && overlap >= 80;
             });
 
             if (group == null)
