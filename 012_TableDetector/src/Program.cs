@@ -61,9 +61,9 @@ internal static class Program
 
     private static bool IsBatchMode(string[] args)
     {
-        // A single argument that names an existing directory also selects batch mode, without
+        // A first argument that names an existing directory also selects batch mode, without
         // needing --batch.
-        return args[0] == "--batch" || (args.Length == 1 && Directory.Exists(args[0]));
+        return args[0] == "--batch" || Directory.Exists(args[0]);
     }
 
     private static int RunBatch(string folderPath, DetectorOptions options)
