@@ -31,8 +31,9 @@ namespace ToolDialogs
             if (filelog == null)
             {
                 // The path is built only once. AppendAllText does not create the
-                // "sherpa-rpa-data\log" folders, so writing throws when they are missing.
+                // "sherpa-rpa-data\log" folders, so they are created here when missing.
                 filelog = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "sherpa-rpa-data", "log", "ToolDialogs.log");
+                Directory.CreateDirectory(Path.GetDirectoryName(filelog));
             }
             File.AppendAllText(filelog, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + str + Environment.NewLine, Encoding.UTF8);
         }
