@@ -71,6 +71,7 @@ namespace ToolDialogs
 		private OCRModules.ClassOCRLanguages cLanguages = new OCRModules.ClassOCRLanguages();
 		private DispatcherTimer timer_initialize;
 		private bool IsMyLoaded = false;
+		private bool IsRecognizing = false;
 
 		public WindowOCRClickText()
 		{
@@ -124,6 +125,8 @@ namespace ToolDialogs
 		private async void Timer_initialize_Tick(object sender, EventArgs e)
 		{
 			timer_initialize.Stop();
+			if (IsRecognizing) { timer_initialize.Start(); return; }
+			IsRecognizing = true;
 			try
 			{
 				// SaveData runs before FillOCRModule so the scale typed by the user wins; SaveData
@@ -151,6 +154,7 @@ namespace ToolDialogs
 			finally
 			{
 				this.Cursor = Avalonia.Input.Cursor.Default;
+				IsRecognizing = false;
 			}
 		}
 
