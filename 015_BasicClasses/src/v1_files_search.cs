@@ -116,7 +116,7 @@ namespace BasicClasses
             /// Json строка преобразованная в Hashtable
             /// </summary>
             [JsonIgnore] public Hashtable Metadata { get { if(this._metadata != null) return JsonConvert.DeserializeObject<Hashtable>($"{this._metadata}"); return new Hashtable(); } }
-            [JsonIgnore] public Hashtable FileMetadata { get { if (this.metadata_file != null) return JsonConvert.DeserializeObject<Hashtable>($"{this.metadata_file}"); return new Hashtable(); } }
+            [JsonIgnore] public Hashtable FileMetadata { get { if (this.metadata_file != null) { var result = new Hashtable(); foreach (var item in this.metadata_file) foreach (DictionaryEntry entry in (item != null ? JsonConvert.DeserializeObject<Hashtable>($"{item}") : null) ?? new Hashtable()) result[entry.Key] = entry.Value; return result; } return new Hashtable(); } }
             /// <summary>
             /// Same value as vector_distance; nothing here makes a smaller value better or worse.
             /// </summary>
