@@ -172,6 +172,9 @@ namespace ValvaRio
                     }
                     catch
                     {
+                        ActionBasicElement = null;
+                        ThisWork = WorkType.InWork;
+                        continue;
                     }
                 }
 
