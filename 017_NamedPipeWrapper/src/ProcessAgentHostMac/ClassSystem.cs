@@ -145,12 +145,12 @@ namespace ProcessAgentHostMac
             }
         }
         /// <summary>
-        /// Dots become commas before parsing with the current culture, so "1.5" reads as 1.5 only
-        /// where the comma is the decimal separator. Failure gives 0.
+        /// Dots become the current culture's decimal separator before parsing, so "1.5" reads as
+        /// 1.5 in any culture. Failure gives 0.
         /// </summary>
         internal static float ToFloat(string value)
         {
-            value = value.Replace('.', ',');
+            value = value.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             float result = 0;
             if (!float.TryParse(value.ToString(), out result))
             {
@@ -160,7 +160,7 @@ namespace ProcessAgentHostMac
         }
         internal static Double ToDouble(string value)
         {
-            value = value.Replace('.', ',');
+            value = value.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
             Double result = 0;
             if (!Double.TryParse(value.ToString(), out result))
             {
