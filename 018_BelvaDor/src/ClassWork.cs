@@ -28,12 +28,13 @@ namespace BelvaDor
         public event EventHandler<bool> NeedRefresh;
 
         /// <summary>
-        /// Any earlier worker is told to end before a new one starts. The old thread is not joined,
-        /// so for up to a second both can run.
+        /// Any earlier worker is told to end and is waited for before a new one starts, which can
+        /// take up to about a second.
         /// </summary>
         internal void Start()
         {
             Stop();
+            ThreadWork?.Join();
             IsWork = true;
             ThreadWork = new Thread(ThreadWork_Processed);
             // The worker takes the culture chosen at startup, so resource strings and formatting
