@@ -27,6 +27,9 @@ namespace BelvaDor
                 }
             });
 
+            // Apartments exist only on Windows; elsewhere setting one throws.
+            if (OperatingSystem.IsWindows())
+                thread.SetApartmentState(System.Threading.ApartmentState.STA);
             thread.Start();
 
             return tcs.Task;
@@ -48,6 +51,9 @@ namespace BelvaDor
                 }
             });
 
+            // Apartments exist only on Windows; elsewhere setting one throws.
+            if (OperatingSystem.IsWindows())
+                thread.SetApartmentState(System.Threading.ApartmentState.STA);
             thread.Start();
 
             return tcs.Task;
