@@ -103,6 +103,9 @@ namespace BelvaDor.Views
         {
             //Отписываемся
             Program.cWork.NeedRefresh -= CWork_NeedRefresh;
+            Program.cOrkest.Status -= COrkest_Status;
+            timer_refresh.Stop();
+            timer_orkestprocesses.Stop();
         }
 
         private void Window_Loaded(object? sender, RoutedEventArgs e)
@@ -663,11 +666,12 @@ namespace BelvaDor.Views
 
         private async void LoadOrkestProcesses()
         {
-            // TryEnter waits at most 1000 ms; if another load still holds the lock, this call is
-            // skipped rather than queued. The lock is released in finally on every path that
-            // entered it, including the early return when the orchestrator is not connected.
-            if (Monitor.TryEnter(LoadOrkestProcessesLock, 1000))
+            // If another load is still running, this call is skipped rather than queued. The flag
+            // is cleared in finally on every path that set it, including the early return when
+            // the orchestrator is not connected.
+            if (!LoadOrkestProcessesBusy)
             {
+                LoadOrkestProcessesBusy = true;
                 int countUpdate = 0;
                 try
                 {
@@ -692,12 +696,14 @@ namespace BelvaDor.Views
                     {
                         FillMainData();
                     }
-                    Monitor.Exit(LoadOrkestProcessesLock);
+                    LoadOrkestProcessesBusy = false;
                 }
             }
         }
 
         private object LoadOrkestProcessesLock = new object();
+
+        private bool LoadOrkestProcessesBusy = false;
 
 
 
