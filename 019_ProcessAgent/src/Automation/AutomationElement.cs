@@ -561,8 +561,8 @@ namespace ProcessAgent.Automation
         }
 
         /// <summary>
-        /// Skipped while IgnoreScroll is set. GetChromeNativeElement sets that flag, so after it
-        /// runs this does nothing. SetFocus always calls the native element.
+        /// Skipped while IgnoreScroll is set. GetChromeNativeElement sets that flag only while it
+        /// runs. SetFocus always calls the native element.
         /// </summary>
         public virtual void Focus()
         {
@@ -961,8 +961,9 @@ namespace ProcessAgent.Automation
         /// </summary>
         internal IUIAutomationElement GetChromeNativeElement(Point point)
         {
-            // This sets IgnoreScroll in the shared FindElementFlag and never clears it here, so
-            // every later lookup also runs with the flag set.
+            // This sets IgnoreScroll in the shared FindElementFlag for this lookup only; the
+            // previous flags are put back when it finishes.
+            var previousFindElementFlag = ClassNativeElement.FindElementFlag;
             ClassNativeElement.FindElementFlag |= FindElementEnum.IgnoreScroll;
 
             try
@@ -1007,6 +1008,10 @@ namespace ProcessAgent.Automation
             catch
             {
 
+            }
+            finally
+            {
+                ClassNativeElement.FindElementFlag = previousFindElementFlag;
             }
 
             return null;
