@@ -48,6 +48,7 @@ namespace ProcessAgent.AutomationHelpers
 
 					// The pipe name joins the unique id and the SID. For example, "agent" with 5
 					// becomes "agent5" on the local server ".".
+					if (ThisClient != null) ThisClient.Stop();
 					ThisClient = new NamedPipeClient<string>($"{UniqueId}{UniqueSID}", ".");
 
 					ThisClient.Disconnected += ThisClient_Disconnected;
