@@ -355,12 +355,10 @@ namespace ProcessAgent.AutomationHelpers
 
                 if (p >= '0' && p <= '9')
                 {
-                    nd = 0;
                     d += 1;
                 }
                 else
                 {
-                    d = 0;
                     nd += 1;
                 }
             }
