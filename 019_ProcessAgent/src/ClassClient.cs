@@ -112,10 +112,10 @@ namespace ProcessAgent
         }
 
         /// <summary>
-        /// Appends the new text and scans only the newly added part, then rescans from the start
-        /// after each cut. For example, "a###b" queues "a" and keeps "b" for the next packet. A
-        /// "###" split across packets is still found because the whole buffer is checked. On any
-        /// error the buffer is discarded.
+        /// Appends the new text and scans the newly added part plus the two characters before it,
+        /// then rescans from the start after each cut. For example, "a###b" queues "a" and keeps
+        /// "b" for the next packet. A "###" split across packets is still found because the scan
+        /// starts up to two characters before the new text. On any error the buffer is discarded.
         /// </summary>
         public void ReadData(string message)
         {
@@ -124,7 +124,7 @@ namespace ProcessAgent
                 int oldLength = ReadDataBuffer.Length;
                 ReadDataBuffer.Append(message);
 
-                for (int i = oldLength; i < ReadDataBuffer.Length; i++)
+                for (int i = Math.Max(0, oldLength - 2); i < ReadDataBuffer.Length; i++)
                 {
                     if (ReadDataBuffer[i] == '#' && i + 1 < ReadDataBuffer.Length && ReadDataBuffer[i + 1] == '#' && i + 2 < ReadDataBuffer.Length && ReadDataBuffer[i + 2] == '#')
                     {
