@@ -727,6 +727,10 @@ namespace ProcessAgent
                                 return;
                             }
 
+                            if (hdata.HeartbeatErrorCode != HeartbeatErrorCodeEnum.Aborting)
+                            {
+                                _CountAborting = 0;
+                            }
                             // HeartbeatErrorCode Ошибка в серийнике
                             if (hdata.HeartbeatErrorCode == HeartbeatErrorCodeEnum.WrongRobotGUID)
                             {
