@@ -349,7 +349,7 @@ namespace ProcessAgent
             RunMode = RunModeEnum.CR_STOP;
             ThreadScriptAbort = true;
             int timeout = 3000;
-            while (ThreadScript != null)
+            while (ThreadScript != null && timeout > 0)
             {
                 Thread.Sleep(100);
                 timeout -= 100;
@@ -470,6 +470,7 @@ namespace ProcessAgent
             }
             catch (Exception ex)
             {
+                ToJobStatuses = JobStatusesEnum.Failed;
                 App.cWork.AddLogError(ex.Message);
             }
             finally
