@@ -42,6 +42,7 @@ namespace ProcessAgent
             // screen coordinates.
             ImageCursor.X = ImageRect.Width / 2;
             ImageCursor.Y = ImageRect.Height / 2;
+            ImageSelectRect = MyRect.Empty;
 
 
             if (Paths.IsLorrotixTest)
