@@ -198,7 +198,7 @@ namespace ProcessAgent.ClassTools
             else if (compareType == "Wildcard")
                 goresult = MainHelpers.ClassWildcard.IsMatch(resultstr, compareValue, true);
             else if (compareType == "RegEx")
-                goresult = MainHelpers.ClassWildcard.IsMatchRegex(resultstr, compareValue);
+                goresult = MainHelpers.ClassWildcard.IsMatchRegex(resultstr, "(?i)" + $"{blockData["CompareValue"]}");
             else if (compareType == "LessThan")
             {
                 double res = resultstr.ToDouble();
