@@ -116,7 +116,7 @@ namespace ProcessAgent.ClassTools
 					block.ProcessID = ProcessID.New();
 
                 // Cache and descendant settings are static. They are saved here and restored after
-                // the search, but an exception before the restore leaves them changed.
+                // the search, also when the search throws.
                 bool currentcachestate = App.cCache.EnableCache;
                 bool currentenabledescendant = ClassNativeElement.EnableDescendant;
                 int currentcountentrydescendant = ClassNativeElement.CountEntryDescendant;
@@ -124,6 +124,9 @@ namespace ProcessAgent.ClassTools
                 ClassNativeElement.EnableDescendant = true;
                 // 99 descendant entries make the highlight search deeper than a normal run.
                 ClassNativeElement.CountEntryDescendant = 99;
+                AutomationElement element = null;
+                try
+                {
 
                 App.ShowTextOverlay.Show(Resources.ShowTextOverlay1);
                 var processRect = GetProcessWindowRect(ref block);
@@ -141,11 +144,14 @@ namespace ProcessAgent.ClassTools
 				}
 
                 ClassNativeElement.SetBlockParams(block);
-                var element = App.helpers.FindElement(block, findEnum);
-
-                App.cCache.EnableCache = currentcachestate;
-                ClassNativeElement.EnableDescendant = currentenabledescendant;
-                ClassNativeElement.CountEntryDescendant = currentcountentrydescendant;
+                element = App.helpers.FindElement(block, findEnum);
+                }
+                finally
+                {
+                    App.cCache.EnableCache = currentcachestate;
+                    ClassNativeElement.EnableDescendant = currentenabledescendant;
+                    ClassNativeElement.CountEntryDescendant = currentcountentrydescendant;
+                }
 				if (element != null)
 				{
                     element.DrawHighlight(2000, "");
@@ -180,14 +186,18 @@ namespace ProcessAgent.ClassTools
                 bool currentenabledescendant = ClassNativeElement.EnableDescendant;
                 App.cCache.EnableCache = false;
                 ClassNativeElement.EnableDescendant = false;
+                try
+                {
+                    ClassNativeElement.SetBlockParams(block);
+                    var element = App.helpers.FindElement(block, FindElementEnum.IgnoreScroll | FindElementEnum.IgnoreRectangle);
 
-                ClassNativeElement.SetBlockParams(block);
-                var element = App.helpers.FindElement(block, FindElementEnum.IgnoreScroll | FindElementEnum.IgnoreRectangle);
-
-                App.cCache.EnableCache = currentcachestate;
-                ClassNativeElement.EnableDescendant = currentenabledescendant;
-
-				return element != null;
+                    return element != null;
+                }
+                finally
+                {
+                    App.cCache.EnableCache = currentcachestate;
+                    ClassNativeElement.EnableDescendant = currentenabledescendant;
+                }
 			}
 			catch
 			{
