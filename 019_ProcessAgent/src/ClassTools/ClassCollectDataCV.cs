@@ -472,7 +472,7 @@ public class ClassCollectDataCV : ClassBase
                         // When a cell lines up with the cell returned by GetSimilarY on its left
                         // edge, its width is cut to end 5 px before the next cell in its row. When
                         // they line up on the right edge, it is moved to start 5 px after the
-                        // previous cell, and the shift is added back to its width.
+                        // previous cell, and the shift is taken off its width.
                         var left = arrXY.GetSimilarY(x, y, 0);
                         if (left != null)
                         {
@@ -489,10 +489,10 @@ public class ClassCollectDataCV : ClassBase
                                 if (item7 != null)
                                 {
                                     // With the previous cell's Right at 200 and this cell's X at
-                                    // 150, off is 55: X moves to 205 and the width grows by 55.
+                                    // 150, off is 55: X moves to 205 and the width shrinks by 55.
                                     var off = item7.Item.Rect.Right + 5 - item.Item.Rect.X;
                                     item.Item.Rect.X = item7.Item.Rect.Right + 5;
-                                    item.Item.Rect.Width += off;
+                                    item.Item.Rect.Width -= off;
                                 }
                             }
                         }
@@ -550,7 +550,7 @@ public class ClassCollectDataCV : ClassBase
 
                         // add Columns
                         while (col >= dt.Columns.Count)
-                            dt.Columns.Add($"Column{x}");
+                            dt.Columns.Add($"Column{dt.Columns.Count}");
 
                         // add Row
                         while (tableRow >= dt.Rows.Count)
