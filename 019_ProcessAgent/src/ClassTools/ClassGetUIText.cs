@@ -57,9 +57,9 @@ namespace ProcessAgent.ClassTools
             }
             else
             {
-                // Cancelling the dialog blocks this thread for 5 seconds before the tool is
+                // Cancelling the dialog waits 5 seconds before the tool is
                 // cancelled.
-                System.Threading.Thread.Sleep(5000);
+                await System.Threading.Tasks.Task.Delay(5000);
             }
             OnToolsCancel();
         }
@@ -128,6 +128,7 @@ namespace ProcessAgent.ClassTools
         }
         private void GetTextCV(BaseUIBlock block, AutomationElement element)
         {
+            OCRModules.ClassOCRBase ocr = null;
             try
             {
                 // The OCR runs on the last bounding rectangle. The text is then limited to the
@@ -140,7 +141,6 @@ namespace ProcessAgent.ClassTools
                     return;
                 }
 
-                OCRModules.ClassOCRBase ocr = null;
                 string ocrModule = "Tesseract";
                 // Defaults are Tesseract, scale 2 and languages "eng,rus". A scale of zero or less
                 // falls back to 2.
@@ -190,9 +190,13 @@ namespace ProcessAgent.ClassTools
                     block.Result = MainHelpers.PSResult.Success(resString);
                 }
             }
-            catch
+            catch (System.Exception ex)
             {
-
+                block.Result = MainHelpers.PSResult.Error("ERRORCONST_INTERNALBLOCKERROR: " + ex.Message);
+            }
+            finally
+            {
+                ocr?.Dispose();
             }
         }
 
