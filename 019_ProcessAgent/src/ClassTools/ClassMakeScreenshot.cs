@@ -83,6 +83,7 @@ namespace ProcessAgent.ClassTools
                             block.Result = PSResult.Error("ERRORCONST_ELEMENTNOTFOUND: error save image");
                             return;
                         }
+                        if (screenshotToLog) fn = SaveScreenshotToLog(block, fn);
                         block.Result = PSResult.Success(fn);
                     }
                     else block.Result = PSResult.Error("ERRORCONST_ELEMENTNOTFOUND: " + block.Selector.GetStringBadBlock());
