@@ -19,8 +19,8 @@ namespace ProcessAgent.ClassTools
             {                
                 block.Result = PSResult.Error("ERRORCONST_INTERNALBLOCKERROR...");
                 var fn = block.FileName;
-                var pageindex = block.PageIndex ?? 0;
-                var tableindex = block.TableIndex ?? 0;
+                var pageindex = block.PageIndex ?? 1;
+                var tableindex = block.TableIndex ?? 1;
 
                 var document = PdfDocument.Open(fn);
                 var page = document.GetPage(pageindex);
