@@ -26,7 +26,7 @@ namespace ProcessAgent.ClassTools
         private void OnSelectOption(AutomationElement element)
         {
             CurrentSelectedElement = element;
-            OnToolsCancel();
+            GenerateToolsSuccess(new BaseUIBlock());
         }
 
         private void GenerateToolsSuccess(BaseUIBlock blockdata)
