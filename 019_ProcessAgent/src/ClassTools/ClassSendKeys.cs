@@ -158,7 +158,7 @@ namespace ProcessAgent.ClassTools
 
                             //Generate Selectors
                             var tempBlock = new BaseUIBlock() { ProcessID = block.ProcessID, WaitTime = waittimesel2, Selector = block.Selector2.Copy() };
-                            var waittimeselector2 = block.WaitTimeSelector2.Value;
+                            var waittimeselector2 = block.WaitTimeSelector2 ?? 10;
                             if (waittimeselector2 < 0)
                                 waittimeselector2 = 0;
 
@@ -280,7 +280,7 @@ namespace ProcessAgent.ClassTools
 
                             //Generate Selectors
                             var tempBlock = new BaseUIBlock() { ProcessID = block.ProcessID, WaitTime = waittimesel2, Selector = block.Selector2.Copy() };
-                            var waittimeselector2 = block.WaitTimeSelector2.Value;
+                            var waittimeselector2 = block.WaitTimeSelector2 ?? 10;
                             if (waittimeselector2 < 0)
                                 waittimeselector2 = 0;
 
