@@ -308,7 +308,7 @@ namespace ProcessAgent.ClassTools
                     {
                         foreach (var pair in snap)
                         {
-                            if (pair.Key.ToLower() == item)
+                            if (pair.Key.ToLower() == item.Trim())
                             {
                                 if (znens.Length > 0)
                                 {
