@@ -138,8 +138,7 @@ namespace ProcessAgent.ClassTools
 
 
         /// <summary>
-        /// Any exception from writing the value is swallowed, so Result does not show a failed
-        /// write.
+        /// Any exception from writing the value is passed on, so Result shows a failed write.
         /// </summary>
         private void SetText(Automation.AutomationElement element, string value, string type, string attributeName, bool useclick)
         {
@@ -149,7 +148,7 @@ namespace ProcessAgent.ClassTools
             }
             catch
             {
-                
+                throw;
             }
            
 
