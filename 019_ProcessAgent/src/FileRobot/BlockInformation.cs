@@ -288,9 +288,9 @@ namespace ProcessAgent.FileRobot
 
 				if (beginIndex < 0 || endIndex < 0) return;
 
-				// Inserts before the character ahead of the last }, and does so before the start
+				// Inserts directly before the last }, and does so before the start
 				// insertion so beginIndex is still valid.
-				code = code.Insert(endIndex - 1, "} catch { $__Error.ExceptionCatch($_); return; }");
+				code = code.Insert(endIndex, "} catch { $__Error.ExceptionCatch($_); return; }");
 				code = code.Insert(beginIndex + 1, "try {");
 
 			}
