@@ -77,9 +77,9 @@ namespace ProcessAgent.FileRobot
                 //Добавим регистрацию глобальных переменных
                 foreach (RobotClasses.DiagramProperty diagramProperty in GlobalVariables)
                 {
-                    string resultRegisterValue = diagramProperty.DefaultValue;
-                    // The default value goes inside single quotes without escaping, so a quote
-                    // inside it would end the literal early.
+                    string resultRegisterValue = EscapeSingleQuoted(diagramProperty.DefaultValue);
+                    // The default value goes inside single quotes, so any quote inside it is
+                    // doubled to keep the literal intact.
                     string resultRegister = $"RegisterVariable -name \"{diagramProperty.Name}\" -type \"{diagramProperty.Type}\" -value '{resultRegisterValue}';";
                     PSCode.AppendLine(resultRegister);
                 }
@@ -643,7 +643,7 @@ namespace ProcessAgent.FileRobot
                         continue;
                     }
 
-                    if (value[i] == '\'')
+                    if (value[i] == '\'' && fla == 0)
                     {
                         if (flb == 0)
                         {
