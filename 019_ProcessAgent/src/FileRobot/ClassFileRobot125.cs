@@ -117,7 +117,7 @@ namespace ProcessAgent.FileRobot
                 foreach (RobotClasses.DiagramProperty item in GlobalVariables)
                 {
                     string dv = item.DefaultValue;
-                    string code = $"RegisterVariable -name \"{item.Name}\" -type \"{item.Type}\" -value '{dv}';";
+                    string code = $"RegisterVariable -name \"{item.Name}\" -type \"{item.Type}\" -value '{EscapeSingleQuoted(dv)}';";
                     PSCode.AppendLine(code);
                 }
 
@@ -540,7 +540,7 @@ namespace ProcessAgent.FileRobot
                 foreach (RobotClasses.DiagramProperty item in diagram.PrivateVariables)
                 {
                     string dv = item.DefaultValue;
-                    string code = $"RegisterVariable -name \"cls{diagram.ClassName}.{item.Name}\" -type \"{item.Type}\" -value '{dv}';";
+                    string code = $"RegisterVariable -name \"cls{diagram.ClassName}.{item.Name}\" -type \"{item.Type}\" -value '{EscapeSingleQuoted(dv)}';";
                     sb.AppendLine(code);
                 }
                 sb.AppendLine("}");
@@ -1118,7 +1118,7 @@ namespace ProcessAgent.FileRobot
                         }
 
                     }
-                    else if (value[i] == '\'')
+                    else if (value[i] == '\'' && f1 == 0)
                     {
                         if (f2 == 0)
                         {
