@@ -129,7 +129,8 @@ namespace ProcessAgent.FileRobot
 						if (!IsOneQuote && !IsTwoQuote) { IsTwoQuote = true; startAllowedIndex = index; TwoQuoteStart = index;  continue; }
 
 						//Двойные кавычки в блоке кавычек с разбором eswape закрывают блок кавычек
-						if (IsTwoQuote) { IsTwoQuote = false; endAllowedIndex = index; break; }
+						if (IsTwoQuote && index == startAllowedIndex) { IsTwoQuote = false; continue; }
+						if (IsTwoQuote) { endAllowedIndex = index; break; }
 					}
 
 					if (!Char.IsLetterOrDigit(ch) && ch != '_' && ch != ':' && ch != '$' && ch != '#' && IsTwoQuote)
