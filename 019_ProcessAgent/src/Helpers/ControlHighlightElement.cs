@@ -400,6 +400,8 @@ public class ControlHighlightElement : IClassEmpty
 			{
 				return;
 			}
+			App.ShowTextOverlay.Close();
+			Thread.Sleep(1000);
 			screenshot = global::Helpers.SystemInformation.CaptureScreen();
 			if (screenshot == null)
 			{
@@ -521,6 +523,7 @@ public class ControlHighlightElement : IClassEmpty
 				}
 				catch
 				{
+					ThisWork = WorkType.InWork;
 				}
 				finally
 				{
