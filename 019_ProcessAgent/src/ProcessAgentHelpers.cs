@@ -175,7 +175,7 @@ namespace ProcessAgent
                 var key = Key.None;
                 if (items == "shift")
                 {
-                    key = Key.Lcommand;
+                    key = Key.SHIFT;
                 }
 
                 if (items == "ctrl")
