@@ -200,9 +200,9 @@ public static class OdsReader
             var fontWeight = textPropertiesElement?.Attribute(OdsXml.Fo + "font-weight")?.Value;
             var fontStyle = textPropertiesElement?.Attribute(OdsXml.Fo + "font-style")?.Value;
             var textDecoration = textPropertiesElement?.Attribute(OdsXml.Style + "text-underline-style")?.Value;
-            var dataStyleName = tableCellPropertiesElement?.Attribute(OdsXml.Style + "data-style-name")?.Value;
+            var dataStyleName = styleElement.Attribute(OdsXml.Style + "data-style-name")?.Value ?? tableCellPropertiesElement?.Attribute(OdsXml.Style + "data-style-name")?.Value;
             var rotation = tableCellPropertiesElement?.Attribute(OdsXml.Style + "rotation-angle")?.Value;
-            var textAlign = tableCellPropertiesElement?.Attribute(OdsXml.Fo + "text-align")?.Value;
+            var textAlign = styleElement.Element(OdsXml.Style + "paragraph-properties")?.Attribute(OdsXml.Fo + "text-align")?.Value ?? tableCellPropertiesElement?.Attribute(OdsXml.Fo + "text-align")?.Value;
             var verticalAlign = tableCellPropertiesElement?.Attribute(OdsXml.Style + "vertical-align")?.Value;
 
             document.Styles.Add(new OdsStyleDefinition(
