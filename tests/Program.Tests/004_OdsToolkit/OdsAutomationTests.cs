@@ -93,4 +93,39 @@ public class OdsAutomationTests : IDisposable
         Assert.False(ods.SaveOdsDocument(document).Success);
         Assert.Equal("Document is read-only.", ods.ErrorMessage);
     }
+
+    [Fact]
+    public void ShorthandRangesCoverTheUsedColumns()
+    {
+        var ods = new OdsAutomation();
+        var document = ods.CreateOdsDocument("Data");
+        ods.SetRangeFromDataTable(document, "A1", People(), writeHeaders: true);
+        foreach (var range in new[] { "", "A1" })
+        {
+            var read = ods.GetRangeToDataTable(document, range, "Data", hasHeaders: true);
+            Assert.True(read.Result.Success, read.Result.ErrorText);
+            Assert.Equal(new[] { "Name", "Age" }, read.Table!.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+        }
+    }
+
+    [Fact]
+    public void ReadsRepeatedCellsAndParagraphsOfAFile()
+    {
+        var path = Path.Combine(dir, "office.ods");
+        using (var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Create))
+        using (var writer = new StreamWriter(zip.CreateEntry("content.xml").Open()))
+            writer.Write("""
+                <office:document-content xmlns:office="urn:oasis:names:tc:opendocument:xmlns:office:1.0" xmlns:table="urn:oasis:names:tc:opendocument:xmlns:table:1.0" xmlns:text="urn:oasis:names:tc:opendocument:xmlns:text:1.0">
+                <office:body><office:spreadsheet><table:table table:name="Data"><table:table-row>
+                <table:table-cell table:number-columns-repeated="2" office:value-type="float" office:value="5"><text:p>5</text:p></table:table-cell>
+                <table:table-cell office:value-type="string"><text:p>one</text:p><text:p>two</text:p></table:table-cell>
+                </table:table-row></table:table></office:spreadsheet></office:body></office:document-content>
+                """);
+
+        var ods = new OdsAutomation();
+        var document = ods.OpenOdsDocument(path);
+        Assert.False(ods.IsError, ods.ErrorMessage);
+        Assert.Equal(5, ods.GetOdsCellValue(document!, "Data", cellName: "B1").NumberValue);
+        Assert.Equal("one\ntwo", ods.GetOdsCellValue(document!, "Data", cellName: "C1").TextValue);
+    }
 }
