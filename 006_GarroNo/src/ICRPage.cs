@@ -89,9 +89,10 @@ namespace GarroNo
             else
                 __target = __CreateInstanceNoHook(native);
 
-            // A fresh wrapper counts one reference. Registering it afterward makes later lookups
-            // take the reuse path above.
-            __target.__AddrefCallsCount++;
+            // A fresh wrapper counts one reference unless a hook made it. Registering it afterward
+            // makes later lookups take the reuse path above.
+            if (!calledFromHook)
+                __target.__AddrefCallsCount++;
             __RegisterManagedInstance(native, __target);
             return (ICRPage) __target;
         }
