@@ -222,7 +222,7 @@ namespace GarroNo
 			var ret = GarroNo.IRegion.NativeToManagedMap.TryGetValue(native, out var result);
 			if (ret && result.TryGetTarget(out var result2))
 			{
-				// A reuse from a hook goes uncounted. A new wrapper counts once on every path.
+				// A reuse from a hook goes uncounted, and so does a new wrapper made from a hook.
 				if (!calledFromHook)
 					result2.__AddrefCallsCount++;
 				return result2;
@@ -233,7 +233,8 @@ namespace GarroNo
 				: GarroNo.IRegion.__CreateInstanceNoHook(native);
 			// The count is set before registration, so another thread never finds an uncounted
 			// wrapper.
-			managed.__AddrefCallsCount++;
+			if (!calledFromHook)
+				managed.__AddrefCallsCount++;
 			GarroNo.IRegion.__RegisterManagedInstance(native, managed);
 			return managed;
 		}
