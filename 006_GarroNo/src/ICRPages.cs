@@ -99,8 +99,8 @@ namespace GarroNo
             else
                 ret = __CreateInstanceNoHook(native, false);
 
-            // Every new wrapper starts with a count of one.
-            ret.__AddrefCallsCount++;
+            // Every new wrapper starts with a count of one, unless a hook made it.
+            if (!calledFromHook) ret.__AddrefCallsCount++;
             __RegisterManagedInstance(native, ret);
             return (ICRPages) ret;
         }
