@@ -120,7 +120,8 @@ namespace GarroNo
 
             x = calledFromHook ?
                 IFuzzyStrings.__CreateInstanceFromHook(native) : IFuzzyStrings.__CreateInstanceNoHook(native);
-            ((IFuzzyStrings) x).__AddrefCallsCount++;
+            if (!calledFromHook)
+                ((IFuzzyStrings) x).__AddrefCallsCount++;
 
             IEnumerable.__RegisterManagedInstance(native, x);
             return (IFuzzyStrings) x;
