@@ -76,8 +76,9 @@ namespace GarroNo
                 __result0 = global::GarroNo.IFuzzyString.__CreateInstanceFromHook(native, false);
             else
                 __result0 = global::GarroNo.IFuzzyString.__CreateInstanceNoHook(native, false);
-            // A new wrapper starts with exactly one counted reference.
-            __result0.__AddrefCallsCount++;
+            // A new wrapper starts with exactly one counted reference, unless a hook made it.
+            if (!calledFromHook)
+                __result0.__AddrefCallsCount++;
             __RegisterManagedInstance(native, __result0);
             return __result0;
         }
