@@ -99,7 +99,8 @@ namespace GarroNo
                 instance = __CreateInstanceFromHook(native);
             else
                 instance = __CreateInstanceNoHook(native);
-            instance.__AddrefCallsCount++;
+            if (!calledFromHook)
+                instance.__AddrefCallsCount++;
             // Registered only after the count is set, so another thread finding it sees a counted
             // wrapper.
             __RegisterManagedInstance(native, instance);
