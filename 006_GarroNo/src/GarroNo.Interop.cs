@@ -961,17 +961,23 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var result = ++__target.__ExternalReferencesCount;
-            if (result == 1) NativeToManagedHardMap[__instance] = __target;
-            return result;
+            lock (__target)
+            {
+                var result = ++__target.__ExternalReferencesCount;
+                if (result == 1) NativeToManagedHardMap[__instance] = __target;
+                return result;
+            }
         }
 
         private static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var result = --__target.__ExternalReferencesCount;
-            if (result == 0) NativeToManagedHardMap.TryRemove(__instance, out var _);
-            return result;
+            lock (__target)
+            {
+                var result = --__target.__ExternalReferencesCount;
+                if (result == 0) NativeToManagedHardMap.TryRemove(__instance, out var _);
+                return result;
+            }
         }
 
         private static readonly System.Guid _iUnknownId = new System.Guid("00000000-0000-0000-C000-000000000046");
