@@ -358,13 +358,16 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(IntPtr __instance)
         {
             var __target = global::GarroNo.IReadStream.__GetInstance(__instance);
-            // The first native reference pins the managed object in the hard map so the garbage
-            // collector cannot reclaim it while native code still holds a pointer to it. Later
-            // AddRef calls only raise the count.
-            var result = ++(__target.__ExternalReferencesCount);
-            if (result == 1)
-                global::GarroNo.IReadStream.NativeToManagedHardMap[__instance] = __target;
-            return result;
+            lock (__target)
+            {
+                // The first native reference pins the managed object in the hard map so the garbage
+                // collector cannot reclaim it while native code still holds a pointer to it. Later
+                // AddRef calls only raise the count.
+                var result = ++(__target.__ExternalReferencesCount);
+                if (result == 1)
+                    global::GarroNo.IReadStream.NativeToManagedHardMap[__instance] = __target;
+                return result;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _AddRefDelegateInstance;
@@ -372,13 +375,16 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(IntPtr __instance)
         {
             var __target = global::GarroNo.IReadStream.__GetInstance(__instance);
-            // When the last native reference is released, the hard map entry goes and the object
-            // is again held only weakly. A Release with the count already at zero would wrap the
-            // unsigned count to uint.MaxValue instead of going negative.
-            var result = --(__target.__ExternalReferencesCount);
-            if (result == 0)
-                global::GarroNo.IReadStream.NativeToManagedHardMap.TryRemove(__instance, out _);
-            return result;
+            lock (__target)
+            {
+                // When the last native reference is released, the hard map entry goes and the object
+                // is again held only weakly. A Release with the count already at zero would wrap the
+                // unsigned count to uint.MaxValue instead of going negative.
+                var result = --(__target.__ExternalReferencesCount);
+                if (result == 0)
+                    global::GarroNo.IReadStream.NativeToManagedHardMap.TryRemove(__instance, out _);
+                return result;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _ReleaseDelegateInstance;
@@ -592,10 +598,13 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(IntPtr __instance)
         {
             var __target = global::GarroNo.IWriteStream.__GetInstance(__instance);
-            var result = ++(__target.__ExternalReferencesCount);
-            if (result == 1)
-                global::GarroNo.IWriteStream.NativeToManagedHardMap[__instance] = __target;
-            return result;
+            lock (__target)
+            {
+                var result = ++(__target.__ExternalReferencesCount);
+                if (result == 1)
+                    global::GarroNo.IWriteStream.NativeToManagedHardMap[__instance] = __target;
+                return result;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _AddRefDelegateInstance;
@@ -603,10 +612,13 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(IntPtr __instance)
         {
             var __target = global::GarroNo.IWriteStream.__GetInstance(__instance);
-            var result = --(__target.__ExternalReferencesCount);
-            if (result == 0)
-                global::GarroNo.IWriteStream.NativeToManagedHardMap.TryRemove(__instance, out _);
-            return result;
+            lock (__target)
+            {
+                var result = --(__target.__ExternalReferencesCount);
+                if (result == 0)
+                    global::GarroNo.IWriteStream.NativeToManagedHardMap.TryRemove(__instance, out _);
+                return result;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _ReleaseDelegateInstance;
@@ -854,10 +866,13 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(IntPtr __instance)
         {
             var __target = global::GarroNo.IFileWriter.__GetInstance(__instance);
-            var result = ++(__target.__ExternalReferencesCount);
-            if (result == 1)
-                global::GarroNo.IFileWriter.NativeToManagedHardMap[__instance] = __target;
-            return result;
+            lock (__target)
+            {
+                var result = ++(__target.__ExternalReferencesCount);
+                if (result == 1)
+                    global::GarroNo.IFileWriter.NativeToManagedHardMap[__instance] = __target;
+                return result;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _AddRefDelegateInstance;
@@ -865,10 +880,13 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(IntPtr __instance)
         {
             var __target = global::GarroNo.IFileWriter.__GetInstance(__instance);
-            var result = --(__target.__ExternalReferencesCount);
-            if (result == 0)
-                global::GarroNo.IFileWriter.NativeToManagedHardMap.TryRemove(__instance, out _);
-            return result;
+            lock (__target)
+            {
+                var result = --(__target.__ExternalReferencesCount);
+                if (result == 0)
+                    global::GarroNo.IFileWriter.NativeToManagedHardMap.TryRemove(__instance, out _);
+                return result;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _ReleaseDelegateInstance;
