@@ -1010,32 +1010,37 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            // Volatile does not make the increment atomic. Two AddRef calls on different threads
-            // can both read the same value, so the count and the "== 1" test rely on these hooks
-            // not racing on one instance.
-            var __result0 = ++__target.__ExternalReferencesCount;
-            // The first external AddRef pins the callback in NativeToManagedHardMap, so the
-            // garbage collector cannot collect it while native code holds a reference.
-            // NativeToManagedMap only holds a weak reference, which would let the object die while
-            // the engine still calls it.
-            if (__result0 == 1)
-                NativeToManagedHardMap[__instance] = __target;
-            return __result0;
+            lock (__target)
+            {
+                // Volatile does not make the increment atomic, so the lock keeps two AddRef calls on
+                // different threads from reading the same value.
+                var __result0 = ++__target.__ExternalReferencesCount;
+                // The first external AddRef pins the callback in NativeToManagedHardMap, so the
+                // garbage collector cannot collect it while native code holds a reference.
+                // NativeToManagedMap only holds a weak reference, which would let the object die while
+                // the engine still calls it.
+                if (__result0 == 1)
+                    NativeToManagedHardMap[__instance] = __target;
+                return __result0;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _AddRefDelegateInstance;
         private static uint _ReleaseDelegateHook(IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            // The count is a uint, so a Release without a matching AddRef wraps to uint.MaxValue
-            // instead of reaching zero. The pin then stays in place.
-            var __result0 = --__target.__ExternalReferencesCount;
-            // When the external count drops back to zero, the strong pin is removed and the object
-            // can be collected again. AddRef and Release must therefore stay balanced, or the
-            // callback either leaks or is collected while still in use.
-            if (__result0 == 0)
-                NativeToManagedHardMap.TryRemove(__instance, out var _);
-            return __result0;
+            lock (__target)
+            {
+                // The count is a uint, so a Release without a matching AddRef wraps to uint.MaxValue
+                // instead of reaching zero. The pin then stays in place.
+                var __result0 = --__target.__ExternalReferencesCount;
+                // When the external count drops back to zero, the strong pin is removed and the object
+                // can be collected again. AddRef and Release must therefore stay balanced, or the
+                // callback either leaks or is collected while still in use.
+                if (__result0 == 0)
+                    NativeToManagedHardMap.TryRemove(__instance, out var _);
+                return __result0;
+            }
         }
         private static Delegates.Func_uint_IntPtr _ReleaseDelegateInstance;
         /// <summary>
