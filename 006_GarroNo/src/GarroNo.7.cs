@@ -251,12 +251,15 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var __result0 = ++((global::GarroNo.ICRPageEvents)__target).__ExternalReferencesCount;
-            // The hard map entry is added only on the 0 to 1 transition. Later AddRefs only raise
-            // the count.
-            if (__result0 == 1)
-                NativeToManagedHardMap[__instance] = __target;
-            return __result0;
+            lock (__target)
+            {
+                var __result0 = ++((global::GarroNo.ICRPageEvents)__target).__ExternalReferencesCount;
+                // The hard map entry is added only on the 0 to 1 transition. Later AddRefs only raise
+                // the count.
+                if (__result0 == 1)
+                    NativeToManagedHardMap[__instance] = __target;
+                return __result0;
+            }
         }
 
         /// <summary>
@@ -266,12 +269,15 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            // The pre-decrement on an unsigned count means a Release with no matching AddRef wraps
-            // to uint.MaxValue instead of reaching 0.
-            var __result0 = --((global::GarroNo.ICRPageEvents)__target).__ExternalReferencesCount;
-            if (__result0 == 0)
-                NativeToManagedHardMap.TryRemove(__instance, out global::GarroNo.ICRPageEvents __dummy);
-            return __result0;
+            lock (__target)
+            {
+                // The pre-decrement on an unsigned count means a Release with no matching AddRef wraps
+                // to uint.MaxValue instead of reaching 0.
+                var __result0 = --((global::GarroNo.ICRPageEvents)__target).__ExternalReferencesCount;
+                if (__result0 == 0)
+                    NativeToManagedHardMap.TryRemove(__instance, out global::GarroNo.ICRPageEvents __dummy);
+                return __result0;
+            }
         }
 
         /// <summary>
@@ -472,19 +478,25 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var __result0 = ++((global::GarroNo.IImagePasswordCallback)__target).__ExternalReferencesCount;
-            if (__result0 == 1)
-                NativeToManagedHardMap[__instance] = __target;
-            return __result0;
+            lock (__target)
+            {
+                var __result0 = ++((global::GarroNo.IImagePasswordCallback)__target).__ExternalReferencesCount;
+                if (__result0 == 1)
+                    NativeToManagedHardMap[__instance] = __target;
+                return __result0;
+            }
         }
 
         private static uint _ReleaseDelegateHook(IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var __result0 = --((global::GarroNo.IImagePasswordCallback)__target).__ExternalReferencesCount;
-            if (__result0 == 0)
-                NativeToManagedHardMap.TryRemove(__instance, out global::GarroNo.IImagePasswordCallback __dummy);
-            return __result0;
+            lock (__target)
+            {
+                var __result0 = --((global::GarroNo.IImagePasswordCallback)__target).__ExternalReferencesCount;
+                if (__result0 == 0)
+                    NativeToManagedHardMap.TryRemove(__instance, out global::GarroNo.IImagePasswordCallback __dummy);
+                return __result0;
+            }
         }
 
         /// <summary>
