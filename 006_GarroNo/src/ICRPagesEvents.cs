@@ -219,10 +219,13 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(global::System.IntPtr __instance)
         {
             var ____target = __GetInstance(__instance);
-            var ____result = ++____target.__ExternalReferencesCount;
-            if (____result == 1)
-                NativeToManagedHardMap[__instance] = ____target;
-            return ____result;
+            lock (____target)
+            {
+                var ____result = ++____target.__ExternalReferencesCount;
+                if (____result == 1)
+                    NativeToManagedHardMap[__instance] = ____target;
+                return ____result;
+            }
         }
 
         /// <summary>
@@ -232,10 +235,13 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
         {
             var ____target = __GetInstance(__instance);
-            var ____result = --____target.__ExternalReferencesCount;
-            if (____result == 0)
-                NativeToManagedHardMap.TryRemove(__instance, out ____target);
-            return ____result;
+            lock (____target)
+            {
+                var ____result = --____target.__ExternalReferencesCount;
+                if (____result == 0)
+                    NativeToManagedHardMap.TryRemove(__instance, out ____target);
+                return ____result;
+            }
         }
 
         /// <summary>
