@@ -164,10 +164,13 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(global::System.IntPtr __instance)
         {
             var __target = GarroNo.IParallelProcessingCallback.__GetInstance(__instance);
-            var _ret = ++__target.__ExternalReferencesCount;
-            if (_ret == 1)
-                NativeToManagedHardMap[__instance] = __target;
-            return _ret;
+            lock (__target)
+            {
+                var _ret = ++__target.__ExternalReferencesCount;
+                if (_ret == 1)
+                    NativeToManagedHardMap[__instance] = __target;
+                return _ret;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _AddRefDelegateInstance;
@@ -178,13 +181,16 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
         {
             var __target = GarroNo.IParallelProcessingCallback.__GetInstance(__instance);
-            var _ret = --__target.__ExternalReferencesCount;
-            if (_ret == 0)
+            lock (__target)
             {
-                GarroNo.IParallelProcessingCallback _;
-                NativeToManagedHardMap.TryRemove(__instance, out _);
+                var _ret = --__target.__ExternalReferencesCount;
+                if (_ret == 0)
+                {
+                    GarroNo.IParallelProcessingCallback _;
+                    NativeToManagedHardMap.TryRemove(__instance, out _);
+                }
+                return _ret;
             }
-            return _ret;
         }
 
         private static Delegates.Func_uint_IntPtr _ReleaseDelegateInstance;
