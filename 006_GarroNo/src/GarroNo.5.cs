@@ -907,12 +907,15 @@ namespace GarroNo
         internal static uint _AddRefDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            // The first external reference pins the object in the hard map so the garbage
-            // collector cannot reclaim it while native code still holds a pointer to it; the weak
-            // map alone would not keep it alive.
-            var __result0 = ++__target.__ExternalReferencesCount;
-            if (__result0 == 1) NativeToManagedHardMap[__instance] = __target;
-            return __result0;
+            lock (__target)
+            {
+                // The first external reference pins the object in the hard map so the garbage
+                // collector cannot reclaim it while native code still holds a pointer to it; the weak
+                // map alone would not keep it alive.
+                var __result0 = ++__target.__ExternalReferencesCount;
+                if (__result0 == 1) NativeToManagedHardMap[__instance] = __target;
+                return __result0;
+            }
         }
 
         private static Delegates.Func_uint_IntPtr _ReleaseDelegateInstance
@@ -921,11 +924,14 @@ namespace GarroNo
         private static uint _ReleaseDelegateHook(global::System.IntPtr __instance)
         {
             var __target = __GetInstance(__instance);
-            var __result0 = --__target.__ExternalReferencesCount;
-            // When the count drops back to zero the pin is removed, and the instance again lives
-            // only as long as managed code references it. Removing an absent key is harmless here.
-            if (__result0 == 0) NativeToManagedHardMap.TryRemove(__instance, out _);
-            return __result0;
+            lock (__target)
+            {
+                var __result0 = --__target.__ExternalReferencesCount;
+                // When the count drops back to zero the pin is removed, and the instance again lives
+                // only as long as managed code references it. Removing an absent key is harmless here.
+                if (__result0 == 0) NativeToManagedHardMap.TryRemove(__instance, out _);
+                return __result0;
+            }
         }
 
         private static Delegates.Func_int_IntPtr_Guid_IntPtr _QueryInterfaceDelegateInstance
