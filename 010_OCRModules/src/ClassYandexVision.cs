@@ -65,7 +65,7 @@ namespace OCRModules
                         FileInfo fi = new FileInfo(fileName);
                         // Same limit: 4194000 × 4/3 ≈ 5592000 Base64 characters, kept under the 5
                         // MB request limit.
-                        if (fi.Length < 4194000L)
+                        if (fi.Length < 4194000L || quality <= 0)
                             break;
                         // Для обеспечения максимальной скорости лучше сжимать jpg
                         quality -= 20;
@@ -207,7 +207,7 @@ namespace OCRModules
                             // An image must be no larger than 5 MB, encoded in Base64.
                             FileInfo fi = new FileInfo(tempFileName);
                             // The same 4194000-byte cap keeps the Base64 body under 5 MB.
-                            if (fi.Length < 4194000L)
+                            if (fi.Length < 4194000L || quality <= 0)
                                 break;
                             // Для обеспечения максимальной скорости лучше сжимать jpg
                             quality -= 20;
