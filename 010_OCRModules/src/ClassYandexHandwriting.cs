@@ -74,7 +74,7 @@ namespace OCRModules
                         FileInfo fi = new FileInfo(fileName);
                         // 4194000 bytes of JPEG grow by a factor of 4/3 in Base64 to about 5592000
                         // characters, which stays under the 5 MB request limit.
-                        if (fi.Length < 4194000L)
+                        if (fi.Length < 4194000L || quality <= 0)
                             break;
                         // Для обеспечения максимальной скорости лучше сжимать jpg
                         quality -= 20;
