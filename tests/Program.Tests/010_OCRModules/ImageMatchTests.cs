@@ -72,4 +72,14 @@ public class ImageMatchTests
         Assert.NotNull(second);
         Assert.Equal(new Rectangle(Places[1], new Size(60, 60)), second.Rect);
     }
+
+    [Fact]
+    public void TheCorrelationSearchFindsTheFirstIcon()
+    {
+        using var screen = Screen();
+        using var icon = Icon(screen);
+        using var detector = new ClassBitmapDetector();
+
+        Assert.Equal(new Rectangle(Places[0], new Size(60, 60)), detector.ProcessedCorrelation(icon, screen));
+    }
 }

@@ -47,6 +47,27 @@ public class RecognizeTests : IDisposable
     }
 
     [Fact]
+    public void ReadsATableWithoutColumnsByItsColumnCount()
+    {
+        using var page = OcrSamples.TextPage(1400, 800, 40, "Invoice 12345");
+        OcrSamples.DrawTable(page, [100, 500, 900], [350, 440, 530, 620], new[,] { { "Item", "Qty" }, { "Apples", "12" }, { "Pears", "30" } });
+        string file = samples.Save(page, "items.png");
+        string pattern = Path.Combine(samples.Dir, "items.json");
+        File.WriteAllText(pattern, """
+            {"Version": 2, "Setting": {"OCRModule": "Tesseract OCR", "OCRLanguages": "Eng"},
+             "Anchors": [{"ID": 1, "Value": ["Invoice"], "Places": []}], "Attributes": [],
+             "Tables": [{"TableName": "Items", "ColumnCount": 2, "HeaderRows": 1}], "DrawingTables": []}
+            """);
+        using var recognize = new MainRecognizePattern();
+
+        var result = recognize.ProcessedPattern(file, 1, pattern);
+
+        Assert.False(result.IsError, result.ErrorMessage);
+        var table = Assert.Single((List<DataTable>)result.RawResult2);
+        Assert.Equal([["Apples", "12"], ["Pears", "30"]], table.Rows.Cast<DataRow>().Select(r => r.ItemArray.Select(v => $"{v}").ToArray()));
+    }
+
+    [Fact]
     public void ReadsAPassport()
     {
         // the photo page spread, drawn 2.5 times the reader's layout units
