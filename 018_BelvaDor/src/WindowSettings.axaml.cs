@@ -27,6 +27,7 @@ public partial class WindowSettings : Window
             return;
 
         Loaded += Window_Loaded;
+        Closed += (s, e) => Program.cOrkest.Status -= COrkest_Status;
     }
 
     private void Window_Loaded(object? sender, RoutedEventArgs e)
@@ -48,8 +49,8 @@ public partial class WindowSettings : Window
             LoadSetting();
             UpdateRegister();
             // Subscription happens after LoadSetting and before the first UpdateOrkest, so a
-            // status change raised in between still reaches the form. Nothing in this file
-            // unsubscribes on close.
+            // status change raised in between still reaches the form. Closing the window
+            // unsubscribes it.
             Program.cOrkest.Status += COrkest_Status;
             UpdateOrkest();
 #pragma warning disable CS0168 // Переменная объявлена, но ни разу не использована
