@@ -295,7 +295,15 @@ namespace EditMyBlocks
 			SaveSetting();
 			SaveToolbox();
 
-            Program.cData.SaveFile();
+            try
+            {
+                Program.cData.SaveFile();
+            }
+            catch (Exception ex)
+            {
+                await MessageBox.MessageError(this, ex.Message);
+                return;
+            }
 
             this.IsChanged = false;
 
@@ -345,7 +353,14 @@ namespace EditMyBlocks
 
             // Unlike Save, this leaves IsChanged as it is, so exporting does not clear the unsaved
             // marker.
-            Program.cData.SaveFile(path);
+            try
+            {
+                Program.cData.SaveFile(path);
+            }
+            catch (Exception ex)
+            {
+                await MessageBox.MessageError(this, ex.Message);
+            }
 
 
 		}
