@@ -75,4 +75,48 @@ public class EditMyBlocksTests
             Designer.Model.Toolbox.UpdateToolboxList();
         }
     }
+
+    [AvaloniaFact]
+    public void Code_typed_into_a_block_is_kept_when_another_block_is_picked_before_saving()
+    {
+        var window = Designer.Open();
+        var file = NewMyBlocks();
+        try
+        {
+            Designer.Model.Toolbox.UpdateToolboxList();
+            Designer.Run();
+            Ui.Click(window.GetVisualDescendants().OfType<Button>()
+                .First(b => b.DataContext is ToolboxDesigner.Core.ToolboxSettings t && t.FileName == file));
+            var edits = (Dictionary<string, ClassMain>)typeof(global::DiagramDesigner.ViewModels.ToolboxViewModel)
+                .GetField("ListEdits", BindingFlags.NonPublic | BindingFlags.Instance)!.GetValue(Designer.Model.Toolbox)!;
+            var editor = edits[file].fEditMyBlocks;
+            var list = Ui.Named<ListBox>(editor, "listToolbox");
+            PanelTests.Pump(() => editor.IsVisible && list.ItemCount > 0);
+            Ui.Click(Ui.Named<Button>(editor, "toolToolboxItem_add"));
+            Assert.Equal(2, list.ItemCount);
+
+            list.SelectedIndex = 0;
+            Ui.Named<AvaloniaEdit.TextEditor>(editor, "editCode").Text = "Write-Host 'kept'";
+            list.SelectedIndex = 1;
+            Ui.Click(Ui.Named<Button>(editor, "maintool_save"));
+
+            Assert.Contains("Write-Host 'kept'", File.ReadAllText(file));
+            editor.Close();
+        }
+        finally
+        {
+            File.Delete(file);
+            File.Delete(Path.ChangeExtension(file, "ini"));
+            Designer.Model.Toolbox.UpdateToolboxList();
+        }
+    }
+
+    [Fact]
+    public void Copied_property_is_pasted_with_its_values()
+    {
+        var copy = new ClassProperty(null) { Property = new XAML.Property { Name = "Path", Type = "Bool" } }.Serialize();
+        var pasted = ClassProperty.Deserialize(copy);
+        Assert.Equal("Path", pasted?.Name);
+        Assert.Equal(TypeEnum.Bool, pasted.Type);
+    }
 }

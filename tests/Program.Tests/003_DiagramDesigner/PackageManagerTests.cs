@@ -76,6 +76,33 @@ public class PackageManagerTests
     }
 
     [AvaloniaFact]
+    public void Refresh_from_the_My_Blocks_folder_itself_keeps_its_packages()
+    {
+        var file = Path.Combine(Paths.PathMyBlocks, "MyBlocksTest" + Guid.NewGuid().ToString("N")[..8] + ".xaml");
+        using (var template = typeof(App).Assembly.GetManifestResourceStream("DiagramDesigner.Resources.MyBlocksTemplate.xaml")!)
+            File.WriteAllText(file, new StreamReader(template).ReadToEnd().Replace("[[NAME]]", "Kept").Replace("[[GUID]]", Guid.NewGuid().ToString("N")));
+        var text = File.ReadAllText(file);
+        Picker.Install();
+        var manager = OpenManager();
+        Picker.Answer = _ => Paths.PathMyBlocks;
+        try
+        {
+            // the button sits in the refresh button's flyout
+            var refreshFolder = (Button)((Flyout)Ui.Named<SplitButton>(manager, "tool_localpackages_refresh").Flyout!).Content!;
+            refreshFolder.RaiseEvent(new Avalonia.Interactivity.RoutedEventArgs(Button.ClickEvent));
+            PanelTests.Pump(() => manager.IsChangedLocalPackages);
+            Assert.True(File.Exists(file));
+            Assert.Equal(text, File.ReadAllText(file));
+        }
+        finally
+        {
+            Picker.Answer = null;
+            manager.Close();
+            File.Delete(file);
+        }
+    }
+
+    [AvaloniaFact]
     public async Task Remote_package_gets_a_published_version_made_current_installed_and_uninstalled()
     {
         var data = Directory.CreateTempSubdirectory("orchestrator").FullName;

@@ -26,12 +26,12 @@ internal class Picker : DispatchProxy, IStorageProviderFactory
 
     public IStorageProvider CreateProvider(TopLevel topLevel) => Create<IStorageProvider, Picker>();
 
-    private static IStorageFile File(string title)
+    private static T File<T>(string title) where T : class
     {
         var answer = Answer?.Invoke(title);
         if (answer == null)
             return null;
-        var file = Create<IStorageFile, Picker>();
+        var file = Create<T, Picker>();
         ((Picker)(object)file).path = answer;
         return file;
     }
@@ -44,12 +44,13 @@ internal class Picker : DispatchProxy, IStorageProviderFactory
             case "get_CanOpen":
                 return true;
             case "SaveFilePickerAsync":
-                return Task.FromResult(File(((FilePickerSaveOptions)args[0]).Title));
+                return Task.FromResult(File<IStorageFile>(((FilePickerSaveOptions)args[0]).Title));
             case "OpenFilePickerAsync":
-                var file = File(((FilePickerOpenOptions)args[0]).Title);
+                var file = File<IStorageFile>(((FilePickerOpenOptions)args[0]).Title);
                 return Task.FromResult<IReadOnlyList<IStorageFile>>(file == null ? Array.Empty<IStorageFile>() : new[] { file });
             case "OpenFolderPickerAsync":
-                return Task.FromResult<IReadOnlyList<IStorageFolder>>(Array.Empty<IStorageFolder>());
+                var folder = File<IStorageFolder>(((FolderPickerOpenOptions)args[0]).Title);
+                return Task.FromResult<IReadOnlyList<IStorageFolder>>(folder == null ? Array.Empty<IStorageFolder>() : new[] { folder });
             case "get_Path":
                 return new Uri(path);
             case "get_Name":
