@@ -362,7 +362,10 @@ namespace DiagramDesigner.Windows
 				}
 				return;
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				SetStatus(ex.Message);
+			}
 		}
 		/// <summary>
 		/// Renames the .xaml file and, if one exists, its companion .ini file with the same base
@@ -530,7 +533,10 @@ namespace DiagramDesigner.Windows
 				string path = fileDialog.GetPath();
 				category.Parent.SaveFile(path);
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				SetStatus(ex.Message);
+			}
 		}
 		private void tool_localpackages_refresh_Click(object? sender, RoutedEventArgs e)
 		{
@@ -682,7 +688,10 @@ namespace DiagramDesigner.Windows
 				string path = fileDialog.GetPath();
 				category.Parent.SaveFile(path);
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				SetStatus(ex.Message);
+			}
 		}
 		private async void tool_blockslocalpackages_importproject_Click(object? sender, RoutedEventArgs e)
 		{
