@@ -78,6 +78,7 @@ namespace DiagramDesigner
         codeEditor.SyntaxHighlighting = HighlightingManager.Instance.GetDefinition("Python");
         codeEditor.Text = Data.Code;
 
+        Variables.Clear();
         foreach (ClassInvokeCode.PythonVariable variable in Data.Variables)
         {
           InvokeCodeVariableWork work = new InvokeCodeVariableWork();
