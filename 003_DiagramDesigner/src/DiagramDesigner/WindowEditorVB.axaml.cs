@@ -103,6 +103,7 @@ public partial class WindowEditorVB : Window, INotifyPropertyChanged
 
             codeEditor.Text = this.Data.Code;
 
+            Variables.Clear();
             foreach (var item in Data.Variables)
             {
                 var m = new InvokeCodeVariableWork();
