@@ -74,6 +74,7 @@ public partial class WindowEditorJavaScript : Window, INotifyPropertyChanged
             codeEditor.Text = Data.Code;
 
             // Get variables
+            Variables.Clear();
             foreach (ClassInvokeCode.JavaScriptVariable item in Data.Variables)
             {
                 InvokeCodeVariableWork work = new InvokeCodeVariableWork();
