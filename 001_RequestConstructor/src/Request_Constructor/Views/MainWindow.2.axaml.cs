@@ -473,7 +473,8 @@ public partial class MainWindow : Window
     {
         // An empty path means the default settings file. When it cannot be loaded, the grids keep
         // the defaults built by InitGrees.
-        var loaded = LoadConfiguration("");
+        Program_Setting.ProgramSetting loaded = null;
+        try { loaded = LoadConfiguration(""); } catch { }
         if (loaded != null)
         {
             pSetting = loaded;
