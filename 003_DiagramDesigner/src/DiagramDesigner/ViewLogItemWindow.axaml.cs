@@ -338,7 +338,10 @@ namespace DiagramDesigner
                         ClassExcelFile.SaveCSVFile((DataTable)data_datatable.Tag, f);
                 }
             }
-            catch { }
+            catch (Exception ex)
+            {
+                await MessageBox.MessageError(this, ex.Message);
+            }
         }
         private void JSONViewer_Click(object? sender, Avalonia.Interactivity.RoutedEventArgs e)
         {
