@@ -217,6 +217,35 @@ public class RequestConstructorTests : IDisposable
         Assert.True(second.chkSSLVer.IsChecked);
     }
 
+    [AvaloniaFact]
+    public void Settings_FileThatIsNotJson_OpensWithTheDefaults()
+    {
+        var folder = Directory.CreateDirectory(Path.Combine(_config, "Sherpa RPA Data", "Setting"));
+        File.WriteAllText(Path.Combine(folder.FullName, "Request_Constructor.json"), "not json");
+
+        var w = Open();
+
+        Assert.Contains(MainWindow.DataItemsParam[1], r => r.Key == "Content-type");
+    }
+
+    [AvaloniaFact]
+    public void TextView_KeepsSlashesInValues_AndABadLineLeavesTheRows()
+    {
+        var w = Open();
+        w.TabCont1.SelectedIndex = 1;
+        Click(w.btnVisRej);
+        w.txtParam1.Text = "//X-Url: http://a/b";
+        Click(w.btnVisRej);
+        Assert.Equal("http://a/b", MainWindow.DataItemsParam[1].Single(r => r.Key == "X-Url").Value);
+
+        Click(w.btnVisRej);
+        // A line with more than two colons is refused.
+        w.txtParam1.Text = "X-On: 1\nX-Bad: 1:2:3";
+        Click(w.btnVisRej);
+        Assert.True(w.txtParam1.IsVisible);
+        Assert.Contains(MainWindow.DataItemsParam[1], r => r.Key == "X-Url");
+    }
+
     [AvaloniaTheory]
     [InlineData("no content type")]
     [InlineData("two proxies")]
