@@ -50,4 +50,25 @@ public class SecondStartTests
             name.SetValue(null, oldName);
         }
     }
+
+    [AvaloniaFact]
+    public void Blocks_file_given_to_a_second_start_are_added_in_the_running_designer()
+    {
+        var diagram = Designer.NewDiagram();
+        var file = Path.Combine(Path.GetTempPath(), "designer-tests-" + Guid.NewGuid().ToString("N")[..8] + ".xml");
+        var block = new Request_Constructor.Block
+        {
+            ID = Guid.NewGuid().ToString(), InternalName = "RestClient", Url = "\"http://127.0.0.1:1/api\"", TypeRequest = "Get",
+            ListHeaders = "@{}", ContentType = "\"application/json\"", Timeout = 30,
+        };
+        File.WriteAllText(file, "<blocks>" + FenroVio.Xml.Serialize(block).Replace("Block>", "block>") + "</blocks>");
+        string Base64(string text) => Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(text));
+
+        // what the running Designer's pipe server gets from "diagram-designer -blocks <file>"
+        typeof(App).GetMethod("InstancePipeServer_ClientMessage", Static)!
+            .Invoke(null, new object[] { null, Base64("ArgBlocksFile") + "|" + Base64(file) });
+        RunUntil(() => diagram.Blocks.Count() == 2);
+
+        Assert.Contains(diagram.Blocks, b => b.ID.ToString() == block.ID);
+    }
 }
