@@ -81,7 +81,7 @@ namespace ProcessAgent.ClassTools
                 if (scale <= 0)
                     scale = 1;
                 string languages = App.helpers.ValidateOCRLanguages(block.ReplaceLanguages, "eng,rus");
-                ClassOCRBase ocr = ClassOCRBase.GetOCR(ocrModule, null, null, null, scale);
+                using ClassOCRBase ocr = ClassOCRBase.GetOCR(ocrModule, null, null, null, scale);
                 ocr.Timeout = 30;
                 ocr.Initialize();
                 ocr.SetLanguages(languages);
