@@ -86,7 +86,6 @@ namespace ProcessAgent.ClassTools
 
                     var rectinternetelement = internetelement.BoundingRectangle;
 
-                    ClassOCRBase ocr = null;
                     var ocrmodule = "Tesseract";
                     var scale = 1f;
                     var language = "eng,rus";
@@ -100,7 +99,7 @@ namespace ProcessAgent.ClassTools
                     language = App.helpers.ValidateOCRLanguages(block.ReplaceLanguages, language);
 
                     //Initialize New OCR
-                    ocr = ClassOCRBase.GetOCR(ocrmodule, null, null, null, scale);
+                    using ClassOCRBase ocr = ClassOCRBase.GetOCR(ocrmodule, null, null, null, scale);
                     ocr.Timeout = 30;
                     ocr.Initialize();
                     ocr.SetLanguages(language);
