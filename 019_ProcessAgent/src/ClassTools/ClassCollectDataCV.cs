@@ -203,7 +203,6 @@ public class ClassCollectDataCV : ClassBase
                 return;
             }
 
-            OCRModules.ClassOCRBase OCR = null;
             var module = "Tesseract";
             float scale = 1;
             var languages = "eng,rus";
@@ -216,7 +215,7 @@ public class ClassCollectDataCV : ClassBase
                 scale = 1;
             languages = App.helpers.ValidateOCRLanguages(block.ReplaceLanguages, languages);
 
-            OCR = OCRModules.ClassOCRBase.GetOCR(module, null, null, null, scale, null);
+            using OCRModules.ClassOCRBase OCR = OCRModules.ClassOCRBase.GetOCR(module, null, null, null, scale, null);
             OCR.Timeout = 30; //sec
             OCR.Initialize();
             OCR.SetLanguages(languages);
@@ -644,7 +643,6 @@ public class ClassCollectDataCV : ClassBase
             var rect = ((string)json["labelRect"]).ToRectangle();
             var point = rect.Center();
 
-            OCRModules.ClassOCRBase OCR = null;
             var module = "Tesseract";
             float scale = 1;
             var languages = "eng,rus";
@@ -656,7 +654,7 @@ public class ClassCollectDataCV : ClassBase
                 scale = 1;
             languages = App.helpers.ValidateOCRLanguages(block.ReplaceLanguages, languages);
 
-            OCR = OCRModules.ClassOCRBase.GetOCR(module, null, null, null, scale, null);
+            using OCRModules.ClassOCRBase OCR = OCRModules.ClassOCRBase.GetOCR(module, null, null, null, scale, null);
             OCR.Timeout = 30; //sec
             OCR.Initialize();
             OCR.SetLanguages(languages);
