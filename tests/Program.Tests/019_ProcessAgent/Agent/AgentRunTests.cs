@@ -55,6 +55,27 @@ public class AgentRunTests : IDisposable
         Assert.Equal("Success", App.cScript.GetStatusForRunScript());
     }
 
+    [Theory]
+    [InlineData("1.25")]
+    [InlineData("1.00")]
+    public void GlobalVariableWithAnApostropheInItsDefault_KeepsItsValue(string version)
+    {
+        var say = new TestRobot.Block("MyLog", "say", "function MyLog{{{block_id}}} {\n __Info \"{{{block_id}}}\" \"Log\" \"$($script:who)\";\n return \"{{{connectorBottom}}}\";\n}");
+        var robot = TestRobot.Build(dir, "apostrophe", version, TestRobot.Start(), say, TestRobot.End());
+        using (var zip = System.IO.Compression.ZipFile.Open(robot, System.IO.Compression.ZipArchiveMode.Update))
+        {
+            var entry = zip.GetEntry("Main.process");
+            string diagram;
+            using (var reader = new StreamReader(entry.Open())) diagram = reader.ReadToEnd();
+            entry.Delete();
+            using var writer = new StreamWriter(zip.CreateEntry("Main.process").Open());
+            writer.Write(diagram.Replace("</Properties>", "<DiagramProperty Name=\"who\" Type=\"String\" DefaultValue=\"O'Neil\" IsGlobal=\"True\" /></Properties>"));
+        }
+        agent.RunPastTheGate(robot, RunModeEnum.CR_RUN);
+        Assert.NotNull(agent.Designer.WaitFor(m => IsInfo(m, "Log", "O'Neil") && agent.OfTheRun(m)));
+        Assert.True(agent.WaitRunEnded(10000));
+    }
+
     [Fact]
     public void Debug100_PausesAtTheBreakpointWithTheVariables_StepsIntoTheNextBlock_AndStops()
     {
