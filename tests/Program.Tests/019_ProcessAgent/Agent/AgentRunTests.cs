@@ -44,6 +44,16 @@ public class AgentRunTests : IDisposable
     }
 
     [Fact]
+    public void CommandWhoseDelimiterIsSplitBetweenPackets_IsStillRead()
+    {
+        var robot = TestRobot.Build(dir, "split", "1.25", TestRobot.Start(), TestRobot.Step("one", 1), TestRobot.End());
+        App.cClient.ReadData($"<Command CurrentRunMode=\"1\" CommandString=\"{robot}\" />#");
+        App.cClient.ReadData("##");
+        Assert.NotNull(agent.Designer.WaitFor(m => IsState(m, "0") && m.Contains("<Log>")));
+        Assert.True(agent.WaitRunEnded(5000));
+    }
+
+    [Fact]
     public void Run125_BlocksReportBackInOrderAndTheRunEnds()
     {
         var robot = TestRobot.Build(dir, "run125", "1.25", TestRobot.Start(), TestRobot.Step("one", 1), TestRobot.Step("two", 10), TestRobot.End());
