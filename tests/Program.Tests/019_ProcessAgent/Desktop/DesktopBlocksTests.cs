@@ -282,4 +282,19 @@ public class DesktopBlocksTests
         Ok(run.Result);
         Assert.True(XDisplay.WaitScreen(s => !XDisplay.IsColor(s.GetPixel(298, 250), red)));
     }
+
+    [Fact]
+    public void PDFExtractTables_WithoutPageAndTableIndex_ReadsTheFirstTableOfTheFirstPage()
+    {
+        var builder = new UglyToad.PdfPig.Writer.PdfDocumentBuilder();
+        var font = builder.AddStandard14Font(UglyToad.PdfPig.Fonts.Standard14Fonts.Standard14Font.Helvetica);
+        var page = builder.AddPage(UglyToad.PdfPig.Content.PageSize.A4);
+        string[] cells = { "Item", "Qty", "Apple", "3", "Pear", "5" };
+        for (int i = 0; i < cells.Length; i++)
+            page.AddText(cells[i], 12, new UglyToad.PdfPig.Core.PdfPoint(60 + i % 2 * 200, 700 - i / 2 * 20), font);
+        string file = Path.Combine(Directory.CreateTempSubdirectory("pdf").FullName, "table.pdf");
+        File.WriteAllBytes(file, builder.Build());
+
+        Ok(Run(new BaseUIBlock { InternalName = "PDFExtractTables", FileName = file }));
+    }
 }
