@@ -257,8 +257,8 @@ namespace PatternGenerator
                 if (Data == null) { return; }
                 foreach (AttributeWork o in Data)
                 {
-                    o.UpdateData -= (object sender, EventArgs e) => { UpdateDataItems(); };
-                    o.UpdateData += (object sender, EventArgs e) => { UpdateDataItems(); };
+                    o.UpdateData -= Item_UpdateData;
+                    o.UpdateData += Item_UpdateData;
 
                     AttributeWorkItem item = new AttributeWorkItem(o);
                     // Context changes from each item are re-raised from this control, so listeners
@@ -291,6 +291,8 @@ namespace PatternGenerator
         {
             foreach (AttributeWorkItem item in Items) { item.UpdateData(); }
         }
+
+        private void Item_UpdateData(object sender, EventArgs e) { UpdateDataItems(); }
 
         #endregion
 
