@@ -89,8 +89,8 @@ namespace PatternGenerator
 
                 foreach (var item in Data)
                 {
-                    item.UpdateData -= (object? sender, EventArgs e) => UpdateDataItems();
-                    item.UpdateData += (object? sender, EventArgs e) => UpdateDataItems();
+                    item.UpdateData -= Item_UpdateData;
+                    item.UpdateData += Item_UpdateData;
 
                     var mi = new TableWorkItem(item);
                     // Item context changes are forwarded from this control with the item as
@@ -133,6 +133,8 @@ namespace PatternGenerator
                 item.UpdateData();
             }
         }
+
+        private void Item_UpdateData(object? sender, EventArgs e) => UpdateDataItems();
 
         public ObservableCollection<TableWorkItem> Items { get; set; } = [];
 
