@@ -76,19 +76,17 @@ namespace PatternGenerator
                 // copies them with AddRange at construction; filling them later would not reach
                 // items already created.
                 FillAllList();
+                foreach (var old in Items)
+                {
+                    old.ReleasePlaces();
+                }
                 Items.Clear();
                 if (Data == null)
                     return;
                 foreach (var item in Data)
                 {
-                    item.UpdateData -= (sender, e) =>
-                    {
-                        UpdateDataItems();
-                    };
-                    item.UpdateData += (sender, e) =>
-                    {
-                        UpdateDataItems();
-                    };
+                    item.UpdateData -= Item_UpdateData;
+                    item.UpdateData += Item_UpdateData;
 
                     DrawingTableWorkItem drawItem = new DrawingTableWorkItem(item);
                     drawItem.ContextChanged += (sender, e) =>
@@ -120,6 +118,11 @@ namespace PatternGenerator
             {
                 item.UpdateData();
             }
+        }
+
+        private void Item_UpdateData (object sender, EventArgs e)
+        {
+            UpdateDataItems();
         }
 
         public ObservableCollection<DrawingTableWorkItem> Items { get; set; } = new ObservableCollection<DrawingTableWorkItem>();
@@ -555,6 +558,20 @@ namespace PatternGenerator
                 Data = data;
             }
 
+            private void Place_UpdateData(object sender, EventArgs e)
+            {
+                UpdateData();
+            }
+
+            internal void ReleasePlaces()
+            {
+                foreach (var place in new[] { TopLeft, TopRight, BottomRight, BottomLeft }.Concat(Columns))
+                {
+                    if (place != null)
+                        place.Data.UpdateData -= Place_UpdateData;
+                }
+            }
+
             /// <summary>
             /// Builds the four corner wrappers and the column wrappers from the model. Corner edits
             /// refresh this item's headers before passing the change on; column edits are only
@@ -562,14 +579,8 @@ namespace PatternGenerator
             /// </summary>
             public void FillPlaces()
             {
-                Data.TopLeft.UpdateData -= (sender, e) =>
-                {
-                    UpdateData();
-                };
-                Data.TopLeft.UpdateData += (sender, e) =>
-                {
-                    UpdateData();
-                };
+                Data.TopLeft.UpdateData -= Place_UpdateData;
+                Data.TopLeft.UpdateData += Place_UpdateData;
                 TopLeft = new ControlEditAnchors.AnchorPlaceWorkItem(Data.TopLeft);
                 TopLeft.ContextChanged += (sender, e) =>
                 {
@@ -579,14 +590,8 @@ namespace PatternGenerator
                 TopLeft.ListBinding.AddRange(ListBinding);
                 TopLeft.ListBindingPoint.AddRange(ListBindingPoint);
 
-                Data.TopRight.UpdateData -= (sender, e) =>
-                {
-                    UpdateData();
-                };
-                Data.TopRight.UpdateData += (sender, e) =>
-                {
-                    UpdateData();
-                };
+                Data.TopRight.UpdateData -= Place_UpdateData;
+                Data.TopRight.UpdateData += Place_UpdateData;
                 TopRight = new ControlEditAnchors.AnchorPlaceWorkItem(Data.TopRight);
                 TopRight.ContextChanged += (sender, e) =>
                 {
@@ -596,14 +601,8 @@ namespace PatternGenerator
                 TopRight.ListBinding.AddRange(ListBinding);
                 TopRight.ListBindingPoint.AddRange(ListBindingPoint);
 
-                Data.BottomRight.UpdateData -= (sender, e) =>
-                {
-                    UpdateData();
-                };
-                Data.BottomRight.UpdateData += (sender, e) =>
-                {
-                    UpdateData();
-                };
+                Data.BottomRight.UpdateData -= Place_UpdateData;
+                Data.BottomRight.UpdateData += Place_UpdateData;
                 BottomRight = new ControlEditAnchors.AnchorPlaceWorkItem(Data.BottomRight);
                 BottomRight.ContextChanged += (sender, e) =>
                 {
@@ -613,14 +612,8 @@ namespace PatternGenerator
                 BottomRight.ListBinding.AddRange(ListBinding);
                 BottomRight.ListBindingPoint.AddRange(ListBindingPoint);
 
-                Data.BottomLeft.UpdateData -= (sender, e) =>
-                {
-                    UpdateData();
-                };
-                Data.BottomLeft.UpdateData += (sender, e) =>
-                {
-                    UpdateData();
-                };
+                Data.BottomLeft.UpdateData -= Place_UpdateData;
+                Data.BottomLeft.UpdateData += Place_UpdateData;
                 BottomLeft = new ControlEditAnchors.AnchorPlaceWorkItem(Data.BottomLeft);
                 BottomLeft.ContextChanged += (sender, e) =>
                 {
@@ -634,14 +627,8 @@ namespace PatternGenerator
                 Columns.Clear();
                 foreach (var item in Data.Columns)
                 {
-                    item.UpdateData -= (sender, e) =>
-                    {
-                        UpdateData();
-                    };
-                    item.UpdateData += (sender, e) =>
-                    {
-                        UpdateData();
-                    };
+                    item.UpdateData -= Place_UpdateData;
+                    item.UpdateData += Place_UpdateData;
                     ControlEditAnchors.AnchorPlaceWorkItem anchorPlaceWorkItem = new ControlEditAnchors.AnchorPlaceWorkItem(item);
                     anchorPlaceWorkItem.ContextChanged += (sender, e) =>
                     {
