@@ -43,7 +43,8 @@ public partial class MainWindow : Window
     /// </summary>
     private async void mainmenu_file_close_Click(object sender, RoutedEventArgs e)
     {
-        await IsSavePattern();
+        if (!await IsSavePattern())
+            return;
         await IsCloseSourceFile();
         this.Closing -= MainWindow_Closing;
         this.Closed += MainWindow_Closed;
@@ -81,18 +82,19 @@ public partial class MainWindow : Window
 	}
     /// <summary>
     /// Asks about unsaved changes only when the pattern is marked changed. Yes saves and No
-    /// continues without saving.
+    /// continues without saving; Cancel gives false.
     /// </summary>
-    private async Task IsSavePattern()
+    private async Task<bool> IsSavePattern()
     {
         if (Program.cPattern.IsChanged)
         {
             var result = await MessageBox.MessageQuestionCancel(this, Resources.PatternNotSaved);
             if (result == ButtonResult.Cancel)
-                return;
+                return false;
             else if (result == ButtonResult.Yes)
                 await SavePattern();
         }
+        return true;
     }
     /// <summary>
     /// A pattern without a file path goes through Save As, so the first save always asks for a
