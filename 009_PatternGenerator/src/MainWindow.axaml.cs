@@ -613,7 +613,10 @@ namespace PatternGenerator
 			// Closing is cancelled first because the save prompts are awaited; the real close
 			// happens below once they finish.
 			e.Cancel = true;
-			await IsSavePattern();
+			if( !await IsSavePattern() )
+			{
+				return;
+			}
 			await IsCloseSourceFile();
 
 			// Unhooking before Close() keeps the second, programmatic close from reentering this
