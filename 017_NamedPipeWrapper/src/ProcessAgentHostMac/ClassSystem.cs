@@ -372,14 +372,15 @@ namespace ProcessAgentHostMac
         }
         /// <summary>
         /// Always returns exactly maxcount bytes, zero-filled past the text. The text is cut at
-        /// maxcount characters, not bytes, so a multi-byte character near the end can overflow the
-        /// buffer and throw.
+        /// maxcount characters, and its bytes are cut again at maxcount, so a multi-byte character
+        /// near the end cannot overflow the buffer.
         /// </summary>
         internal static Byte[] ToByteArray(string value, int maxcount)
         {
             Byte[] date = new Byte[maxcount];
             int maxcount_ = value.Length < maxcount ? value.Length : maxcount;
-            Encoding.Default.GetBytes(value, 0, maxcount_, date, 0);
+            Byte[] bytes = Encoding.Default.GetBytes(value.Substring(0, maxcount_));
+            Array.Copy(bytes, date, Math.Min(bytes.Length, maxcount));
             return date;
         }
         /// <summary>
