@@ -112,6 +112,11 @@ public class TableDetectorTests : IDisposable
         AssertRuledTable(Path.Combine(dir, "a.cells.json"));
         Assert.False(File.Exists(Path.Combine(dir, "a.cells.cells.json")));
         Assert.False(File.Exists(Path.Combine(dir, "a.cells.json.tmp")));
+
+        // a folder given first also runs the batch when options follow it
+        File.Delete(Path.Combine(dir, "b.cells.json"));
+        Assert.Equal(0, RunMain(dir, "--min-rows", "3"));
+        AssertRuledTable(Path.Combine(dir, "b.cells.json"));
     }
 
     [Fact]
