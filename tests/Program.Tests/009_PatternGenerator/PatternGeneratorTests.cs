@@ -301,6 +301,20 @@ public class PatternGeneratorTests
     }
 
     [AvaloniaFact]
+    public void A_source_that_fails_to_load_keeps_its_error_shown()
+    {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
+        string file = Path.Combine(NewDir(), "broken.png");
+        File.WriteAllText(file, "not an image");
+        var w = Start();
+        Call(w, "OpenSource", file, 1);
+        Pump(() => w.status_label.Text != PG.Properties.Resources.LoadImage);
+        Wait(300);
+        Assert.NotEqual("", w.status_label.Text);
+        Assert.Equal(Avalonia.Media.Colors.Red, ((Avalonia.Media.SolidColorBrush)w.status_label.Foreground).Color);
+    }
+
+    [AvaloniaFact]
     public void A_page_is_recognized_with_tesseract_and_the_attribute_read()
     {
         using var root = new Program.Tests.MainHelpersTests.DataRoot();
