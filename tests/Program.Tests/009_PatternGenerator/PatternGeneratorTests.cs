@@ -227,6 +227,29 @@ public class PatternGeneratorTests
     }
 
     [AvaloniaFact]
+    public void Cancel_in_the_unsaved_changes_prompt_keeps_the_pattern_and_the_window()
+    {
+        using var root = new Program.Tests.MainHelpersTests.DataRoot();
+        var w = Start();
+        string file = AnchorAndAttribute(w, NewDir());
+        w.cEditAnchors.Items[0].Value = "total:";
+        Click(w.mainmenu_file_newpattern);
+        Pump(() => w.OwnedWindows.Count == 1);
+        Click(Realized<Button>(w.OwnedWindows[0]).First(b => b.Content as string == "Cancel"));
+        Pump(() => w.OwnedWindows.Count == 0);
+        Assert.Equal(file, PG.Program.cPattern.FilePattern);
+        Assert.Equal("total:", Assert.Single(w.cEditAnchors.Items).Value);
+
+        // File > Close, Cancel: the window stays
+        Click(((MenuItem)w.mainmenu_file_newpattern.Parent).Items.OfType<MenuItem>().Last());
+        Pump(() => w.OwnedWindows.Count == 1);
+        Click(Realized<Button>(w.OwnedWindows[0]).First(b => b.Content as string == "Cancel"));
+        Pump(() => w.OwnedWindows.Count == 0);
+        Wait(300);
+        Assert.True(w.IsVisible);
+    }
+
+    [AvaloniaFact]
     public void The_previous_session_is_reopened_at_start()
     {
         using var root = new Program.Tests.MainHelpersTests.DataRoot();
