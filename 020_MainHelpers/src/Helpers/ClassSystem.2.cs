@@ -298,13 +298,13 @@ public static partial class ClassSystem
     /// <summary>The local path of a file the storage picker gave.</summary>
     public static string GetPath(this IStorageFile storage)
     {
-        return System.Web.HttpUtility.UrlDecode(storage.Path.AbsolutePath).Replace('/', Path.DirectorySeparatorChar);
+        return storage.Path.LocalPath.Replace('/', Path.DirectorySeparatorChar);
     }
 
     /// <summary>The local path of a folder the storage picker gave.</summary>
     public static string GetPath(this IStorageFolder storage)
     {
-        return System.Web.HttpUtility.UrlDecode(storage.Path.AbsolutePath).Replace('/', Path.DirectorySeparatorChar);
+        return storage.Path.LocalPath.Replace('/', Path.DirectorySeparatorChar);
     }
 
     /// <summary>The XML name a property is written under (its XmlAttribute or XmlElement), or "".</summary>
