@@ -112,7 +112,7 @@ public static partial class ClassSystem
             if (!string.IsNullOrEmpty(CurrentAutopilotPythonPath))
                 return CurrentAutopilotPythonPath;
             CurrentAutopilotPythonPath = Path.Combine(Paths.PathRoot, "Autopilot", "Python");
-            var files = Directory.GetFiles(CurrentAutopilotPythonPath, "python*.dll", SearchOption.AllDirectories);
+            var files = Directory.Exists(CurrentAutopilotPythonPath) ? Directory.GetFiles(CurrentAutopilotPythonPath, "python*.dll", SearchOption.AllDirectories) : null;
             if (files != null && files.Length > 0)
                 return CurrentAutopilotPythonPath;
             var temppathfile = Paths.GetTempFile(".zip");
@@ -127,6 +127,7 @@ public static partial class ClassSystem
         }
         catch
         {
+            CurrentAutopilotPythonPath = null;
             return defValue;
         }
     }
@@ -855,7 +856,8 @@ public static partial class ClassSystem
     {
         var bret = new byte[maxcount];
         var len = value.Length < maxcount ? value.Length : maxcount;
-        Encoding.Default.GetBytes(value, 0, len, bret, 0);
+        var bytes = Encoding.Default.GetBytes(value.Substring(0, len));
+        Array.Copy(bytes, bret, Math.Min(bytes.Length, maxcount));
         return bret;
     }
 
