@@ -460,7 +460,7 @@ public partial class WindowSettings : Window
             }
             // Uri.AbsolutePath keeps percent-escapes, so a folder such as "My Logs" arrives as
             // "My%20Logs". Decoding restores the real path before it is stored.
-            string src = HttpUtility.UrlDecode(result[0].Path.AbsolutePath);
+            string src = result[0].Path.LocalPath;
             text_AdditionalPathLog.Text = src;
         }
         catch

@@ -286,7 +286,7 @@ namespace BelvaDor.Views
 
                 // The picker returns a URI path with escaped characters such as %20; decoding
                 // turns it back into a file system path before the extension check and the copy.
-                var source = System.Web.HttpUtility.UrlDecode(files[0].Path.AbsolutePath);
+                var source = files[0].Path.LocalPath;
                 var ext = System.IO.Path.GetExtension(source).ToLower();
                 // Only .robot files are imported even though the "all files" filter lets other
                 // files be picked; anything else is silently ignored.
@@ -348,7 +348,7 @@ namespace BelvaDor.Views
                 if (files.Count == 0)
                     return;
 
-                var source = System.Web.HttpUtility.UrlDecode(files[0].Path.AbsolutePath);
+                var source = files[0].Path.LocalPath;
                 var ext = System.IO.Path.GetExtension(source).ToLower();
                 if (ext == ".robot")
                 {
