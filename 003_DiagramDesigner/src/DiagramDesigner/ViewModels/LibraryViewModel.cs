@@ -241,7 +241,7 @@ namespace DiagramDesigner.ViewModels
                 // Files are inserted after all folder items, so folders stay first.
                 var index = this.FileSystem.OfType<FileSystemViewModel>().Count();
 
-                foreach (var file in this.libraryDirectory.GetFiles())
+                foreach (var file in this.libraryDirectory.EnumerateDiagramFiles().Select(f => f.File))
                 {
                     // The first file on disk that has no item yet is taken as the new copy. The
                     // item is built from fileCopy whatever file matched.
