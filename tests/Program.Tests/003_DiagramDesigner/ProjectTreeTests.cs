@@ -48,6 +48,13 @@ public class ProjectTreeTests
         RunUntil(() => (added = project.Diagrams.FirstOrDefault(d => d.IsEditMode)) != null);
         Assert.NotNull(added);
         Assert.True(File.Exists(added.ThisPath.FullName));
+        // Delete in the edit box takes out the character after the caret, not the item
+        var box = tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible);
+        TopLevel.GetTopLevel(box)!.KeyTextInput("x");
+        TopLevel.GetTopLevel(box)!.KeyPress(Key.Left, RawInputModifiers.None, PhysicalKey.ArrowLeft, null);
+        TopLevel.GetTopLevel(box)!.KeyPress(Key.Delete, RawInputModifiers.None, PhysicalKey.Delete, null);
+        Designer.Run();
+        Assert.Equal(".process", box.Text);
         Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), "Orders");
         RunUntil(() => File.Exists(Path.Combine(projectFolder, "Orders.process")));
         Assert.True(File.Exists(Path.Combine(projectFolder, "Orders.process")));
