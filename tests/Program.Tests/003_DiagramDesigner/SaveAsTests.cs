@@ -1,4 +1,6 @@
+using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
+using Avalonia.VisualTree;
 using Xunit;
 using static Program.Tests.DiagramDesigner.DiagramEditingTests;
 using static Program.Tests.DiagramDesigner.ProjectTests;
@@ -43,5 +45,34 @@ public class SaveAsTests
         {
             Picker.Answer = null;
         }
+    }
+
+    [AvaloniaFact]
+    public void Changed_diagram_whose_save_is_cancelled_on_closing_keeps_its_tab()
+    {
+        Designer.Open();
+        var diagram = Designer.Diagram;
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        Assert.True(diagram.IsChanged);
+        var asked = false;
+        Picker.Install();
+        Picker.Answer = _ => { asked = true; return null; };
+        try
+        {
+            // its cross, "Yes" to save it, the project's file picker cancelled
+            var tabs = Ui.Named<global::DiagramDesigner.Controls.TabControlEx>(Designer.Window, "DesignersTabControl");
+            Ui.Click(tabs.GetVisualDescendants().OfType<Button>().First(b => b.Name == "butClose" && (b.DataContext as global::DiagramDesigner.Models.TabItem)?.Content == diagram));
+            Window box = null;
+            RunUntil(() => (box = Designer.Window.OwnedWindows.FirstOrDefault(w => w.GetVisualDescendants().OfType<Button>().Any(b => $"{b.Content}" == "Yes"))) != null);
+            Ui.Click(box!.GetVisualDescendants().OfType<Button>().First(b => $"{b.Content}" == "Yes"));
+            RunUntil(() => asked);
+            Designer.Run();
+        }
+        finally
+        {
+            Picker.Answer = null;
+        }
+        Assert.Contains(Designer.Model.TabItemList, t => t.Content == diagram);
+        Assert.True(diagram.IsChanged);
     }
 }
