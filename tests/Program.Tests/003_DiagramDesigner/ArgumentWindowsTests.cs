@@ -89,6 +89,15 @@ public class ArgumentWindowsTests
         Assert.True(Guid.TryParse(id, out var guid) && guid != Guid.Empty, id);
         var kept = Path.Combine(Path.GetDirectoryName(Designer.Model.Project.ProjectFile.FullName)!, "Images", id + ".png");
         Assert.Equal(File.ReadAllBytes(picture), File.ReadAllBytes(kept));
+
+        // opened again and closed with OK, the image left as it is: it stays
+        Edit("Image");
+        RunUntil(() => (window = Designer.Window.OwnedWindows.OfType<ImageWindow>().FirstOrDefault(w => !w.IsClosed)) != null
+            && window.GetVisualDescendants().OfType<Image>().Any(i => i.Source != null));
+        Ui.Click(Ui.Named<Button>(window!, "Ok"));
+        RunUntil(() => window.IsClosed);
+        Assert.Equal(id, block.ToolboxItemSettings.Properties.First(p => p.Name == "Image").Value);
+        Assert.True(File.Exists(kept));
     }
 
     [AvaloniaFact]
