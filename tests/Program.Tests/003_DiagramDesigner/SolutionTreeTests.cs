@@ -128,5 +128,21 @@ public class SolutionTreeTests
         Assert.Contains("System.Numerics", saved);
         Assert.Contains("Outside.process", saved);
         Assert.Contains(Path.GetFileName(copy), saved);
+
+        // the diagram renamed from the toolbar: Delete in its edit box takes out a character, not the item
+        tree.SelectedItem = diagram;
+        Designer.Run();
+        Ui.Click(view.GetVisualDescendants().OfType<Button>().First(b => ToolTip.GetTip(b) as string == Strings.ProjectContextFolderRename));
+        TextBox box = null;
+        RunUntil(() => (box = tree.GetVisualDescendants().OfType<TextBox>().FirstOrDefault(t => t.Name == "textBox" && Ui.Shown(t))) != null);
+        var top = TopLevel.GetTopLevel(box!)!;
+        top.KeyTextInput("x");
+        top.KeyPress(Key.Left, RawInputModifiers.None, PhysicalKey.ArrowLeft, null);
+        top.KeyPress(Key.Delete, RawInputModifiers.None, PhysicalKey.Delete, null);
+        Designer.Run();
+        Assert.Equal(".process", box.Text);
+        top.KeyPress(Key.Escape, RawInputModifiers.None, PhysicalKey.Escape, null);
+        Designer.Run();
+        Assert.Contains(diagram, project.Diagrams);
     }
 }
