@@ -4,7 +4,7 @@ namespace BelvaDor;
 
 public partial class WindowSettings : Window
 {
-    // The controls WindowSettings.3 looks up that the other parts do not declare.
+    // The controls WindowSettings.InitializeComponent looks up that the other parts do not declare.
     internal TabControl maintab;
 
     internal TabItem tab_register;
