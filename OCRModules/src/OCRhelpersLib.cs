@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 namespace OCRModules;
 
 /// <summary>
-/// Entry points of the native libOCRhelpers (010_OCRModules/native). Program.Initialize points the
+/// Entry points of the native libOCRhelpers (OCRModules/native). Program.Initialize points the
 /// name at Paths.FileLibOCRhelpers. Each detector writes its JSON result, zero-terminated, into
 /// buffer and returns its length, or -1 when the image can't be read.
 /// </summary>

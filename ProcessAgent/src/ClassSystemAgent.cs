@@ -13,7 +13,7 @@ namespace ProcessAgent;
 
 /// <summary>
 /// The members of ClassSystem that work on the agent's own types (accessibility rects, CV grid
-/// coordinates, browser types); the rest of ClassSystem is shared, in Helpers (020_MainHelpers).
+/// coordinates, browser types); the rest of ClassSystem is shared, in Helpers (MainHelpers).
 /// </summary>
 public static class ClassSystemAgent
 {

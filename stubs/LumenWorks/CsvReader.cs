@@ -1,7 +1,7 @@
 // Stand-in for LumenWorks.Framework.IO.Csv.CsvReader: a data reader over delimited text (header row,
 // delimiter, quote, escape and comment characters, value trimming), handed on to CsvHelper's
 // CsvDataReader so that DataTable.Load can read it. A repeated header name is offered to
-// DuplicateHeaderEncountered (003_DiagramDesigner renames it) before the names are read.
+// DuplicateHeaderEncountered (DiagramDesigner renames it) before the names are read.
 using System.Data;
 using System.Globalization;
 using CsvHelper.Configuration;

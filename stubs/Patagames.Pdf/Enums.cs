@@ -1,4 +1,4 @@
-// Stand-in for the Patagames.Pdf SDK: the enumerations 010_OCRModules passes, with PDFium's values.
+// Stand-in for the Patagames.Pdf SDK: the enumerations OCRModules passes, with PDFium's values.
 namespace Patagames.Pdf.Enums
 {
     [Flags]

@@ -1,4 +1,4 @@
-// Stands in for the web OCR services that 010_OCRModules calls, which can't be had here: Yandex
+// Stands in for the web OCR services that OCRModules calls, which can't be had here: Yandex
 // Cloud's IAM token exchange, Vision batchAnalyze and OCR recognizeText, and OCR.space's
 // parse/image. It serves them on 127.0.0.1, does the OCR with tesseract and answers in each
 // service's JSON shape. A request without a key (an Authorization header, or the apikey field) is
