@@ -165,7 +165,7 @@ namespace DiagramDesigner.ViewModels
 
         #endregion
 
-        #region HomeViewModel InvokeCode #47; idea WEB #31
+        #region HomeViewModel InvokeCode
 
         /// <summary>
         /// OnOpenInvokeCSharpCode
@@ -451,7 +451,7 @@ namespace DiagramDesigner.ViewModels
             }
         }
 
-        #region HomeViewModel capture screen #52
+        #region HomeViewModel capture screen
 
 
 
@@ -713,7 +713,7 @@ namespace DiagramDesigner.ViewModels
 
         #endregion
 
-        #region HomeViewModel Language and Theme and other #51
+        #region HomeViewModel Language and Theme and other
 
         /// <summary>
         /// SelectedLanguage
@@ -766,7 +766,7 @@ namespace DiagramDesigner.ViewModels
 
 
         #endregion
-        #region HomeViewModel Toolbar Application #41
+        #region HomeViewModel Toolbar Application
 
         /// <summary>
         /// Title
@@ -868,7 +868,7 @@ namespace DiagramDesigner.ViewModels
         }
 
 
-        #region HomeViewModel Commands #37
+        #region HomeViewModel Commands
 
         /// <summary>
         /// StartValvaRioCommand
