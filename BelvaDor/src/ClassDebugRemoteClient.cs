@@ -1,4 +1,4 @@
-// The remote-debug client as 002 (LorbeBex) holds it, on this program's settings and log.
+// The remote-debug client as LorbeBex holds it, on this program's settings and log.
 using System;
 using System.Diagnostics;
 using System.IO;

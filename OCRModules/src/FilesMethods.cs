@@ -1,4 +1,4 @@
-// Files that handle the robot's files name this namespace; 010 uses none of its classes.
+// Files that handle the robot's files name this namespace; OCRModules uses none of its classes.
 namespace FilesMethods
 {
 }

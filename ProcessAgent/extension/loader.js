@@ -1,4 +1,4 @@
-// Loader of the agent's browser extension. It connects to the native-messaging host (017's
+// Loader of the agent's browser extension. It connects to the native-messaging host (NamedPipeWrapper's
 // ProcessAgentHostMac), asks the agent for the background and content scripts (ResourceJS) and
 // runs the background script in this service worker; every other call goes to that script and
 // its answer goes back base64-encoded in "data", under the caller's requestId as returnId.

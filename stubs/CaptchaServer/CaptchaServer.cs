@@ -1,5 +1,5 @@
 // Stands in for the captcha-solving service (Anti-Captcha's API), which can't be had here. It
-// answers on 127.0.0.1 what the launcher (018, AntiGate.ClassHelper) asks: the balance of an
+// answers on 127.0.0.1 what the launcher (BelvaDor, AntiGate.ClassHelper) asks: the balance of an
 // account (POST /getBalance {"clientKey": ...}). The accounts are the keys it was started with,
 // each with its balance; another key is refused as the service refuses it.
 using System.Globalization;

@@ -1,5 +1,5 @@
 // Stand-in for the NetCoreServer package's TcpClient (the package is not served here).
-// Only the members its callers use (002 ClassDebugRemoteClient, 019 ClassNetwork.ClassClient),
+// Only the members its callers use (LorbeBex's ClassDebugRemoteClient, ProcessAgent's ClassNetwork.ClassClient),
 // written over System.Net.Sockets: connect, send, a receive loop and the overridable handlers.
 using System.Net;
 using System.Net.Sockets;
@@ -27,7 +27,7 @@ namespace NetCoreServer
 
         /// <summary>
         /// A connect made in the background that fails ends, after OnError, in OnDisconnected, where
-        /// a caller (002's ClassDebugRemoteClient) tries again.
+        /// a caller (LorbeBex's ClassDebugRemoteClient) tries again.
         /// </summary>
         private bool Connect(bool background)
         {

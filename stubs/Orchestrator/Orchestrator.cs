@@ -1,5 +1,5 @@
 // Stands in for the orchestrator server, which can't be had here. It answers on 127.0.0.1 the
-// endpoints its clients call (the robot hosts 002, 018 and 019, the Designer 003 and the shared
+// endpoints its clients call (the robot hosts LorbeBex, BelvaDor and ProcessAgent, the Designer (DiagramDesigner) and the shared
 // MainHelpers.ClassOrchestrator) from what they send and from the JSON files of its data folder:
 // robots.json, processes.json, processVersions.json, jobs.json, logs.json, assets.json,
 // assetGroups.json and tasks.json (each an array of objects; a missing file is an empty one).

@@ -1,5 +1,5 @@
 // Stands in for the product's download server, which can't be had here. It serves on 127.0.0.1
-// the files of its folder by name, whatever the path before it: the launcher (018) reads the
+// the files of its folder by name, whatever the path before it: the launcher (BelvaDor) reads the
 // version file (GET .../SherpaRPA.SHA1SUM, first line "<name>: <version>") and downloads the
 // installer (GET .../DalroNo) from it. A file the folder does not hold is 404.
 using System.Net;

@@ -8,7 +8,7 @@ using SkiaSharp;
 namespace MainHelpers
 {
     /// <summary>
-    /// An SKBitmap shown as an Avalonia image (moved here from 014's Extensions).
+    /// An SKBitmap shown as an Avalonia image (moved here from ToolDialogs' Extensions).
     /// </summary>
     public static class AvaloniaImageExtensions
     {

@@ -1,7 +1,7 @@
 namespace MainHelpers
 {
     /// <summary>
-    /// Named by `using static MainHelpers.ClassMessages;` in 010; nothing of it is used.
+    /// Named by `using static MainHelpers.ClassMessages;` in OCRModules; nothing of it is used.
     /// </summary>
     public static class ClassMessages
     {

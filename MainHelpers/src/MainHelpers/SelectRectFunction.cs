@@ -1,7 +1,7 @@
 namespace MainHelpers
 {
     /// <summary>
-    /// What the rectangle-selection dialog (014's ControlSelectRect) is opened for.
+    /// What the rectangle-selection dialog (ToolDialogs' ControlSelectRect) is opened for.
     /// </summary>
     public enum SelectRectFunction
     {

@@ -58,7 +58,7 @@ namespace Avalonia.PropertyGrid.Services
                     continue;
                 }
                 yield return assembly;
-                // a library of editors (008) may not be loaded yet when its user builds a grid
+                // a library of editors (AvaloniaPropertyGrid) may not be loaded yet when its user builds a grid
                 foreach (var reference in references)
                 {
                     try { queue.Enqueue(Assembly.Load(reference)); }

@@ -16,7 +16,7 @@ using static Program.Tests.AvaloniaPropertyGrid.PropertyGridTests;
 namespace Program.Tests.AvaloniaPropertyGrid;
 
 /// <summary>
-/// 008's factories pick their values by type name, as the designer's Expression, ImageType and
+/// AvaloniaPropertyGrid's factories pick their values by type name, as the designer's Expression, ImageType and
 /// Selector are named, and their "..." calls ShowEditor on the property's descriptor.
 /// </summary>
 public class CellEditFactoryTests

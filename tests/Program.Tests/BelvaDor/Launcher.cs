@@ -14,7 +14,7 @@ using Launch = BelvaDor.Program;
 namespace Program.Tests.Launcher;
 
 /// <summary>
-/// The launcher (018) as its Main lays it out before the window opens: robot settings, log,
+/// The launcher (BelvaDor) as its Main lays it out before the window opens: robot settings, log,
 /// orchestrator link, robot list, worker, remote-debug client, on the data folder of the
 /// in-process agent (AgentFixture); the user's documents (the local robots) in a folder of its own.
 /// </summary>

@@ -53,7 +53,7 @@ public class CompanionToolsTests
         var diagram = Designer.NewDiagram();
         var start = diagram.Blocks.Single();
         // the message as request-constructor's "Add as block" writes it on the Designer's pipe
-        // (handed to the pipe server's handler here: the pipe itself is the 001 tests' to stand in on)
+        // (handed to the pipe server's handler here: the pipe itself is the RequestConstructor tests' to stand in on)
         var block = new Request_Constructor.Block
         {
             ID = Guid.NewGuid().ToString(), InternalName = "RestClient", Url = "\"http://127.0.0.1:1/api\"", TypeRequest = "Post",

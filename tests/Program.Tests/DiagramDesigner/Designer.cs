@@ -47,7 +47,7 @@ internal static class Designer
         });
         // The Designer's instance mutex is taken first, so this Designer starts as a second
         // instance without its pipe server: the pipe stays free for the tests that stand in for
-        // the Designer on it (001's "add as block").
+        // the Designer on it (RequestConstructor's "add as block").
         var hash = 23;
         foreach (var c in Environment.UserName)
             hash = hash * 31 + c;

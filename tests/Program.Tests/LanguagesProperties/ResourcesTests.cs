@@ -16,7 +16,7 @@ public class ResourcesTests
         Assert.True(texts.Count > 1000);
         Assert.Empty(texts.Where(text => string.IsNullOrWhiteSpace(text.Value)).Select(text => text.Key));
         Assert.Equal("Delete this folder?", Languages.Properties.Resources.DeleteFolder);
-        // the texts 003 formats take their arguments
+        // the texts DiagramDesigner formats take their arguments
         Assert.Equal("Remove block \"Click\"?", string.Format(Languages.Properties.Resources.MessageRemoveBlock, "Click"));
         // the property grid reads the dotted keys and their descriptions by name
         Assert.Equal("Caption", Languages.Properties.Resources.ResourceManager.GetString("Property.Caption"));

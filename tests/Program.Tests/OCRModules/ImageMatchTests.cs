@@ -6,7 +6,7 @@ using Xunit;
 namespace Program.Tests.OCRModulesTests;
 
 /// <summary>
-/// Finding a small image in a screenshot, as 019's SearchImage does: compareType 10 is
+/// Finding a small image in a screenshot, as ProcessAgent's SearchImage does: compareType 10 is
 /// ClassBitmapDetector, 1, 3 and 5 (OpenCV's normed squared difference, cross correlation and
 /// correlation coefficient) are libOCRhelpers through ClassTableDetectOCR.
 /// </summary>

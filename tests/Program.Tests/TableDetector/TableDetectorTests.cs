@@ -6,7 +6,7 @@ using Xunit;
 namespace Program.Tests.TableDetectorTests;
 
 /// <summary>
-/// Runs TableDetector's Main, as 019 does with "TableDetector img out.json", on a ruled table the
+/// Runs TableDetector's Main, as ProcessAgent does with "TableDetector img out.json", on a ruled table the
 /// test draws: 6 rows of 50 px and 4 columns of 150 px, whose outer lines start at (100, 80).
 /// </summary>
 public class TableDetectorTests : IDisposable

@@ -240,7 +240,7 @@ public class ExplorerTests
         using var target = new TargetWindow("pipe target", 300, 300);
         var window = Open();
         var messages = new BlockingCollection<string>();
-        // the Designer's selector window (003 OldSelectorWindow) connects and sends as it does
+        // the Designer's selector window (DiagramDesigner's OldSelectorWindow) connects and sends as it does
         var client = new NamedPipeClient<string>("ValvaRio" + ValvaRio.Program.UserSID, ".");
         client.ServerMessage += (_, message) => messages.Add(message);
         client.AutoReconnect = true;

@@ -8,7 +8,7 @@ using Xunit;
 namespace Program.Tests.Agent;
 
 /// <summary>
-/// The agent's pipe PipeProcessAgent{pid}{uid}, driven as the launcher (018) drives it:
+/// The agent's pipe PipeProcessAgent{pid}{uid}, driven as the launcher (BelvaDor) drives it:
 /// "Command|base64(json)" messages that pause, resume and stop the running robot and ask its run
 /// mode; and a background robot stopped the way StopBackgroundRobot stops it.
 /// </summary>

@@ -6,7 +6,7 @@ using System.Text;
 namespace Program.Tests.Agent;
 
 /// <summary>
-/// The Designer's side of the agent link, as 003's Server/TcpServer speaks it: it listens on
+/// The Designer's side of the agent link, as DiagramDesigner's Server/TcpServer speaks it: it listens on
 /// 127.0.0.1, takes one agent, sends it commands as UTF-8 XML (with a byte order mark) ended by
 /// "###", and splits what the agent sends into whole XML elements.
 /// </summary>

@@ -4,7 +4,7 @@ using Xunit;
 namespace Program.Tests.Browser;
 
 /// <summary>
-/// The extension in chromium, reached through 017's host by the agent's ChromeDriver: the DOM
+/// The extension in chromium, reached through NamedPipeWrapper's host by the agent's ChromeDriver: the DOM
 /// calls the browser blocks do not make themselves (the element tree, selectors and anchors,
 /// table cells, typing).
 /// </summary>
