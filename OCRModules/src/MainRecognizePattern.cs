@@ -4317,7 +4317,6 @@ namespace OCRModules
 
                     if (points.Length >= 2)
                     {
-                        var straight = new Straight(points[0].X, points[0].Y, points[1].X, points[1].Y);
                         // For the vertical edges, X is taken on the line at each corner's Y.
                         v1 = GetXOnLine(points[0], points[1], poly.TopLeft.Y, center.X);
                         v2 = GetXOnLine(points[0], points[1], poly.BottomLeft.Y, center.X);
@@ -4397,7 +4396,6 @@ namespace OCRModules
 
                     if (points.Length >= 2)
                     {
-                        var straight = new Straight(points[0].X, points[0].Y, points[1].X, points[1].Y);
                         v1 = GetXOnLine(points[0], points[1], poly.TopRight.Y, center.X);
                         v2 = GetXOnLine(points[0], points[1], poly.BottomRight.Y, center.X);
                     }

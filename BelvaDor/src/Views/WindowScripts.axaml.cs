@@ -701,8 +701,6 @@ namespace BelvaDor.Views
             }
         }
 
-        private object LoadOrkestProcessesLock = new object();
-
         private bool LoadOrkestProcessesBusy = false;
 
 
