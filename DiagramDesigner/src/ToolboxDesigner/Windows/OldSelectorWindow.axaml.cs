@@ -205,8 +205,8 @@ namespace ToolboxDesigner.Windows
             this.Loaded += OldSelectorWindow_Loaded;
             this.Closing += OldSelectorWindow_Closing;
 
-            // AddClassHandler registers a class-level handler. Each new window registers another
-            // one, and a handler runs for every OldSelectorWindow instance.
+            // AddClassHandler registers a class-level handler, which runs for every
+            // OldSelectorWindow instance; each window disposes its own when it closes.
             valueChangedHandler = ValueProperty.Changed.AddClassHandler<OldSelectorWindow>(ValueChanged);
 
 
