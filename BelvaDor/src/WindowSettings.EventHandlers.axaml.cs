@@ -458,8 +458,8 @@ public partial class WindowSettings : Window
             {
                 return;
             }
-            // Uri.AbsolutePath keeps percent-escapes, so a folder such as "My Logs" arrives as
-            // "My%20Logs". Decoding restores the real path before it is stored.
+            // Uri.LocalPath decodes percent-escapes, so a folder such as "My Logs" is stored as
+            // "My Logs", not "My%20Logs".
             string src = result[0].Path.LocalPath;
             text_AdditionalPathLog.Text = src;
         }
