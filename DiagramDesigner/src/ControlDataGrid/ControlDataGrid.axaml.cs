@@ -875,7 +875,7 @@ namespace ControlDataGrid
         /// Only the first column with FitWidth is adjusted, and only while widths are being
         /// measured again and that column has no ResizeWidth or FreezeWidth. It shrinks so the
         /// total fits with a 5 px margin. For example, 820 px of columns in an 800 px view shrink
-        /// it by 25, and every later edge moves left by 25.
+        /// it by 25, and every later nonzero edge moves left by 25.
         /// </summary>
         private void CorrectFitWidth()
         {

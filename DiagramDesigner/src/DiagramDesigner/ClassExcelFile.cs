@@ -94,7 +94,7 @@ namespace DiagramDesigner
         #region XLSX
         /// <summary>
         /// Reads only the first worksheet, and every cell is taken as its displayed text; unlike
-        /// the other methods, errors reach the caller.
+        /// LoadCSVFile, errors reach the caller.
         /// </summary>
         public static DataTable LoadXLSXFile(string path, bool hasHeader = true)
         {

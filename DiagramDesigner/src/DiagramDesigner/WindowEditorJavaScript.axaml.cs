@@ -113,8 +113,8 @@ public partial class WindowEditorJavaScript : Window, INotifyPropertyChanged
         finally
         {
             // Clearing the flag in finally means the guard only blocks a re-entrant Loaded raised
-            // while this body runs; a later Loaded event rebuilds the editor text and appends
-            // every stored variable again to Variables.
+            // while this body runs; a later Loaded event rebuilds the editor text and the
+            // Variables rows.
             IsInternalLoaded = false;
         }
 

@@ -118,8 +118,8 @@ namespace DiagramDesigner.ViewModels
 
 		/// <summary>
 		/// Returns true when directory is this node or a descendant. At most one new entry,
-		/// directories first, is inserted at its position in the GetDirectories then GetFiles
-		/// order.
+		/// directories first, is inserted at its position in the GetDirectories then diagram
+		/// file order.
 		/// </summary>
 		public bool Update(DirectoryInfo directory)
 		{

@@ -243,8 +243,8 @@ namespace DiagramDesigner.ViewModels
 
                 foreach (var file in this.libraryDirectory.EnumerateDiagramFiles().Select(f => f.File))
                 {
-                    // The first file on disk that has no item yet is taken as the new copy. The
-                    // item is built from fileCopy whatever file matched.
+                    // The first diagram file on disk that has no item yet is taken as the new copy.
+                    // The item is built from fileCopy whatever file matched.
                     if (!this.FileSystem.OfType<FileViewModel>().Any(f => f.File.FullName == file.FullName))
                     {
                         this.FileSystem.Insert(index, new FileViewModel(fileCopy));
