@@ -91,7 +91,7 @@ namespace GarroNo
             if (NativeToManagedMap.TryGetValue(native, out var reference) && reference.TryGetTarget(out var instance))
             {
                 // Calls from a hook do not raise the count on reuse, while managed callers do.
-                // Every new wrapper is counted once, even when created from a hook.
+                // A new wrapper made from a hook is not counted either.
                 if (!calledFromHook) instance.__AddrefCallsCount++;
                 return instance;
             }
