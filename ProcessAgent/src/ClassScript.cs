@@ -339,8 +339,8 @@ namespace ProcessAgent
             return sb.ToString();
         }
         /// <summary>
-        /// Flags the running script to stop, then waits until ThreadScriptFinally, running on the
-        /// script thread, sets ThreadScript to null.
+        /// Flags the running script to stop, then waits up to 3 s for ThreadScriptFinally, running
+        /// on the script thread, to set ThreadScript to null.
         /// </summary>
         private void StopThreadScript()
         {
