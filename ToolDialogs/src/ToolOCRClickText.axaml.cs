@@ -120,7 +120,7 @@ namespace ToolDialogs
 		}
 		/// <summary>
 		/// Recognition is deferred to a one-shot timer so the window can appear before the slow OCR
-		/// call; Stop comes first so a tick never repeats while awaiting.
+		/// call; a tick during a running recognition restarts the timer, so two never overlap.
 		/// </summary>
 		private async void Timer_initialize_Tick(object sender, EventArgs e)
 		{
