@@ -1,4 +1,5 @@
 using System.Data;
+using OdsToolkit.IO;
 using OdsToolkit.Rpa;
 using Xunit;
 
@@ -127,5 +128,28 @@ public class OdsAutomationTests : IDisposable
         Assert.False(ods.IsError, ods.ErrorMessage);
         Assert.Equal(5, ods.GetOdsCellValue(document!, "Data", cellName: "B1").NumberValue);
         Assert.Equal("one\ntwo", ods.GetOdsCellValue(document!, "Data", cellName: "C1").TextValue);
+    }
+
+    [Fact]
+    public void WritesThePictureOfACellByteForByte()
+    {
+        var path = Path.Combine(dir, "picture.ods");
+        // the content holds one byte per character
+        byte[] picture = [0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0x00, 0xC3, 0xFF];
+        var row = new OdsRow();
+        row.Cells.Add(OdsCell.FromImage(new OdsImageDefinition("Logo", "logo.png", "image/png",
+            new string(picture.Select(b => (char)b).ToArray()))));
+        var sheet = new OdsSheet("Data");
+        sheet.Rows.Add(row);
+        var document = new OdsDocument();
+        document.Sheets.Add(sheet);
+
+        OdsWriter.Write(path, document);
+
+        using var zip = System.IO.Compression.ZipFile.OpenRead(path);
+        using var stored = new MemoryStream();
+        using (var entry = zip.GetEntry("Pictures/logo.png")!.Open())
+            entry.CopyTo(stored);
+        Assert.Equal(picture, stored.ToArray());
     }
 }

@@ -627,9 +627,9 @@ public static class OdsWriter
         {
             ZipArchiveEntry entry = archive.CreateEntry(resource.Path, CompressionLevel.Optimal);
             using Stream stream = entry.Open();
-            using StreamWriter writer = new(stream, System.Text.Encoding.UTF8);
-            // Resource content is written as UTF-8 text, so picture content passes through a text
-            // writer rather than as raw bytes.
+            // Chart XML is written as UTF-8 text; any other resource is a picture, whose string
+            // content holds one byte per character and is written back as those raw bytes.
+            using StreamWriter writer = new(stream, resource.MediaType == "text/xml" ? System.Text.Encoding.UTF8 : System.Text.Encoding.Latin1);
             writer.Write(resource.Content);
         }
     }
