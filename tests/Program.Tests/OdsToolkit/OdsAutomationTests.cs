@@ -131,6 +131,26 @@ public class OdsAutomationTests : IDisposable
     }
 
     [Fact]
+    public void ReadsRepeatedRowsOfAFile()
+    {
+        var path = Path.Combine(dir, "rows.ods");
+        using (var zip = System.IO.Compression.ZipFile.Open(path, System.IO.Compression.ZipArchiveMode.Create))
+        using (var writer = new StreamWriter(zip.CreateEntry("content.xml").Open()))
+            writer.Write("""
+                <office:document-content xmlns:office="urn:oasis:names:tc:opendocument:xmlns:office:1.0" xmlns:table="urn:oasis:names:tc:opendocument:xmlns:table:1.0" xmlns:text="urn:oasis:names:tc:opendocument:xmlns:text:1.0">
+                <office:body><office:spreadsheet><table:table table:name="Data">
+                <table:table-row table:number-rows-repeated="2"><table:table-cell office:value-type="string"><text:p>same</text:p></table:table-cell></table:table-row>
+                <table:table-row><table:table-cell office:value-type="string"><text:p>last</text:p></table:table-cell></table:table-row>
+                <table:table-row table:number-rows-repeated="1048573"><table:table-cell table:number-columns-repeated="1024"/></table:table-row>
+                </table:table></office:spreadsheet></office:body></office:document-content>
+                """);
+
+        var sheet = OdsReader.Read(path).Sheets.Single();
+
+        Assert.Equal(["same", "same", "last"], sheet.Rows.Take(3).Select(row => row.Cells[0].TextValue));
+    }
+
+    [Fact]
     public void WritesThePictureOfACellByteForByte()
     {
         var path = Path.Combine(dir, "picture.ods");

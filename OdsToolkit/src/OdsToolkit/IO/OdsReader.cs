@@ -76,11 +76,15 @@ public static class OdsReader
                 }
             }
 
-            // Row indices count table-row elements, not repeats. A row with number-rows-repeated
-            // still becomes a single OdsRow, so later rows take the next index.
+            // A row with number-rows-repeated is read that many times, so each copy gets its own
+            // OdsRow, height and hidden flag and later rows keep their index. The last row element
+            // is read once: files pad the sheet to its full height with it.
             var rowIndex = 0;
 
-            foreach (var rowElement in tableElement.Elements(OdsXml.Table + "table-row"))
+            foreach (var rowElement in tableElement.Elements(OdsXml.Table + "table-row")
+                .SelectMany(element => Enumerable.Repeat(element, element.ElementsAfterSelf(OdsXml.Table + "table-row").Any()
+                    ? ParseRepeatCount(element.Attribute(OdsXml.Table + "number-rows-repeated")?.Value)
+                    : 1)))
             {
                 var row = new OdsRow();
                 var rowStyleName = rowElement.Attribute(OdsXml.Table + "style-name")?.Value;
@@ -272,7 +276,7 @@ public static class OdsReader
     }
 
     /// <summary>
-    /// Column repeat count, where anything not a positive integer means one.
+    /// Column or row repeat count, where anything not a positive integer means one.
     /// </summary>
     private static int ParseRepeatCount(string? repeatValue)
     {
