@@ -295,8 +295,7 @@ public class ClassFileSource
                         {
                             sizeb.Width = ThumbnailWidth;
                             sizeb.Height = (int)((img.Height * ThumbnailWidth) / img.Width);
-                            // Crops the image to the thumbnail rectangle rather than scaling it.
-                            var bitmapb = img.Clone(rect: new MyShapes.MyRect(0, 0, sizeb.Width, sizeb.Height));
+                            var bitmapb = img.Resize(new SkiaSharp.SKImageInfo((int)sizeb.Width, (int)sizeb.Height), SkiaSharp.SKFilterQuality.High);
                             l.Add(bitmapb);
                         }
 

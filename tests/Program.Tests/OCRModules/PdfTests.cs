@@ -51,6 +51,34 @@ public class PdfTests : IDisposable
     }
 
     [Fact]
+    public void ThumbnailsOfPicturesAreScaledWhole()
+    {
+        // a wide and a narrow picture, each black on its left half and white on its right
+        string Picture(string name, int width, int height)
+        {
+            using var bitmap = new SkiaSharp.SKBitmap(width, height);
+            using (var canvas = new SkiaSharp.SKCanvas(bitmap))
+            using (var ink = new SkiaSharp.SKPaint { Color = SkiaSharp.SKColors.Black })
+            {
+                canvas.Clear(SkiaSharp.SKColors.White);
+                canvas.DrawRect(0, 0, width / 2, height, ink);
+            }
+            return samples.Save(bitmap, name);
+        }
+        var source = new ClassFileSource();
+        source.SetNameSource([Picture("wide.png", 640, 200), Picture("narrow.png", 160, 80)], "1");
+
+        var thumbnails = source.GetThumbnails()!;
+
+        Assert.Equal([(320, 100), (320, 160)], thumbnails.Select(t => (t.Width, t.Height)));
+        foreach (var thumbnail in thumbnails)
+        {
+            Assert.True(thumbnail.GetPixel(20, thumbnail.Height / 2).Red < 50);
+            Assert.True(thumbnail.GetPixel(300, thumbnail.Height / 2).Red > 200);
+        }
+    }
+
+    [Fact]
     public void ReadsTheTextLayerAndTheFormFieldsByAPattern()
     {
         string pattern = Path.Combine(samples.Dir, "pdf.json");
