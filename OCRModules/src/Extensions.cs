@@ -699,8 +699,8 @@ public static partial class Extensions
     }
 
     /// <summary>
-    /// A match counts only when the character after the match's first character is not a letter or
-    /// digit. The end check stops at a match in the last position and returns that index.
+    /// A match counts only when the character after the match is not a letter or digit. The end
+    /// check stops at a match that ends the text and returns that index.
     /// </summary>
     public static int FindValue(this string str, string value, int startIndex = 0)
     {
@@ -709,12 +709,12 @@ public static partial class Extensions
             int index = str.IndexOf(value, startIndex, StringComparison.OrdinalIgnoreCase);
             while (index >= 0)
             {
-                if (index + 1 >= str.Length)
+                if (index + value.Length >= str.Length)
                 {
                     break;
                 }
 
-                if (!char.IsLetterOrDigit(str[index + 1]))
+                if (!char.IsLetterOrDigit(str[index + value.Length]))
                 {
                     return index;
                 }

@@ -109,4 +109,11 @@ public class RecognizeTests : IDisposable
         Assert.Equal("Иванов Петр Сергеевич", values["FullName"]);
         Assert.Equal("Иванов П. С.", values["ShortName"]);
     }
+
+    [Fact]
+    public void FindsTheLabelOfAnInnAsAWholeWord()
+    {
+        Assert.Equal(13, "ООО Ромашка, ИНН 7707083893".FindValue("инн"));
+        Assert.Equal(-1, "ООО Иннова".FindValue("инн"));
+    }
 }
