@@ -187,10 +187,10 @@ namespace OCRModules
                                                 var dd = (double)(helpRect.Width > helpRect.Height ? helpRect.Width : helpRect.Height) / defWidth;
                                                 // The gap is measured along the reading direction:
                                                 // horizontally when the current word is wider than
-                                                // tall, otherwise vertically from the previous top
-                                                // to the current bottom. The result is in character
+                                                // tall, otherwise vertically from the previous bottom
+                                                // to the current top. The result is in character
                                                 // widths and is compared with countSymbols.
-                                                var leftspaceHorV = (double)(rect.Width > rect.Height? rect.Left - helpRect.Right : rect.Bottom - helpRect.Top) / dd;
+                                                var leftspaceHorV = (double)(rect.Width > rect.Height? rect.Left - helpRect.Right : rect.Top - helpRect.Bottom) / dd;
 
                                                 // The separator is appended to the previous word, so
                                                 // it lands in the gap that was just measured.
@@ -321,7 +321,7 @@ namespace OCRModules
                                                                     if (helpRect.IsEmpty == false)
                                                                     {
                                                                         var dd = (double)(helpRect.Width > helpRect.Height ? helpRect.Width : helpRect.Height) / defWidth;
-                                                                        var leftspaceHorV = (double)(rect.Width > rect.Height ? rect.Left - helpRect.Right : rect.Bottom - helpRect.Top) / dd;
+                                                                        var leftspaceHorV = (double)(rect.Width > rect.Height ? rect.Left - helpRect.Right : rect.Top - helpRect.Bottom) / dd;
 
                                                                         if (leftspaceHorV > countSymbols)
                                                                             Items[Items.Count - 2].Text += insertSymbol;
@@ -431,7 +431,7 @@ namespace OCRModules
                                             if (helpRect.IsEmpty == false)
                                             {
                                                 var dd = (double)(helpRect.Width > helpRect.Height ? helpRect.Width : helpRect.Height) / defWidth;
-                                                var leftspaceHorV = (double)(rect.Width > rect.Height ? rect.Left - helpRect.Right : rect.Bottom - helpRect.Top) / dd;
+                                                var leftspaceHorV = (double)(rect.Width > rect.Height ? rect.Left - helpRect.Right : rect.Top - helpRect.Bottom) / dd;
 
                                                 if (leftspaceHorV > countSymbols)
                                                     Items[Items.Count - 2].Text += insertSymbol;

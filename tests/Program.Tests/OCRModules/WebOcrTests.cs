@@ -81,6 +81,23 @@ public class WebOcrTests : IDisposable
     }
 
     [Fact]
+    public void QuadSplitMeasuresTheGapBetweenUprightWords()
+    {
+        // two words set top to bottom, 90 px long, 10 px apart: less than a character between them
+        var result = new OCRResult();
+        var parse = typeof(OCRResult).GetMethod("ParseJsonOCRSpace", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)!;
+        string json = """
+            {"ParsedResults": [{"TextOverlay": {"Lines": [{"Words": [
+                {"WordText": "ABC", "Left": 100, "Top": 100, "Width": 30, "Height": 90},
+                {"WordText": "DEF", "Left": 100, "Top": 200, "Width": 30, "Height": 90}]}]}}]}
+            """;
+
+        Assert.True((bool)parse.Invoke(result, [json, "2", 2, " "])!, result.ErrorValue);
+
+        Assert.Equal("ABC", result.Items[0].Text);
+    }
+
+    [Fact]
     public void WithoutAKeyNothingIsSent()
     {
         var setting = new ClassSetting();
