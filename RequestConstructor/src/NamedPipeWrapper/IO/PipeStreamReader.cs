@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.IO.Pipes;
 using System.Net;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace NamedPipeWrapper.IO
@@ -11,7 +12,16 @@ namespace NamedPipeWrapper.IO
         public PipeStream BaseStream { get; private set; }
         public bool IsConnected { get; private set; }
 
-        readonly BinaryFormatter _binaryFormatter = new BinaryFormatter();
+        readonly BinaryFormatter _binaryFormatter = new BinaryFormatter { Binder = new OnlyMessageType() };
+
+        /// <summary>
+        /// Binds only the message type; a message naming any other type is refused before it is built
+        /// </summary>
+        private sealed class OnlyMessageType : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName) =>
+                typeName == typeof(T).FullName ? typeof(T) : throw new SerializationException($"Type {typeName} is not allowed");
+        }
 
         public PipeStreamReader(PipeStream stream)
         {
@@ -51,14 +61,20 @@ namespace NamedPipeWrapper.IO
         }
 
         /// <summary>
-        /// Read <paramref name="len"/> bytes
+        /// Read <paramref name="len"/> bytes, in chunks, so memory grows only with the bytes that arrive
         /// </summary>
         private T? ReadObject(int len)
         {
-            var buffer = new byte[len];
-            BaseStream.ReadExactly(buffer, 0, len);
-            using (var stream = new MemoryStream(buffer))
+            var buffer = new byte[Math.Min(len, 81920)];
+            using (var stream = new MemoryStream())
             {
+                while (stream.Length < len)
+                {
+                    var n = (int)Math.Min(buffer.Length, len - stream.Length);
+                    BaseStream.ReadExactly(buffer, 0, n);
+                    stream.Write(buffer, 0, n);
+                }
+                stream.Position = 0;
                 return (T?)_binaryFormatter.Deserialize(stream);
             }
         }
