@@ -1,12 +1,42 @@
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System;
+using System.Text.RegularExpressions;
 using System.Xml.Serialization;
 
 namespace Serializer;
 
 public class Binary
 {
+    /// <summary>
+    /// The types the project stores this way (variable values, block results, cookies, assets,
+    /// snapshots); data naming any other type is refused before it is built.
+    /// </summary>
+    private sealed class AllowedTypes : SerializationBinder
+    {
+        private static readonly string[] Names =
+        {
+            "System.Collections.Hashtable", "System.Data.DataTable", "System.Version", "System.Drawing.Rectangle",
+            "System.Collections.Generic.List`1[[System.Object]]", "System.Collections.Generic.List`1[[System.String]]",
+            "System.Collections.Generic.Dictionary`2[[System.Object],[System.Object]]",
+            "System.Collections.Generic.KeyValuePair`2[[System.Object],[System.Object]]",
+            "System.Collections.Generic.ObjectEqualityComparer`1[[System.Object]]",
+            "System.Collections.Generic.Dictionary`2[[System.String],[System.String]]",
+            "System.Collections.Generic.KeyValuePair`2[[System.String],[System.String]]",
+            "System.Collections.Generic.GenericEqualityComparer`1[[System.String]]",
+            "System.Collections.Generic.List`1[[System.Net.Cookie]]", "System.Net.Cookie", "System.Net.CookieVariant",
+            "MainHelpers.ClassOrchestrator+AssetItem",
+        };
+
+        // Assembly names are left out of the match (the data names mscorlib, System, ...); an allowed
+        // type is then bound as before.
+        public override Type? BindToType(string assemblyName, string typeName) =>
+            Array.IndexOf(Names, Regex.Replace(typeName, @", [^\[\]]*", "")) >= 0
+                ? null
+                : throw new SerializationException($"Type {typeName} is not allowed");
+    }
+
     public static object? Deserialize(string input)
     {
         object? ret = null;
@@ -17,7 +47,7 @@ public class Binary
                 byte[] inputBytes = Convert.FromBase64String(input);
                 ms.Write(inputBytes, 0, inputBytes.Length);
                 ms.Position = 0;
-                var bf = new BinaryFormatter();
+                var bf = new BinaryFormatter { Binder = new AllowedTypes() };
 
                 ret = bf.Deserialize(ms);
             }
@@ -35,7 +65,7 @@ public class Binary
                 byte[] inputBytes = Convert.FromBase64String(input);
                 ms.Write(inputBytes, 0, inputBytes.Length);
                 ms.Position = 0;
-                var bf = new BinaryFormatter();
+                var bf = new BinaryFormatter { Binder = new AllowedTypes() };
 
                 return bf.Deserialize(ms);
             }
