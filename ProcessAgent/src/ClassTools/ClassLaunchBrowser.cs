@@ -74,7 +74,7 @@ namespace ProcessAgent.ClassTools
                 {
                     currentTab = App.cWork.UIAutomation.GetCurrentTab(InternalTypeEnum.Chrome);
                     if (currentTab != null)
-                        if (block.URL.Length == 0)
+                        if ((block.URL ?? "").Length == 0)
                         {
                             block.Result = PSResult.Success(ProcessID.CreateTabInfo(currentTab.Serialize()));
                             return;
@@ -184,7 +184,7 @@ namespace ProcessAgent.ClassTools
                 {
                     currentTab = App.cWork.UIAutomation.GetCurrentTab(InternalTypeEnum.Opera);
                     if (currentTab != null)
-                        if (block.URL.Length == 0)
+                        if ((block.URL ?? "").Length == 0)
                         {
                             block.Result = PSResult.Success(ProcessID.CreateTabInfo(currentTab.Serialize()));
                             return;
@@ -289,7 +289,7 @@ namespace ProcessAgent.ClassTools
                 {
                     currentTab = App.cWork.UIAutomation.GetCurrentTab(InternalTypeEnum.Yandex);
                     if (currentTab != null)
-                        if (block.URL.Length == 0)
+                        if ((block.URL ?? "").Length == 0)
                         {
                             block.Result = PSResult.Success(ProcessID.CreateTabInfo(currentTab.Serialize()));
                             return;

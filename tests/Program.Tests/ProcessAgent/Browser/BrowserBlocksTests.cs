@@ -156,6 +156,15 @@ public class BrowserBlocksTests : IDisposable
     }
 
     [Fact]
+    public void LaunchBrowser_WithTheCurrentTabAndNoUrlGivesThatTab()
+    {
+        var tab = Launch("/form");
+        var current = Run(new BaseUIBlock { InternalName = "LaunchBrowser", InternalType = "Chrome", UseCurrentTab = true });
+        Assert.False(current.IsError, current.ErrorMessage);
+        Assert.Equal(TabInfo.Deserialize(tab.TabInfo).TAB, TabInfo.Deserialize(ProcessID.Deserialize(current.Result).TabInfo).TAB);
+    }
+
+    [Fact]
     public void HighlightElement_FindsTheElementAtItsScreenRectangle()
     {
         var tab = Launch("/table");
