@@ -632,8 +632,7 @@ namespace ProcessAgentHostMac
         }
 
         /// <summary>
-        /// Blocks until no process with this name remains, re-sending WM_CLOSE every 200 ms. This
-        /// never returns if a process ignores the message.
+        /// Blocks until no process with this name remains, killing those still running every 200 ms.
         /// </summary>
         internal static void WaitCloseProgram(string filename)
         {
@@ -642,7 +641,7 @@ namespace ProcessAgentHostMac
             {
                 foreach (Process p in Process.GetProcessesByName(filename_))
                 {
-                    CloseWindow(p.MainWindowHandle);
+                    p.Kill();
                 }
                 Thread.Sleep(200);
             }

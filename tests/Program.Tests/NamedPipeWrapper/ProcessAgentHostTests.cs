@@ -124,4 +124,27 @@ public class ProcessAgentHostTests
         host.In.Close();
         Assert.True(host.Process.WaitForExit(10000));
     }
+
+    [Fact]
+    public void WaitCloseProgram_EndsTheRunningProgram()
+    {
+        // A program of its own name, so that no other process is touched.
+        var dir = Directory.CreateTempSubdirectory("waitclose").FullName;
+        var name = "wcp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        File.Copy("/bin/sleep", Path.Combine(dir, name));
+        File.SetUnixFileMode(Path.Combine(dir, name), UnixFileMode.UserRead | UnixFileMode.UserExecute);
+        using var program = Process.Start(Path.Combine(dir, name), "60");
+        try
+        {
+            var wait = typeof(ProcessAgentHostMac.ClassSystem).GetMethod("WaitCloseProgram", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            var done = Task.Run(() => wait.Invoke(null, new object[] { Path.Combine(dir, name) }));
+            Assert.True(done.Wait(10000));
+            Assert.True(program.WaitForExit(5000));
+        }
+        finally
+        {
+            try { program.Kill(); } catch { }
+            Directory.Delete(dir, true);
+        }
+    }
 }
