@@ -1590,7 +1590,8 @@ public static partial class ClassSystem
         var filenameonly = Path.GetFileNameWithoutExtension(filename);
         while (Process.GetProcessesByName(filenameonly).Length > 0)
         {
-            foreach (var pr in Process.GetProcessesByName(filenameonly)) CloseWindow(pr.MainWindowHandle);
+            foreach (var pr in Process.GetProcessesByName(filenameonly))
+                if (OperatingSystem.IsWindows()) CloseWindow(pr.MainWindowHandle); else pr.Kill();
             Thread.Sleep(200);
         }
     }

@@ -55,4 +55,26 @@ public class ClassSystemTests
         Assert.Equal("#80FF0010", ClassSystem.ToString(color));
         Assert.Equal(Color.Black, ClassSystem.ToColor("nonsense", Color.Black));
     }
+
+    [Fact]
+    public void WaitCloseProgram_EndsTheRunningProgram()
+    {
+        // A program of its own name, so that no other process is touched.
+        var dir = Directory.CreateTempSubdirectory("waitclose").FullName;
+        var name = "wcp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        var file = Path.Combine(dir, name);
+        File.Copy("/bin/sleep", file);
+        File.SetUnixFileMode(file, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+        using var program = System.Diagnostics.Process.Start(file, "60");
+        try
+        {
+            Assert.True(Task.Run(() => ClassSystem.WaitCloseProgram(file)).Wait(10000));
+            Assert.True(program.WaitForExit(5000));
+        }
+        finally
+        {
+            try { program.Kill(); } catch { }
+            Directory.Delete(dir, true);
+        }
+    }
 }
