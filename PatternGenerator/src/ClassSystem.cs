@@ -1770,7 +1770,8 @@ namespace PatternGenerator
             {
                 foreach (var p in Process.GetProcessesByName(progname))
                 {
-                    CloseWindow(p.MainWindowHandle);
+                    if (OperatingSystem.IsWindows()) CloseWindow(p.MainWindowHandle);
+                    else p.Kill();
                 }
                 Thread.Sleep(200);
             }

@@ -570,4 +570,26 @@ public class PatternGeneratorTests
         Assert.InRange(Assert.Single(table._Columns).P1.X, 396, 404);
         Assert.Contains(table.ColumnWidths[0], item.ColumnWidths);
     }
+
+    [Fact]
+    public void WaitCloseProgram_EndsTheRunningProgram()
+    {
+        // A program of its own name, so that no other process is touched.
+        var dir = NewDir();
+        var name = "wcp" + Guid.NewGuid().ToString("N").Substring(0, 8);
+        var file = Path.Combine(dir, name);
+        File.Copy("/bin/sleep", file);
+        File.SetUnixFileMode(file, UnixFileMode.UserRead | UnixFileMode.UserExecute);
+        using var program = Process.Start(file, "60");
+        try
+        {
+            Assert.True(Task.Run(() => PG.ClassSystem.WaitCloseProgram(file)).Wait(10000));
+            Assert.True(program.WaitForExit(5000));
+        }
+        finally
+        {
+            try { program.Kill(); } catch { }
+            Directory.Delete(dir, true);
+        }
+    }
 }
