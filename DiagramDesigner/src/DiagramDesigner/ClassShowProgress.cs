@@ -39,6 +39,10 @@ namespace DiagramDesigner
                     Maximum = 1;
                 }
 
+                // The window is made on the UI thread, the only one Avalonia has. It subscribes to
+                // the progress and close events when it has loaded, so the loop lets it load first.
+                Dispatcher.UIThread.Post(() => progressWindowThreadProcessed(App.GetMainWindowRect()));
+                for (int i = 0; i < 500 && !WindowLoaded; i++) App.DoEvents(10);
             }
             catch { }
         }

@@ -140,4 +140,23 @@ public class ProjectTests
         Assert.Equal("Start", connection.Source.ParentDesignerItem.ToolboxItemSettings.InternalName);
         Assert.Equal("Assign", connection.Sink.ParentDesignerItem.ToolboxItemSettings.InternalName);
     }
+
+    [AvaloniaFact]
+    public void Opening_a_project_shows_its_loading_progress_until_it_is_loaded()
+    {
+        var folder = NewFolder();
+        Picker.Install();
+        var project = CreateSolution(folder, "Progress");
+
+        Designer.Open();
+        LoadProgressWindow progress = null;
+        using (Window.WindowOpenedEvent.AddClassHandler(typeof(LoadProgressWindow), (s, _) => progress ??= (LoadProgressWindow)s))
+        {
+            Designer.Model.OpenFromFileName(project);
+            RunUntil(() => Designer.Model.TabItemList.Any(t => t.Content?.FileItem != null) && progress?.IsVisible == false);
+        }
+        Assert.NotNull(progress);
+        Assert.Equal(Languages.Properties.Resources.LoadProjectProgressText, progress.Title);
+        Assert.False(progress.IsVisible);
+    }
 }
