@@ -195,4 +195,19 @@ public class DiagramEditingTests
         Ui.Click(Ribbon("butDelete"));
         Assert.Contains(diagram.Blocks, b => b.ToolboxItemSettings.InternalName == "Start");
     }
+
+    [AvaloniaFact]
+    public void Undo_after_more_edits_than_the_history_holds_takes_back_the_last_one()
+    {
+        var diagram = Designer.NewDiagram();
+        // more blocks added than the 50 states the history keeps
+        for (int i = 0; i < 55; i++)
+            Ui.DoubleClick(PaletteBlock("WriteLog"));
+        Assert.Equal(56, diagram.Blocks.Count());
+
+        Ui.Click(Ribbon("butUndo"));
+        Assert.Equal(55, diagram.Blocks.Count());
+        Ui.Click(Ribbon("butRedo"));
+        Assert.Equal(56, diagram.Blocks.Count());
+    }
 }

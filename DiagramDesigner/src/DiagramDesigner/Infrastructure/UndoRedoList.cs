@@ -63,8 +63,9 @@ namespace DiagramDesigner.Infrastructure
             Add(Serialize());
             UndoIndex = Count - 1;
 
-            // Once the size goes over maxSize, the oldest snapshot is dropped.
-            if (Count > _maxSize) RemoveAt(0);
+            // Once the size goes over maxSize, the oldest snapshot is dropped, and UndoIndex moves
+            // down with the entries so it still marks the last one.
+            if (Count > _maxSize) { RemoveAt(0); UndoIndex--; }
         }
 
         /// <summary>
