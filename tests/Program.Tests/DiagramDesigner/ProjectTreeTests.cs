@@ -83,4 +83,34 @@ public class ProjectTreeTests
         Assert.False(File.Exists(Path.Combine(projectFolder, "Orders.process")));
         Assert.DoesNotContain(project.Diagrams, d => d.ThisPath.Name == "Orders.process");
     }
+
+    [AvaloniaFact]
+    public void Renaming_a_diagram_to_the_name_of_a_file_beside_it_keeps_both_files()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "designer-tests-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        var projectFile = CreateSolution(folder, "Clash");
+        var projectFolder = Path.GetDirectoryName(projectFile)!;
+        var project = Designer.Model.Project;
+        var diagram = project.Diagrams.Single();
+        var diagramFile = diagram.ThisPath.FullName;
+        // a file of the project's folder that the project does not list
+        var other = Path.Combine(projectFolder, "Other.process");
+        File.WriteAllText(other, "other file");
+        var tree = OpenProjectTab();
+
+        tree.SelectedItem = diagram;
+        Designer.Run();
+        Ui.Click(Tool(tree, Strings.ProjectContextFolderRename));
+        Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), "Other");
+        Designer.Run();
+        Ui.Click(Ribbon("butSaveAll"));
+        Designer.Run();
+
+        // the item keeps its file; the other file stays as it was
+        Assert.Equal(diagramFile, diagram.ThisPath.FullName);
+        Assert.True(File.Exists(diagramFile));
+        Assert.Equal("other file", File.ReadAllText(other));
+        Assert.Contains(Path.GetFileName(diagramFile), File.ReadAllText(projectFile));
+    }
 }

@@ -175,8 +175,9 @@ namespace DiagramDesigner.ViewModels
             }
         }
         /// <summary>
-        /// Returns the name that was actually applied. An empty name, an item outside a project, or
-        /// any failure returns lastName and leaves the file untouched.
+        /// Returns the name that was actually applied. An empty name, an item outside a project, a
+        /// name that another file in the folder has, or any failure returns lastName and leaves the
+        /// file untouched.
         /// </summary>
         private string Rename(string newName, string lastName)
         {
@@ -188,9 +189,10 @@ namespace DiagramDesigner.ViewModels
                 string oldFullName = ThisPath.FullName;
                 string newFullName = System.IO.Path.Combine(ThisPath.Directory.FullName, newName);
                 if (oldFullName == newFullName) { return newName; }
-                // A name that differs only in case, or a target that already exists, skips the
-                // move, but the path is still switched to newFullName. In the second case the item
-                // then points at the other existing file.
+                // Another file that already has the new name is left alone and the old name is
+                // kept. A name that differs only in case skips the move, but the path is still
+                // switched to newFullName.
+                if (oldFullName.ToLower() != newFullName.ToLower() && System.IO.File.Exists(newFullName)) { return lastName; }
                 if (oldFullName.ToLower() != newFullName.ToLower() && !System.IO.File.Exists(newFullName))
                 {
                     System.IO.File.Move(oldFullName, newFullName);
