@@ -61,6 +61,33 @@ public class PanelTests
     }
 
     [AvaloniaFact]
+    public void Log_lines_stay_when_the_log_view_is_made_again_twice()
+    {
+        LogView Shown()
+        {
+            var window = Designer.Open();
+            Ui.Click(Ui.Named<ToggleButton>(window, "butLogViewShow"));
+            return (LogView)Designer.Model.LogViewModel.ThisView;
+        }
+        string[] Lines(LogView view) => view.listLog.Rows.Select(r => (r[0].Value as LogItem)?.Text).ToArray();
+
+        Shown();
+        var log = Designer.Model.LogViewModel;
+        log.OnButPanelViewClear();  // what earlier tests logged in this process
+        log.AddLog(new LogItem { Text = "before the first", MessageType = "Info" });
+        var view = (LogView)log.ThisView;
+        Pump(() => view.listLog.RowCount == 1);
+
+        view = Shown();
+        Assert.Equal(new[] { "before the first" }, Lines(view));
+        Designer.Model.LogViewModel.AddLog(new LogItem { Text = "before the second", MessageType = "Info" });
+        Pump(() => view.listLog.RowCount == 2);
+
+        view = Shown();
+        Assert.Equal(new[] { "before the first", "before the second" }, Lines(view));
+    }
+
+    [AvaloniaFact]
     public void Console_runs_the_typed_command_in_the_local_PowerShell_and_shows_its_output_and_errors()
     {
         var window = Designer.Open();

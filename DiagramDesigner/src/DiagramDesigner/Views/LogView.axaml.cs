@@ -89,13 +89,12 @@ public partial class LogView : UserControl, ILogViewCommand
         //Если таблица уже была заполнена, добавляем строки из памяти
         try
         {
-            // When the view is created again, the rows kept in StaticData are moved back into the
-            // grid. The list is then emptied, so it holds only rows added after this point.
+            // When the view is created again, the rows kept in StaticData are copied back into the
+            // grid. The list keeps them, so a later rebuild shows them again with the newer rows.
             if (StaticData.LogRows.Count > 0)
             {
                 listLog.Rows.Clear();
                 listLog.Rows.AddRange([.. StaticData.LogRows]);
-                StaticData.LogRows.Clear();
             }
         }
         catch { }
@@ -288,6 +287,7 @@ public partial class LogView : UserControl, ILogViewCommand
         try
         {
             listLog.Rows.Clear();
+            StaticData.LogRows.Clear();
             listLog.UpdateData();
         }
         catch { }
