@@ -74,6 +74,33 @@ public class VariablesPanelTests
     }
 
     [AvaloniaFact]
+    public void Variables_stay_when_the_panel_is_made_again_twice()
+    {
+        VariableView Shown()
+        {
+            var window = Designer.Open();
+            Ui.Click(Ui.Named<ToggleButton>(window, "butVariableViewShow"));
+            return (VariableView)Designer.Model.VariableViewModel.ThisView;
+        }
+        string[] Names(VariableView view) => view.listVariable.Rows.Select(r => (r[0].Value as LogItem)?.MessageBlock).ToArray();
+
+        Shown();
+        var variables = Designer.Model.VariableViewModel;
+        variables.OnButPanelViewClear();  // what earlier tests reported in this process
+        variables.AddLog(new LogItem { MessageBlock = "first", Text = "1", MessageType = "Int32" });
+        var view = (VariableView)variables.ThisView;
+        PanelTests.Pump(() => view.listVariable.RowCount == 1);
+
+        view = Shown();
+        Assert.Equal(new[] { "first" }, Names(view));
+        Designer.Model.VariableViewModel.AddLog(new LogItem { MessageBlock = "second", Text = "2", MessageType = "Int32" });
+        PanelTests.Pump(() => view.listVariable.RowCount == 2);
+
+        view = Shown();
+        Assert.Equal(new[] { "first", "second" }, Names(view));
+    }
+
+    [AvaloniaFact]
     public void Hashtable_editor_shows_its_rows_and_keeps_them_as_the_default_value()
     {
         Designer.Open();

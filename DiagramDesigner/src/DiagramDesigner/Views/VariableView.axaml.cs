@@ -72,12 +72,11 @@ public partial class VariableView : UserControl, ViewModels.IVariableViewCommand
         try
         {
             // The static VariableRows holds the rows that survive a reload of the panel. They are
-            // moved into the grid and the shared list is emptied, and AddLog fills it again.
+            // copied into the grid and the shared list keeps them, and AddLog adds the newer ones.
             if (ControlDataGrid.StaticData.VariableRows.Count > 0)
             {
                 listVariable.RowsOriginal.Clear();
                 listVariable.RowsOriginal.AddRange(ControlDataGrid.StaticData.VariableRows);
-                ControlDataGrid.StaticData.VariableRows.Clear();
             }
         }
         catch { }
@@ -176,6 +175,7 @@ public partial class VariableView : UserControl, ViewModels.IVariableViewCommand
         {
             listVariable.RowsOriginal.Clear();
             listVariable.Rows.Clear();
+            ControlDataGrid.StaticData.VariableRows.Clear();
             listVariable.UpdateData();
         }
         catch { }
