@@ -3,6 +3,8 @@ using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using DiagramDesigner;
 using DiagramDesigner.Controls;
+using DiagramDesigner.Models;
+using DiagramDesigner.Views;
 using Xunit;
 using static Program.Tests.DiagramDesigner.DiagramEditingTests;
 
@@ -158,5 +160,26 @@ public class ProjectTests
         Assert.NotNull(progress);
         Assert.Equal(Languages.Properties.Resources.LoadProjectProgressText, progress.Title);
         Assert.False(progress.IsVisible);
+    }
+
+    [AvaloniaFact]
+    public void A_diagram_that_fails_to_load_shows_the_error_in_the_log()
+    {
+        var folder = NewFolder();
+        Picker.Install();
+        var project = CreateSolution(folder, "Faulty");
+        var window = Designer.Window;
+        Ui.Click(Ui.Named<Avalonia.Controls.Primitives.ToggleButton>(window, "butLogViewShow"));
+        var log = Designer.Model.LogViewModel;
+        log.OnButPanelViewClear();  // what earlier tests logged in this process
+        var broken = Path.Combine(Path.GetDirectoryName(project)!, "Broken.process");
+        File.WriteAllText(broken, "not a diagram");
+
+        Designer.Model.OpenFromFileName(broken);
+        LogItem[] Lines() => ((LogView)log.ThisView).listLog.Rows.Select(r => r[0].Value as LogItem).Where(i => i != null).ToArray();
+        PanelTests.Pump(() => Lines().Any(i => i.MessageBlock == "Broken.process"));
+
+        var error = Assert.Single(Lines(), i => i.MessageBlock == "Broken.process");
+        Assert.StartsWith(Languages.Properties.Resources.ErrorLoadDiagram, error.Text);
     }
 }

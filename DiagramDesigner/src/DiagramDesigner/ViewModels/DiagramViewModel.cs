@@ -1197,6 +1197,7 @@ namespace DiagramDesigner.ViewModels
                 log.MessageBlock = Path.GetFileName(fullName);
                 log.MessageBlockToolTip = "";
                 log.MessageBlockCommand = "SelectProjectItem|||" + fullName;
+                App.MainModel.LogViewModel.AddLog(log);
                 App.MainModel.LogExpanded = true;
 
                 return false;
