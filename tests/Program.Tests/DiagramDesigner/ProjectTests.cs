@@ -182,4 +182,31 @@ public class ProjectTests
         var error = Assert.Single(Lines(), i => i.MessageBlock == "Broken.process");
         Assert.StartsWith(Languages.Properties.Resources.ErrorLoadDiagram, error.Text);
     }
+
+    [AvaloniaFact]
+    public void A_diagram_with_an_older_block_names_it_in_the_log_when_the_project_opens()
+    {
+        var folder = NewFolder();
+        Picker.Install();
+        var project = CreateSolution(folder, "Older");
+        var diagram = Designer.Diagram;
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var assign = Block(diagram, "Assign");
+        // the block as an earlier palette made it
+        assign.ToolboxItemSettings.Version -= 1;
+        Ui.Click(Ribbon("butSave"));
+        RunUntil(() => !diagram.IsChanged);
+
+        var window = Designer.Open();
+        Ui.Click(Ui.Named<Avalonia.Controls.Primitives.ToggleButton>(window, "butLogViewShow"));
+        var log = Designer.Model.LogViewModel;
+        log.OnButPanelViewClear();  // what earlier tests logged in this process
+        Designer.Model.OpenFromFileName(project);
+        LogItem[] Lines() => ((LogView)log.ThisView).listLog.Rows.Select(r => r[0].Value as LogItem).Where(i => i != null).ToArray();
+        var message = string.Format(Languages.Properties.Resources.CheckBlockVersionMessage, assign.ToolboxItemSettings.DisplayName);
+        PanelTests.Pump(() => Lines().Any(i => i.Text == message));
+
+        Assert.Contains(Lines(), i => i.Text == message && i.MessageBlock == diagram.ThisPath.Name);
+        Assert.Contains(Lines(), i => i.Text == Languages.Properties.Resources.PressCtrlRForUpdate);
+    }
 }

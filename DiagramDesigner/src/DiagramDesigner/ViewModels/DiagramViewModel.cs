@@ -1240,6 +1240,7 @@ namespace DiagramDesigner.ViewModels
                 log.MessageBlock = ThisPath.Name;
                 log.MessageBlockToolTip = "";
                 log.MessageBlockCommand = "SelectProjectItem|||" + ThisPath.FullName;
+                App.MainModel.LogViewModel.AddLog(log);
                 IsExistsNewBlocks = true;
             }
         }
