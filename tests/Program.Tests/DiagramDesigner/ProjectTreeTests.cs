@@ -113,4 +113,27 @@ public class ProjectTreeTests
         Assert.Equal("other file", File.ReadAllText(other));
         Assert.Contains(Path.GetFileName(diagramFile), File.ReadAllText(projectFile));
     }
+
+    [AvaloniaFact]
+    public void Renaming_a_diagram_by_the_case_of_its_letters_renames_its_file()
+    {
+        var folder = Path.Combine(Path.GetTempPath(), "designer-tests-" + Guid.NewGuid().ToString("N")[..8]);
+        Directory.CreateDirectory(folder);
+        var projectFile = CreateSolution(folder, "Case");
+        var projectFolder = Path.GetDirectoryName(projectFile)!;
+        var diagram = Designer.Model.Project.Diagrams.Single();
+        var lower = Path.GetFileNameWithoutExtension(diagram.ThisPath.Name).ToLowerInvariant();
+        Assert.NotEqual(lower, Path.GetFileNameWithoutExtension(diagram.ThisPath.Name));
+        var tree = OpenProjectTab();
+
+        tree.SelectedItem = diagram;
+        Designer.Run();
+        Ui.Click(Tool(tree, Strings.ProjectContextFolderRename));
+        Ui.TypeAndEnter(tree.GetVisualDescendants().OfType<TextBox>().First(t => t.Name == "textBox" && t.IsEffectivelyVisible), lower);
+        Designer.Run();
+
+        // the file on disk has the name the tree shows
+        Assert.Equal(lower + ".process", diagram.ThisPath.Name);
+        Assert.Equal(new[] { lower + ".process" }, Directory.GetFiles(projectFolder, "*.process").Select(Path.GetFileName));
+    }
 }

@@ -190,10 +190,11 @@ namespace DiagramDesigner.ViewModels
                 string newFullName = System.IO.Path.Combine(ThisPath.Directory.FullName, newName);
                 if (oldFullName == newFullName) { return newName; }
                 // Another file that already has the new name is left alone and the old name is
-                // kept. A name that differs only in case skips the move, but the path is still
-                // switched to newFullName.
+                // kept. A name that differs only in case is moved where the file system tells the
+                // two apart; where it does not, the file already answers to the new name, the move
+                // is skipped and only the path is switched to newFullName.
                 if (oldFullName.ToLower() != newFullName.ToLower() && System.IO.File.Exists(newFullName)) { return lastName; }
-                if (oldFullName.ToLower() != newFullName.ToLower() && !System.IO.File.Exists(newFullName))
+                if (!System.IO.File.Exists(newFullName))
                 {
                     System.IO.File.Move(oldFullName, newFullName);
                 }
