@@ -1,6 +1,7 @@
 using System.Diagnostics;
 using System.Security;
 using Avalonia.Controls;
+using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.VisualTree;
 using DiagramDesigner;
@@ -21,14 +22,14 @@ namespace Program.Tests.DiagramDesigner;
 public class ArgumentWindowsTests
 {
     /// <summary>A project whose opened diagram holds a block with a selector and an image argument, selected.</summary>
-    private static (string folder, DesignerItem block) OpenBlock()
+    private static (string folder, DesignerItem block) OpenBlock(string selector = "")
     {
         var folder = Path.Combine(Path.GetTempPath(), "designer-tests-" + Guid.NewGuid().ToString("N")[..8]);
         Directory.CreateDirectory(folder);
         Picker.Install();
         var project = Path.GetDirectoryName(CreateSolution(folder, "Args"))!;
         var settings = "<ToolboxItemSettings DisplayName=\"Click element\" InternalName=\"ClickUI\" FriendlyName=\"Click element\" Code=\"\" PathStyle=\"BlueLightRectangle\" Version=\"1\" ImageType=\"NoImage\" Width=\"140\" Height=\"60\" xmlns=\"clr-namespace:ToolboxDesigner.Core;assembly=DiagramDesigner\"><ToolboxItemSettings.Properties><PropertiesCollection>"
-            + "<Property Name=\"Selector\" Caption=\"Selector\" CatalogName=\"Required\" Type=\"Selector\" Value=\"\" Visible=\"True\" ReadOnly=\"False\" />"
+            + "<Property Name=\"Selector\" Caption=\"Selector\" CatalogName=\"Required\" Type=\"Selector\" Value=\"" + SecurityElement.Escape(selector) + "\" Visible=\"True\" ReadOnly=\"False\" />"
             + "<Property Name=\"Image\" Caption=\"Image\" CatalogName=\"Main properties\" Type=\"Image\" Value=\"\" Visible=\"True\" ReadOnly=\"False\" />"
             + "</PropertiesCollection></ToolboxItemSettings.Properties><ToolboxItemSettings.ConnectorsSettings><ConnectorsSettingsCollection /></ToolboxItemSettings.ConnectorsSettings></ToolboxItemSettings>";
         var file = Path.Combine(project, "Desk.process");
@@ -145,5 +146,39 @@ public class ArgumentWindowsTests
                 catch (IOException) { }
             }
         }
+    }
+
+    [AvaloniaFact]
+    public void Cell_edited_in_the_first_row_of_the_selector_window_changes_that_row_alone()
+    {
+        var rows = string.Concat(Enumerable.Range(1, 40).Select(i => $"<UIElement Name=\"Item{i}\" ControlType=\"Button\" />"));
+        var (_, block) = OpenBlock($"<Selector><Process Name=\"calc\" />{rows}</Selector>");
+        Edit("Selector");
+        OldSelectorWindow window = null;
+        RunUntil(() => (window = Designer.Window.OwnedWindows.OfType<OldSelectorWindow>().FirstOrDefault(w => !w.IsClosed)) != null
+            && window.SelectorDataGrid.GetVisualDescendants().OfType<TextBlock>().Any(t => t.Text == "calc"));
+
+        // the first row's Name cell edited with F2: part typed, the list scrolled down, the rest typed
+        Ui.Click(window!.SelectorDataGrid.GetVisualDescendants().OfType<TextBlock>().First(t => t.Text == "calc"));
+        var top = TopLevel.GetTopLevel(window)!;
+        top.KeyPress(Avalonia.Input.Key.F2, Avalonia.Input.RawInputModifiers.None, Avalonia.Input.PhysicalKey.F2, null);
+        Designer.Run();
+        window.SelectorDataGrid.GetVisualDescendants().OfType<TextBox>().First(b => b.Text == "calc").SelectAll();
+        Designer.Run();
+        top.KeyTextInput("note");
+        Designer.Run();
+        for (int i = 0; i < 20; i++)
+            top.MouseWheel(Ui.Center(window.SelectorDataGrid, top), new Avalonia.Vector(0, -3));
+        Designer.Run();
+        top.KeyTextInput("pad");
+        top.KeyPress(Avalonia.Input.Key.Enter, Avalonia.Input.RawInputModifiers.None, Avalonia.Input.PhysicalKey.Enter, "\r");
+        Designer.Run();
+
+        Ui.Click(Ui.Named<Button>(window, "Ok"));
+        RunUntil(() => window.IsClosed);
+        var value = block.ToolboxItemSettings.Properties.First(p => p.Name == "Selector").Value;
+        Assert.Contains("<Process Name=\"notepad\"", value);
+        for (int i = 1; i <= 40; i++)
+            Assert.Contains($"Name=\"Item{i}\"", value);
     }
 }

@@ -34,8 +34,9 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 {
     /// <summary>
     /// Converter for DataGrid cells bound to a whole DataRow, with the column name passed as the
-    /// converter parameter. One instance keeps one row index, so it is only correct while Convert
-    /// and ConvertBack run for the same row.
+    /// converter parameter. One instance serves every row of its column, so ConvertBack writes
+    /// the user's edit into the row of the focused edit box, and other writes into the row
+    /// converted last.
     /// </summary>
     public class CellConverter : IValueConverter
     {
@@ -55,7 +56,7 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
                 if (value is DataRow row)
                 {
                     // The last row converted is remembered here so ConvertBack can find where to
-                    // write. A later Convert for another row moves the write target to that row.
+                    // write the value the cell shows back; an edit goes to the edit box's row.
                     RowIndex = row.Table.Rows.IndexOf(row);
                     return row[column];
                 }
@@ -69,6 +70,11 @@ public partial class OldSelectorWindow : Window, IControlClosedWindow
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
+            // The user's edit comes from the focused edit box of the current column, and rows
+            // shown by a scroll during the edit are converted after its row, so the box's own row
+            // is the one written.
+            if (_window.FocusManager?.GetFocusedElement() is TextBox { DataContext: DataRowView editedView } box && box.Text == $"{value}" && $"{_window.SelectorDataGrid.CurrentColumn?.Header}" == $"{parameter}")
+                RowIndex = _window.Table.Rows.IndexOf(editedView.Row);
             // Before any Convert has run, RowIndex is -1, so no write happens and null is
             // returned.
             if (RowIndex >= 0)
