@@ -131,4 +131,33 @@ public class VariablesPanelTests
         Assert.Equal("k1", row.Key);
         ((Window)TopLevel.GetTopLevel(view)!).Close();
     }
+
+    [AvaloniaFact]
+    public void Table_editor_keeps_each_row_when_a_row_is_chosen_and_the_list_scrolled()
+    {
+        Designer.Open();
+        var diagram = Designer.Diagram;
+        diagram.OnAddPropertyCommand();
+        var variable = diagram.Properties.Last();
+        variable.Type = "DataTable";
+        var table = new DataTable();
+        table.Columns.Add("City");
+        for (int i = 1; i <= 40; i++)
+            table.Rows.Add($"City{i}");
+        variable.DefaultValue = Serializer.Binary.Serialize(table);
+
+        var editor = new PropertyWindow(variable);
+        editor.Show();
+        Designer.Run();
+        var grid = Ui.Named<DataGrid>(editor, "MainDataGrid");
+        RunUntil(() => grid.GetVisualDescendants().OfType<TextBlock>().Any(t => t.Text == "City1"));
+        Ui.Click(grid.GetVisualDescendants().OfType<TextBlock>().First(t => t.Text == "City1"));
+        for (int i = 0; i < 20; i++)
+            editor.MouseWheel(Ui.Center(grid, editor), new Vector(0, -3));
+        Designer.Run();
+        Ui.Click(Ui.Named<Button>(editor, "Ok"));
+
+        var saved = Assert.IsType<DataTable>(Serializer.Binary.Deserialize(variable.DefaultValue));
+        Assert.Equal(Enumerable.Range(1, 40).Select(i => $"City{i}"), saved.Rows.Cast<DataRow>().Select(r => $"{r[0]}"));
+    }
 }

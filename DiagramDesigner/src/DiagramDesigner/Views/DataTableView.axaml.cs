@@ -200,7 +200,7 @@ public partial class DataTableView : UserControl
                 {
                     // Each converter instance serves one grid column, so RowIndex is shared by
                     // every row in that column. It ends up holding the row of the latest Convert
-                    // call; ConvertBack takes the row from the grid's selected item instead.
+                    // call; ConvertBack takes an edit's row from the focused edit box instead.
                     RowIndex = row.Table.Rows.IndexOf(row);
                     return $"{row[column]}";
                 }
@@ -210,7 +210,9 @@ public partial class DataTableView : UserControl
         }
         public object ConvertBack(object? value, Type targetType, object? parameter, CultureInfo culture)
         {
-            if (_window?.MainDataGrid.SelectedItem is DataRowView editedView)
+            // The user's edit comes from the focused edit box of the current column; rows shown
+            // later, as by a scroll, write back the value they show into their own row.
+            if (TopLevel.GetTopLevel(_window)?.FocusManager?.GetFocusedElement() is TextBox { DataContext: DataRowView editedView } box && box.Text == $"{value}" && $"{_window.MainDataGrid.CurrentColumn?.Header}" == $"{parameter}")
                 RowIndex = editedView.Row.Table.Rows.IndexOf(editedView.Row);
             if (RowIndex >= 0)
             {
