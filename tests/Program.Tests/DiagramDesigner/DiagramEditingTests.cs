@@ -210,4 +210,53 @@ public class DiagramEditingTests
         Ui.Click(Ribbon("butRedo"));
         Assert.Equal(56, diagram.Blocks.Count());
     }
+
+    [AvaloniaFact]
+    public void Text_typed_into_a_block_is_one_step_of_the_history_of_its_diagram_alone()
+    {
+        var other = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        other.SetChanged(false);
+        var diagram = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("Assign"));
+        var assign = Block(diagram, "Assign");
+        var before = assign.ToolboxItemSettings.Text;
+
+        // a double click opens the block's edit box; Escape ends the edit
+        Ui.DoubleClick(assign);
+        var box = assign.GetVisualDescendants().OfType<TextBox>().First(b => b.Name == "Box");
+        Assert.True(box.IsVisible);
+        box.SelectAll();
+        Designer.Window.KeyTextInput("Sum up");
+        Designer.Window.KeyPress(Key.Escape, RawInputModifiers.None, PhysicalKey.Escape, null);
+        Designer.Window.KeyRelease(Key.Escape, RawInputModifiers.None, PhysicalKey.Escape, null);
+        Designer.Run();
+        Assert.False(box.IsVisible);
+        Assert.Equal("Sum up", Block(diagram, "Assign").ToolboxItemSettings.Text);
+        Assert.False(other.IsChanged);
+
+        Ui.Click(Ribbon("butUndo"));
+        Assert.Equal(before, Block(diagram, "Assign").ToolboxItemSettings.Text);
+    }
+
+    [AvaloniaFact]
+    public void A_block_taken_back_by_undo_leaves_no_view_behind()
+    {
+        var diagram = Designer.NewDiagram();
+        Ui.DoubleClick(PaletteBlock("WriteLog"));
+        // made in a method of its own, so no local of this one keeps the view
+        WeakReference View() => new(Block(diagram, "WriteLog").GetVisualDescendants().OfType<global::DiagramDesigner.Views.DiagramShapeView>().First());
+        var view = View();
+
+        Ui.Click(Ribbon("butUndo"));
+        Ui.Click(Block(diagram, "Start"));
+        for (int i = 0; i < 3; i++)
+        {
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            Designer.Run();
+        }
+        Assert.Single(diagram.Blocks);
+        Assert.False(view.IsAlive);
+    }
 }

@@ -28,9 +28,9 @@ namespace DiagramDesigner.Views
             if (Avalonia.Controls.Design.IsDesignMode)
                 return;
 
-            // The subscription is class-wide, so it fires for every visual in the app; the handler
-            // filters to TextBox senders.
-            Visual.IsVisibleProperty.Changed.Subscribe(x => HandleIsVisiblePropertyChanged(x.Sender, x.NewValue.GetValueOrDefault<Boolean>()));
+            // The subscription is on this view's own edit box, so it fires for that box alone and
+            // goes away with the view.
+            Box.GetPropertyChangedObservable(Visual.IsVisibleProperty).Subscribe(x => HandleIsVisiblePropertyChanged(x.Sender, x.GetNewValue<Boolean>()));
         }
 
         private void HandleIsVisiblePropertyChanged(AvaloniaObject element, bool commandValue)
