@@ -160,4 +160,37 @@ public class VariablesPanelTests
         var saved = Assert.IsType<DataTable>(Serializer.Binary.Deserialize(variable.DefaultValue));
         Assert.Equal(Enumerable.Range(1, 40).Select(i => $"City{i}"), saved.Rows.Cast<DataRow>().Select(r => $"{r[0]}"));
     }
+
+    [AvaloniaTheory]
+    [InlineData("Hashtable")]
+    public void Saving_a_value_to_a_file_that_cannot_be_written_shows_the_error(string type)
+    {
+        Designer.Open();
+        Picker.Install();
+        var diagram = Designer.Diagram;
+        diagram.OnAddPropertyCommand();
+        var variable = diagram.Properties.Last();
+        variable.Type = type;
+        var editor = new PropertyWindow(variable);
+        editor.Show();
+        Designer.Run();
+
+        // the file picked in a folder that is gone
+        var file = Path.Combine(Path.GetTempPath(), "designer-gone-" + Guid.NewGuid().ToString("N")[..8], "value.json");
+        Picker.Answer = _ => file;
+        try
+        {
+            Ui.Click(Ui.Named<Button>(editor, "butSave"));
+            RunUntil(() => editor.OwnedWindows.Any(), 10);
+        }
+        finally
+        {
+            Picker.Answer = null;
+        }
+        var message = Assert.Single(editor.OwnedWindows);
+        Assert.Contains(message.GetVisualDescendants().OfType<TextBox>(), t => t.Text?.Contains(file) == true);
+        Assert.False(File.Exists(file));
+        message.Close();
+        editor.Close();
+    }
 }

@@ -198,7 +198,10 @@ namespace DiagramDesigner.ViewModels
                 if (json == null) return;
                 File.WriteAllText(fileName, json, Encoding.UTF8);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                await _window.MessageError(ex.Message);
+            }
             finally
             {
                 try
