@@ -218,9 +218,9 @@ namespace DiagramDesigner.ViewModels
                     File.WriteAllText(filename, ss, Encoding.UTF8);
                 }
             }
-            catch
+            catch (Exception ex)
             {
-
+                await _window.MessageError(ex.Message);
             }
             finally
             {
