@@ -164,6 +164,7 @@ public class VariablesPanelTests
     [AvaloniaTheory]
     [InlineData("Hashtable")]
     [InlineData("List")]
+    [InlineData("DataTable")]
     public void Saving_a_value_to_a_file_that_cannot_be_written_shows_the_error(string type)
     {
         Designer.Open();

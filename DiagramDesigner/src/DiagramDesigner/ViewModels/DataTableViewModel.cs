@@ -350,7 +350,10 @@ namespace DiagramDesigner.ViewModels
                 string json = ToJson();
                 File.WriteAllText(fileName, json, Encoding.UTF8);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                await _window.MessageError(ex.Message);
+            }
             finally
             {
                 try
