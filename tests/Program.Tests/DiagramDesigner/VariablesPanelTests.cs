@@ -165,6 +165,7 @@ public class VariablesPanelTests
     [InlineData("Hashtable")]
     [InlineData("List")]
     [InlineData("DataTable")]
+    [InlineData("Text")]
     public void Saving_a_value_to_a_file_that_cannot_be_written_shows_the_error(string type)
     {
         Designer.Open();

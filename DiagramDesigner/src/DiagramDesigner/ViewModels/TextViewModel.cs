@@ -163,9 +163,9 @@ namespace DiagramDesigner.ViewModels
                 // Writes Text unquoted, exactly as it appears in the editor.
                 File.WriteAllText(file.GetPath(), Text, Encoding.UTF8);
             }
-            catch
+            catch (Exception ex)
             {
-
+                await _window.MessageError(ex.Message);
             }
             finally
             {

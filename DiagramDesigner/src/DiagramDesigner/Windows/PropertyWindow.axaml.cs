@@ -150,7 +150,7 @@ public partial class PropertyWindow : Window
 
     private void butSave_Click(object sender, RoutedEventArgs e)
     {
-        // Same type dispatch as loading, and exceptions from saving are dropped as well.
+        // Same type dispatch as loading; each editor shows a failed write of its file itself.
         try
         {
             TextViewModel vm = _propertyViewModel as TextViewModel;
