@@ -371,7 +371,10 @@ namespace DiagramDesigner
 
                 await MessageBox.MessageInformation(this, Languages.Properties.Resources.FileArgsHelp);
             }
-            catch { }
+            catch (Exception ex)
+            {
+                await MessageBox.MessageError(this, ex.Message);
+            }
         }
 
 
